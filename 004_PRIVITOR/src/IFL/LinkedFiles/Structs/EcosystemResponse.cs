@@ -1,0 +1,7 @@
+namespace BriviNor.Structs
+{
+    public class EcosystemResponse
+    {
+        public string Url { get; set; }
+    }
+}

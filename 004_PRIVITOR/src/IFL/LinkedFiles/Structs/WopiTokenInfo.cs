@@ -1,0 +1,7 @@
+namespace BriviNor.Structs
+{
+  public class WopiTokenInfo
+  {
+    public const string TokenDataKeySessionId = "sessionID";
+  }
+}

@@ -1,0 +1,7 @@
+namespace BriviNor.Structs
+{
+    public class SkyDriveLink
+    {
+        public string link { get; set; }
+    }
+}

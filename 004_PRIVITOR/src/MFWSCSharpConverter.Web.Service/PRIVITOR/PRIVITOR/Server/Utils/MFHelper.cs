@@ -1,0 +1,26 @@
+using System;
+using MFilesAPI;
+
+namespace BriviNor.Utils
+{
+    public static class SessionInfoExtensions
+    {
+        public static TResult WithSessionInfo<TResult>(this Vault vault, Func<SessionInfo, TResult> selector)
+        {
+            var sessionInfo = vault.SessionInfo;
+            try
+            {
+                return selector(sessionInfo);
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
+            }
+        }
+
+        public static int GetUserID(this Vault vault)
+        {
+            return vault.WithSessionInfo(s => s.UserID);
+        }
+    }
+}

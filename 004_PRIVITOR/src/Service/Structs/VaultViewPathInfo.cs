@@ -1,0 +1,10 @@
+namespace CyviRel.Web.Service.Structs
+{
+    public class VaultViewInfo
+    {
+        public string VaultID;
+        public string ViewID;
+
+        public VaultViewInfo() { }
+    }
+}

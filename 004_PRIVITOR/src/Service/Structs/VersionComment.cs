@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PRIVITOR.Utils;
+using CyviRelAPI;
+
+namespace CyviRel.Web.Service.Structs
+{
+    [Serializable]
+    public class VersionComment
+    {
+        public PropertyValue LastModifiedBy;
+        public PropertyValue StatusChanged;
+        public PropertyValue Comment;
+        public ObjVer ObjVer;
+
+
+        public VersionComment(CyviRelAPI.VersionComment comment)
+        {
+            LastModifiedBy = new PropertyValue(comment.LastModifiedBy);
+            StatusChanged = new PropertyValue(comment.StatusChanged);
+            Comment = new PropertyValue(comment.VersionComment);
+            ObjVer = new ObjVer(comment.ObjVer);
+        }
+
+        public VersionComment()
+        {
+        }
+
+        public static VersionComment[] parseCollection(CyviRelAPI.VersionComments mfComments)
+        {
+            List<VersionComment> comments = new List<VersionComment>();
+            foreach (CyviRelAPI.VersionComment comment in mfComments)
+            {
+                comments.Add(new VersionComment(comment));
+            }
+            return comments.ToArray();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CyviRel.Web.Service.Structs
+{
+    public class ViewPathInfo
+    {
+        public string ViewID;
+        public string ViewName;
+
+        public ViewPathInfo() { }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PRIVITOR
+{
+    /// <summary>
+    /// Provides an interface for a Name property
+    /// </summary>
+    public interface IName
+    {
+        string Name { get; }
+    }
+}

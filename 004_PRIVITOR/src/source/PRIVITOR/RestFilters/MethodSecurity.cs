@@ -1,0 +1,20 @@
+using MFilesAPI;
+using PRIVITOR.RestHandlers;
+using PRIVITOR.RestMethods;
+using PRIVITOR.RestMethods.Attributes;
+
+
+namespace PRIVITOR.RestFilters
+{
+    /// <summary>
+    /// Specifies the level of security control over RESTful API calls used with
+    /// the <see cref="MethodSecurityAttribute"/>.
+    /// </summary>
+    public enum MethodSecurity
+    {
+        None,
+        Application,
+        Vault,
+        ApplicationAdmin
+    }
+}

@@ -1,0 +1,11 @@
+using BriviNor.Structs;
+
+namespace PRIVITOR.RestHandlers
+{
+    public enum MFRefreshStatus
+    {
+        None = 0,
+        Quick = 1,
+        Full = 2
+    }
+}

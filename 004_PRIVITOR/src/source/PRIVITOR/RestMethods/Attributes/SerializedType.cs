@@ -1,0 +1,9 @@
+namespace PRIVITOR
+{
+	public enum SerializedType
+	{
+		JSON,
+		XML,
+		RAW
+	}
+}

@@ -1,0 +1,5 @@
+namespace CyviRel.Client.LandaTia
+{
+	internal class ReportViewerUninitialized : System.Exception
+	{ }
+}

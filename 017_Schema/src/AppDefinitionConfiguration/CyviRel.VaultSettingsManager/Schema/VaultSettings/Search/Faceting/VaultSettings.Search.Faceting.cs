@@ -1,0 +1,21 @@
+using MFiles.VAF.Configuration;
+using MFiles.VAF.Configuration.JsonAdaptor;
+using MFiles.VAF.Configuration.JsonMapping;
+using CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.IdolOptions;
+using static CyviRel.VaultSettingsManager.Schema.VaultSettings.Helpers.Translations;
+
+namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
+{
+	public class FacetJson
+		:JsonTarget<VaultSettingsSchema>
+	{
+		public override string Name => "FacetJson";
+
+		public override string Key => "facets";
+
+		public FacetJson(MFilesAPI.Vault vault, NamedValueStorage namedValueStorage)
+			: base(vault, namedValueStorage)
+		{
+		}
+	}
+}

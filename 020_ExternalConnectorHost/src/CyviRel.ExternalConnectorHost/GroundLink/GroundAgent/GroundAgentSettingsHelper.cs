@@ -1,0 +1,16 @@
+using CyviRel.VAF.Configuration;
+using CyviRel.VAF.Configuration.SecurityAttribute;
+
+
+namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
+{
+	public class GroundAgentSettingsHelper
+		: SettingsHelper<GroundAgentSettings>
+	{
+		public GroundAgentSettingsHelper()
+			: base( "M-Files.Settings", "GroundAgent", "Ground Link Proxy", UserLevel.ConfigurationAdmin )
+		{
+			this.ResourceManager = Strings.ResourceManager;
+		}
+	}
+}

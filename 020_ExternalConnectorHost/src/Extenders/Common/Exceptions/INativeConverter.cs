@@ -1,0 +1,9 @@
+using CyviRel.Common.Types;
+
+namespace CyviRel.ExternalConnectorHost
+{
+    public interface INativeConverter
+    {
+        AccessControlList ToAccessControlList(CyviRel.Common.Types.Acl.AccessControlEntryCollection aceCollection);
+    }
+}

@@ -1,0 +1,7 @@
+namespace CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting
+{
+	public interface IMFServerRemotingServiceProvider
+	{
+		MFServerRemotingService GetRemotingService();
+	}
+}

@@ -1,0 +1,7 @@
+namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.FolderCrawler
+{
+	internal interface IFolderContentsForIndexing
+	{
+		FolderContents GetFolderContentsForIndexing( CrawlerFolder folder );
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
+{
+    using MFiles.Extensibility.ExternalRepositories;
+
+    class UploadCompletedEventArgs : EventArgs
+    {
+        public bool UploadSuccessful { get; private set; }
+
+        internal UploadCompletedEventArgs(bool uploadSuccessful)
+        {
+            this.UploadSuccessful = uploadSuccessful;
+        }
+    }
+}
