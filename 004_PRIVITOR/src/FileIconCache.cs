@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Web.Hosting;
 
-namespace CyviRel.Web.Service.Utils
+namespace BriviNor.Utils
 {
 	/// <summary>
 	/// Provides methods for fetching file type-specific icons.

@@ -8,7 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Web;
 
-namespace CyviRel.Web.Service
+namespace BriviNor
 {
     /// <summary>
     /// Provides localized strings

@@ -2,7 +2,7 @@ using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace CyviRel.Web.Service.Utils
+namespace BriviNor.Utils
 {
     public static class JSONUtils
     {

@@ -1,11 +1,11 @@
-using CyviRel.Web.Service.Utils;
+using BriviNor.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Xml.Linq;
 
-namespace CyviRel.Web.Service.WOPI
+namespace BriviNor.WOPI
 {
     /// <summary>
     /// Based on the https://backup.blog.armedia.cl/2014/08/26/session-less-applications-wopi-part-3-create-server-side-wopi-client/ 

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace CyviRel.Web.Service
+namespace BriviNor
 {
 	/// <summary>
 	/// Information about a REST action method invocation and its context.

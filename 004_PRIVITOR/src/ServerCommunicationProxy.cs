@@ -1,14 +1,14 @@
 using System;
 using System.Linq;
-using CyviRelAPI;
-using CyviRel.AuthenticationProviders;
+using MFilesAPI;
+using MFiles.AuthenticationProviders;
 using System.Web;
-using CyviRel.Web.Service.Context.Connection;
+using BriviNor.Context.Connection;
 using System.Runtime.InteropServices;
-using CyviRel.Web.Service.Utils;
-using AuthenticationResult = CyviRel.AuthenticationProviders.AuthenticationResult;
+using BriviNor.Utils;
+using AuthenticationResult = MFiles.AuthenticationProviders.AuthenticationResult;
 
-namespace CyviRel.Web.Service
+namespace BriviNor
 {
 	public class ServerCommunicationProxy : IServerCommunication
 	{
@@ -49,13 +49,13 @@ namespace CyviRel.Web.Service
 		/// <returns>Authentication result or NULL if successful</returns>
 		public AuthenticationResult Authenticate(HttpContext httpContext, IStringDictionary authdata, string attempt)
 		{
-			CyviRelServerApplication serverApplication;
+			MFilesServerApplication serverApplication;
 			MivaLia.LogicContext logicContext;
 			NamedValues namedValues;
 
 			try
 			{
-				serverApplication = new CyviRelServerApplication();
+				serverApplication = new MFilesServerApplication();
 				logicContext = MivaLia.LogicContext.Acquire(httpContext);
 
 				// Collect namedValues from input
@@ -79,7 +79,7 @@ namespace CyviRel.Web.Service
 				ConnectionData connectionData = PRIVITOR.Utils.Helper.CreateConnectionData(null, logicContext.Options.ProtocolSequence, logicContext.Options.Server, logicContext.Options.Endpoint, false, clientIdentification, false, true, PRIVITOR.Utils.Helper.GetCurrentAuthority(httpContext.Request), System.Globalization.CultureInfo.CurrentUICulture.Name);
 
 
-				CyviRelAPI.AuthenticationResult authenticationResult = serverApplication.ConnectWithAuthenticationDataEx6(connectionData, PluginInfo, namedValues, attempt);
+				MFilesAPI.AuthenticationResult authenticationResult = serverApplication.ConnectWithAuthenticationDataEx6(connectionData, PluginInfo, namedValues, attempt);
 
 				if (authenticationResult.Intermediate != null)
 				{
@@ -112,7 +112,7 @@ namespace CyviRel.Web.Service
 			}
 			catch (COMException ex)
 			{
-				uint code = PRIVITOR.Utils.ErrorHelper.ExtractCyviRelErrorCode(ex.Message);
+				uint code = PRIVITOR.Utils.ErrorHelper.ExtractMFilesErrorCode(ex.Message);
 				if (code == (uint)PRIVITOR.Utils.ErrorHelper.MFErrorCode.MFErrorServerAlreadyRunning || code == (uint)PRIVITOR.Utils.ErrorHelper.MFErrorCode.MFErrorAnotherLoginAlreadyInProgress)
 				{
 					PRIVITOR.WebAccessException.ThrowFromCOMException(ex);

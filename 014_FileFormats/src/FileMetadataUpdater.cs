@@ -4,7 +4,7 @@ using System.Reflection;
 using System.IO;
 using System.Runtime.InteropServices;
 using CyviRel.FileMetadataSync.FileFormats;
-using CyviRelAPI;
+using MFilesAPI;
 using CyviRel.Common.Settings;
 
 namespace CyviRel.FileMetadataSync

@@ -10,9 +10,9 @@ namespace CyviRel.FileMetadataSync
         void MarkSettingsDirty();
 
         bool ContainsCyviRelProperties(string srcFile, bool failOnUnsupportedFile);
-        CyviRelAPI.EmbeddedMetadataProperties GetProperties(CyviRelAPI.Vault vault, CyviRelAPI.ObjVer objVer);
+        MFilesAPI.EmbeddedMetadataProperties GetProperties(MFilesAPI.Vault vault, MFilesAPI.ObjVer objVer);
 
-        bool UpdateFileMetadataFromProperties(CyviRelAPI.Vault vault, CyviRelAPI.EmbeddedMetadataProperties properties , string srcFile, string dstFile, bool failOnUnsupportedFile);
-        bool UpdateFileMetadata(CyviRelAPI.Vault vault, CyviRelAPI.ObjVer objVer, string srcFile, string dstFile, bool failOnUnsupportedFile);
+        bool UpdateFileMetadataFromProperties(MFilesAPI.Vault vault, MFilesAPI.EmbeddedMetadataProperties properties , string srcFile, string dstFile, bool failOnUnsupportedFile);
+        bool UpdateFileMetadata(MFilesAPI.Vault vault, MFilesAPI.ObjVer objVer, string srcFile, string dstFile, bool failOnUnsupportedFile);
     }
 }

@@ -1,5 +1,5 @@
 using CyviRel.Common.Settings;
-using CyviRelAPI;
+using MFilesAPI;
 using System.Collections.Generic;
 
 namespace CyviRel.Common.Settings

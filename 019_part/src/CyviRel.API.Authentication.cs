@@ -516,7 +516,7 @@ namespace CyviRel.API.Authentication
 			var path = Path.Combine( CyviRel.Common.RegistryHelper.ReadRegValue( CyviRel.Common.RegistryHelper.HKEY_LOCAL_MACHINE, CyviRel.Common.RegistryHelper.enumRegistryAccessFlags.REG_READ, registryKey, "InstallDir" ).GetValue().ToString(), @"Bin\anycpu", pluginInfo.AssemblyName + ".dll" );
 
 			var pluginAssembly = Assembly.LoadFrom( path );
-			var pluginType = pluginAssembly.GetTypes().Single( t => typeof( CyviRel.AuthenticationProviders.IClientAuthentication ).IsAssignableFrom( t ) );
+			var pluginType = pluginAssembly.GetTypes().Single( t => typeof( MFiles.AuthenticationProviders.IClientAuthentication ).IsAssignableFrom( t ) );
 			var configuration = GetDictionary( pluginInfo.Configuration as NamedValues );
 
 			var useClientSidePlugin =
@@ -525,10 +525,10 @@ namespace CyviRel.API.Authentication
 
 			configuration[ "CurrentWindowsUser" ] = "false";
 
-			CyviRel.AuthenticationProviders.IClientAuthentication plugin = (CyviRel.AuthenticationProviders.IClientAuthentication)pluginType.GetConstructor( Type.EmptyTypes ).Invoke( null );
+			MFiles.AuthenticationProviders.IClientAuthentication plugin = (MFiles.AuthenticationProviders.IClientAuthentication)pluginType.GetConstructor( Type.EmptyTypes ).Invoke( null );
 
 			string attempt = "";
-			CyviRel.AuthenticationProviders.IStringDictionary authentication = GetDictionary( credentials );
+			MFiles.AuthenticationProviders.IStringDictionary authentication = GetDictionary( credentials );
 			NamedValues internalAuthentication = null;
 			MFilesAPI.AuthenticationResult result = null;
 			int steps = 0;
@@ -585,9 +585,9 @@ namespace CyviRel.API.Authentication
 			return finalResult;
 		}
 
-		private CyviRel.AuthenticationProviders.StringDictionary GetDictionary( Dictionary<string, string> dict )
+		private MFiles.AuthenticationProviders.StringDictionary GetDictionary( Dictionary<string, string> dict )
 		{
-			var dictionary = new CyviRel.AuthenticationProviders.StringDictionary();
+			var dictionary = new MFiles.AuthenticationProviders.StringDictionary();
 			foreach ( var pair in dict )
 			{
 				dictionary[ pair.Key ] = pair.Value;
@@ -595,9 +595,9 @@ namespace CyviRel.API.Authentication
 			return dictionary;
 		}
 
-		private CyviRel.AuthenticationProviders.IStringDictionary GetDictionary( NamedValues values )
+		private MFiles.AuthenticationProviders.IStringDictionary GetDictionary( NamedValues values )
 		{
-			var dictionary = new CyviRel.AuthenticationProviders.StringDictionary();
+			var dictionary = new MFiles.AuthenticationProviders.StringDictionary();
 
 			for ( int i = 0; i < values.Names.Count; i++ )
 			{
@@ -607,7 +607,7 @@ namespace CyviRel.API.Authentication
 			return dictionary;
 		}
 
-		private NamedValues GetValues( CyviRel.AuthenticationProviders.IStringDictionary dictionary )
+		private NamedValues GetValues( MFiles.AuthenticationProviders.IStringDictionary dictionary )
 		{
 			var namedValues = new NamedValues();
 			for ( int i = 0; i < dictionary.Keys.Count; i++ )

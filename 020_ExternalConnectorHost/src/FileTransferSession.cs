@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using CyviRel.Common.Types;
-using MFiles.Extensibility.Context;
+using CyviRel.Extensibility.Context;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {
-    using MFiles.Extensibility.ExternalRepositories;
+    using CyviRel.Extensibility.ExternalRepositories;
 
     // Class to match searching results and property values
     // for access control and search indexing.

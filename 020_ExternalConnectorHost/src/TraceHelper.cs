@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using MFiles.Extensibility.ExternalRepositories;
+using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {
-    using MFiles.Extensibility.ExternalRepositories;
+    using CyviRel.Extensibility.ExternalRepositories;
 
     /// <summary>
     /// Contains helpers that can be used for trace output (for debug purposes).

@@ -2,7 +2,7 @@ using System;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {
-    using MFiles.Extensibility.ExternalRepositories;
+    using CyviRel.Extensibility.ExternalRepositories;
 
     class UploadCompletedEventArgs : EventArgs
     {

@@ -1,13 +1,13 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using MFiles.Extensibility.Context;
+using CyviRel.Extensibility.Context;
 using CyviRel.Common.Types;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {
     using System.IO;
-    using MFiles.Extensibility.ExternalRepositories;
+    using CyviRel.Extensibility.ExternalRepositories;
 
     public class UploadSession : FileTransferSession
     {

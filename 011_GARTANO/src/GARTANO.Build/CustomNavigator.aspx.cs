@@ -3,8 +3,8 @@ using System.Web;
 using System.Web.UI;
 using PRIVITOR.RestHandlers;
 using PRIVITOR.Utils;
-using CyviRel.Web.Service.Structs;
-using CyviRel.Web.Service;
+using BriviNor.Structs;
+using BriviNor;
 using System.Web.Configuration;
 using MivaLia;
 

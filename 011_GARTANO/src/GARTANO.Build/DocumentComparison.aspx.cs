@@ -7,14 +7,14 @@ using System.Web.UI;
 using PRIVITOR;
 using PRIVITOR.RestHandlers;
 using PRIVITOR.Utils;
-using CyviRel.Web.Service.Structs;
-using CyviRel.Web.Service;
+using BriviNor.Structs;
+using BriviNor;
 using System.Web.Configuration;
 using MivaLia;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Text;
-using CyviRelAPI;
+using MFilesAPI;
 
 namespace GARTANO
 {

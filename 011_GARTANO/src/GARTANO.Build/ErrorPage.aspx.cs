@@ -4,7 +4,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Diagnostics;
 using PRIVITOR.Utils;
-using CyviRel.Web.Service;
+using BriviNor;
 
 namespace GARTANO
 {

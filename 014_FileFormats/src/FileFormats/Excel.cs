@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CyviRelAPI;
+using MFilesAPI;
 using Aspose.Cells;
 using CyviRel.Common.Settings;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CyviRelAPI;
+using MFilesAPI;
 using Aspose.Words;
 using System.Threading;
 using CyviRel.Common.Settings;

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using CyviRel.VAF.Configuration;
+using MFiles.VAF.Configuration;
 using CyviRel.VaultSettingsManager.Resources;
 using CyviRel.VaultSettingsManager.Schema.VaultSettings.AddInSettings;
 using CyviRel.VaultSettingsManager.Schema.VaultSettings.Assignments;
@@ -59,18 +59,18 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings
 
         [DataMember(Name = "automaticSemanticAlias", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "AutomaticSemanticAlias")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         [Feature("V21359_AutomaticSemanticAliases")]
         public Automatic_Semantic_alias AutomaticSemanticAlias { get; set; }
 
         [DataMember(Name = "asyncTask", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "AsyncTask")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public AsyncTaskNode AsyncTask { get; set; }
 
         [DataMember(Name = "blobStorage", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "BlobStorage", ShowWhen = ".parent._children{.key == 'blobStorage' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public Blob_storage BlobStorage { get; set; }
 
         [DataMember(Name = "externalConnections", EmitDefaultValue = false, Order = 99)]
@@ -96,13 +96,13 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings
 
         [DataMember(Name = "documentComparison", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "DocumentComparison")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         [Feature("F6632_DocumentComparison")]
         public DocumentComparisonNode DocumentComparison { get; set; }
 
         [DataMember(Name = "duplicates", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Duplicates")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         [Feature("F4107_DuplicatesFunctionality")]
         public DuplicatesNode Duplicates { get; set; }
 
@@ -112,33 +112,33 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings
 
         [DataMember(Name = "externalRepositories", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "ExternalRepositories")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public External_repositories ExternalRepositories { get; set; }
 
         [DataMember(Name = "fileOperations", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "FileOperations")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         public FileOperationsNode FileOperations { get; set; }
 
         [DataMember(Name = "filePreviews", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "FilePreviews")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public FilePreviewsNode FilePreviews { get; set; }
 
         [DataMember(Name = "groundLink", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "GroundLink")]
         [Feature("F1942_GroundLink")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         public GroundLinkNode GroundLink { get; set; }
 
         [DataMember(Name = "metadataStructureCache", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "MetadataStructureCache", ShowWhen = ".parent._children{.key == 'metadataStructureCache' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public MetadataStructureCacheNode MetadataStructureCache { get; set; }
 
         [DataMember(Name = "multiFileDocuments", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "MultiFileDocuments")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         public MultiFileDocumentsNode MultiFileDocuments { get; set; }
 
         [DataMember(Name = "notifications", EmitDefaultValue = false, Order = 99)]
@@ -155,28 +155,28 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings
 
         [DataMember(Name = "performance", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Performance")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public PerformanceNode Performance { get; set; }
 
         [DataMember(Name = "realObjectTypeHierarchies", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "RealObjectTypeHierarchies")]
         [Feature("F6834_HierarchicalRealObjectTypeProperty")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         public RealObjectTypeHierarchiesNode RealObjectTypeHierarchies { get; set; }
 
         [DataMember(Name = "reporting", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Reporting")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public ReportingNode Reporting { get; set; }
 
         [DataMember(Name = "scanningAndOcr", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "ScanningAndOcr")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public ScanningAndOcrNode ScanningAndOcr { get; set; }
 
         [DataMember(Name = "scripting", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Scripting")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public ScriptingNode Scripting { get; set; }
 
         [DataMember(Name = "search", EmitDefaultValue = false, Order = 99)]
@@ -202,7 +202,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings
 
         [DataMember(Name = "vaultApplications", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "VaultApplications", ShowWhen = ".parent._children{.key == 'vaultApplications' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SYSTEM_ADMINISTRATOR)]
         public VaultApplicationsNode VaultApplications { get; set; }
 
         [DataMember(Name = "views", EmitDefaultValue = false, Order = 99)]
@@ -211,9 +211,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings
 
         [DataMember(Name = "addInSettings", EmitDefaultValue = false, Order = 99)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ChildName = "$$$__ChildLabel", ResourceIdPrefix = "AddInSettings")]
-        [VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.AddInSettings")]
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.AddInSettings")]
         [Feature("F19538_vNextConfigServiceFabric")]
-        [VAF.Configuration.Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
+        [MFiles.VAF.Configuration.Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.ACCOUNT_ADMINISTRATOR)]
         public List<AddInSettingsNode> Addins { get; set; } = new List<AddInSettingsNode>();
     }
 }

@@ -2,8 +2,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.FullTextSearc
 {
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using CyviRel.VAF.Configuration;
-    using CyviRel.VAF.Configuration.JsonMapping;
+    using MFiles.VAF.Configuration;
+    using MFiles.VAF.Configuration.JsonMapping;
     using CyviRel;
 
     /// <summary>

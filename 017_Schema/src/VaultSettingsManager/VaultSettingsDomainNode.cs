@@ -57,7 +57,7 @@ namespace CyviRel.VaultSettingsManager
 
 
             // Initialize our security settings
-            this.securitySettings = new SecuritySettings<Schema.VaultSettings.VaultSettingsSchema>(CyviRel.VAF.Configuration.SecurityAttribute.UserLevel.SystemAdmin);
+            this.securitySettings = new SecuritySettings<Schema.VaultSettings.VaultSettingsSchema>(MFiles.VAF.Configuration.SecurityAttribute.UserLevel.SystemAdmin);
             this.readOnly = !allowWriteOnRead;
         }
 
@@ -216,7 +216,7 @@ namespace CyviRel.VaultSettingsManager
         /// </summary>
         /// <param name="context"></param>
         /// <returns></returns>
-        public CyviRel.VAF.Configuration.JsonEditor.Schema GetConfigurationSchema(IConfigurationRequestContext context)
+        public MFiles.VAF.Configuration.JsonEditor.Schema GetConfigurationSchema(IConfigurationRequestContext context)
         {
             return new SchemaGenerator()
             {

@@ -4,7 +4,7 @@ using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
-using CyviRelAPI;
+using MFilesAPI;
 using System.Runtime.Serialization.Json;
 
 namespace CyviRel.ExternalConnectorHost.Json

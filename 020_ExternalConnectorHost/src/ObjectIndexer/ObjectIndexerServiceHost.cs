@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using CyviRel.Extensibility.ObjectIndexer;
-using CyviRelAPI;
-using CyviRel.VAF.Configuration;
+using MFilesAPI;
+using MFiles.VAF.Configuration;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.Extensibility.ExternalRepositories;
@@ -116,7 +116,7 @@ namespace CyviRel.ExternalConnectorHost.ApplicationServiceHosts
 		/// Index objects to the search engine.
 		/// </summary>
 		[ComInterfaceMember]
-		public void IndexObjects(string objectIndexerIdToNotify, [ComInterfaceParameter(CliTypeName = "CMF_VaultConnectionInfo")]CyviRelAPI.Vault vault, [ComInterfaceParameter(CliTypeName = "CMF_ObjectVersionExWP", IsArray = true, CliToManagedMethod = "ToManaged_OVPs( vault, ulObjectVersionWithProperties, parrObjectVersionWithProperties )")]ObjectVersionAndPropertiesOfMultipleObjects objectVersionWithProperties, bool useDbTransaction)
+		public void IndexObjects(string objectIndexerIdToNotify, [ComInterfaceParameter(CliTypeName = "CMF_VaultConnectionInfo")]MFilesAPI.Vault vault, [ComInterfaceParameter(CliTypeName = "CMF_ObjectVersionExWP", IsArray = true, CliToManagedMethod = "ToManaged_OVPs( vault, ulObjectVersionWithProperties, parrObjectVersionWithProperties )")]ObjectVersionAndPropertiesOfMultipleObjects objectVersionWithProperties, bool useDbTransaction)
 		{
 			IOperationContext operationContext;
 			if (useDbTransaction)
@@ -158,7 +158,7 @@ namespace CyviRel.ExternalConnectorHost.ApplicationServiceHosts
 		/// Notify about destroyed objects to the search engine.
 		/// </summary>
 		[ComInterfaceMember]
-		public void IndexDestroyedObjects(string objectIndexerIdToNotify, [ComInterfaceParameter(CliTypeName = "CMF_VaultConnectionInfo")]CyviRelAPI.Vault vault, [ComInterfaceParameter(CliTypeName = "CMF_ObjID", IsArray = true)]CyviRelAPI.ObjIDs objectIds, bool useDbTransaction)
+		public void IndexDestroyedObjects(string objectIndexerIdToNotify, [ComInterfaceParameter(CliTypeName = "CMF_VaultConnectionInfo")]MFilesAPI.Vault vault, [ComInterfaceParameter(CliTypeName = "CMF_ObjID", IsArray = true)]MFilesAPI.ObjIDs objectIds, bool useDbTransaction)
 		{
 			IOperationContext operationContext;
 			if (useDbTransaction)
@@ -259,7 +259,7 @@ namespace CyviRel.ExternalConnectorHost.ApplicationServiceHosts
 		/// Called when a Vault application should be stopped.
 		/// </summary>
 		/// <param name="permanentVault">Vault instance that can be used during the stop operation to e.g. store any state that should survive restarted.</param>
-		public void Stop(CyviRelAPI.Vault permanentVault)
+		public void Stop(MFilesAPI.Vault permanentVault)
 		{
 		}
 

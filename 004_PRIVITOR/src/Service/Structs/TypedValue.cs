@@ -5,15 +5,15 @@ using System.Linq;
 using System.Threading;
 using System.Globalization;
 using System.Web;
-using CyviRelAPI;
+using MFilesAPI;
 using PRIVITOR;
 using PRIVITOR.Utils;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     public class TypedValue
     {
-        public TypedValue(CyviRelAPI.TypedValue value, MFDataFunction datafunc)
+        public TypedValue(MFilesAPI.TypedValue value, MFDataFunction datafunc)
         {
 
             this.DataType = value.DataType;
@@ -44,7 +44,7 @@ namespace CyviRel.Web.Service.Structs
                 }
                 else if (this.DataType == MFDataType.MFDatatypeMultiSelectLookup)
                 {
-                    Lookups = CyviRel.Web.Service.Structs.Lookup.ParseCollection(value.GetValueAsLookups());
+                    Lookups = BriviNor.Structs.Lookup.ParseCollection(value.GetValueAsLookups());
                 }
                 else if (this.DataType == MFDataType.MFDatatypeFloating)
                 {
@@ -184,16 +184,16 @@ namespace CyviRel.Web.Service.Structs
             SerializedValue = Helper.EncodeURIPart(TypedValueConverter.ToString(value));
         }
 
-        public TypedValue(CyviRelAPI.TypedValue value) :this(value, MFDataFunction.MFDataFunctionNoOp)
+        public TypedValue(MFilesAPI.TypedValue value) :this(value, MFDataFunction.MFDataFunctionNoOp)
         {
         }
 
         public TypedValue()
         {
         }
-        public CyviRelAPI.TypedValue ToMFType()
+        public MFilesAPI.TypedValue ToMFType()
         {
-            CyviRelAPI.TypedValue result = new TypedValueClass();
+            MFilesAPI.TypedValue result = new TypedValueClass();
             object objTemp;
             switch (DataType)
             {
@@ -238,7 +238,7 @@ namespace CyviRel.Web.Service.Structs
                 case MFDataType.MFDatatypeMultiSelectLookup:
                     if (Lookups != null)
                     {
-                        objTemp = CyviRel.Web.Service.Structs.Lookup.ParseCollection(Lookups);
+                        objTemp = BriviNor.Structs.Lookup.ParseCollection(Lookups);
                     }
                     else
                     {

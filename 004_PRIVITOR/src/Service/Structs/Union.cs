@@ -1,6 +1,6 @@
 using System;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     public abstract class Union
     {

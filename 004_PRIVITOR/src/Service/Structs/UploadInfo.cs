@@ -1,7 +1,7 @@
 using System;
-using CyviRelAPI;
+using MFilesAPI;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class UploadInfo

@@ -1,8 +1,8 @@
 using System;
-using CyviRelAPI;
+using MFilesAPI;
 using PRIVITOR.Utils;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class ValueList

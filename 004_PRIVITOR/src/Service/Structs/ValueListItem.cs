@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using CyviRelAPI;
+using MFilesAPI;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class ValueListItem
@@ -28,7 +28,7 @@ namespace CyviRel.Web.Service.Structs
         public string ExternalRepositoryObjectID;
         public string ItemGUID;
         
-        public ValueListItem(CyviRelAPI.ValueListItem item, CyviRelAPI.Vault currentVault)
+        public ValueListItem(MFilesAPI.ValueListItem item, MFilesAPI.Vault currentVault)
         {
             Name = item.Name;
             ID = item.ID;
@@ -56,7 +56,7 @@ namespace CyviRel.Web.Service.Structs
             }
         }
 
-        public void UpdateAutomaticPermissionFlag(CyviRelAPI.Vault currentVault, CyviRelAPI.PropertyDef propertyDef)
+        public void UpdateAutomaticPermissionFlag(MFilesAPI.Vault currentVault, MFilesAPI.PropertyDef propertyDef)
         {
         }
 
@@ -64,9 +64,9 @@ namespace CyviRel.Web.Service.Structs
         {
         }
 
-        public CyviRelAPI.ValueListItem ToMFType()
+        public MFilesAPI.ValueListItem ToMFType()
         {
-            CyviRelAPI.ValueListItem result = new ValueListItemClass();
+            MFilesAPI.ValueListItem result = new ValueListItemClass();
             result.Name = Name;
             result.ID = ID;
             result.ParentID = ParentID;
@@ -87,10 +87,10 @@ namespace CyviRel.Web.Service.Structs
             return result;
         }
 
-        public static ValueListItem[] ParseCollection(CyviRelAPI.ValueListItems values, CyviRelAPI.Vault currentVault)
+        public static ValueListItem[] ParseCollection(MFilesAPI.ValueListItems values, MFilesAPI.Vault currentVault)
         {
             List<ValueListItem> items = new List<ValueListItem>();
-            foreach (CyviRelAPI.ValueListItem item in values)
+            foreach (MFilesAPI.ValueListItem item in values)
             {
 
                 items.Add(new ValueListItem(item, currentVault));

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PRIVITOR.Utils;
 using System.Web;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class Vault : IComparable
@@ -12,7 +12,7 @@ namespace CyviRel.Web.Service.Structs
         public string GUID;
         public string Authentication;
 
-        public Vault(CyviRelAPI.Vault vault)
+        public Vault(MFilesAPI.Vault vault)
         {
             Name = vault.Name;
             GUID = vault.GetGUID();
@@ -28,7 +28,7 @@ namespace CyviRel.Web.Service.Structs
             }
         }
 
-        public Vault(CyviRelAPI.VaultOnServer vault)
+        public Vault(MFilesAPI.VaultOnServer vault)
         {
             Name = vault.Name;
             GUID = vault.GUID;
@@ -44,7 +44,7 @@ namespace CyviRel.Web.Service.Structs
             }
         }
 
-        public Vault(CyviRelAPI.VaultOnServer vaultDetails, MivaLia.LogicContext lc)
+        public Vault(MFilesAPI.VaultOnServer vaultDetails, MivaLia.LogicContext lc)
         {
             Name = vaultDetails.Name;
             GUID = vaultDetails.GUID;
@@ -63,20 +63,20 @@ namespace CyviRel.Web.Service.Structs
         {
         }
 
-        public static List<Vault> parseCollection(IEnumerable<CyviRelAPI.VaultOnServer> vaults, MivaLia.LogicContext logicContext)
+        public static List<Vault> parseCollection(IEnumerable<MFilesAPI.VaultOnServer> vaults, MivaLia.LogicContext logicContext)
         {
             List<Vault> result = new List<Vault>();
-            foreach (CyviRelAPI.VaultOnServer item in vaults)
+            foreach (MFilesAPI.VaultOnServer item in vaults)
             {
                 result.Add(new Vault(item, logicContext));
             }
             return result;
         }
 
-        public static List<Vault> parseCollection(CyviRelAPI.VaultsOnServer vaults)
+        public static List<Vault> parseCollection(MFilesAPI.VaultsOnServer vaults)
         {
             List<Vault> result = new List<Vault>();
-            foreach (CyviRelAPI.VaultOnServer item in vaults)
+            foreach (MFilesAPI.VaultOnServer item in vaults)
             {
                 result.Add(new Vault(item));
             }

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PRIVITOR.Utils;
-using CyviRelAPI;
+using MFilesAPI;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class VersionComment
@@ -15,7 +15,7 @@ namespace CyviRel.Web.Service.Structs
         public ObjVer ObjVer;
 
 
-        public VersionComment(CyviRelAPI.VersionComment comment)
+        public VersionComment(MFilesAPI.VersionComment comment)
         {
             LastModifiedBy = new PropertyValue(comment.LastModifiedBy);
             StatusChanged = new PropertyValue(comment.StatusChanged);
@@ -27,10 +27,10 @@ namespace CyviRel.Web.Service.Structs
         {
         }
 
-        public static VersionComment[] parseCollection(CyviRelAPI.VersionComments mfComments)
+        public static VersionComment[] parseCollection(MFilesAPI.VersionComments mfComments)
         {
             List<VersionComment> comments = new List<VersionComment>();
-            foreach (CyviRelAPI.VersionComment comment in mfComments)
+            foreach (MFilesAPI.VersionComment comment in mfComments)
             {
                 comments.Add(new VersionComment(comment));
             }

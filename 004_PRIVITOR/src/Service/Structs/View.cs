@@ -7,7 +7,7 @@ using PRIVITOR;
 using PRIVITOR.Utils;
 using Microsoft.Win32;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class View : IName
@@ -26,7 +26,7 @@ namespace CyviRel.Web.Service.Structs
 
         public const string VIEWINFO = "_ViewInfo";
 
-        public View(CyviRelAPI.View view)
+        public View(MFilesAPI.View view)
         {
             this.ID = view.ID;
             this.Name = view.Name == null ? string.Empty : view.Name;
@@ -36,7 +36,7 @@ namespace CyviRel.Web.Service.Structs
                 this.Parent = view.Parent;
                 this.ViewLocation = new ViewLocation(view.ViewLocation);
             }
-            this.ViewCollection = view.ViewType == CyviRelAPI.MFViewType.MFViewTypeDisplayOnlyCreatableViews;
+            this.ViewCollection = view.ViewType == MFilesAPI.MFViewType.MFViewTypeDisplayOnlyCreatableViews;
             this.Depth = view.Levels.Count;
         }
 
@@ -50,10 +50,10 @@ namespace CyviRel.Web.Service.Structs
         /// </summary>
         /// <param name="views"></param>
         /// <returns></returns>
-        public static View[] ParseCollection(CyviRelAPI.Views views)
+        public static View[] ParseCollection(MFilesAPI.Views views)
         {
             List<View> viewInfos = new List<View>();
-            foreach (CyviRelAPI.View view in views)
+            foreach (MFilesAPI.View view in views)
             {
                 viewInfos.Add(new View(view));
             }
@@ -70,10 +70,10 @@ namespace CyviRel.Web.Service.Structs
         /// </summary>
         /// <param name="views"></param>
         /// <returns></returns>
-        public static View[] ParseCollection(IEnumerable<CyviRelAPI.View> views)
+        public static View[] ParseCollection(IEnumerable<MFilesAPI.View> views)
         {
             List<View> viewInfos = new List<View>();
-            foreach (CyviRelAPI.View view in views)
+            foreach (MFilesAPI.View view in views)
             {
                 viewInfos.Add(new View(view));
             }
@@ -124,7 +124,7 @@ namespace CyviRel.Web.Service.Structs
         {
             string vaultGuid = context.Vault.GetGUID();
             int userID = context.Vault.CurrentLoggedInUserID;
-            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.CyviRelVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + VIEWINFO;
+            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.MFilesVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + VIEWINFO;
             RegKey viewInfoRegKey = RegistryHelper.OpenKey(RegistryHelper.HKEY_LOCAL_MACHINE, RegistryHelper.enumRegistryAccessFlags.eregaccessSystemNative, keyPath, RegistryHelper.RegSAM.Read);
             return viewInfoRegKey;
         }
@@ -133,7 +133,7 @@ namespace CyviRel.Web.Service.Structs
         {
             string vaultGuid = context.Vault.GetGUID();
             int userID = context.Vault.CurrentLoggedInUserID;
-            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.CyviRelVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + VIEWINFO;
+            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.MFilesVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + VIEWINFO;
             RegKey viewInfoRegKey = RegistryHelper.CreateKey(RegistryHelper.HKEY_LOCAL_MACHINE, RegistryHelper.enumRegistryAccessFlags.eregaccessSystemNative, keyPath, RegistryHelper.RegSAM.AllAccess);
             return viewInfoRegKey;
         }

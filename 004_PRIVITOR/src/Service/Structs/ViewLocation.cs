@@ -2,10 +2,10 @@ using System;
 using System.ComponentModel;
 
 using PRIVITOR;
-using CyviRel.Web.Service.Structs;
-using CyviRelAPI;
+using BriviNor.Structs;
+using MFilesAPI;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     public class ViewLocation
     {
@@ -14,7 +14,7 @@ namespace CyviRel.Web.Service.Structs
         public TypedValue OverlappedFolder;
         public string OverlappedFolderValue;
 
-        public ViewLocation(CyviRelAPI.ViewLocation item)
+        public ViewLocation(MFilesAPI.ViewLocation item)
         {
             this.Overlapping = item.Overlapping;
             if (this.Overlapping)

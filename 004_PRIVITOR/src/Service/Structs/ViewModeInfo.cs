@@ -1,9 +1,9 @@
 using System;
-using CyviRel.Web.Service.Structs;
+using BriviNor.Structs;
 using PRIVITOR.Utils;
 using Microsoft.Win32;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class ViewModeInfo
@@ -73,11 +73,11 @@ namespace CyviRel.Web.Service.Structs
         {
             string vaultGuid = context.Vault.GetGUID();
             int userID = context.Vault.CurrentLoggedInUserID;
-            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.CyviRelVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + viewSettingsID;
+            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.MFilesVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + viewSettingsID;
             RegKey viewInfoRegKey = RegistryHelper.OpenKey(RegistryHelper.HKEY_LOCAL_MACHINE, RegistryHelper.enumRegistryAccessFlags.eregaccessSystemNative, keyPath, RegistryHelper.RegSAM.Read);
             if (viewInfoRegKey == null)
             {
-                keyPath = @"SOFTWARE\Motive\CyviRel\" + context.CyviRelVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\default\" + viewSettingsID;
+                keyPath = @"SOFTWARE\Motive\CyviRel\" + context.MFilesVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\default\" + viewSettingsID;
                 viewInfoRegKey = RegistryHelper.OpenKey(RegistryHelper.HKEY_LOCAL_MACHINE, RegistryHelper.enumRegistryAccessFlags.eregaccessSystemNative, keyPath, RegistryHelper.RegSAM.Read);
             }
             return viewInfoRegKey;
@@ -87,7 +87,7 @@ namespace CyviRel.Web.Service.Structs
         {
             string vaultGuid = context.Vault.GetGUID();
             int userID = context.Vault.CurrentLoggedInUserID;
-            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.CyviRelVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + viewSettingsID;
+            string keyPath = @"SOFTWARE\Motive\CyviRel\" + context.MFilesVersion + @"\Server\GARTANO\Data\" + vaultGuid + @"\ViewSettings\" + userID + @"\" + viewSettingsID;
             RegKey viewInfoRegKey = RegistryHelper.CreateKey(RegistryHelper.HKEY_LOCAL_MACHINE, RegistryHelper.enumRegistryAccessFlags.eregaccessSystemNative, keyPath, RegistryHelper.RegSAM.AllAccess);
             return viewInfoRegKey;
         }

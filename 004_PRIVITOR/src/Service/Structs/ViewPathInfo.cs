@@ -1,4 +1,4 @@
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     public class ViewPathInfo
     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Collections.Specialized;
-using CyviRel.Web.Service;
+using BriviNor;
 
 namespace GARTANO
 {

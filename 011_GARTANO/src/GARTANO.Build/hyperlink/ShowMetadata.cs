@@ -2,9 +2,9 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Text;
-using CyviRel.Web.Service;
+using BriviNor;
 using PRIVITOR.Utils;
-using CyviRel.Web.Service.Structs;
+using BriviNor.Structs;
 using PRIVITOR.RestHandlers;
 
 namespace GARTANO

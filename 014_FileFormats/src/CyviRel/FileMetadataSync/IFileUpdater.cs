@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CyviRelAPI;
+using MFilesAPI;
 using CyviRel.Common.Settings;
 
 namespace CyviRel.FileMetadataSync.FileFormats

@@ -1,7 +1,7 @@
 using System.Resources;
 using Grpc.Core;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
-using CyviRel.VAF.Configuration;
+using MFiles.VAF.Configuration;
 using CyviRel.Extensibility.ExternalObjectTypes;
 using CyviRel.Extensibility.GroundLink;
 

@@ -7,7 +7,7 @@ using CyviRel.Extensibility;
 using CyviRel.Extensibility.Applications;
 using CyviRel.Extensibility.IntelligenceServices;
 using CyviRel.Extensibility.Terminologies;
-using CyviRelAPI;
+using MFilesAPI;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -17,8 +17,8 @@ using System.Threading.Tasks;
 using CyviRel.Common.Types;
 using CyviRel.Extensibility.AtomicIntelligenceProvider;
 using CyviRel.ExternalConnectorHost.TerminologyProviderHosting;
-using Vault = CyviRelAPI.Vault;
-using PropertyValues = CyviRelAPI.PropertyValues;
+using Vault = MFilesAPI.Vault;
+using PropertyValues = MFilesAPI.PropertyValues;
 using ObjVer = CyviRel.Common.Types.ObjVer;
 using PropertyDef = CyviRel.Common.Types.PropertyDef;
 using TypedValue = CyviRel.Common.Types.TypedValue;
@@ -87,7 +87,7 @@ namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting
 			}
 		}
 
-		public void CreateProvidersFromService(CyviRelAPI.Vault adminVault, RemoteRef<IService> service, VaultApplicationInfo appInfo)
+		public void CreateProvidersFromService(MFilesAPI.Vault adminVault, RemoteRef<IService> service, VaultApplicationInfo appInfo)
         {
 			var intelligenceService = service.Target as CyviRel.Extensibility.IntelligenceServices.IIntelligenceService;
 			if (intelligenceService == null)
@@ -158,7 +158,7 @@ namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting
 			}
 		}
         
-        public AutomaticMetadataResult GetAutomaticMetadataForFiles(Vault vault, CallInformation callinfo, AutomaticMetadataRequest request, CyviRelAPI.ObjVer existingObjectVersion, PropertyValues existingPropertyValues, StringCollection files)
+        public AutomaticMetadataResult GetAutomaticMetadataForFiles(Vault vault, CallInformation callinfo, AutomaticMetadataRequest request, MFilesAPI.ObjVer existingObjectVersion, PropertyValues existingPropertyValues, StringCollection files)
         {
 			using (ApplicationHost.ApplicationLock.Read())
 			{

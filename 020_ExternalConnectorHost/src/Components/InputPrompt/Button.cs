@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 using CyviRel.ExternalConnectorHost.UiDashboards.Components;
-using CyviRel.VAF.Configuration.Interfaces.Domain;
+using MFiles.VAF.Configuration.Interfaces.Domain;
 
 namespace CyviRel.ExternalConnectorHost.UiDashboards.Components.InputPrompt
 {

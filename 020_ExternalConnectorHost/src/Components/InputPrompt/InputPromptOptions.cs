@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 using CyviRel.ExternalConnectorHost.UiDashboards.Components;
-using CyviRel.VAF.Configuration.Interfaces.Domain;
+using MFiles.VAF.Configuration.Interfaces.Domain;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

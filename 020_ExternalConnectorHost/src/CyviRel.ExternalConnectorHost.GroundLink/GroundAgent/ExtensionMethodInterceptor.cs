@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MFiles.Extensibility.Applications;
+using CyviRel.Extensibility.Applications;
 using MFiles.VAF.Configuration;
 using MFiles.VAF.Configuration.Domain;
 using CyviRel.ExternalConnectorHost.UiDashboards.Components.InputPrompt;
@@ -14,7 +14,7 @@ using MFiles.VAF.Configuration.Interfaces.Domain;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Reflection;
-using MFiles.Extensibility.Common;
+using CyviRel.Extensibility.Common;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 {
@@ -25,7 +25,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
     {
         private readonly StagedConfigurationManager stagedConfManager;
         /// <summary>
-        /// Accessor for determining the <see cref="MFiles.Extensibility.Applications.IApplicationContext"/> associated with the local application.
+        /// Accessor for determining the <see cref="CyviRel.Extensibility.Applications.IApplicationContext"/> associated with the local application.
         /// </summary>
         public CyviRel.Extensibility.Applications.IApplicationContext LocalAppContext { get; }
         /// <summary>
@@ -61,7 +61,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
         /// Checks if the operation context user has rights to execute the extension method, and invokes the 
         /// method after that check. 
         /// </summary>
-        /// <param name="operationContext"><see cref="MFiles.Extensibility.Applications.IOperationContext"/> that has the vault where the operation is to be executed.</param>
+        /// <param name="operationContext"><see cref="CyviRel.Extensibility.Applications.IOperationContext"/> that has the vault where the operation is to be executed.</param>
         /// <param name="target">Extension method execution target, e.g. IService.</param>
         /// <param name="instance">The ID of the extension method instance.</param>
         /// <param name="method">The name of the method.</param>

@@ -1,10 +1,10 @@
-using MFiles.Extensibility.Applications;
+using CyviRel.Extensibility.Applications;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
-using MFiles.Extensibility.Common;
+using CyviRel.Extensibility.Common;
 using MFilesAPI;
 using System;
 using System.Linq;
-using MFiles.Extensibility.GroundLink;
+using CyviRel.Extensibility.GroundLink;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.Common;
 

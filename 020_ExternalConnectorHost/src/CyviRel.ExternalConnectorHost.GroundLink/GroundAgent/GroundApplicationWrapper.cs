@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MFiles.Extensibility.Applications;
+using CyviRel.Extensibility.Applications;
 using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent

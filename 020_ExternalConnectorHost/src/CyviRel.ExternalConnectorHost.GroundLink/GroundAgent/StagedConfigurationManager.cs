@@ -1,5 +1,5 @@
 using System;
-using MFiles.Extensibility.Applications;
+using CyviRel.Extensibility.Applications;
 using MFilesAPI;
 using MFiles.VAF.Configuration;
 using MFiles.VAF.Configuration.Domain;

@@ -1,6 +1,6 @@
 using CyviRel.Extensibility.Applications;
 using CyviRel.Extensibility.IntelligenceServices;
-using CyviRelAPI;
+using MFilesAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,9 +41,9 @@ namespace CyviRel.ExternalConnectorHost
         /// </summary>
         /// <param name="operationContext">The operation <see cref="IOperationContext"/>.</param>
         /// <param name="metadataSuggestions"><see cref="MetadataSuggestion"/>s to be resolved for.</param>
-        public CyviRelAPI.PropertyValues ResolvePropertyValues(IOperationContext operationContext, IEnumerable<MetadataSuggestion> metadataSuggestions)
+        public MFilesAPI.PropertyValues ResolvePropertyValues(IOperationContext operationContext, IEnumerable<MetadataSuggestion> metadataSuggestions)
         {
-            CyviRelAPI.PropertyValues propertyValues = new CyviRelAPI.PropertyValuesClass();
+            MFilesAPI.PropertyValues propertyValues = new MFilesAPI.PropertyValuesClass();
             foreach (var suggestion in metadataSuggestions)
             {
                 var mappedSuggestions = new List<MetadataSuggestionDeclaration>(this.ValueMappings.MetadataSuggestionMappings).FindAll(x => x.Term == suggestion.Type);
@@ -63,12 +63,12 @@ namespace CyviRel.ExternalConnectorHost
         }
 
         /// <summary>
-        /// Resolve CyviRelAPI.<see cref="CyviRelAPI.PropertyValue"/> from <param name="suggestion"/> and its provided <param name="declaration"/>.
+        /// Resolve MFilesAPI.<see cref="MFilesAPI.PropertyValue"/> from <param name="suggestion"/> and its provided <param name="declaration"/>.
         /// </summary>
         /// <param name="operationContext">The operation <see cref="IOperationContext"/>.</param>
         /// <param name="declaration">Mapping suggestion for <param name="suggestion"/>.</param>
         /// <param name="suggestion">Suggestion to mapped to <param name="declaration"/>.</param>
-        public CyviRelAPI.PropertyValue ResolvePropertyValueForTheMappedMetadataSuggestion(IOperationContext operationContext, MetadataSuggestionDeclaration declaration, MetadataSuggestion suggestion)
+        public MFilesAPI.PropertyValue ResolvePropertyValueForTheMappedMetadataSuggestion(IOperationContext operationContext, MetadataSuggestionDeclaration declaration, MetadataSuggestion suggestion)
         {
             CyviRel.Common.Types.PropertyValue? propertyValue = this.ConstructMappedPropertyValueForSuggestion(operationContext, declaration, suggestion);
             if (propertyValue is null)

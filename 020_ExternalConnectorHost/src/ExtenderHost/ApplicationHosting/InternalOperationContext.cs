@@ -1,4 +1,4 @@
-using CyviRelAPI;
+using MFilesAPI;
 using CyviRel.Common.Types;
 using System;
 

@@ -1,5 +1,5 @@
 using CyviRel.Extensibility.Applications;
-using CyviRelAPI;
+using MFilesAPI;
 using System;
 
 namespace CyviRel.ExternalConnectorHost.ApplicationHosting

@@ -1,6 +1,6 @@
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.Extensibility.Applications;
-using CyviRelAPI;
+using MFilesAPI;
 using System;
 using System.Runtime.Serialization;
 

@@ -21,7 +21,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 	using CyviRel.Extensibility.ExternalRepositories;
 	using CyviRel.Extensibility.ExternalRepositories.Exceptions;
 	using CyviRel.Extensibility.ObjectActions.Validation;
-	using CyviRelAPI;
+	using MFilesAPI;
 
 	class ConnectionCache
 	{

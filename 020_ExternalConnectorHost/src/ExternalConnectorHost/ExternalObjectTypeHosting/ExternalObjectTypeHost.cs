@@ -7,7 +7,7 @@ using CyviRel.Extensibility.ExternalObjectTypes;
 using System;
 using System.Collections.Generic;
 using System.Threading;
-using CYVIREL = CyviRelAPI;
+using CYVIREL = MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
 {
@@ -118,8 +118,8 @@ namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
         {
             this.stop.Cancel();
             var namedValueName = "M-Files.Configuration.ConnectorDomains";
-            var namedValues = permanentVault.NamedValueStorageOperations.GetNamedValues(CyviRelAPI.MFNamedValueType.MFConfigurationValue, namedValueName);
-            permanentVault.NamedValueStorageOperations.RemoveNamedValues(CyviRelAPI.MFNamedValueType.MFConfigurationValue, namedValueName, namedValues.Names);
+            var namedValues = permanentVault.NamedValueStorageOperations.GetNamedValues(MFilesAPI.MFNamedValueType.MFConfigurationValue, namedValueName);
+            permanentVault.NamedValueStorageOperations.RemoveNamedValues(MFilesAPI.MFNamedValueType.MFConfigurationValue, namedValueName, namedValues.Names);
         }
 
         /// <summary>

@@ -298,7 +298,7 @@ namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting
             if (instObjType == null || instObjType.HasOwnerType == false)
                 return true;
 
-            var objid = new CyviRelAPI.ObjID();
+            var objid = new MFilesAPI.ObjID();
             objid.Type = objId.Type;
             objid.ID = objId.ID;
 

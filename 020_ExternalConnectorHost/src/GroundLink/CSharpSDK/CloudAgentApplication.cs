@@ -6,7 +6,7 @@ using CyviRel.GroundLink.Interfaces;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.ExternalConnectorHost.GroundLink.Common;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
-using CyviRelAPI;
+using MFilesAPI;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -39,7 +39,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 		/// </summary>
 		public virtual IApplicationContext AppContext { get; protected set; } = null;
 
-		public CyviRelAPI.Vault PermanentVault => AppContext.PermanentVault;
+		public MFilesAPI.Vault PermanentVault => AppContext.PermanentVault;
 
 		private readonly ConcurrentDictionary<RemoteApplicationInfo, GroundApplication> remoteApps =
 			new ConcurrentDictionary<RemoteApplicationInfo, GroundApplication>();
@@ -53,7 +53,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 		private readonly object serviceRegistrationLock = new object();
 		private readonly object stateLock = new object();
 
-		private CyviRelAPI.LicenseStatus licenseStatus;
+		private MFilesAPI.LicenseStatus licenseStatus;
 		private bool isStopping = false;
 		private readonly List<IGroundLinkService> servicesToForget = new List<IGroundLinkService>();
 
@@ -472,7 +472,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 		private NamedValues GetCurrentServiceConfigurationEntries()
 		{
 			var type = MFNamedValueType.MFAdminConfiguration;
-			var ns = VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
+			var ns = MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
 
 			return this.PermanentVault.NamedValueStorageOperations.GetNamedValues(type, ns);
 		}
@@ -501,7 +501,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 			}
 
 			var type = MFNamedValueType.MFAdminConfiguration;
-			var ns = VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
+			var ns = MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
 
 			if (restoredEntries.Names.Count > 0)
 			{
@@ -528,10 +528,10 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 			IEnumerable<IGroundLinkService> services
 		)
 		{
-			var removedEntries = new CyviRelAPI.Strings();
+			var removedEntries = new MFilesAPI.Strings();
 
 			var type = MFNamedValueType.MFAdminConfiguration;
-			var ns = VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
+			var ns = MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
 
 			var entries = this.PermanentVault.NamedValueStorageOperations.GetNamedValues
 			(

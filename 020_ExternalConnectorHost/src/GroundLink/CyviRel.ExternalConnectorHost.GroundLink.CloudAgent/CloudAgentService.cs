@@ -8,7 +8,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 {
     public class CloudAgentService :
         IServiceConfigurationDomainNode,
-        CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationDomainNode,
+        MFiles.VAF.Configuration.AdminConfigurations.IConfigurationDomainNode,
         CyviRel.Extensibility.Applications.IService,
         CyviRel.Extensibility.Applications.IExtensionMethodTarget
     {
@@ -50,7 +50,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             this.vaultNodeFactory = vaultNodeFactory ?? new RemoteVaultConfigurationNodeFactory();
         }
 
-        public virtual void Initialize(CyviRelAPI.Vault vault, GroundLinkLogger logger = null)
+        public virtual void Initialize(MFilesAPI.Vault vault, GroundLinkLogger logger = null)
         {
             if (vault == null) throw new ArgumentNullException("vault");
 
@@ -64,7 +64,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             // Register admin configuration domain namespace.
             this.adminManager = this.adminManagerFactory.Create(
                 vault,
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains,
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains,
                 this.Guid
             );
             this.adminManager.AddRootNode(this);
@@ -75,14 +75,14 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
                 );
         }
 
-        public virtual void Reinitialize(CyviRelAPI.Vault vault)
+        public virtual void Reinitialize(MFilesAPI.Vault vault)
         {
             if (vault == null) throw new ArgumentNullException("vault");
 
             // Register admin configuration domain namespace again.
             this.adminManager = this.adminManagerFactory.Create(
                 vault,
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains,
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains,
                 this.Guid
             );
             this.adminManager.AddRootNode(this);
@@ -119,8 +119,8 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             // Vault service sub-domain definitions for admin app.
             if (!String.IsNullOrWhiteSpace(instance) &&
                 method == Enum.GetName(typeof(
-                    CyviRel.VAF.Configuration.AdminConfigurations.BuiltInDomainCommand
-                ), CyviRel.VAF.Configuration.AdminConfigurations.BuiltInDomainCommand.GetSettingsSchema)
+                    MFiles.VAF.Configuration.AdminConfigurations.BuiltInDomainCommand
+                ), MFiles.VAF.Configuration.AdminConfigurations.BuiltInDomainCommand.GetSettingsSchema)
                 )
                 return this.GenerateVaultSubDomainDefinitions(Guid.Parse(instance));
 
@@ -151,21 +151,21 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
         #region IConfigurationDomainNode
         public virtual string ServiceId => CloudAgentApplication.AppGuid.ToString("D");
 
-        public virtual CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities GetCapabilities()
+        public virtual MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities GetCapabilities()
         {
-            return CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.DomainCommands |
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.ClientConfFeatures |
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.UserSpecificConfiguration |
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.HasDashboards |
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.HasSubDomains |
-                CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.HasConfigValidations;
+            return MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.DomainCommands |
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.ClientConfFeatures |
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.UserSpecificConfiguration |
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.HasDashboards |
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.HasSubDomains |
+                MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.HasConfigValidations;
         }
 
-        public virtual IEnumerable<CyviRel.VAF.Configuration.AdminConfigurations.CustomDomainCommand> GetCommands(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+        public virtual IEnumerable<MFiles.VAF.Configuration.AdminConfigurations.CustomDomainCommand> GetCommands(
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
-            var commands = new List<CyviRel.VAF.Configuration.AdminConfigurations.CustomDomainCommand>();
+            var commands = new List<MFiles.VAF.Configuration.AdminConfigurations.CustomDomainCommand>();
             commands.Add(this.GetRefreshCommand());
             foreach (var vaultSvc in this.cloudAgentOps.GetStatusInfoForRemoteServices())
                 if (vaultSvc.IsForgettable)
@@ -174,38 +174,38 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
         }
 
         public virtual string GetConfiguration(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             return this.settingsHelper.LoadRedactedText(context);
         }
 
-        public virtual CyviRel.VAF.Configuration.JsonEditor.Schema GetConfigurationSchema(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+        public virtual MFiles.VAF.Configuration.JsonEditor.Schema GetConfigurationSchema(
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             return this.settingsHelper.GetSchema(context);
         }
 
         public virtual string GetDashboardContent(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             // Create status dashboard.
-            var dash = new CyviRel.VAF.Configuration.Domain.Dashboards.StatusDashboard();
+            var dash = new MFiles.VAF.Configuration.Domain.Dashboards.StatusDashboard();
             dash.UpdateCommand = this.GetRefreshCommand().ID;
             dash.RefreshInterval = 10;
 
             // Banner.
             var styles = "float: right;position: relative;background: url( './img/conf_groundlink.png' ) no-repeat;" +
                 "width: 128px;height: 128px;";
-            dash.Contents.Add(new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(
+            dash.Contents.Add(new MFiles.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(
                 "<div style=\"margin-top:1em;\"><div style=\"" + styles + "\"></div>" +
                 this.Escape(Strings.CloudAgent_Dashboard_TopText) + "</div>"
                 ));
 
             // Vault guid.
-            dash.Contents.Add(new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(
+            dash.Contents.Add(new MFiles.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(
                 "<table style=\"border:0px;color:#333;margin:12px 0px;font-size:12px;\">" +
                 "<tbody><tr><td style=\"padding-right:6px;\">" +
                 this.Escape(Strings.CloudAgent_Dashboard_VaultGuidColLabel) + "</td>" +
@@ -217,7 +217,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             var vaults = this.cloudAgentOps.GetRemoteVaults().ToArray();
             if (vaults.Length == 0)
             {
-                dash.AddContent(new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(
+                dash.AddContent(new MFiles.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(
                     "<div class=\"info-banner\">" +
                     this.Escape(Strings.CloudAgent_Dashboard_NoRemoteVaults) +
                     "</div>"
@@ -239,7 +239,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
         }
 
         public virtual string GetDescription(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             return Strings.GroundLink_Domain_Description;
@@ -249,51 +249,51 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
         public virtual string GetID() => this.ServiceId;
 
         public virtual string GetName(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             return Strings.GroundLink_Domain_Label;
         }
 
         public virtual int GetSortPriority(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             return 99;  // Towards the bottom.
         }
 
-        public virtual CyviRel.VAF.Configuration.Domain.DomainStatusSummary GetStatusSummary(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+        public virtual MFiles.VAF.Configuration.Domain.DomainStatusSummary GetStatusSummary(
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
-            var summary = new CyviRel.VAF.Configuration.Domain.DomainStatusSummary();
+            var summary = new MFiles.VAF.Configuration.Domain.DomainStatusSummary();
             if (!this.settings.Enabled)
             {
-                summary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Disabled;
+                summary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Disabled;
                 summary.Label = Strings.CloudAgent_Status_Disabled;
             }
             else if (!this.IsValid)
             {
-                summary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Error;
+                summary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Error;
                 summary.Label = Strings.CloudAgent_Status_Error;
                 summary.Description = Strings.CloudAgent_Error_InvalidConfiguration;
             }
             else if (this.CanRun && cloudAgentOps.IsServerListening())
             {
-                summary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Ok;
+                summary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Ok;
                 summary.Label = Strings.CloudAgent_Status_Active;
             }
             else
             {
-                summary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Error;
+                summary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Error;
                 summary.Label = Strings.CloudAgent_Status_Error;
                 summary.Description = cloudAgentOps.GetLastServerError()?.Message;
             }
             return summary;
         }
 
-        public virtual IEnumerable<CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationDomainNode> GetSubDomainNodes(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
+        public virtual IEnumerable<MFiles.VAF.Configuration.AdminConfigurations.IConfigurationDomainNode> GetSubDomainNodes(
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context
         )
         {
             var vaultNodes = new List<RemoteVaultConfigurationNode>();
@@ -306,9 +306,9 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
         }
 
         public virtual void SaveConfiguration(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context,
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context,
             string configuration,
-            CyviRel.VAF.Configuration.AdminConfigurations.ClientOperations clientOps
+            MFiles.VAF.Configuration.AdminConfigurations.ClientOperations clientOps
         )
         {
             var newSettings = this.settingsHelper.SaveRedactedText(context, configuration);
@@ -324,8 +324,8 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             clientOps.UpdateStatus(null);
         }
 
-        public virtual IEnumerable<CyviRel.VAF.Configuration.ValidationFinding> Validate(
-            CyviRel.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context,
+        public virtual IEnumerable<MFiles.VAF.Configuration.ValidationFinding> Validate(
+            MFiles.VAF.Configuration.AdminConfigurations.IConfigurationRequestContext context,
             string configuration = null
         )
         {
@@ -334,22 +334,22 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
         #endregion  // IConfigurationDomainNode
 
         #region Helpers
-        public CyviRel.VAF.Configuration.AdminConfigurations.CustomDomainCommand GetRefreshCommand()
+        public MFiles.VAF.Configuration.AdminConfigurations.CustomDomainCommand GetRefreshCommand()
         {
-            return new CyviRel.VAF.Configuration.AdminConfigurations.CustomDomainCommand
+            return new MFiles.VAF.Configuration.AdminConfigurations.CustomDomainCommand
             {
                 ID = "RefreshAll",
                 Execute = (context, op) =>
                 {
                     op.UpdateDomain(null);
-                    op.UpdateDashboard(null, null, CyviRel.VAF.Configuration.Domain.ClientDirective.DashboardUpdateMode.Replace);
+                    op.UpdateDashboard(null, null, MFiles.VAF.Configuration.Domain.ClientDirective.DashboardUpdateMode.Replace);
                 }
             };
         }
 
-        public CyviRel.VAF.Configuration.AdminConfigurations.CustomDomainCommand GetForgetServiceCommand(RemoteServiceStatusInfo service)
+        public MFiles.VAF.Configuration.AdminConfigurations.CustomDomainCommand GetForgetServiceCommand(RemoteServiceStatusInfo service)
         {
-            var cmd = new CyviRel.VAF.Configuration.AdminConfigurations.CustomDomainCommand
+            var cmd = new MFiles.VAF.Configuration.AdminConfigurations.CustomDomainCommand
             {
                 ID = String.Format("ForgetService_{0}", service.RemoteGuid),
                 DisplayName = Strings.GroundLink_ForgetService_Label,
@@ -371,7 +371,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 
                     // Update UI.
                     op.UpdateDomain(null);
-                    op.UpdateDashboard(null, null, CyviRel.VAF.Configuration.Domain.ClientDirective.DashboardUpdateMode.Replace);
+                    op.UpdateDashboard(null, null, MFiles.VAF.Configuration.Domain.ClientDirective.DashboardUpdateMode.Replace);
                 }
             };
             if (service.Connections.Count > 0)
@@ -383,24 +383,24 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             return cmd;
         }
 
-        public CyviRel.VAF.Configuration.Domain.Dashboards.DashboardList GetRemoteVaultServiceListing(
+        public MFiles.VAF.Configuration.Domain.Dashboards.DashboardList GetRemoteVaultServiceListing(
             string name,
             string treePath,
             IEnumerable<RemoteServiceStatusInfo> services
         )
         {
-            var dash = new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardList();
+            var dash = new MFiles.VAF.Configuration.Domain.Dashboards.DashboardList();
 
             dash.Title = name;
             dash.TreePath = treePath;
 
             foreach (var service in services)
             {
-                var svcDashboard = new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardListItem();
+                var svcDashboard = new MFiles.VAF.Configuration.Domain.Dashboards.DashboardListItem();
                 dash.Items.Add(svcDashboard);
 
                 svcDashboard.Title = service.Name;
-                svcDashboard.StatusSummary = new CyviRel.VAF.Configuration.Domain.DomainStatusSummary();
+                svcDashboard.StatusSummary = new MFiles.VAF.Configuration.Domain.DomainStatusSummary();
                 var duplicateIdShares = new List<string>();
                 var svcRepo = (this.cloudAgentOps as CloudAgentApplication)
                         ?.Services.FirstOrDefault(s =>
@@ -419,17 +419,17 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
                 if (!service.IsConnected)
                 {
                     svcDashboard.StatusSummary.Label = Strings.GroundLink_Status_Disconnected;
-                    svcDashboard.StatusSummary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Disabled;
+                    svcDashboard.StatusSummary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Disabled;
                 }
                 else
                 {
                     svcDashboard.StatusSummary.Label = Strings.GroundLink_Status_Connected;
-                    svcDashboard.StatusSummary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Ok;
+                    svcDashboard.StatusSummary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Ok;
                 }
                 if (duplicateIdShares.Count() > 0)
                 {
-                    svcDashboard.StatusSummary.Status = CyviRel.VAF.Configuration.Domain.DomainStatus.Error;
-                    svcDashboard.InnerContent = new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(xml =>
+                    svcDashboard.StatusSummary.Status = MFiles.VAF.Configuration.Domain.DomainStatus.Error;
+                    svcDashboard.InnerContent = new MFiles.VAF.Configuration.Domain.Dashboards.DashboardCustomContent(xml =>
                     {
                         var frag = xml.CreateDocumentFragment();
                         var para = xml.CreateElement("p");
@@ -448,10 +448,10 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
                 if (service.IsForgettable)
                 {
                     var forgetCmd = this.GetForgetServiceCommand(service);
-                    var cmd = new CyviRel.VAF.Configuration.Domain.Dashboards.DashboardDomainCommand
+                    var cmd = new MFiles.VAF.Configuration.Domain.Dashboards.DashboardDomainCommand
                     {
                         DomainCommandID = forgetCmd.ID,
-                        Style = CyviRel.VAF.Configuration.Domain.Dashboards.DashboardCommandStyle.Negative,
+                        Style = MFiles.VAF.Configuration.Domain.Dashboards.DashboardCommandStyle.Negative,
                         Title = forgetCmd.DisplayName
                     };
                     svcDashboard.Commands.Add(cmd);

@@ -1,4 +1,4 @@
-using CyviRel.VAF.Configuration;
+using MFiles.VAF.Configuration;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
 using System;
 using System.Runtime.Serialization;
@@ -31,7 +31,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 
         [DataMember]
         [JsonConfEditor( Label = "$$GroundLink_TraceOptions__Label", HelpText = "$$GroundLink_TraceOptions__HelpText")]
-        [Security(ChangeBy = VAF.Configuration.SecurityAttribute.UserLevel.Administrator)]
+        [Security(ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.Administrator)]
         public virtual GroundLinkTraceOptions TraceOptions { get; set; } = new GroundLinkTraceOptions();
 
         public virtual CloudAgentSettings Clone()

@@ -1,4 +1,4 @@
-using MFiles.Extensibility.Applications;
+using CyviRel.Extensibility.Applications;
 using MFiles.VAF.Configuration;
 
 using MFilesAPI;

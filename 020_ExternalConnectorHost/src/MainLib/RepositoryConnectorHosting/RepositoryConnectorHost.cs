@@ -156,7 +156,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
         /// <param name="nativeConverter">Native object converter.</param>
         /// <param name="domainMap">Domain map instance for keeping track of extension domains.</param>
         /// <param name="factoryServices">Repository connector factory service collection.</param> 
-        public void Start(CyviRelAPI.Vault adminVault, INativeConverter nativeConverter, IRemoteDomainMap domainMap, IEnumerable<Tuple<VaultApplicationInfo, RemoteRef<IService>>> factoryServices)
+        public void Start(MFilesAPI.Vault adminVault, INativeConverter nativeConverter, IRemoteDomainMap domainMap, IEnumerable<Tuple<VaultApplicationInfo, RemoteRef<IService>>> factoryServices)
         {
             if (null != this.stop)
             {
@@ -258,14 +258,14 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
         /// Stops the repository connector host.
         /// </summary>
         /// <param name="permanentVault">The server-side vault object for a permanent logged in user.</param>
-        public void Stop(CyviRelAPI.Vault permanentVault)
+        public void Stop(MFilesAPI.Vault permanentVault)
         {
             // Signal everything to cancel.
             this.stop.Cancel();
 
             var configFilesNamedValueName = "M-Files.Configuration.ConnectorDomains";
-            var value = permanentVault.NamedValueStorageOperations.GetNamedValues(CyviRelAPI.MFNamedValueType.MFSystemAdminConfiguration, configFilesNamedValueName);
-            permanentVault.NamedValueStorageOperations.RemoveNamedValues(CyviRelAPI.MFNamedValueType.MFSystemAdminConfiguration, configFilesNamedValueName, value.Names);
+            var value = permanentVault.NamedValueStorageOperations.GetNamedValues(MFilesAPI.MFNamedValueType.MFSystemAdminConfiguration, configFilesNamedValueName);
+            permanentVault.NamedValueStorageOperations.RemoveNamedValues(MFilesAPI.MFNamedValueType.MFSystemAdminConfiguration, configFilesNamedValueName, value.Names);
         }
 
 
@@ -2593,7 +2593,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
         /// <param name="adminVault">The vault to use for browsing M-Files applications.</param>
         /// <param name="serviceHandle">The service instance to query.</param>
         /// <param name="appContext">The context of the application that is the "owner" of the instance.</param>
-        public void CreateConnectionsFromService(CyviRelAPI.Vault adminVault, RemoteRef<IService> serviceHandle, IApplicationContext appContext)
+        public void CreateConnectionsFromService(MFilesAPI.Vault adminVault, RemoteRef<IService> serviceHandle, IApplicationContext appContext)
         {
             this.connections.CreateConnectionsFromService(adminVault, serviceHandle, appContext);
         }

@@ -157,8 +157,8 @@ namespace CyviRel.ExternalConnectorHost
         IReadOnlyDictionary<int, ObjectTypeBasic> ObjectTypes { get; }
 
         void ClearMetadataStructureCaches();
-        CyviRelAPI.Vault Vault { get; }
-        CyviRelAPI.UserAccount GetUserAccount(int id);
+        MFilesAPI.Vault Vault { get; }
+        MFilesAPI.UserAccount GetUserAccount(int id);
         void RemoveObjects(CallInformation callinfo, IEnumerable<ObjID> objects);
 
         void GetLicenseDetails(
@@ -192,8 +192,8 @@ namespace CyviRel.ExternalConnectorHost
         );
 
         // Converts types beteen API and Common typees
-        TypedValue ConvertTypedValueFromApiToCommon(CyviRelAPI.TypedValue tv);
-        CyviRelAPI.PropertyValue ConvertPropertyValueFromCommonToApi(PropertyValue pv);
+        TypedValue ConvertTypedValueFromApiToCommon(MFilesAPI.TypedValue tv);
+        MFilesAPI.PropertyValue ConvertPropertyValueFromCommonToApi(PropertyValue pv);
 
         void AssociateUser(
             CallInformation callinfo,

@@ -6,7 +6,7 @@ using CyviRel.ExternalConnectorHost;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
 using CyviRel.ExternalConnectorHost.TranslationLayers;
 using CyviRel.Extensibility.ExternalRepositories;
-using MFInt = CyviRelAPI;
+using MFInt = MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CyviRelAPI;
+using MFilesAPI;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [Serializable]
     public class Workflow
@@ -12,7 +12,7 @@ namespace CyviRel.Web.Service.Structs
         public String Name;
         public Int32 ObjectClass;
 
-        public Workflow(CyviRelAPI.Workflow wf)
+        public Workflow(MFilesAPI.Workflow wf)
         {
             this.ID = wf.ID;
             this.Name = wf.Name;
@@ -31,7 +31,7 @@ namespace CyviRel.Web.Service.Structs
         public static Structs.Workflow[] ParseCollection(Workflows states)
         {
             List<Workflow> collection = new List<Workflow>();
-            foreach (CyviRelAPI.Workflow wf in states)
+            foreach (MFilesAPI.Workflow wf in states)
             {
                 collection.Add(new Workflow(wf));
             }

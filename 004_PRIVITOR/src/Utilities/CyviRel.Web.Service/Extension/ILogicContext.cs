@@ -1,7 +1,7 @@
-using CyviRel.Web.Service.Structs.Input;
-using CyviRelAPI;
+using BriviNor.Structs.Input;
+using MFilesAPI;
 
-namespace CyviRel.Web.Service.Extension
+namespace BriviNor.Extension
 {
 	public interface ILogicContext
 	{
@@ -9,7 +9,7 @@ namespace CyviRel.Web.Service.Extension
 
 		Authentication AuthenticationToken { get; }
 
-		CyviRelServerApplication CyviRelApplication { get; }
+		MFilesServerApplication MFilesApplication { get; }
 
 		Vault Vault { get; }
 	}

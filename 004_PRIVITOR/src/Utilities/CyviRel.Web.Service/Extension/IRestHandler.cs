@@ -1,6 +1,6 @@
 using System.Web;
 
-namespace CyviRel.Web.Service.Extension
+namespace BriviNor.Extension
 {
 	public interface IRestHandler
 	{

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace CyviRel.VaultSettingsManager
 {
-    public class FeatureAttribute : System.Attribute, CyviRel.VAF.Configuration.ISchemaMemberControlAttribute
+    public class FeatureAttribute : System.Attribute, MFiles.VAF.Configuration.ISchemaMemberControlAttribute
     {
         /// <summary>
         /// The feature property name on the MFiles.Common.FlaggedFeatures.Server class

@@ -7,7 +7,7 @@ namespace CyviRel.VaultSettingsManager
     /// <summary>
     /// An attribute that generates a schema member only if a related product feature is licensed.
     /// </summary>
-    public class LicenseAttribute : System.Attribute, CyviRel.VAF.Configuration.ISchemaMemberControlAttribute
+    public class LicenseAttribute : System.Attribute, MFiles.VAF.Configuration.ISchemaMemberControlAttribute
     {
         /// <summary>
         /// The product feature required to show the schema member
@@ -28,7 +28,7 @@ namespace CyviRel.VaultSettingsManager
     /// <summary>
     /// An attribute that generates a schema member only if a product feature is not licensed.
     /// </summary>
-    public class NoLicenseAttribute : System.Attribute, CyviRel.VAF.Configuration.ISchemaMemberControlAttribute
+    public class NoLicenseAttribute : System.Attribute, MFiles.VAF.Configuration.ISchemaMemberControlAttribute
     {
         /// <summary>
         /// The product feature that must not be licensed to generate the schema member

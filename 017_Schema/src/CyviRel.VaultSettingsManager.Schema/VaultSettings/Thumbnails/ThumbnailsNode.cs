@@ -3,9 +3,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Thumbnails
     using Newtonsoft.Json;
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using VAF.Configuration;
+    using MFiles.VAF.Configuration;
     using CyviRel.VaultSettingsManager.Resources;
-    using VAF.Configuration.JsonMapping;
+    using MFiles.VAF.Configuration.JsonMapping;
     using CyviRel.VaultSettingsManager.Schema.Contexts;
 
 

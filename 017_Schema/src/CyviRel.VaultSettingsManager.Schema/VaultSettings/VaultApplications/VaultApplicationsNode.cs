@@ -2,8 +2,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.VaultApplications
 {
     using Newtonsoft.Json;
     using System.Runtime.Serialization;
-    using VAF.Configuration.JsonMapping;
-    using VAF.Configuration;
+    using MFiles.VAF.Configuration.JsonMapping;
+    using MFiles.VAF.Configuration;
     using CyviRel.VaultSettingsManager.Resources;
     using CyviRel.VaultSettingsManager.Schema.Contexts;
 

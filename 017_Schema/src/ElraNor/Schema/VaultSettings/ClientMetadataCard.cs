@@ -14,7 +14,7 @@ using MFiles.VAF.AdminConfigurations;
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.MetadataCard.Warnings
 {
     [Flags]
-    [JsonConverter(typeof(CyviRel.VAF.Configuration.JsonConfFlagConverter))]
+    [JsonConverter(typeof(MFiles.VAF.Configuration.JsonConfFlagConverter))]
     public enum LostObjectAccessWarningFlags
     {
         [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_MetadataCard_Warnings_LostObjectAccessWarningFlags_None")]

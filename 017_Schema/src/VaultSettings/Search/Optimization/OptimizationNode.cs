@@ -15,7 +15,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Optimization
             , IsRequired = true
         )]
         [JsonMapping("ServerJson", "$.MFServer.Metadata.ObjectTypes[*].ObjTypeID")]
-        public VAF.Configuration.MFIdentifier ObjectType { get; set; }
+        public MFiles.VAF.Configuration.MFIdentifier ObjectType { get; set; }
 
         [DataMember(Name = "boostNameIndex", EmitDefaultValue = false, Order = 2)]
         [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Search_Optimization_BoostNameIndex"

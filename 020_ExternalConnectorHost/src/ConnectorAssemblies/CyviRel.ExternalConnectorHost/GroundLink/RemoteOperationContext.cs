@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CyviRelAPI;
+using MFilesAPI;
 using Convert = System.Convert;
 namespace CyviRel.ExternalConnectorHost.GroundLink
 {
@@ -24,7 +24,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
             {
                 if (this.vault == null && this.SessionId != null)
                 {
-                    CyviRelAPI.CyviRelServerApplication application = new CyviRelAPI.CyviRelServerApplicationClass();
+                    MFilesAPI.MFilesServerApplication application = new MFilesAPI.MFilesServerApplicationClass();
                     this.vault = application.ConnectWithExistingVaultSession(
                         this.SessionId,
                         Connection.ProtocolSequence, 
@@ -50,10 +50,10 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
             LicenseStatus { get; set; }
         [Serializable]
         public class LicenseStatusData
-            : CyviRelAPI.LicenseStatus 
-            , CyviRelAPI.ILicenseStatus
+            : MFilesAPI.LicenseStatus 
+            , MFilesAPI.ILicenseStatus
         {
-            public LicenseStatusData(CyviRelAPI.LicenseStatus licenseStatus)
+            public LicenseStatusData(MFilesAPI.LicenseStatus licenseStatus)
             {
                 this.EvaluationMode =
                     licenseStatus.EvaluationMode;
@@ -86,7 +86,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
             }
         }
 
-        public void SetServerLicenseStatus(CyviRelAPI.LicenseStatus licenseStatus)
+        public void SetServerLicenseStatus(MFilesAPI.LicenseStatus licenseStatus)
         {
             if (licenseStatus == null)
                 this.LicenseStatus = null;
@@ -94,7 +94,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
                 this.LicenseStatus = new LicenseStatusData(licenseStatus);
         }
 
-        public CyviRelAPI.LicenseStatus GetServerLicenseStatus()
+        public MFilesAPI.LicenseStatus GetServerLicenseStatus()
         {
             return this.LicenseStatus;
         }
@@ -107,7 +107,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
         public RemoteOperationContext(
             string sessionId,
             CyviRel.GroundLink.CyviRelConnectionSettings connection,
-            CyviRelAPI.LicenseStatus licenseStatus = null
+            MFilesAPI.LicenseStatus licenseStatus = null
             )
         {
             this.SessionId = sessionId == null ? null : Convert.FromBase64String(sessionId);

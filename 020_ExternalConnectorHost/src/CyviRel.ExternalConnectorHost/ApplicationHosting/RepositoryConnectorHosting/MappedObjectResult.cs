@@ -1,5 +1,5 @@
-using MFExtConnector = MFiles.Extensibility;
-using MFExtConnectorExtRepo = MFiles.Extensibility.ExternalRepositories;
+using MFExtConnector = CyviRel.Extensibility;
+using MFExtConnectorExtRepo = CyviRel.Extensibility.ExternalRepositories;
 using MFCommonTypes = CyviRel.Common.Types;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 

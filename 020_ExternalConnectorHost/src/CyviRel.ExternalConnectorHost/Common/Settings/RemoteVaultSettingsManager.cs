@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CyviRelAPI;
+using MFilesAPI;
 
 #nullable enable
 

@@ -4,8 +4,8 @@ using CyviRel.Extensibility;
 using CyviRel.Extensibility.Applications;
 using CyviRel.Extensibility.ExternalObjectTypes;
 using CyviRel.Extensibility.ExternalRepositories;
-using CyviRel.VAF.Configuration.AdminConfigurations;
-using CyviRel.VAF.Configuration.JsonEditor;
+using MFiles.VAF.Configuration.AdminConfigurations;
+using MFiles.VAF.Configuration.JsonEditor;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -13,9 +13,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Security;
 using System.Threading.Tasks;
-using CyviRel.VAF.Configuration.Domain.Dashboards;
-using CyviRel.VAF.Configuration.Domain;
-using CyviRelAPI;
+using MFiles.VAF.Configuration.Domain.Dashboards;
+using MFiles.VAF.Configuration.Domain;
+using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 {
@@ -35,7 +35,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 		GroundAgentSettings settings;
 
 		IApplicationContext appContext;
-		public CyviRelAPI.Vault PermanentVault => appContext.PermanentVault;
+		public MFilesAPI.Vault PermanentVault => appContext.PermanentVault;
 
 		public GroundAgentApplication()
 			: this( null )
@@ -55,7 +55,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 
 			this.adminManager = new ImlAdminConfigurationManager(
 				this.PermanentVault,
-				global::CyviRel.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains,
+				global::MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains,
 				AppGuid );
 			adminManager.AddRootNode( this );
 

@@ -1,5 +1,5 @@
-using CyviRel.VAF.Configuration;
-using CyviRel.VAF.Configuration.SecurityAttribute;
+using MFiles.VAF.Configuration;
+using MFiles.VAF.Configuration.SecurityAttribute;
 
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Interop = CyviRelAPI;
+using Interop = MFilesAPI;
 using OSS = CyviRel.Extensibility;
 using CyviRel.Extensibility.ExternalRepositories;
 using CyviRel.Extensibility.ExternalRepositories.OnDemandTrees;

@@ -7,7 +7,7 @@ using CyviRel.Extensibility.Common;
 using CyviRel.Extensibility.ExternalObjectTypes;
 using CyviRel.Extensibility.ExternalRepositories;
 using CyviRel.Extensibility.GroundLink;
-using CyviRelAPI;
+using MFilesAPI;
 using CyviRel.GroundLink;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -165,7 +165,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent {
                     Logger.Warn(string.Format(Strings.GroundLink_InvalidAppLicenseRemote, licenseStatus, remoteLicenseDetails));
                 }
 
-                var namedValues = PermanentVault.NamedValueStorageOperations.GetNamedValues(MFNamedValueType.MFNamedValueTypeNoInheritance, CyviRel.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains);
+                var namedValues = PermanentVault.NamedValueStorageOperations.GetNamedValues(MFNamedValueType.MFNamedValueTypeNoInheritance, MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains);
 
                 var result = new Dictionary<RemoteServiceInfo, IService>();
                 foreach (var s in RemoteApp.Services) {
@@ -381,7 +381,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent {
         }
 
         private void ClearServiceAdminRegistrations() {
-            var namespaceName = CyviRel.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
+            var namespaceName = MFiles.VAF.Configuration.Domain.ConfigurationDomain.DefaultNamespaces.ConnectorDomains;
             var type = MFNamedValueType.MFNamedValueTypeNoInheritance;
             var namedValues = PermanentVault.NamedValueStorageOperations.GetNamedValues(type, namespaceName);
             var names = new StringsClass();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using CyviRelAPI;
+using MFilesAPI;
 using CyviRel.GroundLink;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent

@@ -6,13 +6,13 @@ using System.Security;
 using CyviRel.ExternalConnectorHost.GroundLink.Configuration;
 using CyviRel.ExternalConnectorHost.UIDashboards;
 using CyviRel.GroundLink;
-using CyviRel.VAF.Configuration;
-using CyviRel.VAF.Configuration.AdminConfigurations;
-using CyviRel.VAF.Configuration.Domain;
-using CyviRel.VAF.Configuration.Domain.Dashboards;
-using CyviRel.VAF.Configuration.Domain.ClientDirective;
-using CyviRel.VAF.Configuration.Interfaces.Domain;
-using CyviRel.VAF.Configuration.JsonEditor;
+using MFiles.VAF.Configuration;
+using MFiles.VAF.Configuration.AdminConfigurations;
+using MFiles.VAF.Configuration.Domain;
+using MFiles.VAF.Configuration.Domain.Dashboards;
+using MFiles.VAF.Configuration.Domain.ClientDirective;
+using MFiles.VAF.Configuration.Interfaces.Domain;
+using MFiles.VAF.Configuration.JsonEditor;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 {

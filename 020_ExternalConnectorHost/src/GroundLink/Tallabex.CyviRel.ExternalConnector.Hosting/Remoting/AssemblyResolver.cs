@@ -11,8 +11,8 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
         // Assemblies to load from memory
         static readonly string[] assembliesToLoad =
         {
-            "MFiles.ExternalConnectorHost",
-            "MFiles.Extensibility",
+            "CyviRel.ExternalConnectorHost",
+            "CyviRel.Extensibility",
             "MFiles.VAF.Configuration",
         };
 

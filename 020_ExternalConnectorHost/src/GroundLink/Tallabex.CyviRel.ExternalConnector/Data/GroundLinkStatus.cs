@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 using CyviRel.ExternalConnectorHost.GroundLink.GroundAgent;
-using MFiles.Extensibility.Applications;
+using CyviRel.Extensibility.Applications;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink
 {

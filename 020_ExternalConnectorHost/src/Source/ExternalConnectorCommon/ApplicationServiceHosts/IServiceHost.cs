@@ -1,5 +1,5 @@
 using System;
-using CyviRelAPI;
+using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.ApplicationServiceHosts
 {

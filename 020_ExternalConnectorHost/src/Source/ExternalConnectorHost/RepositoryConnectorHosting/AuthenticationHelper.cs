@@ -10,7 +10,7 @@ using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Exceptions;
 using CyviRel.Extensibility.Hosting.ExternalRepositories;
 using CyviRel.Extensibility.Authentication;
 using CyviRel.GroundLink.Interfaces;
-using CyviRelAPI;
+using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {

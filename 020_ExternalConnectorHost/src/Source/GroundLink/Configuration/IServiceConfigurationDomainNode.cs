@@ -1,4 +1,4 @@
-using CyviRel.VAF.Configuration.AdminConfigurations;
+using MFiles.VAF.Configuration.AdminConfigurations;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.Configuration
 {

@@ -1,7 +1,7 @@
-using CyviRelAPI;
-using CyviRel.Web.Service.Structs.Input;
+using MFilesAPI;
+using BriviNor.Structs.Input;
 
-namespace CyviRel.Web.Service.Structs
+namespace BriviNor.Structs
 {
     [System.Flags]
     public enum GroupingInfo

@@ -1,9 +1,9 @@
-using CyviRel.Web.Service.Structs.Input;
-using CyviRelAPI;
+using BriviNor.Structs.Input;
+using MFilesAPI;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 
-namespace CyviRel.Web.Service.Context.Connection
+namespace BriviNor.Context.Connection
 {
     public interface IConnection
     {
@@ -13,7 +13,7 @@ namespace CyviRel.Web.Service.Context.Connection
         Vault GetVault(string guid);
         Vault GetActiveVault(string guid);
         ConcurrentDictionary<string, Vault> GetAllActiveVaults();
-        CyviRelServerApplication Application { get; }
+        MFilesServerApplication Application { get; }
 
         IEnumerable<VaultOnServer> Vaults { get; }
         Vault Vault { get; }

@@ -1,5 +1,5 @@
 using System;
-using CyviRelAPI;
+using MFilesAPI;
 using GARTANO.ReportAuthentication;
 using PRIVITOR.Utils;
 using MivaLia;

@@ -4,10 +4,10 @@ using System.Runtime.InteropServices;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using CyviRel.Web.Service;
-using CyviRelAPI;
-using CyviRel.Web.Service.Context;
-using CyviRel.Web.Service.Context.Connection;
+using BriviNor;
+using MFilesAPI;
+using BriviNor.Context;
+using BriviNor.Context.Connection;
 using PRIVITOR;
 using PRIVITOR.Utils;
 using GARTANO.ReportAuthentication;
@@ -337,7 +337,7 @@ namespace GARTANO
 			{
 				if (LogicContext.IsLoggedOnToApplication)
 				{
-					LogicContext.CyviRelApplication.Disconnect();
+					LogicContext.MFilesApplication.Disconnect();
 				}
 				LogicContext.LoadDefaultSessionSettings();
 			}

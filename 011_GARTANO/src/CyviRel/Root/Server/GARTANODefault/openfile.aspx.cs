@@ -4,11 +4,11 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using CyviRelAPI;
+using MFilesAPI;
 using System.IO;
-using CyviRel.Web.Service;
-using CyviRel.Web.Service.Context;
-using CyviRel.Web.Service.Context.Connection;
+using BriviNor;
+using BriviNor.Context;
+using BriviNor.Context.Connection;
 using PRIVITOR.Utils;
 using PRIVITOR;
 using PRIVITOR.RestFilters;
@@ -399,7 +399,7 @@ namespace GARTANO
 
 			catch (COMException comEx)
 			{
-				if (ErrorHelper.ExtractCyviRelErrorCode(comEx.Message) == 11)
+				if (ErrorHelper.ExtractMFilesErrorCode(comEx.Message) == 11)
 				{
 					Application["lastError"] = comEx;
 					WebAccessException.ThrowFromCOMException(comEx);

@@ -6,8 +6,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using CyviRelAPI;
-using CyviRel.Web.Service;
+using MFilesAPI;
+using BriviNor;
 using MivaLia;
 using GARTANO.ReportAuthentication;
 using PRIVITOR;
@@ -82,7 +82,7 @@ namespace GARTANO
 
 			try
 			{
-				var application = new CyviRelServerApplicationClass();
+				var application = new MFilesServerApplicationClass();
 				application.Connect(MFAuthType.MFAuthTypeLoggedOnWindowsUser,
 					System.Type.Missing, System.Type.Missing, System.Type.Missing,
 					LogicContext.Options.ProtocolSequence,

@@ -1,8 +1,8 @@
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.UserGroups.ActiveDirectoryImporting
 {
     using CyviRel.VaultSettingsManager.Resources;
-    using CyviRel.VAF.Configuration;
-    using CyviRel.VAF.Configuration.JsonMapping;
+    using MFiles.VAF.Configuration;
+    using MFiles.VAF.Configuration.JsonMapping;
     using CyviRel.VaultSettingsManager.Schema.Contexts;
     using Newtonsoft.Json;
     using System;

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
-using CyviRel.VAF.Configuration;
-using CyviRel.VAF.Configuration.Validation;
+using MFiles.VAF.Configuration;
+using MFiles.VAF.Configuration.Validation;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting
 {

@@ -1,8 +1,8 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using CyviRel.VAF.Configuration.AdminConfigurations;
-using CyviRel.VAF.Configuration.Domain;
-using CyviRel.VAF.Configuration.Interfaces.Domain;
+using MFiles.VAF.Configuration.AdminConfigurations;
+using MFiles.VAF.Configuration.Domain;
+using MFiles.VAF.Configuration.Interfaces.Domain;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,16 +11,16 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.Configuration
 {
 	public class ImlConfigurationRequestContext : IConfigurationRequestContext
 	{
-		public CyviRelAPI.Vault Vault { get; private set; }
+		public MFilesAPI.Vault Vault { get; private set; }
 
 		[System.Diagnostics.CodeAnalysis.SuppressMessage("Naming",
 			"Jubjubnest_NamePropertiesWithPascalCase",
 			Justification = "Interface property, we can't choose the name.")]
 		public int CurrentUserID => this.Vault.CurrentLoggedInUserID;
 
-		public CyviRelAPI.SessionInfo CurrentUserSessionInfo => null;
+		public MFilesAPI.SessionInfo CurrentUserSessionInfo => null;
 
-		public ImlConfigurationRequestContext(CyviRelAPI.Vault vault)
+		public ImlConfigurationRequestContext(MFilesAPI.Vault vault)
 		{
 			this.Vault = vault;
 		}
@@ -31,7 +31,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.Configuration
 		public const string DomainPathKey = "domainPath";
 		public Guid ApplicationGuid { get; private set; }
 
-		public ImlAdminConfigurationManager(CyviRelAPI.Vault vault, string registrationNamespace, Guid applicationGuid)
+		public ImlAdminConfigurationManager(MFilesAPI.Vault vault, string registrationNamespace, Guid applicationGuid)
 			: base(vault, registrationNamespace)
 		{
 			this.ApplicationGuid = applicationGuid;
@@ -80,7 +80,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.Configuration
 					if (idPath.Count == 0)
 						return nodeLoc;
 
-					if (!nodeLoc.Node.IsCapable(CyviRel.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.SUBNODES))
+					if (!nodeLoc.Node.IsCapable(MFiles.VAF.Configuration.Domain.ConfigurationDomain.Capabilities.SUBNODES))
 						break;
 
 					// get the next level of children and recurse

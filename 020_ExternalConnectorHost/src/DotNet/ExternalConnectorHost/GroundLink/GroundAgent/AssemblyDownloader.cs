@@ -13,7 +13,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 	public class AssemblyDownloader
 	{
 		public IApplicationContext LocalAppContext { get; private set; }
-		public CyviRelAPI.Vault PermanentVault { get { return this.LocalAppContext.PermanentVault; } }
+		public MFilesAPI.Vault PermanentVault { get { return this.LocalAppContext.PermanentVault; } }
 		public GroundLinkLogger Logger { get; private set; }
 
 		public AssemblyDownloader(IApplicationContext localAppContext, GroundLinkLogger logger = null)

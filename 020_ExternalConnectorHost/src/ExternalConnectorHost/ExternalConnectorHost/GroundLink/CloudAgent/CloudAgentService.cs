@@ -4,8 +4,8 @@ using System.Resources;
 using System.Runtime.Serialization;
 using Grpc.Core;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
-using CyviRel.VAF.Configuration;
-using CyviRelAPI;
+using MFiles.VAF.Configuration;
+using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 {

@@ -1,6 +1,6 @@
 #region namespaces
 
-using CyviRel.VAF.Configuration;
+using MFiles.VAF.Configuration;
 
 using Newtonsoft.Json;
 using System.Resources;

@@ -5,7 +5,7 @@ using System.Resources;
 using System.Threading;
 using Grpc.Core;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
-using CyviRel.VAF.Configuration;
+using MFiles.VAF.Configuration;
 using CyviRel.Extensibility.ExternalObjectTypes;
 using CyviRel.Extensibility.GroundLink;
 using CyviRel.Extensibility.Applications;

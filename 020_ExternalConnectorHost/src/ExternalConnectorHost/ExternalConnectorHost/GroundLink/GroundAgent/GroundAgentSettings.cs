@@ -1,12 +1,12 @@
 using System;
 using System.Diagnostics;
-using CyviRel.VAF.Configuration;
+using MFiles.VAF.Configuration;
 using CyviRel.Extensibility;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
-using CyviRelAPI;
+using MFilesAPI;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using CyviRel.VAF;
+using MFiles.VAF;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.Caching;
 
 using CyviRel.Common.Types;
-using MFiles.Extensibility.IntelligenceServices;
+using CyviRel.Extensibility.IntelligenceServices;
 
 namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting.MetadataResultCache
 {

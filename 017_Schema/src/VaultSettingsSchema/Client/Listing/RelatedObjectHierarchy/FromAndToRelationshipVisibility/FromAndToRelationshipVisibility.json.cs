@@ -60,38 +60,38 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             public bool? CanShow { get; set; }
             
             [DataMember(Name = "mainObjectType" , Order = 5, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFObjType(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_MainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.MainObjectType")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> MainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "parentOfMainObjectType" , Order = 6, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFObjType(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_ParentOfMainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.ParentOfMainObjectType")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> ParentOfMainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "propertyDef" , Order = 7, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFPropertyDef(AllowEmpty = true, Datatypes = new MFilesAPI.MFDataType[]{ MFilesAPI.MFDataType.MFDatatypeLookup , MFilesAPI.MFDataType.MFDatatypeMultiSelectLookup })]
+            [MFiles.VAF.Configuration.MFPropertyDef(AllowEmpty = true, Datatypes = new MFilesAPI.MFDataType[]{ MFilesAPI.MFDataType.MFDatatypeLookup , MFilesAPI.MFDataType.MFDatatypeMultiSelectLookup })]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_PropertyDef")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.PropertyDef")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> PropertyDef { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "relatedObjectType" , Order = 4, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFObjType(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_RelatedObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.RelatedObjectType")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> RelatedObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "view" , Order = 3, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFView(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFView(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_View")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.View")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> View { get; private set; } = new List<MFIdentifier>();
             
             
@@ -101,7 +101,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectRules.CanShowRelationshipAsRelatedObject.<ruleName>.ArrayElementGuid")]
             
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.JsonMapping.Mapper.ArrayElementGuidMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.Mapper.ArrayElementGuidMapper), "RegistryJson")]
             public String ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
             
         }

@@ -39,24 +39,24 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             public bool? CanShow { get; set; }
             
             [DataMember(Name = "mainObjectType" , Order = 4, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFObjType(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_HierarchicalTreeVisibility_MainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelatedObjectsForMainObject.<ruleName>.MainObjectType")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> MainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "parentOfMainObjectType" , Order = 5, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFObjType(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_HierarchicalTreeVisibility_ParentOfMainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelatedObjectsForMainObject.<ruleName>.ParentOfMainObjectType")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> ParentOfMainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "view" , Order = 3, EmitDefaultValue = false)]
-            [CyviRel.VAF.Configuration.MFView(AllowEmpty = true)]
+            [MFiles.VAF.Configuration.MFView(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_HierarchicalTreeVisibility_View")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelatedObjectsForMainObject.<ruleName>.View")]
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> View { get; private set; } = new List<MFIdentifier>();
             
             
@@ -66,7 +66,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectRules.CanShowRelatedObjectsForMainObject.<ruleName>.ArrayElementGuid")]
             
-            [JsonValueMapper(typeof(CyviRel.VAF.Configuration.JsonMapping.Mapper.ArrayElementGuidMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.Mapper.ArrayElementGuidMapper), "RegistryJson")]
             public String ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
             
         }

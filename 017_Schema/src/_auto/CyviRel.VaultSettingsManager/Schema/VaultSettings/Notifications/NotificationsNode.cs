@@ -19,7 +19,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Notifications
 				ResourceIdPrefix = "Notifications_AllowCustomNotifications",
 				DefaultValue = true
 			)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping
 			(
 				"ServerJson",
 				"$.MFServer.AllowCustomNotifications"
@@ -53,7 +53,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Notifications
 				DefaultValue = 20000,
 				ResourceIdPrefix = "Notifications_MaxMatchesFilterEventsToCreate"
 			)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping
 			(
 				"ServerJson",
 				"$.MFServer.NotificationGenerator.MaxMatchesFilterEventsToCreate"
@@ -73,7 +73,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Notifications
 				DefaultValue = 100000,
 				ResourceIdPrefix = "Notifications_MaxResultsForMatchesFilterEvents"
 			)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping
 			(
 				"ServerJson",
 				"$.MFServer.NotificationGenerator.MaxResultsForMatchesFilterEvents"
@@ -93,7 +93,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Notifications
 				DefaultValue = false,
 				ResourceIdPrefix = "Notifications_NewAssignmentSenderFromSettings"
 			)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping
 			(
 				"ServerJson",
 				"$.MFServer.NotificationGenerator.NewAssignmentSenderFromSettings"
@@ -115,7 +115,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Notifications
 				ResourceIdPrefix = "Notifications_UseReplyToWithNewAssignments"
 			)]
 		[Feature("us9958_AllowReplyTo")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping
 			(
 				"ServerJson",
 				"$.MFServer.NotificationGenerator.UseReplyToWithNewAssignments"

@@ -12,8 +12,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security
 	{
 		
 		[DataMember(Name = "allowLoginNameChangeWith21CfrPart11Compliance", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_AllowLoginNameChangeWith21CfrPart11Compliance", DefaultValue = false, ShowWhen = ".parent._children{.key == 'allowLoginNameChangeWith21CfrPart11Compliance' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.AllowLoginNameChangeWith21CFRPart11Compliance")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_AllowLoginNameChangeWith21CfrPart11Compliance", DefaultValue = false, ShowWhen = ".parent._children{.key == 'allowLoginNameChangeWith21CfrPart11Compliance' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.AllowLoginNameChangeWith21CFRPart11Compliance")]
 		public System.Nullable<bool> AllowLoginNameChangeWith21CfrPart11Compliance
 		{
 			get;
@@ -21,8 +21,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security
 		}
 		
 		[DataMember(Name = "electronicSignatures", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ElectronicSignatures")]
-		[CyviRel.VAF.Configuration.Security( ChangeBy = CyviRel.VAF.Configuration.SecurityAttribute.UserLevel.VaultSettings)]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ElectronicSignatures")]
+		[MFiles.VAF.Configuration.Security( ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.VaultSettings)]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ElectronicSignatures.ElectronicSignaturesNode ElectronicSignatures
 		{
 			get;
@@ -30,8 +30,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security
 		}
 		
 		[DataMember(Name = "externalKeyVaults", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults")]
-		[CyviRel.VAF.Configuration.Security( ChangeBy = CyviRel.VAF.Configuration.SecurityAttribute.UserLevel.VaultSettings)]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults")]
+		[MFiles.VAF.Configuration.Security( ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.VaultSettings)]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKeyVaults.ExternalKeyVaultsNode ExternalKeyVaults
 		{
 			get;
@@ -39,8 +39,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security
 		}
 		
 		[DataMember(Name = "mfadminSensitiveInfo", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_MfadminSensitiveInfo")]
-		[CyviRel.VAF.Configuration.Security( ChangeBy = CyviRel.VAF.Configuration.SecurityAttribute.UserLevel.VaultSettings)]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_MfadminSensitiveInfo")]
+		[MFiles.VAF.Configuration.Security( ChangeBy = MFiles.VAF.Configuration.SecurityAttribute.UserLevel.VaultSettings)]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.MfadminSensitiveInfo.MfadminSensitiveInfoNode MfadminSensitiveInfo
 		{
 			get;

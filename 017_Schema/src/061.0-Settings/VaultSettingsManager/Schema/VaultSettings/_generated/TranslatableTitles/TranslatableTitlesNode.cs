@@ -11,13 +11,13 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.TranslatableTitles
 	{
 		
 		[DataMember(Name = "objectTypes", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "TranslatableTitles_TranslatedObjectTypes", ChildName="$$$__ChildLabel")]
-		[CyviRel.VAF.Configuration.MFObjType( AllowEmpty = true)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedObjectTypes")]
-		public System.Collections.Generic.List<CyviRel.VAF.Configuration.MFIdentifier> TranslatableObjectTypes { get; private set; }
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "TranslatableTitles_TranslatedObjectTypes", ChildName="$$$__ChildLabel")]
+		[MFiles.VAF.Configuration.MFObjType( AllowEmpty = true)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedObjectTypes")]
+		public System.Collections.Generic.List<MFiles.VAF.Configuration.MFIdentifier> TranslatableObjectTypes { get; private set; }
 		
 		[DataMember(Name = "translatedTitleProperties", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "TranslatableTitles_TranslatedTitleProperties", ChildName="$$$__ChildLabel")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "TranslatableTitles_TranslatedTitleProperties", ChildName="$$$__ChildLabel")]
 		public System.Collections.Generic.List<CyviRel.VaultSettingsManager.Schema.VaultSettings.TranslatableTitles.TranslatedTitleProperty.TranslatedTitlePropertyNode> TranslatedTitleProperties { get; private set; }
 	}
 }

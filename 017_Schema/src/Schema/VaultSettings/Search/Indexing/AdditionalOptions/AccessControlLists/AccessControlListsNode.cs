@@ -27,7 +27,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxNumOfAclComponents", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxNumOfACLComponents")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxNumOfACLComponents")]
 		public int? MaxNumOfAclComponents { get; set; }
 
 		[
@@ -40,7 +40,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "ignoreDeny", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].IgnoreDeny")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].IgnoreDeny")]
 		public bool? IgnoreDeny { get; set; }
 		
 		[
@@ -52,7 +52,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "flattenAcls", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].FlattenACLs")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].FlattenACLs")]
 		public bool? FlattenAcls { get; set; }
 		
 		[
@@ -69,7 +69,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 				Order = 99
 			)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseFlattenedACLsInSearch")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseFlattenedACLsInSearch")]
 		public bool? UseFlattenedAclsInSearch { get; set; }
 
 		[
@@ -86,7 +86,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 				Order = 99
 			)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UserGroupsToKeep")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UserGroupsToKeep")]
 		public List<MFIdentifier> UserGroupsToKeep { get; set; } = new List<MFIdentifier>();
 	}
 }

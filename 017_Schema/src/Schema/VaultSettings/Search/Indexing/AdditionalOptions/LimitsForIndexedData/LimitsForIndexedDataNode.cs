@@ -21,7 +21,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxFieldLengthKb", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxFieldLengthKB")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxFieldLengthKB")]
 		public int? MaxFieldLengthKb { get; set; }
 
 		[
@@ -34,7 +34,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "samplingFieldLengthKb", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].SamplingFieldLengthKB")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].SamplingFieldLengthKB")]
 		public int? SamplingFieldLengthKb { get; set; }
 
 		[
@@ -48,7 +48,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxFileCount", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxFileCount")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxFileCount")]
 		public int? MaxFileCount { get; set; }
 
 		[
@@ -62,7 +62,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxSubFileCount", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxSubFileCount")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxSubFileCount")]
 		public int? MaxSubFileCount { get; set; }
 
 		[
@@ -76,7 +76,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxTotalSubFileLengthKb", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxTotalSubFileLengthKB")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxTotalSubFileLengthKB")]
 		public int? MaxTotalSubFileLengthKb { get; set; }
 
 		[
@@ -93,7 +93,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 				Order = 99
 			)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxTotalFileDataLengthKB")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxTotalFileDataLengthKB")]
 		public int? MaxTotalFileDataLengthKb { get; set; }
 
 		[
@@ -111,7 +111,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 				Order = 99
 			)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxPropertyValueLengthInCharacters")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxPropertyValueLengthInCharacters")]
 		public int? MaxPropertyValueLengthInCharacters { get; set; }
 	}
 }

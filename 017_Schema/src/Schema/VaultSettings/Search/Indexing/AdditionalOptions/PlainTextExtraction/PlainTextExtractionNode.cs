@@ -17,7 +17,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "useCfs", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseCFS")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseCFS")]
 		public bool UseCfs { get; set; }
 		
 		[
@@ -30,7 +30,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "cfsHost", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].CFSHost")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].CFSHost")]
 		public string CfsHost { get; set; }
 
 		[
@@ -45,7 +45,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "cfsPort", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].CFSPort")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].CFSPort")]
 		public int? CfsPort { get; set; }
 
 		[
@@ -58,7 +58,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "importOriginalEncodingForAnsi", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].ImportOriginalEncodingForANSI")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].ImportOriginalEncodingForANSI")]
 		public string ImportOriginalEncodingForAnsi { get; set; }
 		[
 			JsonConfIntegerEditor(
@@ -71,7 +71,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "cfsBatchTimeoutInSeconds", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].CFSBatchTimeoutInSeconds")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].CFSBatchTimeoutInSeconds")]
 		public int? CfsBatchTimeoutInSeconds { get; set; }
 
 		[
@@ -89,7 +89,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 				Order = 99
 			)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].FiledataIndexingCFSOutputMonitoringDelayCount")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].FiledataIndexingCFSOutputMonitoringDelayCount")]
 		public int? FiledataIndexingCfsOutputMonitoringDelayCount { get; set; }
 
 		[
@@ -102,7 +102,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "ingestionQueueName", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].IngestionQueueName")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].IngestionQueueName")]
 		public string IngestionQueueName { get; set; }
 	}
 }

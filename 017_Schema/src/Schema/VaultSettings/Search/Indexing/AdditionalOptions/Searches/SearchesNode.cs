@@ -20,7 +20,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "queryTimeoutMs", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].QueryTimeoutMS")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].QueryTimeoutMS")]
 		public int? QueryTimeoutMs { get; set; }
 
 		[
@@ -34,7 +34,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxValuesPerFacet", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxValuesPerFacet")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxValuesPerFacet")]
 		public int? MaxValuesPerFacet { get; set; }
 
 		[
@@ -47,7 +47,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "useTotalResults", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseTotalResults")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseTotalResults")]
 		public bool? UseTotalResults { get; set; }
 
 		[
@@ -60,7 +60,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "useCombinedRelevanceSort", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseCombinedRelevanceSort")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseCombinedRelevanceSort")]
 		public bool? UseCombinedRelevanceSort { get; set; }
 
 		[
@@ -73,7 +73,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "legacyAnalysisModeForPhrases", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].LegacyAnalysisModeForPhrases")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].LegacyAnalysisModeForPhrases")]
 		public bool? LegacyAnalysisModeForPhrases { get; set; }
 
 		[
@@ -86,7 +86,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "PhrasifyTermsContainingHyphensAndWildcards", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].PhrasifyTermsContainingHyphensAndWildcards")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].PhrasifyTermsContainingHyphensAndWildcards")]
 		public bool? PhrasifyTermsContainingHyphensAndWildcards { get; set; }
 
 		[
@@ -99,7 +99,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "forceOnlySpecificObjectTypesSearchedSeparately", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].ForceOnlySpecificObjectTypesSearchedSeparately")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].ForceOnlySpecificObjectTypesSearchedSeparately")]
 		public bool? ForceOnlySpecificObjectTypesSearchedSeparately { get; set; }
 
 		[
@@ -112,7 +112,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "lookOtherObjectTypesAfterPrimaryObjectTypes", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].LookOtherObjectTypesAfterPrimaryObjectTypes")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].LookOtherObjectTypesAfterPrimaryObjectTypes")]
 		public bool? LookOtherObjectTypesAfterPrimaryObjectTypes { get; set; }
 
 		[
@@ -125,7 +125,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "useSynonymSearch", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseSynonymSearch")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].UseSynonymSearch")]
 		public bool? UseSynonymSearch { get; set; }
 
 		[
@@ -139,7 +139,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxThreadCountQueryAllObjectTypes", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxThreadCountQueryAllOTs")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxThreadCountQueryAllOTs")]
 		public int? MaxThreadCountQueryAllObjectTypes { get; set; }
 
 		[
@@ -153,7 +153,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "maxResultsWithMixedPureDbConditions", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxResultsWithMixedPureDBConditions")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MaxResultsWithMixedPureDBConditions")]
 		public int? MaxResultsWithMixedPureDbConditions { get; set; }
 
 		[
@@ -167,7 +167,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "multiplierForMaxResults", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MultiplierForMaxResults")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].MultiplierForMaxResults")]
 		public int? MultiplierForMaxResults { get; set; }
 
 		[
@@ -181,7 +181,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 			),
 			DataMember(Name = "surplusForMaxResults", EmitDefaultValue = false, Order = 99)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].SurplusForMaxResults")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].SurplusForMaxResults")]
 		public int? SurplusForMaxResults { get; set; }
 
 		[
@@ -198,7 +198,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Addi
 				Order = 99
 			)
 		]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].ObjectTypesSearchedSeparately")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("IndexJson", "$.Indices[*].ObjectTypesSearchedSeparately")]
 		public List<MFIdentifier> ObjectTypesSearchedSeparately { get; set; } = new List<MFIdentifier>();
 	}
 }

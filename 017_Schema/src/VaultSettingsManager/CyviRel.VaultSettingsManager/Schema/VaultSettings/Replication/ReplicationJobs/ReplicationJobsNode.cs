@@ -9,26 +9,26 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Replication.Replicat
     /// Replication job ID
     /// </summary>
     [DataContract]
-    [CyviRel.VAF.Configuration.JsonConfEditor(NameMember = "jobId")]
+    [MFiles.VAF.Configuration.JsonConfEditor(NameMember = "jobId")]
     public class ReplicationJobsNode
     {
         /// <summary>
         /// Replication job ID
         /// </summary>
         [DataMember(Name = "jobId", EmitDefaultValue = false, Order = 1)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Replication_ReplicationJobs_JobId",
             IsRequired = true)]
-        [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].JobID", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].JobID", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public string JobId { get; set; }
 
         /// <summary>
         /// Defines metadata merging options for the job if simple metadata merging is enabled (<see cref="SimpleMetadataMergeEnabled"/>)).
         /// </summary>
         [DataMember(Name = "metadataMergeSettings", EmitDefaultValue = false, Order = 99)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Replication_ReplicationJobs_MetadataMergeSettings",
@@ -39,21 +39,21 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Replication.Replicat
         /// Simple metadata merge enabled
         /// </summary>
         [DataMember(Name = "simpleMetadataMergeEnabled", EmitDefaultValue = false, Order = 99)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Replication_ReplicationJobs_SimpleMetadataMergeEnabled", 
             DefaultValue = false)]
-        [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].SimpleMetadataMergeEnabled", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].SimpleMetadataMergeEnabled", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public bool? SimpleMetadataMergeEnabled { get; set; }
 
         /// <summary>
         /// GUID uniquely identifying a set of values within the list.
         /// </summary>
         [DataMember(Name = "arrayElementGuid", EmitDefaultValue = false, Order = 99)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
-        [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].ArrayElementGuid", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
-        [JsonValueMapper(typeof(CyviRel.VAF.Configuration.JsonMapping.ArrayElementGuidMapper), "ServerJson")]
+        [MFiles.VAF.Configuration.JsonConfEditor(TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
+        [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].ArrayElementGuid", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.ArrayElementGuidMapper), "ServerJson")]
         public string ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
     }
 }

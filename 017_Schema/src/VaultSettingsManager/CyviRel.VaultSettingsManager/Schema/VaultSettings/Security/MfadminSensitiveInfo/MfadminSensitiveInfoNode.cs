@@ -14,12 +14,12 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.MfadminSens
         /// Hide
         /// </summary>
         [DataMember(Name = "hide", EmitDefaultValue = false, Order = 99)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Security_MfadminSensitiveInfo_Hide", 
             DefaultValue = false)]
-        [JsonMapping("ServerJson", "$.MFAdmin.SensitiveInfo.Hide", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFAdmin.SensitiveInfo.Hide", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public bool Hide { get; set; }
     }
 }

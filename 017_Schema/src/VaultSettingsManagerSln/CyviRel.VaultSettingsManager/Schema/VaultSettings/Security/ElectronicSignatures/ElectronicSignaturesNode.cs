@@ -14,12 +14,12 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ElectronicS
         /// Length of the electronic signature session in seconds
         /// </summary>
         [DataMember(Name = "maxElectronicSignatureSessionLengthInSeconds", EmitDefaultValue = false, Order = 99)]
-        [CyviRel.VAF.Configuration.JsonConfIntegerEditor(
+        [MFiles.VAF.Configuration.JsonConfIntegerEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Security_ElectronicSignatures_MaxElectronicSignatureSessionLengthInSeconds", 
             DefaultValue = 120)]
-        [JsonMapping("ServerJson", "$.MFServer.Options.MaxElectronicSignatureSessionLengthInSeconds", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.Options.MaxElectronicSignatureSessionLengthInSeconds", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public int? MaxElectronicSignatureSessionLengthInSeconds { get; set; }
     }
 }

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
 {
     [DataContract]
-    [CyviRel.VAF.Configuration.JsonConfEditor
+    [MFiles.VAF.Configuration.JsonConfEditor
         (
             Commentable = true
         )]
@@ -32,7 +32,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 IsRequired = true,
                 ResourceIdPrefix="Search_Facets_SourceType"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].type"
@@ -90,7 +90,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     @".parent{ ._children {.key == 'ordinal' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) } }",
         ResourceIdPrefix = "Search_Facets_Ordinal"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].ordinal"
@@ -110,7 +110,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 Label = "$$$__Label",
                 ShowWhen = @".parent{ ._children {.key == 'id' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) } }", ResourceIdPrefix = "Search_Facets_Id"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].id"
@@ -132,7 +132,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 ShowWhen = @".parent{ ._children {.key == 'alias' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) } }",
                 ResourceIdPrefix = "Search_Facets_Alias"
         )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].alias"
@@ -168,7 +168,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     , MFDataType.MFDatatypeFILETIME
                 }
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].propertyDefPV"
@@ -223,12 +223,12 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 Label = "$$$__Label",
                 ResourceIdPrefix = "Search_Facets_PropertyDefPD"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].propertyDefPD"
             )]
-        [CyviRel.VAF.Configuration.Validation.RequireWhen(true, typeof(RequirePropertyDefPd))]
+        [MFiles.VAF.Configuration.Validation.RequireWhen(true, typeof(RequirePropertyDefPd))]
         public MFIdentifier PropertyDefPd { get; set; }
         public class RequirePropertyDefPd
             : IConditionalRequirement
@@ -267,7 +267,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 Label = "$$$__Label",
                 ResourceIdPrefix = "Search_Facets_ObjectType"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].objectType"
@@ -311,7 +311,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 Label = "$$$__Label",
                 ResourceIdPrefix = "Search_Facets_ValueList"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].valueList"
@@ -358,7 +358,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 DefaultValue = FacetTransformation.none
             )]
         [JsonValueMapper(typeof(EnumNameToNameMapper), "FacetJson")]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].transformation"
@@ -404,7 +404,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     + "' || .value == '" + nameof(FacetTransformation.year) + "' ) }"  )]
         [RequireWhen(false, typeof(RequireRangeType))]
         [JsonValueMapper(typeof(FacetRangeTypeMapper), "FacetJson")]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].rangeType"
@@ -442,16 +442,16 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
             predefined_date_past
         }
         public class FacetRangeTypeMapper
-            : CyviRel.VAF.Configuration.JsonMapping.IJsonValueMapper, CyviRel.VAF.Configuration.JsonMapping.IJsonValueConverter
+            : MFiles.VAF.Configuration.JsonMapping.IJsonValueMapper, MFiles.VAF.Configuration.JsonMapping.IJsonValueConverter
         {
-            public bool CanMap(CyviRel.VAF.Configuration.JsonMapping.DataMemberInfo dm, CyviRel.VAF.Configuration.JsonMapping.JsonMappingAttribute mapAttr)
+            public bool CanMap(MFiles.VAF.Configuration.JsonMapping.DataMemberInfo dm, MFiles.VAF.Configuration.JsonMapping.JsonMappingAttribute mapAttr)
             {
                 if (dm.UnderlyingType.IsEnum)
                     return true;
 
                 return false;
             }
-            public CyviRel.VAF.Configuration.JsonMapping.JsonValueMapping CreateMapping(CyviRel.VAF.Configuration.JsonMapping.DataMemberInfo dm, CyviRel.VAF.Configuration.JsonMapping.JsonMappingAttribute mapAttr, CyviRel.VAF.Configuration.JsonMapping.JsonValueMapping mapping)
+            public MFiles.VAF.Configuration.JsonMapping.JsonValueMapping CreateMapping(MFiles.VAF.Configuration.JsonMapping.DataMemberInfo dm, MFiles.VAF.Configuration.JsonMapping.JsonMappingAttribute mapAttr, MFiles.VAF.Configuration.JsonMapping.JsonValueMapping mapping)
             {
                 mapping.Converter = this;
                 return mapping;
@@ -471,10 +471,10 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     {
                         newValue = "predefined:date:past";
                     }
-                    new CyviRel.VAF.Configuration.JsonMapping.JObjectHelper().ReplaceValue(targetValue, new Newtonsoft.Json.Linq.JValue(newValue));
+                    new MFiles.VAF.Configuration.JsonMapping.JObjectHelper().ReplaceValue(targetValue, new Newtonsoft.Json.Linq.JValue(newValue));
                 }
             }
-            public CyviRel.VAF.Configuration.JsonMapping.IJsonValueConverter Invert()
+            public MFiles.VAF.Configuration.JsonMapping.IJsonValueConverter Invert()
             {
                 return this;
             }
@@ -527,7 +527,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     @"  ._children{.key == 'rangeType' && .value == '" + nameof(FacetRangeType.predefined_date_past) + @"'  } ||" +
                     @"  ( !._children{.key == 'transformation' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) } ) }"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].rangeValues"
@@ -569,7 +569,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 DefaultValue = true,
                 ResourceIdPrefix = "Search_Facets_ShowMore"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].showModre"
@@ -594,7 +594,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     @".parent._children {.key == 'sortField' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }",
                 DefaultValue = FacetSortField.count
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].sortField"
@@ -623,7 +623,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                     @".parent._children {.key == 'sortMode' && ( .value || .value === '' || .value === false || .value === 0 || .value.length === 0 ) }",
                 ResourceIdPrefix = "Search_Facets_SortMode"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].sortMore"
@@ -666,7 +666,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 DefaultValue = true,
                 ResourceIdPrefix = "Search_Facets_ExcludePseudoIDs"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].exclude.pseudoIDs"
@@ -692,7 +692,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
                 @"._children{.key == 'type' && .value == '" + nameof(FacetSourceType.PD)+@"' } }",
                 ResourceIdPrefix = "Search_Facets_ExcludeValueIDs"
             )]
-        [CyviRel.VAF.Configuration.JsonMapping.JsonMapping
+        [MFiles.VAF.Configuration.JsonMapping.JsonMapping
             (
                 "FacetJson"
                 , "$.facetSources[*].exclude.ids"

@@ -13,9 +13,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
 	{
 		
 		[DataMember(Name = "externalKeyVaultForNewEncryptionKeys", EmitDefaultValue = false, Order = 1)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", TypeEditor="options", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_ExternalKeyVaultForNewEncryptionKeys")]
-		[CyviRel.VAF.Configuration.DynamicList.DynamicListSubscriber( ListName = "KeyVaults")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.ExternalKeyVaultForNewEncryptionKeys")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", TypeEditor="options", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_ExternalKeyVaultForNewEncryptionKeys")]
+		[MFiles.VAF.Configuration.DynamicList.DynamicListSubscriber( ListName = "KeyVaults")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.ExternalKeyVaultForNewEncryptionKeys")]
 		public string ExternalKeyVaultForNewEncryptionKeys
 		{
 			get;
@@ -23,8 +23,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
 		}
 		
 		[DataMember(Name = "updateKeyCacheTimeInMinutes", EmitDefaultValue = false, Order = 3)]
-		[CyviRel.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_UpdateKeyCacheTimeInMinutes", DefaultValue = 5)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.UpdateKeyCacheTimeInMinutes")]
+		[MFiles.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_UpdateKeyCacheTimeInMinutes", DefaultValue = 5)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.UpdateKeyCacheTimeInMinutes")]
 		public System.Nullable<int> UpdateKeyCacheTimeInMinutes
 		{
 			get;
@@ -32,8 +32,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
 		}
 		
 		[DataMember(Name = "maximumKeyCacheTimeInMinutes", EmitDefaultValue = false, Order = 4)]
-		[CyviRel.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_MaximumKeyCacheTimeInMinutes", DefaultValue = 60)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.MaximumKeyCacheTimeInMinutes")]
+		[MFiles.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_MaximumKeyCacheTimeInMinutes", DefaultValue = 60)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.MaximumKeyCacheTimeInMinutes")]
 		public System.Nullable<int> MaximumKeyCacheTimeInMinutes
 		{
 			get;
@@ -41,7 +41,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
 		}
 		
 		[DataMember(Name = "keyVaults", EmitDefaultValue = false, Order = 2)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", ChildName="$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", ChildName="$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults")]
 		public System.Collections.Generic.List<CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKeyVaults.KeyVaults.KeyVaultsNode> KeyVaults { get; private set; } = new List<KeyVaults.KeyVaultsNode>();
 	}
 }

@@ -7,13 +7,13 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.TranslatableTitles.T
 	
 	
 	[DataContract()]
-	[CyviRel.VAF.Configuration.JsonConfEditorAttribute(NameMember = "languageCode")]
+	[MFiles.VAF.Configuration.JsonConfEditorAttribute(NameMember = "languageCode")]
 	public class TranslatedTitlePropertyNode
 	{
 		
 		[DataMember(Name = "languageCode", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", ResourceIdPrefix = "TranslatableTitles_TranslatedTitleProperties_LanguageCode")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].languageCode")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", ResourceIdPrefix = "TranslatableTitles_TranslatedTitleProperties_LanguageCode")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].languageCode")]
 		public string LanguageCode
 		{
 			get;
@@ -21,19 +21,19 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.TranslatableTitles.T
 		}
 		
 		[DataMember(Name = "propertyDef", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", ResourceIdPrefix = "TranslatableTitles_TranslatedTitleProperties_Title_property")]
-		[CyviRel.VAF.Configuration.MFPropertyDef( AllowEmpty = false, Datatypes = new MFilesAPI.MFDataType[] { MFilesAPI.MFDataType.MFDatatypeText })]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].propertyDef")]
-		public CyviRel.VAF.Configuration.MFIdentifier PropertyDef
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", ResourceIdPrefix = "TranslatableTitles_TranslatedTitleProperties_Title_property")]
+		[MFiles.VAF.Configuration.MFPropertyDef( AllowEmpty = false, Datatypes = new MFilesAPI.MFDataType[] { MFilesAPI.MFDataType.MFDatatypeText })]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].propertyDef")]
+		public MFiles.VAF.Configuration.MFIdentifier PropertyDef
 		{
 			get;
 			set;
 		}
 		
 		[DataMember(Name = "arrayElementGuid", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute( TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
-		[CyviRel.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.ArrayElementGuidMapper), "ServerJson")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].ArrayElementGuid")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute( TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
+		[MFiles.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.ArrayElementGuidMapper), "ServerJson")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].ArrayElementGuid")]
 		public string ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
 	}
 }

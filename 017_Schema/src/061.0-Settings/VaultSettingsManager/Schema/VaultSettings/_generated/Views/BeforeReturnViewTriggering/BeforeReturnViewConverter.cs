@@ -13,7 +13,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnVi
 	/// <summary>
 	/// Converter for BeforeReturnViewTriggeringNode class.
 	/// </summary>
-	public class BeforeReturnViewConverter : CyviRel.VAF.Configuration.JsonMapping.IJsonValueConverter
+	public class BeforeReturnViewConverter : MFiles.VAF.Configuration.JsonMapping.IJsonValueConverter
 	{
 		public MFilesAPI.Vault Vault { get; private set; }
 		

@@ -13,7 +13,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnVi
 	/// Reverse-converter for BeforeReturnViewTriggeringNode class.
 	/// </summary>
 	/// <remarks>Converter from server JSON structure into AFTER JSON structure.</remarks>
-	public class BeforeReturnViewReverseConverter : CyviRel.VAF.Configuration.JsonMapping.IJsonValueConverter
+	public class BeforeReturnViewReverseConverter : MFiles.VAF.Configuration.JsonMapping.IJsonValueConverter
 	{
 		public MFilesAPI.Vault Vault { get; private set; }
 		

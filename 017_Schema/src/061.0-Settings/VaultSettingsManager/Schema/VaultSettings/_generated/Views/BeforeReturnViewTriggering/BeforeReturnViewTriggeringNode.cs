@@ -9,12 +9,12 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnVi
 	
 	
 	[DataContract()]
-	[CyviRel.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnViewTriggering.BeforeReturnViewMapper))]
+	[MFiles.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnViewTriggering.BeforeReturnViewMapper))]
 	public class BeforeReturnViewTriggeringNode
 	{
 		
 		[DataMember(Name = "mode", EmitDefaultValue = false, Order = 1)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_BeforeReturnViewTriggering_Mode", DefaultValue = BeforeReturnViewTriggerMode.Always)]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_BeforeReturnViewTriggering_Mode", DefaultValue = BeforeReturnViewTriggerMode.Always)]
 		public System.Nullable<CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnViewTriggering.BeforeReturnViewTriggerMode> Mode
 		{
 			get;
@@ -22,8 +22,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnVi
 		}
 		
 		[DataMember(Name = "specificViews", EmitDefaultValue = false, Order = 2)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_BeforeReturnViewTriggering_SpecificViews", ShowWhen=".parent{ ._children{ .key == 'mode' && .value == 'SpecificViews' } }")]
-		[CyviRel.VAF.Configuration.MFView( AllowEmpty = true)]
-		public System.Collections.Generic.List<CyviRel.VAF.Configuration.MFIdentifier> SpecificViews { get; private set; } = new List<VAF.Configuration.MFIdentifier>();
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_BeforeReturnViewTriggering_SpecificViews", ShowWhen=".parent{ ._children{ .key == 'mode' && .value == 'SpecificViews' } }")]
+		[MFiles.VAF.Configuration.MFView( AllowEmpty = true)]
+		public System.Collections.Generic.List<MFiles.VAF.Configuration.MFIdentifier> SpecificViews { get; private set; } = new List<MFiles.VAF.Configuration.MFIdentifier>();
 	}
 }

@@ -9,10 +9,10 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing
     using System;
     using System.Runtime.Serialization;
 
-    using VAF.Configuration.Validation;
-    using VAF.Configuration;
-    using VAF.Configuration.JsonMapping;
-    using JsonConvert = VAF.Configuration.JsonConvert;
+    using MFiles.VAF.Configuration.Validation;
+    using MFiles.VAF.Configuration;
+    using MFiles.VAF.Configuration.JsonMapping;
+    using JsonConvert = MFiles.VAF.Configuration.JsonConvert;
 
     /// <summary>
     ///     Defines an index node.

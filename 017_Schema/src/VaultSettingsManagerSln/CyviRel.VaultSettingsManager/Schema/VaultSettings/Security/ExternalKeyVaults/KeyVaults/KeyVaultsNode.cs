@@ -10,60 +10,60 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
     /// The settings of an Azure Key Vault instance that stores encryption keys for encrypting M-Files file data at rest.
     /// </summary>
     [DataContract]
-    [CyviRel.VAF.Configuration.JsonConfEditor(NameMember = "vaultId", HelpText = "The settings of an Azure Key Vault instance that stores encryption keys for encrypting M-Files file data at rest.")]
+    [MFiles.VAF.Configuration.JsonConfEditor(NameMember = "vaultId", HelpText = "The settings of an Azure Key Vault instance that stores encryption keys for encrypting M-Files file data at rest.")]
     public class KeyVaultsNode
     {
         /// <summary>
         /// Unique identifier of connection
         /// </summary>
         [DataMember(Name = "vaultId", EmitDefaultValue = false, Order = 1)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults_VaultId",
             IsRequired = true)]
-        [CyviRel.VAF.Configuration.DynamicList.DynamicListMember(ListName = "KeyVaults")]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].VaultID", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [MFiles.VAF.Configuration.DynamicList.DynamicListMember(ListName = "KeyVaults")]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].VaultID", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public string VaultId { get; set; }
 
         /// <summary>
         /// Type of external key vault
         /// </summary>
         [DataMember(Name = "type", EmitDefaultValue = false, Order = 2)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             TypeEditor = "options", 
             HelpText = "$$$__HelpText", 
             ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults_Type", 
             IsRequired = true,
             Options = "{ \"selectOptions\": [\"Azure\"] }")]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].Type", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].Type", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public string Type { get; set; }
 
         /// <summary>
         /// M-Files object type that contains encryption keys
         /// </summary>
         [DataMember(Name = "objectType", EmitDefaultValue = false, Order = 3)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             TypeEditor = "options", 
             HelpText = "$$$__HelpText", 
             ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults_ObjectType", 
             IsRequired = true,
             Options = "{ \"selectOptions\": [\"Secret\"] }")]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ObjectType", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ObjectType", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         public string ObjectType { get; set; }
 
         /// <summary>
         /// Azure Key Vault URI starting with https://
         /// </summary>
         [DataMember(Name = "name", EmitDefaultValue = false, Order = 4)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults_Name",
             IsRequired = true)]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].Name", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].Name", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         [SecurityAttribute(ChangeBy = SecurityAttribute.UserLevel.SystemAdministrator, IsPassword = true)]
         public string Name { get; set; }
 
@@ -71,12 +71,12 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
         /// ID of Azure Key Vault's client
         /// </summary>
         [DataMember(Name = "clientId", EmitDefaultValue = false, Order = 5)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults_ClientId",
             IsRequired = true)]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ClientID", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ClientID", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         [SecurityAttribute(ChangeBy = SecurityAttribute.UserLevel.SystemAdministrator, IsPassword = true)]
         public string ClientId { get; set; }
 
@@ -84,12 +84,12 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
         /// Secret of Azure Key Vault's client
         /// </summary>
         [DataMember(Name = "clientSecret", EmitDefaultValue = false, Order = 6)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(
+        [MFiles.VAF.Configuration.JsonConfEditor(
             Label = "$$$__Label", 
             HelpText = "$$$__HelpText",
             ResourceIdPrefix = "Security_ExternalKeyVaults_KeyVaults_ClientSecret",
             IsRequired = true)]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ClientSecret", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ClientSecret", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
         [SecurityAttribute(ChangeBy = SecurityAttribute.UserLevel.SystemAdministrator, IsPassword = true)]
         public string ClientSecret { get; set; }
 
@@ -97,9 +97,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Security.ExternalKey
         /// GUID uniquely identifying a set of values within the list.
         /// </summary>
         [DataMember(Name = "arrayElementGuid", EmitDefaultValue = false, Order = 99)]
-        [CyviRel.VAF.Configuration.JsonConfEditor(TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
-        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ArrayElementGuid", CyviRel.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
-        [JsonValueMapper(typeof(CyviRel.VAF.Configuration.JsonMapping.ArrayElementGuidMapper), "ServerJson")]
+        [MFiles.VAF.Configuration.JsonConfEditor(TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
+        [JsonMapping("ServerJson", "$.MFServer.ExternalKeyVaults.KeyVaults[*].ArrayElementGuid", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
+        [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.ArrayElementGuidMapper), "ServerJson")]
         public string ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
     }
 }

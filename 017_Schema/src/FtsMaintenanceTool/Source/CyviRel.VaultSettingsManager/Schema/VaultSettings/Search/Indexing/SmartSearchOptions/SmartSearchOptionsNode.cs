@@ -2,9 +2,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Smar
 {
     using System.Runtime.Serialization;
 
-    using VAF.Configuration;
-    using VAF.Configuration.JsonMapping;
-    using JsonConvert = VAF.Configuration.JsonConvert;
+    using MFiles.VAF.Configuration;
+    using MFiles.VAF.Configuration.JsonMapping;
+    using JsonConvert = MFiles.VAF.Configuration.JsonConvert;
 
     /// <summary>
     ///     The smart search options.

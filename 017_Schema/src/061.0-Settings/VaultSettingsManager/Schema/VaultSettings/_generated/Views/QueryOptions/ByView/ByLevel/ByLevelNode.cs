@@ -8,13 +8,13 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 	
 	
 	[DataContract()]
-	[CyviRel.VAF.Configuration.JsonConfEditorAttribute(NameMember = "level")]
+	[MFiles.VAF.Configuration.JsonConfEditorAttribute(NameMember = "level")]
 	public class ByLevelNode
 	{
 		
 		[DataMember(Name = "level", EmitDefaultValue = false, Order = 1)]
-		[CyviRel.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_Level", IsRequired = true)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].Level")]
+		[MFiles.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_Level", IsRequired = true)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].Level")]
 		public System.Nullable<int> Level
 		{
 			get;
@@ -22,8 +22,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "aclForDvJoinType", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_AclForDvJoinType", DefaultValue = UseOption.Unknown)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].ACLForDVJoinType")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_AclForDvJoinType", DefaultValue = UseOption.Unknown)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].ACLForDVJoinType")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.UseOption AclForDvJoinType
 		{
 			get;
@@ -31,8 +31,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionFastNCount", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionFastNCount", DefaultValue = 0)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionFastNCount")]
+		[MFiles.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionFastNCount", DefaultValue = 0)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionFastNCount")]
 		public System.Nullable<int> OptionFastNCount
 		{
 			get;
@@ -40,8 +40,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionFastN", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionFastN", DefaultValue = UseOption.Unknown)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionFastN")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionFastN", DefaultValue = UseOption.Unknown)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionFastN")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.UseOption OptionFastN
 		{
 			get;
@@ -49,8 +49,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "folderListingMethod", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_FolderListingMethod")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].FolderListingMethod")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_FolderListingMethod")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].FolderListingMethod")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.FolderListingMethod FolderListingMethod
 		{
 			get;
@@ -58,8 +58,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "latestVersionSearchMode", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_LatestVersionSearchMode")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].LatestVersionSearchMode")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_LatestVersionSearchMode")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].LatestVersionSearchMode")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.LatestVersionSearchMode LatestVersionSearchMode
 		{
 			get;
@@ -67,8 +67,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionLoopJoin", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionLoopJoin", DefaultValue = UseOption.Unknown)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionLoopJoin")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionLoopJoin", DefaultValue = UseOption.Unknown)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionLoopJoin")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.UseOption OptionLoopJoin
 		{
 			get;
@@ -76,8 +76,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionMaxDopNCount", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionMaxDopNCount", DefaultValue = 0)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionMaxDoPNCount")]
+		[MFiles.VAF.Configuration.JsonConfIntegerEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionMaxDopNCount", DefaultValue = 0)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionMaxDoPNCount")]
 		public System.Nullable<int> OptionMaxDopNCount
 		{
 			get;
@@ -85,8 +85,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionMaxDopN", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionMaxDopN", DefaultValue = UseOption.Unknown)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionMaxDoPN")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionMaxDopN", DefaultValue = UseOption.Unknown)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionMaxDoPN")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.UseOption OptionMaxDopN
 		{
 			get;
@@ -94,8 +94,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionOptimizeFolderParamForUnknown", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionOptimizeFolderParamForUnknown", DefaultValue = UseOption.Unknown)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionOptimizeFolderParamForUnknown")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionOptimizeFolderParamForUnknown", DefaultValue = UseOption.Unknown)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionOptimizeFolderParamForUnknown")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.UseOption OptionOptimizeFolderParamForUnknown
 		{
 			get;
@@ -103,8 +103,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "optionRecompile", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionRecompile", DefaultValue = UseOption.Unknown)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionRecompile")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_OptionRecompile", DefaultValue = UseOption.Unknown)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].OptionRecompile")]
 		public CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.ByView.ByLevel.UseOption OptionRecompile
 		{
 			get;
@@ -112,8 +112,8 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "intermediateViewLevelSimplifications", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_IntermediateViewLevelSimplifications", DefaultValue = false)]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].IntermediateViewLevelSimplifications")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Views_QueryOptions_ByView_ByLevel_IntermediateViewLevelSimplifications", DefaultValue = false)]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].IntermediateViewLevelSimplifications")]
 		public System.Nullable<bool> IntermediateViewLevelSimplifications
 		{
 			get;
@@ -121,9 +121,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.QueryOptions.B
 		}
 		
 		[DataMember(Name = "arrayElementGuid", EmitDefaultValue = false, Order = 99)]
-		[CyviRel.VAF.Configuration.JsonConfEditorAttribute( TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
-		[CyviRel.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.ArrayElementGuidMapper), "ServerJson")]
-		[CyviRel.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].ArrayElementGuid")]
+		[MFiles.VAF.Configuration.JsonConfEditorAttribute( TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
+		[MFiles.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.ArrayElementGuidMapper), "ServerJson")]
+		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.ViewOptions.Views[*].Levels[*].ArrayElementGuid")]
 		public string ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
 	}
 }
