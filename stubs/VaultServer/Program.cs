@@ -1,0 +1,24 @@
+// Stand-in for the document server: starts the components that the server loads over the MFilesAPI stand-in and
+// calls them as the server would, one verb per component.
+using System;
+
+namespace VaultServer
+{
+	static class Program
+	{
+		static int Main( string[] args )
+		{
+			if( args.Length == 0 )
+			{
+				Console.Error.WriteLine( "usage: VaultServer <verb> [arguments]" );
+				return 2;
+			}
+			switch( args[ 0 ] )
+			{
+				default:
+					Console.Error.WriteLine( "unknown verb: " + args[ 0 ] );
+					return 2;
+			}
+		}
+	}
+}
