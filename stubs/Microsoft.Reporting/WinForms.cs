@@ -1,0 +1,86 @@
+// Plain stand-in for the localization interfaces of Microsoft.Reporting.WinForms (SSRS ReportViewer desktop control).
+namespace Microsoft.Reporting.WinForms
+{
+	public enum PageCountMode { Estimate, Actual }
+
+	public interface IReportViewerMessages
+	{
+		string BackButtonToolTip { get; }
+		string BackMenuItemText { get; }
+		string ChangeCredentialsText { get; }
+		string CurrentPageTextBoxToolTip { get; }
+		string DocumentMapButtonToolTip { get; }
+		string DocumentMapMenuItemText { get; }
+		string ExportButtonToolTip { get; }
+		string ExportMenuItemText { get; }
+		string FalseValueText { get; }
+		string FindButtonText { get; }
+		string FindButtonToolTip { get; }
+		string FindNextButtonText { get; }
+		string FindNextButtonToolTip { get; }
+		string FirstPageButtonToolTip { get; }
+		string LastPageButtonToolTip { get; }
+		string NextPageButtonToolTip { get; }
+		string NoMoreMatches { get; }
+		string NullCheckBoxText { get; }
+		string NullCheckBoxToolTip { get; }
+		string NullValueText { get; }
+		string PageOf { get; }
+		string PageSetupButtonToolTip { get; }
+		string PageSetupMenuItemText { get; }
+		string ParameterAreaButtonToolTip { get; }
+		string PasswordPrompt { get; }
+		string PreviousPageButtonToolTip { get; }
+		string PrintButtonToolTip { get; }
+		string PrintLayoutButtonToolTip { get; }
+		string PrintLayoutMenuItemText { get; }
+		string PrintMenuItemText { get; }
+		string ProgressText { get; }
+		string RefreshButtonToolTip { get; }
+		string RefreshMenuItemText { get; }
+		string SearchTextBoxToolTip { get; }
+		string SelectAll { get; }
+		string SelectAValue { get; }
+		string StopButtonToolTip { get; }
+		string StopMenuItemText { get; }
+		string TextNotFound { get; }
+		string TotalPagesToolTip { get; }
+		string TrueValueText { get; }
+		string UserNamePrompt { get; }
+		string ViewReportButtonText { get; }
+		string ViewReportButtonToolTip { get; }
+		string ZoomControlToolTip { get; }
+		string ZoomMenuItemText { get; }
+		string ZoomToPageWidth { get; }
+		string ZoomToWholePage { get; }
+	}
+
+	public interface IReportViewerMessages2
+	{
+		string AllFilesFilter { get; }
+		string CancelLinkText { get; }
+		string DateToolTip { get; }
+		string ExportDialogCancelButton { get; }
+		string ExportDialogStatusText { get; }
+		string ExportDialogTitle { get; }
+		string ExportErrorTitle { get; }
+		string FalseBooleanToolTip { get; }
+		string FloatToolTip { get; }
+		string HyperlinkErrorTitle { get; }
+		string IntToolTip { get; }
+		string MessageBoxTitle { get; }
+		string ProcessingStopped { get; }
+		string PromptAreaErrorTitle { get; }
+		string StringToolTip { get; }
+		string TrueBooleanToolTip { get; }
+		string CredentialMissingUserNameError(string dataSourcePrompt);
+		string GetLocalizedNameForRenderingExtension(string format);
+		string ParameterMissingSelectionError(string parameterPrompt);
+		string ParameterMissingValueError(string parameterPrompt);
+	}
+
+	public interface IReportViewerMessages3
+	{
+		string TotalPages(int pageCount, PageCountMode pageCountMode);
+	}
+}
