@@ -15,6 +15,9 @@ namespace PRIVITOR.RestFilters
         None,
         Application,
         Vault,
-        ApplicationAdmin
+        ApplicationAdmin,
+        Anonymous,
+        AutoLogin,
+        AutoLoginVault
     }
 }
