@@ -11,6 +11,9 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
     // for access control and search indexing.
     public class MappedObjectInfoAndProperties : IResponse
     {
+        /// <summary>Object type id meaning "not known yet".</summary>
+        public const int Unset = -1;
+
         public ObjectVersionDataResponse Response { get; private set; }
 
         public int ObjectType { get; set; }

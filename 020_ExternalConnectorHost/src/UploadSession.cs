@@ -93,7 +93,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
             this.UploadTask.Wait();
             if (this.UploadTask.IsFaulted)
             {
-                throw new IOException(CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.ErrorStrings.RepositoryUploadFailed, this.UploadTask.Exception);
+                throw new IOException(CyviRel.ExternalConnectorHost.ErrorStrings.RepositoryUploadFailed, this.UploadTask.Exception);
             }
 
             return this.UploadTask.Result;

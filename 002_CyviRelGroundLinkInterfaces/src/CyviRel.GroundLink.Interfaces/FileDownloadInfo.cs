@@ -14,5 +14,10 @@ namespace CyviRel.GroundLink
         /// </summary>
         Extensibility,
 
+        /// <summary>
+        /// The GroundLink client agent itself.
+        /// </summary>
+        ClientAgent,
+
     }
 }

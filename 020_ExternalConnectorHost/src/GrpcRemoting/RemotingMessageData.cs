@@ -33,7 +33,13 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting
 				typeof(ArrayList),
 				typeof(Hashtable),
 				typeof(DictionaryEntry),
-				typeof(TransportHeaders)
+				typeof(TransportHeaders),
+				// Mono's TransportHeaders hold a case-insensitive Hashtable.
+				typeof(CaseInsensitiveComparer),
+				typeof(CaseInsensitiveHashCodeProvider),
+				typeof(System.Globalization.CompareInfo),
+				typeof(System.Globalization.TextInfo),
+				typeof(System.Globalization.CultureInfo)
 			};
 
 			public override System.Type BindToType(string assemblyName, string typeName)

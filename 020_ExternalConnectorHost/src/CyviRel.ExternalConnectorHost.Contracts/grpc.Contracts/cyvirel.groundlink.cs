@@ -80,7 +80,7 @@ namespace CyviRel {
     }
 
     public const int TypeFieldNumber = 1;
-    private CyviRel.GroundLinkMessageType type_ = global::CyviRel.GroundLinkMessageType.REQUEST;
+    private CyviRel.GroundLinkMessageType type_ = global::CyviRel.GroundLinkMessageType.Request;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public CyviRel.GroundLinkMessageType Type {
       get { return type_; }
@@ -153,7 +153,7 @@ namespace CyviRel {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public override int GetHashCode() {
       int hash = 1;
-      if (Type != global::CyviRel.GroundLinkMessageType.REQUEST) hash ^= Type.GetHashCode();
+      if (Type != global::CyviRel.GroundLinkMessageType.Request) hash ^= Type.GetHashCode();
       if (Id.Length != 0) hash ^= Id.GetHashCode();
       if (Uri.Length != 0) hash ^= Uri.GetHashCode();
       if (Headers.Length != 0) hash ^= Headers.GetHashCode();
@@ -171,7 +171,7 @@ namespace CyviRel {
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public void WriteTo(pb::CodedOutputStream output) {
-      if (Type != global::CyviRel.GroundLinkMessageType.REQUEST) {
+      if (Type != global::CyviRel.GroundLinkMessageType.Request) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Type);
       }
@@ -199,7 +199,7 @@ namespace CyviRel {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     public int CalculateSize() {
       int size = 0;
-      if (Type != global::CyviRel.GroundLinkMessageType.REQUEST) {
+      if (Type != global::CyviRel.GroundLinkMessageType.Request) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Type);
       }
       if (Id.Length != 0) {
@@ -225,7 +225,7 @@ namespace CyviRel {
       if (ReferenceEquals(other, null)) {
         return;
       }
-      if (other.Type != global::CyviRel.GroundLinkMessageType.REQUEST) {
+      if (other.Type != global::CyviRel.GroundLinkMessageType.Request) {
         Type = other.Type;
       }
       if (other.Id.Length != 0) {
@@ -300,7 +300,7 @@ namespace CyviRel {
     }
     public byte[] Serialize()
     {
-      return ((pb::IMessage)this).ToByteArray();
+      return pb::MessageExtensions.ToByteArray(this);
     }
   }
   #endregion

@@ -126,7 +126,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 					}
 					else if (response.Successful && response.Result.GetIsDeletedOrDefault())
 					{
-						yield return new ObjectVersionDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(Resources.ErrorStrings.NoAccessToObject, response.RequestedIdentity)));
+						yield return new ObjectVersionDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(ErrorStrings.NoAccessToObject, response.RequestedIdentity)));
 					}
 					else
 					{
@@ -135,7 +135,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 				}
 				else
 				{
-					yield return new ObjectVersionDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(Resources.ErrorStrings.NoAccessToObject, response.RequestedIdentity)));
+					yield return new ObjectVersionDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(ErrorStrings.NoAccessToObject, response.RequestedIdentity)));
 				}
 			}
 		}
@@ -162,7 +162,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 					}
 					else if (response.Successful && response.Result.ObjectData.GetIsDeletedOrDefault())
 					{
-						yield return new FolderDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(Resources.ErrorStrings.NoAccessToFolder, response.RequestedIdentity)));
+						yield return new FolderDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(ErrorStrings.NoAccessToFolder, response.RequestedIdentity)));
 					}
 					else
 					{
@@ -171,7 +171,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 				}
 				else
 				{
-					yield return new FolderDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(Resources.ErrorStrings.NoAccessToFolder, response.RequestedIdentity)));
+					yield return new FolderDataResponse(response.RequestedIdentity, new ErrorInfo(ErrorType.ObjectNotFound, string.Format(ErrorStrings.NoAccessToFolder, response.RequestedIdentity)));
 				}
 			}
 		}

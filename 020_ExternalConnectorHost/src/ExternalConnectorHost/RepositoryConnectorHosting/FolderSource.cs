@@ -12,7 +12,7 @@ using CyviRel.Extensibility.ExternalRepositories.Exceptions;
 using CyviRel.Extensibility.Hosting.ExternalRepositories;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Exceptions;
 
-using ES = CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.ErrorStrings;
+using ES = CyviRel.ExternalConnectorHost.ErrorStrings;
 using AL = CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.AuthorizationHelper;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting

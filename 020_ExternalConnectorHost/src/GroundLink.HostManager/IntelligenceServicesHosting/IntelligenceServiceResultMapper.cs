@@ -349,7 +349,7 @@ namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting
 
             foreach (int propertyDef in propertyDefs)
             {
-                MetadataSuggestionMapper propertyDefMapper = new MetadataSuggestionMapper(callinfo, propertyDef, objectType, allowIngestingExtrenalValues: false, Host.ApplicationHost, this.ProviderInstance.FullNameAndId);   //Setting this to false because:  If we come from IS we have enrolled that value to the propertyDef in the declaration.json, so the mapper will identify it as not needing ingestion. If we come from TIS it doesn't matter since we re-ingest anyway.
+                MetadataSuggestionMapper propertyDefMapper = new MetadataSuggestionMapper(callinfo, propertyDef, objectType, truncateTooLongTexts: false, Host.ApplicationHost, this.ProviderInstance.FullNameAndId);   //Setting this to false because:  If we come from IS we have enrolled that value to the propertyDef in the declaration.json, so the mapper will identify it as not needing ingestion. If we come from TIS it doesn't matter since we re-ingest anyway.
 
                 if (propertyDefMapper.CanSuggestValue.Value == false)        // We can give feedback about any confidence issues in the declaration control validation.
                 {

@@ -117,6 +117,9 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting
 
             // Resolve ConnectionId from the URI that is requested.
             // Example URI: /{connectionId}/MyAppCore.Remoting.MyServer.rem
+            // (Mono's object URIs come without the leading "/".)
+            if (!requestUri.StartsWith("/"))
+                requestUri = "/" + requestUri;
             
             if (requestUri.StartsWith("/"))
             {

@@ -2,7 +2,7 @@ using CyviRel.Extensibility;
 using CyviRel.Extensibility.Applications;
 using CyviRel.GroundLink;
 using CyviRel.GroundLink.Implementation;
-using CyviRel.GroundLink.Interfaces;
+using CyviRel.GroundLink;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.ExternalConnectorHost.GroundLink.Common;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
@@ -333,10 +333,10 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 				switch (serviceInfo.ServiceType)
 				{
 					case ServiceType.Unknown:
-					case ServiceType.Repository:
+					case ServiceType.RepositoryProvider:
 						service = this.RepositoryServiceFactory.Create(serviceInfo);
 						break;
-					case ServiceType.ObjectType:
+					case ServiceType.ExternalObjectTypePlugin:
 						service = this.ObjectTypeServiceFactory.Create(serviceInfo);
 						break;
 					default:
@@ -455,10 +455,10 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 				switch (serviceInfo.ServiceType)
 				{
 					case ServiceType.Unknown:
-					case ServiceType.Repository:
+					case ServiceType.RepositoryProvider:
 						service = this.RepositoryServiceFactory.Create(serviceInfo);
 						break;
-					case ServiceType.ObjectType:
+					case ServiceType.ExternalObjectTypePlugin:
 						service = this.ObjectTypeServiceFactory.Create(serviceInfo);
 						break;
 					default:

@@ -130,13 +130,10 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.SessionCache
 			var reason = args.Reason;
 			switch (reason)
 			{
-				case ConnectionStatusEventArgs.StatusChange.ConnectionSettingsChanged:
-				case ConnectionStatusEventArgs.StatusChange.DisconnectedByHost:
+				case ConnectionStatusEventArgs.StatusChange.ConfigurationUpdated:
+				case ConnectionStatusEventArgs.StatusChange.Invalidated:
 					InvalidateCachedSessions(args.ConnectionId);
 					break;
-				case ConnectionStatusEventArgs.StatusChange.BeforeSuspend:
-				case ConnectionStatusEventArgs.StatusChange.Resume:
-				case ConnectionStatusEventArgs.StatusChange.BeforeVaultLinksChange:
 				default:
 					throw new NotImplementedException($"Reason: {args.Reason}");
 			}

@@ -1,5 +1,5 @@
 using MFiles.VAF.Configuration;
-using MFiles.VAF.Configuration.SecurityAttribute;
+using static MFiles.VAF.Configuration.SecurityAttribute;
 
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent

@@ -9,7 +9,7 @@ using CyviRel.Extensibility.ExternalRepositories.OnDemandTrees;
 using CyviRel.Common.Types;
 using CyviRel.Extensibility.Hosting;
 using CyviRel.Extensibility.Hosting.ExternalRepositories;
-using CyviRel.GroundLink.Interfaces;
+using CyviRel.GroundLink;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.ExternalConnectorHost.Json;
 
@@ -783,7 +783,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
             }
             // If object version info is available, we can get the last modified time and if
             // it is earlier than the last crawling attempt, we can just ignore it.
-            var lastObjectChange = objectData.GetLastChangeForIndexing(ExtensionMethods.LastChangeUnavailable.UseObjectVersionInfoIfAvailable);
+            var lastObjectChange = objectData.GetLastChangeForIndexing(RepositoryConnectorHosting.ExtensionMethods.LastChangeUnavailable.UseObjectVersionInfoIfAvailable);
             if (lastObjectChange <= Constants.ZeroFileTimeUtc ||
                 lastObjectChange.AddMinutes(ModifiedCheckGranularityInMinutes) > this.PreviousCrawlingStartedUtc.Value)
             {

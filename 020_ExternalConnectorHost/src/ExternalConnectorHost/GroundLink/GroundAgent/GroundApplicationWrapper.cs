@@ -1,3 +1,4 @@
+using CrossDomain = CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
 using CyviRel.ExternalConnectorHost.GroundLink.GroundAgent.Nlog;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
@@ -216,7 +217,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent {
                 Connections = new List<Tuple<String, IRepositoryConnection>>()
             };
             if (service is IRepositoryConnectorService repService) {
-                serviceInfo.ServiceType = ServiceType.RepositoryConnector;
+                serviceInfo.ServiceType = ServiceType.RepositoryProvider;
                 var repoService = (IRepositoryConnectorService)service;
                 var connIds = repoService.GetRepositoryConnectionIds(operationContext, true);
                 foreach (var connId in connIds) {
@@ -234,7 +235,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent {
                     }
                 }
             } else if (service is IExternalObjectTypeService eotService) {
-                serviceInfo.ServiceType = ServiceType.ExternalObjectType;
+                serviceInfo.ServiceType = ServiceType.ExternalObjectTypePlugin;
                 var objTypeService = (IExternalObjectTypeService)service;
                 var connIds = objTypeService.GetConnectionIds(operationContext, true);
                 foreach (var connId in connIds) {

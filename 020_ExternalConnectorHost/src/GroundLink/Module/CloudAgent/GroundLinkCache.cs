@@ -98,7 +98,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 			// Cleanup obsolete connections; this is done by comparing the current connections to the
 			// remote services in the storage.
 			// We really shouldn't juggle with namespaces in the cache, but just to be safe.
-			var connectionKeysToRemove = new Strings();
+			var connectionKeysToRemove = new MFilesAPI.Strings();
 			var remoteServiceKeys = vault.NamedValueStorageOperations
 				.GetNamedValues( StorageType, ServicesNamespace ).Names;
 
@@ -120,8 +120,8 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 		/// <param name="services">Services to remove.</param>
 		public void ForgetServices( Vault vault, params IGroundLinkService[] services )
 		{
-			var serviceNamesToRemove = new Strings();
-			var connectionNamesToRemove = new Strings();
+			var serviceNamesToRemove = new MFilesAPI.Strings();
+			var connectionNamesToRemove = new MFilesAPI.Strings();
 
 			foreach( var service in services )
 			{
@@ -212,7 +212,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 		/// <param name="vault">The vault to work with.</param>
 		/// <param name="ns">Namespace.</param>
 		/// <param name="names">Values to remove.</param>
-		protected virtual void Remove( Vault vault, string ns, Strings names )
+		protected virtual void Remove( Vault vault, string ns, MFilesAPI.Strings names )
 		{
 			if( names.Count > 0 )
 				vault.NamedValueStorageOperations.RemoveNamedValues( StorageType, ns, names );

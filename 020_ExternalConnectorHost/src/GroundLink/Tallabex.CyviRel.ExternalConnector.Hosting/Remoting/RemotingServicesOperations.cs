@@ -75,6 +75,9 @@ namespace CyviRel.ExternalConnectorHost.GroundLink
 					var dummy = new DummyMarshalByRef();
 					MarshalObject(dummy, "dummy.rem");
 					var uri = RemotingServices.GetObjectUri(dummy);
+					// Mono keeps the given URI as is; its own URIs have the form "<id>/<n>.rem".
+					if (!uri.Contains("/"))
+						uri = "/" + RemotingServices.Marshal(new DummyMarshalByRef()).URI;
 
 					var uriParts = uri.Split(new[] { '/' });
 

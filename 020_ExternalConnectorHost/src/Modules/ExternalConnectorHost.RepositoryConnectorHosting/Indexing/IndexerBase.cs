@@ -1196,7 +1196,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
                 if(response.NewAndModifiedObjects.Any()) 
                 {
                     var onError = hasDeltaCrawler && (int)options.GetErrorReportingLevel() < int.MaxValue
-                        ? ErrorHelper.OnError.ThrowException
+                        ? ErrorHelper.OnError.AlwaysThrow
                         : ErrorHelper.OnError.Continue;
 
                     var partitionObjectsWithData = Partition.Accept(response.GetUniqueNewAndModifiedObjectsWithData()).ToList();

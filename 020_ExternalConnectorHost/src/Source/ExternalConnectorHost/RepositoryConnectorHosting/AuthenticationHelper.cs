@@ -9,7 +9,7 @@ using CyviRel.Common;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Exceptions;
 using CyviRel.Extensibility.Hosting.ExternalRepositories;
 using CyviRel.Extensibility.Authentication;
-using CyviRel.GroundLink.Interfaces;
+using CyviRel.GroundLink;
 using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting

@@ -28,7 +28,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
                 updatedObjects.AddRange(responses.Where(response => response.Successful));
                 potentiallyUpdatedObjects.AddRange(responses.Where(response => response.Successful == false));
             }
-            else if (operationContext.ObjectResultHandling == OperationContextForEvents.ResultingObjectHandling.UpdateObjects)
+            else if (operationContext.ObjectResultHandling == OperationContextForEvents.ResultingObjectHandling.ObjectsChangedBasedOnConnectorResult)
             {
                 potentiallyUpdatedObjects.AddRange(responses);
             }

@@ -1,7 +1,6 @@
 using CyviRel.Common.Types;
-using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Config;
 using CyviRel.Extensibility.ExternalRepositories;
-using CyviRel.GroundLink.Interfaces;
+using CyviRel.GroundLink;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,12 +11,12 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 	{
 		public MetadataIndexer(
 			string externalRepository, 
-			Config.IndexerPartition partition, 
-			Config.IndexerOptions options,
-			Indexing.FolderCrawler.RepositoryCrawler crawler,
+			IndexerPartition partition, 
+			IndexerOptions options,
+			RepositoryCrawler crawler,
 			RepositoryConnectorHost host)
 			: base(
-				  RepositoryConnectorHosting.IndexerIdentity.ForPartition(externalRepository, partition, IndexedDataType.Version), 
+				  IndexerIdentity.ForPartition(externalRepository, partition, IndexedDataType.Version), 
 				  options,
 				  crawler,
 				  host)

@@ -8,7 +8,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting
 		: IRPCGroundLink.IRPCGroundLinkBase,
 			IGrpcRemotingService
 	{
-		public Server GrpcServer { get; private set; } = null;
+		public Grpc.Core.Server GrpcServer { get; private set; } = null;
 
 		#region RPCGroundLinkBase
 		public override async Task OpenGroundLinkChannel(IAsyncStreamReader<GroundLinkMessage> requestStream, IServerStreamWriter<GroundLinkMessage> responseStream, ServerCallContext context)
@@ -32,7 +32,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting
 				throw new Exception("Already started.");
 
 			var listening = settings.VaultServer;
-			Server server = new Server
+			Grpc.Core.Server server = new Grpc.Core.Server
 			{
 				Services = { IRPCGroundLink.BindService(this) },
 				Ports =

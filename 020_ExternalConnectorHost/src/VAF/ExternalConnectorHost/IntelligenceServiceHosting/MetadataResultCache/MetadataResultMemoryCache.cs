@@ -58,8 +58,8 @@ namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting.MetadataResul
         {
             var config = new NameValueCollection
             {
-                { nameof(MemoryCache.CacheMemoryLimitMegabytes), cacheMemoryLimit.ToString() },
-                { nameof(MemoryCache.PhysicalMemoryLimitPercentage), physicalMemoryLimit.ToString() },
+                { "cacheMemoryLimitMegabytes", cacheMemoryLimit.ToString() },
+                { "physicalMemoryLimitPercentage", physicalMemoryLimit.ToString() },
             };
 
             memoryCache = new MemoryCache("MetadataResultMemoryCache", config);

@@ -441,7 +441,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.Fold
 
 		private string GetLogPath()
 		{
-			return Path.Combine(ApplicationContext.TempPath, ExternalRepositoryConnectionId + "-FolderCrawler.log");
+			return System.IO.Path.Combine(ApplicationContext.TempPath, ExternalRepositoryConnectionId + "-FolderCrawler.log");
 		}
 
 		/// <summary>
