@@ -12,7 +12,8 @@ namespace CommonRoutines
   {
 
 
-        // Kernel32 imports
+        // Kernel32 imports (Windows only; elsewhere System.IO does the same)
+        private static readonly bool IsWindows = Path.DirectorySeparatorChar == '\\';
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         private struct WIN32_FIND_DATA
@@ -69,9 +70,9 @@ namespace CommonRoutines
             }
 
             string path = dir;
-            if (path.Length > 0 && path[path.Length - 1] != '\\')
+            if (path.Length > 0 && path[path.Length - 1] != Path.DirectorySeparatorChar)
             {
-                path += '\\' + dirOrFile;
+                path += Path.DirectorySeparatorChar + dirOrFile;
             }
             else
             {
@@ -90,7 +91,7 @@ namespace CommonRoutines
         {
             string directory = path;
 
-            while (directory.Length > 0 && directory[directory.Length - 1] != '\\')
+            while (directory.Length > 0 && directory[directory.Length - 1] != Path.DirectorySeparatorChar)
             {
                 directory = directory.Remove(directory.Length - 1);
             }
@@ -105,6 +106,8 @@ namespace CommonRoutines
         /// <returns>True when successfull.</returns>
         public static bool CreateDirectory(string dir)
         {
+            if (!IsWindows)
+                return Directory.CreateDirectory(dir).Exists;
             string directory = dir;
             bool select = false;
 
@@ -167,7 +170,9 @@ namespace CommonRoutines
         /// <returns>True when successfull.</returns>
         public static bool DeleteDirectory(string directoryName)
         {
-            if (!RemoveDirectoryW(directoryName))
+            if (!IsWindows)
+                Directory.Delete(directoryName);
+            else if (!RemoveDirectoryW(directoryName))
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }
@@ -183,6 +188,8 @@ namespace CommonRoutines
         /// <remarks>The search path does not recurse through directories.</remarks>
         public static List<string> GetDirectories(string parentDir)
         {
+            if (!IsWindows)
+                return Directory.GetDirectories(parentDir).Select(Path.GetFileName).ToList();
             List<string> dirList = new List<string>();
 
             WIN32_FIND_DATA findData = new WIN32_FIND_DATA();
@@ -215,6 +222,8 @@ namespace CommonRoutines
         /// <returns>The found files.</returns>
         public static List<string> GetFiles(string parentDir, string fileMask)
         {
+            if (!IsWindows)
+                return Directory.Exists(parentDir) ? Directory.GetFiles(parentDir, fileMask).Select(Path.GetFileName).ToList() : new List<string>();
             List<string> fileList = new List<string>();
 
             WIN32_FIND_DATA findData = new WIN32_FIND_DATA();
@@ -273,6 +282,26 @@ namespace CommonRoutines
         }
 
         /// <summary>
+        /// Opens the given file exclusively, for writing (created anew) or for reading.
+        /// </summary>
+        /// <param name="fileName">File to open.</param>
+        /// <param name="write">True when write operations are allowed to the file.</param>
+        /// <returns>File stream that owns the file handle.</returns>
+        public static FileStream OpenFile(string fileName, bool write)
+        {
+            if (!IsWindows)
+                return new FileStream(fileName, write ? FileMode.Create : FileMode.Open, write ? FileAccess.Write : FileAccess.Read, FileShare.None);
+
+            SafeFileHandle safeHandle = new SafeFileHandle(GetFileHandle(fileName, write), true);
+            if (safeHandle.IsInvalid)
+            {
+                throw new System.Exception("Unable to open file " + fileName);
+            }
+
+            return new FileStream(safeHandle, write ? FileAccess.Write : FileAccess.Read);
+        }
+
+        /// <summary>
         /// Closes a file handle.
         /// </summary>
         /// <param name="handle">IntPtr containing the file handle.</param>
@@ -288,7 +317,9 @@ namespace CommonRoutines
         /// <returns>True when successfull.</returns>
         public static bool DeleteFile(string fileName)
         {
-            if (!DeleteFileW(fileName))
+            if (!IsWindows)
+                File.Delete(fileName);
+            else if (!DeleteFileW(fileName))
             {
                 throw new Win32Exception(Marshal.GetLastWin32Error());
             }

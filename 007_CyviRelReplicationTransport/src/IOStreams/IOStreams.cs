@@ -29,15 +29,7 @@ namespace StreamSplitter
         throw new System.Exception("Folder " + directory + " already contains files with template " + fileTemplateStr);
       }
 
-      streamHandle = FileRoutines.GetFileHandle(fileTemplate + index + ".ebin", true);
-
-      SafeFileHandle SafeHandle = new SafeFileHandle(streamHandle, true);
-      if (SafeHandle.IsInvalid)
-      {
-        throw new System.Exception("Unable to open file " + fileTemplate + index + ".ebin");
-      }
-
-      outputStream = new FileStream(SafeHandle, FileAccess.Write);
+      outputStream = FileRoutines.OpenFile(fileTemplate + index + ".ebin", true);
     }
 
     public override void Close()
@@ -111,15 +103,7 @@ namespace StreamSplitter
       outputStream.Flush();
       outputStream.Close();
       index++;
-      streamHandle = FileRoutines.GetFileHandle(fileTemplate + index + ".ebin", true);
-
-      SafeFileHandle SafeHandle = new SafeFileHandle(streamHandle, true);
-      if (SafeHandle.IsInvalid)
-      {
-        throw new System.Exception("Unable to open file " + fileTemplate + index + ".ebin");
-      }
-
-      outputStream = new FileStream(SafeHandle, FileAccess.Write);
+      outputStream = FileRoutines.OpenFile(fileTemplate + index + ".ebin", true);
       outputStream.Write(buffer, offset + splitSize - bytesWritten, count - splitSize + bytesWritten);
       outputStream.Flush();
       bytesWritten = count - splitSize + bytesWritten;
@@ -136,15 +120,7 @@ namespace StreamSplitter
     public JoinStream(String fileTemplateStr, String directory)
     {
       fileTemplate = FileRoutines.CombinePath(directory, fileTemplateStr);
-      streamHandle = FileRoutines.GetFileHandle(fileTemplate + index + ".ebin", false);
-
-      SafeFileHandle SafeHandle = new SafeFileHandle(streamHandle, true);
-      if (SafeHandle.IsInvalid)
-      {
-        throw new System.Exception("Unable to open file " + fileTemplate);
-      }
-
-      inputStream = new FileStream(SafeHandle, FileAccess.Read);
+      inputStream = FileRoutines.OpenFile(fileTemplate + index + ".ebin", false);
     }
 
     public override bool CanRead
@@ -221,15 +197,7 @@ namespace StreamSplitter
 
           try
           {
-            streamHandle = FileRoutines.GetFileHandle(fileTemplate + index + ".ebin", false);
-
-            SafeFileHandle SafeHandle = new SafeFileHandle(streamHandle, true);
-            if (SafeHandle.IsInvalid)
-            {
-              throw new System.Exception("Unable to open file " + streamHandle.ToString());
-            }
-
-            inputStream = new FileStream(SafeHandle, FileAccess.Read);
+            inputStream = FileRoutines.OpenFile(fileTemplate + index + ".ebin", false);
           }
 
           catch

@@ -51,7 +51,7 @@ namespace CyviRel.ReplicationTransport
     {
       var dirList = rc.GetExternalDirectories(connectionString, vaultGuid);
       IReplicationPackageList packageList = new ReplicationPackageList();
-      ReplicationPackageInfo packageInfo = null;
+      ReplicationPackageInfo packageInfo;
       
       foreach (string packageName in dirList)
       {

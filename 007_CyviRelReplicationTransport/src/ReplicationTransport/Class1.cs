@@ -99,14 +99,7 @@ namespace CyviRel.IntermediateReplication
               {
                 foreach (string ofile in fileList)
                 {
-                  SafeFileHandle SafeHandle = new SafeFileHandle(FileRoutines.GetFileHandle(FileRoutines.CombinePath(dirSelected, ofile), false), true);
-
-                  if (SafeHandle.IsInvalid)
-                  {
-                    throw new System.Exception("Unable to open file " + FileRoutines.CombinePath(dirSelected, ofile));
-                  }
-
-                  FileStream inFile = new FileStream(SafeHandle, FileAccess.Read);
+                  FileStream inFile = FileRoutines.OpenFile(FileRoutines.CombinePath(dirSelected, ofile), false);
                   MD5 md5Writer = MD5.Create();
                   int readBytes = buffer.Length;
                   while (readBytes == buffer.Length)
@@ -209,14 +202,7 @@ namespace CyviRel.IntermediateReplication
                     //Create underlying directories of file path if they do not exist
                     FileRoutines.CreateDirectory(FileRoutines.GetDirectoryName(FileRoutines.CombinePath(path, file.Name)));
 
-                    SafeFileHandle SafeHandle = new SafeFileHandle(FileRoutines.GetFileHandle(FileRoutines.CombinePath(path, file.Name), true), true);
-
-                    if (SafeHandle.IsInvalid)
-                    {
-                      throw new System.Exception("Unable to open file " + FileRoutines.CombinePath(path, file.Name));
-                    }
-
-                    FileStream outFile = new FileStream(SafeHandle, FileAccess.Write);
+                    FileStream outFile = FileRoutines.OpenFile(FileRoutines.CombinePath(path, file.Name), true);
 
                     MD5 md5Reader = MD5.Create();
                     Int64 writtenBytes = 0;
@@ -272,8 +258,8 @@ namespace CyviRel.IntermediateReplication
           }
 
           //Need to open and close the files to flush them on the network side. Otherwise the network drive may return a stale filesize for delete (and crash)
-          FileRoutines.CloseFileHandle(FileRoutines.GetFileHandle(FileRoutines.CombinePath(path, "Ready"), true));
-          FileRoutines.CloseFileHandle(FileRoutines.GetFileHandle(FileRoutines.CombinePath(path, TransportSignal), true));
+          FileRoutines.OpenFile(FileRoutines.CombinePath(path, "Ready"), true).Close();
+          FileRoutines.OpenFile(FileRoutines.CombinePath(path, TransportSignal), true).Close();
         }
       }
 

@@ -19,8 +19,8 @@ namespace CyviRel.ReplicationTransport
         {
             using (var key = new System.Security.Cryptography.PasswordDeriveBytes
                 (
-                    password: password,
-                    salt: new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 }
+                    password,
+                    new byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 }
                 )
             )
             {

@@ -109,7 +109,13 @@ namespace CyviRel.DataTransport.BlobStorage
 		{
 			get
 			{
-				var options = BlobOptions;
+				var options = new BlobRequestOptions
+				{
+					RetryPolicy = BlobOptions.RetryPolicy,
+					StoreBlobContentMD5 = BlobOptions.StoreBlobContentMD5,
+					UseTransactionalMD5 = BlobOptions.UseTransactionalMD5,
+					DisableContentMD5Validation = BlobOptions.DisableContentMD5Validation
+				};
 				options.MaximumExecutionTime = null;
 				return options;
 			}

@@ -25,13 +25,7 @@ namespace CyviRel.ReplicationTransport
             LogFile log = null;
             try
             {
-                handle = CommonRoutines.FileRoutines.GetFileHandle(path, true);
-                safeHandle = new SafeFileHandle(handle, true);
-                handle = IntPtr.Zero;
-                if (safeHandle.IsInvalid)
-                    throw new Exception("Unable to open file " + path);
-                stream = new FileStream(safeHandle, FileAccess.Write);
-                safeHandle = null;
+                stream = CommonRoutines.FileRoutines.OpenFile(path, true);
                 writer = new StreamWriter(stream);
                 stream = null;
                 log = new LogFile(writer, Encryption.GetKeyForLogFile(passkey));
@@ -66,13 +60,7 @@ namespace CyviRel.ReplicationTransport
             LogFile log = null;
             try
             {
-                handle = CommonRoutines.FileRoutines.GetFileHandle(path, false);
-                safeHandle = new SafeFileHandle(handle, true);
-                handle = IntPtr.Zero;
-                if (safeHandle.IsInvalid)
-                    throw new Exception("Unable to open file " + path);
-                stream = new FileStream(safeHandle, FileAccess.Read);
-                safeHandle = null;
+                stream = CommonRoutines.FileRoutines.OpenFile(path, false);
                 reader = new StreamReader(stream);
                 stream = null;
                 log = new LogFile(reader, Encryption.GetKeyForLogFile(passkey));
