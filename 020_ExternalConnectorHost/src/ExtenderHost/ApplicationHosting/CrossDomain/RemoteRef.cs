@@ -13,7 +13,7 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain
 		/// <summary>
 		/// Wraps an object to manage its lifetime in a remote app domain.
 		/// </summary>
-		public static RemoteRef<TType> Wrap<TType>( TType reference )
+		public static RemoteRef<TType> Wrap<TType>( this TType reference )
 			where TType : class
 		{
 			return new RemoteRef<TType>( reference );
