@@ -513,7 +513,7 @@ namespace CyviRel.API.Authentication
 		{
 			var version = app.GetAPIVersion();
 			var registryKey = string.Format( "Software\\Motive\\M-Files\\{0}", version.Display );
-			var path = Path.Combine( CyviRel.Common.RegistryHelper.ReadRegValue( CyviRel.Common.RegistryHelper.HKEY_LOCAL_MACHINE, CyviRel.Common.RegistryHelper.enumRegistryAccessFlags.REG_READ, registryKey, "InstallDir" ).GetValue().ToString(), @"Bin\anycpu", pluginInfo.AssemblyName + ".dll" );
+			var path = Path.Combine( PRIVITOR.Utils.RegistryHelper.ReadRegValue( PRIVITOR.Utils.RegistryHelper.HKEY_LOCAL_MACHINE, PRIVITOR.Utils.RegistryHelper.enumRegistryAccessFlags.REG_READ, registryKey, "InstallDir" ).GetValue().ToString(), @"Bin\anycpu", pluginInfo.AssemblyName + ".dll" );
 
 			var pluginAssembly = Assembly.LoadFrom( path );
 			var pluginType = pluginAssembly.GetTypes().Single( t => typeof( MFiles.AuthenticationProviders.IClientAuthentication ).IsAssignableFrom( t ) );
