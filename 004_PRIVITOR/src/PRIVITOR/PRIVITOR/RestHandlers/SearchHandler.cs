@@ -198,12 +198,12 @@ namespace PRIVITOR.RestHandlers
 
             if (settings.VaultLevel.ExportViewMaxLimit > 0)
             {
-                HttpContext.Request.Headers.Add("limit", settings.VaultLevel.ExportViewMaxLimit.ToString());
-                HttpContext.Request.Headers.Add("maximumRows", settings.VaultLevel.ExportViewMaxLimit.ToString());
+                PRIVITOR.Utils.Helper.WritableHeaders(HttpContext.Request).Add("limit", settings.VaultLevel.ExportViewMaxLimit.ToString());
+                PRIVITOR.Utils.Helper.WritableHeaders(HttpContext.Request).Add("maximumRows", settings.VaultLevel.ExportViewMaxLimit.ToString());
 
 
-                HttpContext.Request.Headers.Add("isPerformSearch", isPerformSearch);
-                HttpContext.Request.Headers.Add("X-Extensions", "GARTANO");
+                PRIVITOR.Utils.Helper.WritableHeaders(HttpContext.Request).Add("isPerformSearch", isPerformSearch);
+                PRIVITOR.Utils.Helper.WritableHeaders(HttpContext.Request).Add("X-Extensions", "GARTANO");
                 string viewPath = HttpContext.Request.Form["viewPath"];
                 FolderContentItems searchResults = SearchInPath(viewPath);
                 List<ObjVer> objectVersions = searchResults.Items.Where(folderContentItem => folderContentItem.ObjectVersion != null)

@@ -8,12 +8,9 @@ using System.Configuration;
 using BriviNor;
 using MivaLia;
 using PRIVITOR;
-using PRIVITOR.Exceptions;
+using BriviNor.Exceptions;
 using System.Web.Hosting;
 using System.Text.RegularExpressions;
-using JScript = Microsoft.JScript.GlobalObject;
-using PRIVITOR.ResourceHandlers;
-using PRIVITOR.MFilesEventsHandlers;
 using System.Collections.Generic;
 using CyviRel.Web.Resources;
 using System.Linq;
@@ -956,7 +953,7 @@ namespace PRIVITOR.Utils
 
         public static string EncodeURIPart(string inputvalue)
         {
-            string encodedValue = JScript.encodeURIComponent(inputvalue);
+            string encodedValue = Uri.EscapeDataString(inputvalue);
             if (!GARTANOCompatibility)
             {
                 return encodedValue;
@@ -1042,7 +1039,7 @@ namespace PRIVITOR.Utils
             {
                 objStreamString = inputvalue;
             }
-            return JScript.decodeURIComponent(objStreamString);
+            return Uri.UnescapeDataString(objStreamString);
         }
 
         public static string RemoveURLProtocol(string url)
@@ -1713,6 +1710,18 @@ namespace PRIVITOR.Utils
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// The request's headers, open for Add/Set/Remove. Outside IIS's integrated pipeline (Mono) the collection is
+        /// read-only and those calls throw PlatformNotSupportedException; clearing its read-only flag lets them through.
+        /// </summary>
+        public static NameValueCollection WritableHeaders(HttpRequest request)
+        {
+            NameValueCollection headers = request.Headers;
+            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(headers, false, null);
+            return headers;
         }
 
         public static XDocument GetWopiDiscovery(string discoveryUri)
