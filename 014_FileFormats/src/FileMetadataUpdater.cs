@@ -114,13 +114,13 @@ namespace CyviRel.FileMetadataSync
             }
             finally
             {
-                if (vault != null)
+                if (vault != null && Marshal.IsComObject(vault))
                     Marshal.ReleaseComObject(vault);
-                if (vaultOriginal != null)
+                if (vaultOriginal != null && Marshal.IsComObject(vaultOriginal))
                     Marshal.ReleaseComObject(vaultOriginal);
-                if (objVer != null)
+                if (objVer != null && Marshal.IsComObject(objVer))
                     Marshal.ReleaseComObject(objVer);
-                if (ops != null)
+                if (ops != null && Marshal.IsComObject(ops))
                     Marshal.ReleaseComObject(ops);
             }
         }
@@ -156,11 +156,11 @@ namespace CyviRel.FileMetadataSync
             }
             finally
             {
-                if (vaultOriginal != null)
+                if (vaultOriginal != null && Marshal.IsComObject(vaultOriginal))
                     Marshal.ReleaseComObject(vaultOriginal);
-                if (vault != null)
+                if (vault != null && Marshal.IsComObject(vault))
                     Marshal.ReleaseComObject(vault);
-                if (properties != null)
+                if (properties != null && Marshal.IsComObject(properties))
                     Marshal.ReleaseComObject(properties);
             }
         }
@@ -196,11 +196,11 @@ namespace CyviRel.FileMetadataSync
             }
             finally
             {
-                if (vault != null)
+                if (vault != null && Marshal.IsComObject(vault))
                     Marshal.ReleaseComObject(vault);
-                if (vaultOriginal != null)
+                if (vaultOriginal != null && Marshal.IsComObject(vaultOriginal))
                     Marshal.ReleaseComObject(vaultOriginal);
-                if (objVer != null)
+                if (objVer != null && Marshal.IsComObject(objVer))
                     Marshal.ReleaseComObject(objVer);
             }
         }

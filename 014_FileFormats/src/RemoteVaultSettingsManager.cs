@@ -56,7 +56,7 @@ namespace CyviRel.Common.Settings
             }
             finally
             {
-                if (vltOperations != null)
+                if (vltOperations != null && System.Runtime.InteropServices.Marshal.IsComObject(vltOperations))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(vltOperations);
                 }
@@ -101,7 +101,7 @@ namespace CyviRel.Common.Settings
             }
             finally
             {
-                if (vltOperations != null)
+                if (vltOperations != null && System.Runtime.InteropServices.Marshal.IsComObject(vltOperations))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(vltOperations);
                 }

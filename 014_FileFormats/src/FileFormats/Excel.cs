@@ -92,10 +92,10 @@ namespace CyviRel.FileMetadataSync.FileFormats
             }
             finally
             {
-                if (properties != null)
+                if (properties != null && System.Runtime.InteropServices.Marshal.IsComObject(properties))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(properties);
 
-                if (ops != null)
+                if (ops != null && System.Runtime.InteropServices.Marshal.IsComObject(ops))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(ops);
             }
         }
@@ -117,7 +117,7 @@ namespace CyviRel.FileMetadataSync.FileFormats
             }
             finally
             {
-                if (nv != null)
+                if (nv != null && System.Runtime.InteropServices.Marshal.IsComObject(nv))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(nv);
             }
         }

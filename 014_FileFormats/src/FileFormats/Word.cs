@@ -171,10 +171,10 @@ namespace CyviRel.FileMetadataSync.FileFormats
             finally
             {
                 Thread.CurrentThread.CurrentCulture = originalThreadCulture;
-                if (properties != null)
+                if (properties != null && System.Runtime.InteropServices.Marshal.IsComObject(properties))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(properties);
 
-                if (ops != null)
+                if (ops != null && System.Runtime.InteropServices.Marshal.IsComObject(ops))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(ops);
             }
         }
@@ -205,7 +205,7 @@ namespace CyviRel.FileMetadataSync.FileFormats
             finally
             {
                 Thread.CurrentThread.CurrentCulture = originalThreadCulture;
-                if (nv != null)
+                if (nv != null && System.Runtime.InteropServices.Marshal.IsComObject(nv))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(nv);
             }
         }
