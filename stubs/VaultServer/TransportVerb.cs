@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using CyviRel.ReplicationTransport;
 
 namespace VaultServer
@@ -12,12 +13,13 @@ namespace VaultServer
 			"       VaultServer transport import <directory> <passkey> <connection> <vault guid> <vault name>\n" +
 			"       VaultServer transport list <connection> <vault guid>\n" +
 			"       VaultServer transport remove <connection> <package>...\n" +
-			"  <connection> is Name{options}, e.g. BlobStorage{UseDevelopmentStorage=true;Container=replication}; Ctrl+C cancels.";
+			"  <connection> is Name{options}, e.g. BlobStorage{UseDevelopmentStorage=true;Container=replication};\n  a line \"cancel\" on standard input cancels the running call.";
 
 		public static int Run( string[] args )
 		{
 			var transport = new CallInterface();
-			Console.CancelKeyPress += ( sender, e ) => { e.Cancel = true; transport.Cancel(); };
+			// As the server cancels a running replication call from another thread: a line "cancel" on standard input.
+			new Thread( () => { while( Console.ReadLine() is string line ) if( line == "cancel" ) transport.Cancel(); } ) { IsBackground = true }.Start();
 			switch( args.Length > 1 ? args[ 1 ] : "" )
 			{
 				case "export" when args.Length == 5:
