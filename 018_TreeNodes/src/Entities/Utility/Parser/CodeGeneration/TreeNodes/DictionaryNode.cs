@@ -8,6 +8,7 @@ namespace ParserTree
         Dictionary<int, Dictionary<string, object>> sDict;
         Dictionary<char, object> cDict;
         bool insensitive;
+        bool optional = true;
         string name;
 
         public DictionaryNode( Dictionary<string, object> dictionary, string name, bool insensitive, bool mustMatch, params IParserNode[] parsers ) : base( mustMatch, parsers )
@@ -55,6 +56,15 @@ namespace ParserTree
         public DictionaryNode( Dictionary<char, object> dictionary, string name, bool insensitive, params IParserNode[] parsers )
             : this( dictionary, name, insensitive, true, parsers ) { }
 
+        /// <summary>
+        /// A required entry must be one of the dictionary when there is input; an entry that is not optional must be there.
+        /// </summary>
+        public DictionaryNode( Dictionary<char, object> dictionary, string name, bool required, bool optional )
+            : this( dictionary, name, false, required )
+        {
+            this.optional = optional;
+        }
+
         public DictionaryNode( Dictionary<char, object> dictionary, string name, params IParserNode[] parsers )
             : this( dictionary, name, false, parsers ) { }
 
@@ -72,6 +82,10 @@ namespace ParserTree
             {
                 if( str.Length == 0 )
                 {
+                    if( !this.optional )
+                    {
+                        throw new ArgumentException( string.Format( "Missing {0}", this.name ) );
+                    }
                     return false;
                 }
                 char c = str[ 0 ];
