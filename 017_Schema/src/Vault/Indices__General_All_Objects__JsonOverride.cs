@@ -1,7 +1,6 @@
 using MFiles.VAF.Configuration;
 using CyviRel.VaultSettingsManager.Schema.VaultSettings;
 using MFiles.VAF.Configuration.JsonAdaptor;
-using CyviRel.VaultSettingsManager.Schema.ClientSettings;
 
 namespace CyviRel.VaultSettingsManager.JsonTargets
 {

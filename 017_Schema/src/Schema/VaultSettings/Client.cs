@@ -246,7 +246,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.RecentTemplat
 		[DataMember(Name="arrayElementGuid", EmitDefaultValue=false, Order=99)]
 		[JsonConfEditor(ClearOnCopy=true, Hidden=true, IsRequired=true, TypeEditor="guid")]
 		[JsonMapping("RegistryJson", "$.Common.RecentTemplates.OT<objectType>.ArrayElementGuid", JsonListMappingMode.SingleItem)]
-		[JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.ArrayElementGuidMapper), "RegistryJson")]
+		[JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.ArrayElementGuidMapper), "RegistryJson")]
 		public string ArrayElementGuid { get; set; } = System.Guid.NewGuid().ToString();
 	}
 }

@@ -21,6 +21,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.DragandDropOp
         PreventNonDocuments = 1,
 
         [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_DragAndDrop_Restrictions_PreventDropAndPasteMode_PreventAll")]
-        PreventAll = 2
+        PreventAll = 2,
+
+        [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_DragAndDrop_Restrictions_PreventDropAndPasteMode_Never")]
+        Never = 3
     }
 }

@@ -24,7 +24,10 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Search
         Automatic = 2,
 
         [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_Search_SearchResultsCountMode_Explicit")]
-        Explicit = 3
+        Explicit = 3,
+
+        [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_Search_SearchResultsCountMode_Always")]
+        Always = 4
     }
 
     public enum SearchResultsUiMode
@@ -39,6 +42,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Search
         PagingOnly = 2,
 
         [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_Search_SearchResultsUiMode_NoPaging")]
-        NoPaging = 3
+        NoPaging = 3,
+
+        [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Client_Search_SearchResultsUiMode_PagingOnScrolingToEnd")]
+        PagingOnScrolingToEnd = 4
     }
 }

@@ -21,6 +21,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Database.RetryBehavi
         LogConnectionPoolSwitches = 1,
 
         [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Database_RetryBehavior_RetryLogginLevel_LogAllRetries")]
-        LogAllRetries = 2
+        LogAllRetries = 2,
+
+        [JsonConfEditor(Label = "$$$__Label", ResourceIdPrefix = "Database_RetryBehavior_RetryLogginLevel_OnError")]
+        OnError = 3
     }
 }

@@ -7,6 +7,9 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing
 		[JsonConfEditor(Hidden = true)]
 		Undefined = 0,
 
+		[JsonConfEditor(Hidden = true)]
+		None = Undefined,
+
 		[JsonConfEditor(Label = "$$$__Label",
 			ResourceIdPrefix = "Indexing_SearchEngine_DtSearch",
 			Hidden = true)]

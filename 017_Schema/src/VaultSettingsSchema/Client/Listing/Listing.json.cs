@@ -15,7 +15,6 @@ using CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.RelatedOb
 
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing
 {
-    using MFilesAPI = Interop.MFilesAPI;
 
         [DataContract]
         public class ListingNode

@@ -1,5 +1,6 @@
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.TraditionalFolders
 {
+    using MFiles.VAF.Configuration;
     using MFiles.VAF.Configuration.JsonEditor;
     using MFiles.VAF.Configuration.JsonMapping;
     using System.Runtime.Serialization;

@@ -1,5 +1,6 @@
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.ExternalConnections.Whitelisting
 {
+    using MFiles.VAF.Configuration;
     using MFiles.VAF.Configuration.AdminConfigurations;
     using MFiles.VAF.Configuration.JsonEditor;
     using MFiles.VAF.Configuration.JsonMapping;

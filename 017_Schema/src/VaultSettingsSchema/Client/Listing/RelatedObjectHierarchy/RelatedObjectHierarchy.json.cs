@@ -16,7 +16,6 @@ using CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.RelatedOb
 
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.RelatedObjectHierarchy
 {
-    using MFilesAPI = Interop.MFilesAPI;
 
         [DataContract]
         public class RelatedObjectHierarchyNode

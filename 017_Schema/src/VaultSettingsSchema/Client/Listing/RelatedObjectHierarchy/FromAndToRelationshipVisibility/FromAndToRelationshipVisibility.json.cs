@@ -12,7 +12,6 @@ using System.ComponentModel.DataAnnotations;
 
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.RelatedObjectHierarchy.FromAndToRelationshipVisibility
 {
-    using MFilesAPI = Interop.MFilesAPI;
 
         
         [DataContract]    
@@ -63,35 +62,35 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_MainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.MainObjectType")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> MainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "parentOfMainObjectType" , Order = 6, EmitDefaultValue = false)]
             [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_ParentOfMainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.ParentOfMainObjectType")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> ParentOfMainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "propertyDef" , Order = 7, EmitDefaultValue = false)]
             [MFiles.VAF.Configuration.MFPropertyDef(AllowEmpty = true, Datatypes = new MFilesAPI.MFDataType[]{ MFilesAPI.MFDataType.MFDatatypeLookup , MFilesAPI.MFDataType.MFDatatypeMultiSelectLookup })]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_PropertyDef")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.PropertyDef")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> PropertyDef { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "relatedObjectType" , Order = 4, EmitDefaultValue = false)]
             [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_RelatedObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.RelatedObjectType")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> RelatedObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "view" , Order = 3, EmitDefaultValue = false)]
             [MFiles.VAF.Configuration.MFView(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_FromAndToRelationshipVisibility_View")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelationshipAsRelatedObject.<ruleName>.View")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> View { get; private set; } = new List<MFIdentifier>();
             
             
@@ -101,7 +100,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectRules.CanShowRelationshipAsRelatedObject.<ruleName>.ArrayElementGuid")]
             
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.Mapper.ArrayElementGuidMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.ArrayElementGuidMapper), "RegistryJson")]
             public String ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
             
         }

@@ -12,7 +12,6 @@ using System.ComponentModel.DataAnnotations;
 
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.RelatedObjectHierarchy.HierarchicalTreeVisibility
 {
-    using MFilesAPI = Interop.MFilesAPI;
 
         
         [DataContract]    
@@ -42,21 +41,21 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_HierarchicalTreeVisibility_MainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelatedObjectsForMainObject.<ruleName>.MainObjectType")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> MainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "parentOfMainObjectType" , Order = 5, EmitDefaultValue = false)]
             [MFiles.VAF.Configuration.MFObjType(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", ChildName = "$$$__ChildLabel", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_HierarchicalTreeVisibility_ParentOfMainObjectType")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelatedObjectsForMainObject.<ruleName>.ParentOfMainObjectType")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> ParentOfMainObjectType { get; private set; } = new List<MFIdentifier>();
             
             [DataMember(Name = "view" , Order = 3, EmitDefaultValue = false)]
             [MFiles.VAF.Configuration.MFView(AllowEmpty = true)]
             [JsonConfEditor(Label = "$$$__Label", HelpText = "$$$__HelpText", ResourceIdPrefix = "Client_Listing_RelatedObjectHierarchy_HierarchicalTreeVisibility_View")]
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectsRules.CanShowRelatedObjectsForMainObject.<ruleName>.View")]
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.MFIdentifiersToCommaSeparatedIdsMapper), "RegistryJson")]
             public List<MFIdentifier> View { get; private set; } = new List<MFIdentifier>();
             
             
@@ -66,7 +65,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Client.Listing.Relat
             
             [JsonMapping("RegistryJson","$.MFShell.RelatedObjectRules.CanShowRelatedObjectsForMainObject.<ruleName>.ArrayElementGuid")]
             
-            [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.Mapper.ArrayElementGuidMapper), "RegistryJson")]
+            [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.ArrayElementGuidMapper), "RegistryJson")]
             public String ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
             
         }

@@ -2,7 +2,6 @@ using MFiles.VAF.Configuration;
 using MFiles.VAF.Configuration.JsonAdaptor;
 using MFiles.VAF.Configuration.JsonMapping;
 using CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.IdolOptions;
-using static CyviRel.VaultSettingsManager.Schema.VaultSettings.Helpers.Translations;
 
 namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Faceting
 {

@@ -53,7 +53,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Replication.Replicat
         [DataMember(Name = "arrayElementGuid", EmitDefaultValue = false, Order = 99)]
         [MFiles.VAF.Configuration.JsonConfEditor(TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
         [JsonMapping("ServerJson", "$.MFServer.ReplicationJobs[*].ArrayElementGuid", MFiles.VAF.Configuration.JsonMapping.JsonListMappingMode.MapToSingleArrayOnExport)]
-        [JsonValueMapper(typeof(MFiles.VAF.Configuration.JsonMapping.ArrayElementGuidMapper), "ServerJson")]
+        [JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.ArrayElementGuidMapper), "ServerJson")]
         public string ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
     }
 }

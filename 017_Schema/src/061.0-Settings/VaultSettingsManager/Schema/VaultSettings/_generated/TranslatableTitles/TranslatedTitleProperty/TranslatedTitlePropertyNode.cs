@@ -32,7 +32,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.TranslatableTitles.T
 		
 		[DataMember(Name = "arrayElementGuid", EmitDefaultValue = false, Order = 99)]
 		[MFiles.VAF.Configuration.JsonConfEditorAttribute( TypeEditor = "guid", Hidden = true, IsRequired = true, ClearOnCopy = true)]
-		[MFiles.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.ArrayElementGuidMapper), "ServerJson")]
+		[CyviRel.VaultSettingsManager.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.ArrayElementGuidMapper), "ServerJson")]
 		[MFiles.VAF.Configuration.JsonMapping.JsonMapping("ServerJson", "$.MFServer.TranslatableTitles.TranslatedTitleProperties[*].ArrayElementGuid")]
 		public string ArrayElementGuid { get; set; } = Guid.NewGuid().ToString();
 	}

@@ -4,7 +4,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnVi
 	using MFiles.VAF.Configuration;
 	using MFiles.VAF.Configuration.JsonMapping;
 	
-	public class BeforeReturnViewMapper : MFiles.VAF.Configuration.JsonMapping.IVaultDependentJsonValueMapper
+	public class BeforeReturnViewMapper : CyviRel.VaultSettingsManager.IVaultDependentJsonValueMapper
 	{
 		public MFilesAPI.Vault Vault { get; set; }
 		

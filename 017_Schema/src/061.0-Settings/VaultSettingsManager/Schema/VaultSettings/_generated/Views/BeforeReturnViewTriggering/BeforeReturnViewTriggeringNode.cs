@@ -9,7 +9,7 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnVi
 	
 	
 	[DataContract()]
-	[MFiles.VAF.Configuration.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnViewTriggering.BeforeReturnViewMapper))]
+	[CyviRel.VaultSettingsManager.JsonValueMapper(typeof(CyviRel.VaultSettingsManager.Schema.VaultSettings.Views.BeforeReturnViewTriggering.BeforeReturnViewMapper))]
 	public class BeforeReturnViewTriggeringNode
 	{
 		

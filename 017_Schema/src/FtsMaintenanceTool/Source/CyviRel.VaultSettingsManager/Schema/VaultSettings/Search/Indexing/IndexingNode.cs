@@ -12,7 +12,6 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing
     using MFiles.VAF.Configuration.Validation;
     using MFiles.VAF.Configuration;
     using MFiles.VAF.Configuration.JsonMapping;
-    using JsonConvert = MFiles.VAF.Configuration.JsonConvert;
 
     /// <summary>
     ///     Defines an index node.

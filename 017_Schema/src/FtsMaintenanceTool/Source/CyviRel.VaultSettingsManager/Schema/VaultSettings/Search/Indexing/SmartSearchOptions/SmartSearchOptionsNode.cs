@@ -4,7 +4,6 @@ namespace CyviRel.VaultSettingsManager.Schema.VaultSettings.Search.Indexing.Smar
 
     using MFiles.VAF.Configuration;
     using MFiles.VAF.Configuration.JsonMapping;
-    using JsonConvert = MFiles.VAF.Configuration.JsonConvert;
 
     /// <summary>
     ///     The smart search options.
