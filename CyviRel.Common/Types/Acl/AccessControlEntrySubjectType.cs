@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Common.Types.Acl
+{
+	public enum AccessControlEntrySubjectType
+	{
+		User,
+		UserGroup,
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.Applications
+{
+	[Serializable]
+	public class DefaultLoggingOptions
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	public enum ConditionType
+	{
+		ConditionTypeEqual,
+		StartsWithAtWordBoundary,
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	public enum CyviRelUserType
+	{
+		AllInternalUsers,
+		GuestUser,
+		LoggedInUser,
+		UserSpecifiedByLoginName,
+	}
+}

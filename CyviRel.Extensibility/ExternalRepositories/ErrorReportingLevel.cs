@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	public enum ErrorReportingLevel
+	{
+		DebugInformation,
+		Disabled,
+		Errors,
+		Failure,
+		IndividualObjects,
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	public enum ErrorType
+	{
+		AccessDenied,
+		AuthenticationFailed,
+		Cancelled,
+		ExtensionRequiresRestart,
+		FilteredOut,
+		Forbidden,
+		GeneralError,
+		Generic,
+		InvalidCredentials,
+		InvalidParameters,
+		Invisible,
+		LockInvalid,
+		LockOverridden,
+		NoPermissionsToReadEntity,
+		NoPermissionToAccessEntity,
+		NotFound,
+		NotSupported,
+		ObjectNotFound,
+		ObjectRemoved,
+		System,
+	}
+}

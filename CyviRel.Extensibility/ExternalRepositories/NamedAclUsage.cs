@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	public enum NamedAclUsage
+	{
+		Always,
+		FromNamedAcl,
+		IfEmpty,
+		None,
+	}
+}

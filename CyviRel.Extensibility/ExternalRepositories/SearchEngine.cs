@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	public enum SearchEngine
+	{
+		DefaultEngine,
+		Idol,
+		MF5,
+		MF5_Indexer,
+		Sql,
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.Hosting.ExternalRepositories
+{
+	public enum CrawlerInstanceDisplayDataCalculationStatus
+	{
+		Awaiting,
+		None,
+		Recalculating,
+		UpToDate,
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.Hosting.ExternalRepositories
+{
+	public enum UnavailabilityReason
+	{
+		Available,
+	}
+}

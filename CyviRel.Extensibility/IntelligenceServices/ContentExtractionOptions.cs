@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.IntelligenceServices
+{
+	[Serializable]
+	public class ContentExtractionOptions
+	{
+	}
+}

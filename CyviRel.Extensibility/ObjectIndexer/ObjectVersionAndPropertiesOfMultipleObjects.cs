@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Extensibility.ObjectIndexer
+{
+	[Serializable]
+	public class ObjectVersionAndPropertiesOfMultipleObjects
+	{
+	}
+}
