@@ -86,9 +86,9 @@ namespace GARTANO
             {
                 Helper.ClearCSRFToken_AntiForgeToken();
             }
-            if (string.IsNullOrEmpty(Helper.GetRequestParameter(Context, requestKey: "X-Extensions", paramName: "extensions")))
+            if (string.IsNullOrEmpty(Helper.GetRequestParameter(Context, "X-Extensions", "extensions")))
             {
-                Context.Request.Headers.Add("X-Extensions", "GARTANO,IML");
+                Helper.WritableHeaders(Context.Request).Add("X-Extensions", "GARTANO,IML");
             }
 
             LogicContext = MivaLia.LogicContext.Acquire(Context);

@@ -22,12 +22,12 @@ namespace GARTANO
 
         public static string GetIconPath(HttpContext context, string name)
         {
-            return GetIconPath(context.Server.MapPath(context.Request.ApplicationPath) + @"\", name);
+            return GetIconPath(context.Server.MapPath(context.Request.ApplicationPath) + Path.DirectorySeparatorChar, name);
         }
 
         protected static string GetIconPath(string sitePath, string name)
         {
-            string iconsPath = sitePath + @"Icons\";
+            string iconsPath = sitePath + "Icons" + Path.DirectorySeparatorChar;
             while (iconsPath.StartsWith(@"\"))
             {
                 iconsPath = iconsPath.Substring(1);
@@ -50,12 +50,12 @@ namespace GARTANO
 
         public static ConcurrentDictionary<string, string> GetIcons(HttpContext context, string path)
         {
-            return GetIcons(context.Server.MapPath(context.Request.ApplicationPath) + @"\", path);
+            return GetIcons(context.Server.MapPath(context.Request.ApplicationPath) + Path.DirectorySeparatorChar, path);
         }
 
         private static ConcurrentDictionary<string, string> GetIcons(string sitePath, string path)
         {
-            string iconsPath = sitePath + @"Icons\";
+            string iconsPath = sitePath + "Icons" + Path.DirectorySeparatorChar;
             ConcurrentDictionary<string, string> icons = new ConcurrentDictionary<string, string>();
 
             foreach (var pathPart in alternativePaths)

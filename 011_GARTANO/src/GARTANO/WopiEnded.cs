@@ -19,7 +19,7 @@ namespace GARTANO
         {
             string accessToken = HttpContext.Current.Request["select"];
 
-            Helper.log($"WopiEnded > Page_Load select='{Helper.ToStringMax(accessToken)}",null);
+            Helper.log($"WopiEnded > Page_Load select='{Helper.ToStringMax(accessToken, 8)}",null);
 
             if (!string.IsNullOrEmpty(accessToken))
             {

@@ -105,7 +105,7 @@ namespace GARTANO
         protected void Page_Load(object sender, EventArgs e)
         {
             if (string.IsNullOrEmpty(PRIVITOR.Utils.Helper.GetRequestParameter(Context, "X-Extensions", "extensions")))
-                this.Context.Request.Headers.Add("X-Extensions", "GARTANO,IML");
+                Helper.WritableHeaders(this.Context.Request).Add("X-Extensions", "GARTANO,IML");
 
             LogicContext = LogicContext.Acquire(Context);
             if (LogicContext.Vault == null || !LogicContext.Vault.LoggedIn)

@@ -83,13 +83,13 @@ namespace GARTANO
 					throw new InvalidDataException("sessionID not specified.");
 
 				Helper.log($"Wopi > AddExistingVaultSessionIdAndVaultHeaders > sessionID : {sessionID?.ToPartiallyMasked() ?? "null"}");
-				HttpContext.Current.Request.Headers.Add(Helper.HttpHeaderExistingVaultSessionId, sessionID);
+				Helper.WritableHeaders(HttpContext.Current.Request).Add(Helper.HttpHeaderExistingVaultSessionId, sessionID);
 
 				//vaultGuid
 				string vaultGuid = (string)objectTokenData["VaultGUID"];
 				if (string.IsNullOrEmpty(vaultGuid))
 					throw new InvalidDataException("VaultGUID not specified.");
-				HttpContext.Current.Request.Headers.Add(Helper.HttpHeaderVaultGuid, vaultGuid);
+				Helper.WritableHeaders(HttpContext.Current.Request).Add(Helper.HttpHeaderVaultGuid, vaultGuid);
 				Helper.log("Wopi > AddExistingVaultSessionIdAndVaultHeaders > vaultGUID : " + vaultGuid);
 
 			}
@@ -154,7 +154,7 @@ namespace GARTANO
 
 				AddRequestHeaders(context, requestData);
 
-				HttpContext.Current.Request.Headers.Add("X-Extensions", "IML,GARTANO");
+				Helper.WritableHeaders(HttpContext.Current.Request).Add("X-Extensions", "IML,GARTANO");
 
 				logicContext = LogicContext.Acquire(context);
 
@@ -254,7 +254,7 @@ namespace GARTANO
 			{
 				if (requestData.VaultGUID != null)
 				{
-					context.Request.Headers.Add(Helper.HttpHeaderActiveVaultGuid, requestData.VaultGUID);
+					Helper.WritableHeaders(context.Request).Add(Helper.HttpHeaderActiveVaultGuid, requestData.VaultGUID);
 				}
 
 				if (requestData.IsDesktopClient)
@@ -265,8 +265,8 @@ namespace GARTANO
 						throw new ArgumentException("ExistingVaultSessionId");
 					}
 
-					context.Request.Headers.Add(Helper.HttpHeaderExistingVaultSessionId, requestData.ExistingVaultSessionId);
-					context.Request.Headers.Add(Helper.HttpHeaderVaultGuid, requestData.VaultGUID);
+					Helper.WritableHeaders(context.Request).Add(Helper.HttpHeaderExistingVaultSessionId, requestData.ExistingVaultSessionId);
+					Helper.WritableHeaders(context.Request).Add(Helper.HttpHeaderVaultGuid, requestData.VaultGUID);
 				}
 			}
 			catch (Exception e)

@@ -207,7 +207,7 @@ namespace GARTANO
 
 						if (!String.IsNullOrEmpty(authorizationHeader) && authorizationHeader.ToLower().StartsWith("bearer"))
 						{
-							HttpContext.Current.Request.Headers.Remove("Authorization");
+							Helper.WritableHeaders(HttpContext.Current.Request).Remove("Authorization");
 						}
 					}
 					else    // No session available, use Vault Job Server (with some predefined security constraints)
@@ -220,10 +220,10 @@ namespace GARTANO
 
 						if (vaultJS_Authorization != null && vaultJS_ComputerName != null && vaultJS_SessionIdentifier != null && vaultJS_VaultGUID != null)
 						{
-							HttpContext.Current.Request.Headers.Add("Authorization", vaultJS_Authorization);
-							HttpContext.Current.Request.Headers.Add("X-SessionID", vaultJS_SessionIdentifier);
-							HttpContext.Current.Request.Headers.Add("X-ComputerName", vaultJS_ComputerName);
-							HttpContext.Current.Request.Headers.Add("X-Vault", vaultJS_VaultGUID);
+							Helper.WritableHeaders(HttpContext.Current.Request).Add("Authorization", vaultJS_Authorization);
+							Helper.WritableHeaders(HttpContext.Current.Request).Add("X-SessionID", vaultJS_SessionIdentifier);
+							Helper.WritableHeaders(HttpContext.Current.Request).Add("X-ComputerName", vaultJS_ComputerName);
+							Helper.WritableHeaders(HttpContext.Current.Request).Add("X-Vault", vaultJS_VaultGUID);
 						}
 					}
 				}
@@ -314,14 +314,14 @@ namespace GARTANO
 						if (!String.IsNullOrEmpty(atoken) && HttpContext.Current.Application[atoken] != null)
 						{
 							string oneTimeToken = accessToken;
-							HttpContext.Current.Request.Headers.Add("X-One-Time-Token", oneTimeToken);
+							Helper.WritableHeaders(HttpContext.Current.Request).Add("X-One-Time-Token", oneTimeToken);
 						}
 					}
 
 					// adding the actual SAML token to request
 					if (atoken != null)
 					{
-						HttpContext.Current.Request.Headers.Add("X-Access-Token", atoken);
+						Helper.WritableHeaders(HttpContext.Current.Request).Add("X-Access-Token", atoken);
 					}
 
 					isLogoutJustification = true;
