@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Web;
 
-namespace PRIVITOR
+namespace GARTANO
 {
 	/// <summary>
 	/// Exception used to wrap catched exceptions from GARTANO.
