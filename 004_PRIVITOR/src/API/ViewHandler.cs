@@ -1,17 +1,8 @@
-using BriviNor.Attributes;
-using MFModel = BriviNor.Structs.ModelObjects;
 using Mfs = BriviNor.Structs;
 using WebAccess = BriviNor.Structs;
-using BriviNor.Enums;
 using BriviNor.Utils;
-using MfResources = BriviNor.Utils.Resources;
-using static PRIVITOR.Utils.CommonUtils;
-using static PRIVITOR.Utils.PropertyHelper;
 using static PRIVITOR.Utils.Helper;
-using static PRIVITOR.Utils.ObjectHelper;
 using static PRIVITOR.Utils.ErrorHelper;
-using static BriviNor.Structs.Serialization.SerializationAdapter;
-using static PRIVITOR.Utils.Logger;
 using static PRIVITOR.Utils.FolderUIStateProvider;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Web;
 using MFilesAPI;
 using BriviNor;
-using BriviNor.Attributes;
 using Structs = BriviNor.Structs;
 
 namespace PRIVITOR.RestHandlers

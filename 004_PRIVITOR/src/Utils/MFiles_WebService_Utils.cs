@@ -2,7 +2,6 @@ namespace PRIVITOR.Utils
 {
     using System;
     using Newtonsoft.Json;
-    using BriviNor.DataContracts;
     using BriviNor.Extension;
     using System.Collections.Concurrent;
     using System.Web;

@@ -1,6 +1,6 @@
 using BriviNor.Structs;
 using BriviNor.Structs.Input;
-using PRIVITOR.Exceptions;
+using BriviNor.Exceptions;
 using MFilesAPI;
 using System;
 using System.Linq;

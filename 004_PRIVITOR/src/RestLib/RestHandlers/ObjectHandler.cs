@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using MFilesAPI;
 using System.Runtime.InteropServices;
-using BriviNor.Security;
 using BriviNor.Structs;
 using BriviNor.Structs.Input;
 using ObjectStructs = BriviNor.Structs;

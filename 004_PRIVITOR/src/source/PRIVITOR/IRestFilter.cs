@@ -1,11 +1,9 @@
 using System.Web;
-using PRIVITOR.RestMethods.Attributes;
 using MFilesAPI;
 using PRIVITOR.RestHandlers;
 using PRIVITOR.RestMethods;
 using BriviNor.Structs;
 using ParserTree;
-using ParserTree.Primitives;
 using System.IO;
 
 namespace PRIVITOR

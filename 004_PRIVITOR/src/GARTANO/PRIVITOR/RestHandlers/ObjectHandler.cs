@@ -23,7 +23,6 @@ using Ionic.Zlib;
 using Ionic.Zip;
 using ParserTree;
 using BriviNor.Context;
-using PRIVITOR.Structs;
 using System.Security.Policy;
 using System.IO;
 

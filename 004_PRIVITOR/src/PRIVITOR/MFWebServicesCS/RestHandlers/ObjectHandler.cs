@@ -3,14 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using BriviNor.Context.Connection;
-using BriviNor.Semantics.Query;
-using BriviNor.Semantics;
-using BriviNor.Semantics.Progress;
-using PRIVITOR.Model.Search;
 using BriviNor.Structs;
-using BriviNor.Structs.Search;
 using MFilesAPI;
-using BriviNor.Semantics.Semantic;
 using SearchCondition = BriviNor.Structs.SearchCondition;
 using BriviNor.Context;
 using BriviNor.Structs.Input;
@@ -18,22 +12,8 @@ using System.IO.Compression;
 using Ionic.Zip;
 using BriviNor.Utils;
 using BriviNor.Exceptions;
-using BriviNor.Structs.Helpers;
-using BriviNor.Semantics.Helpers;
-using BriviNor.Semantics.Reports;
-using PRIVITOR.Model.Search.Results;
-using BriviNor.Context.Connection.Optimization;
 using PRIVITOR.Utils;
-using BriviNor.Context.Connection.Optimization.Lib;
-using BriviNor.Semantics.Rest;
-using BriviNor.Semantics.Preload;
-using BriviNor.Extensibility;
-using BriviNor.Structs.Results;
-using BriviNor.Structs.Preload;
-using BriviNor.Structs.Semantics;
-using BriviNor.Structs.Semantics.DocumentGenerators;
 using System.Globalization;
-using PRIVITOR.Model.Values;
 
 namespace PRIVITOR.RestHandlers
 {

@@ -3,7 +3,6 @@ namespace PRIVITOR.RestHandlers
     using MFilesAPI;
     using BriviNor;
     using BriviNor.Structs;
-    using BriviNor.Structs.Output;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PRIVITOR.Rest;
 using PRIVITOR.Utils;
 using BriviNor.Structs;
 using System.IO;
 using MFilesAPI;
 using BriviNor.Structs.Input;
 using BriviNor.Registry;
-using BriviNor.Registry.ParallelActivity;
-using ESignature;
 using Input = BriviNor.Structs.Input;
 using ObjectVersion = BriviNor.Structs.ObjectVersion;
 using ObjVer = MFilesAPI.ObjVer;

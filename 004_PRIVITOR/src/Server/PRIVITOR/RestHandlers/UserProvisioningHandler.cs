@@ -1,5 +1,4 @@
 using BriviNor.Structs.Scim;
-using BriviNor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;

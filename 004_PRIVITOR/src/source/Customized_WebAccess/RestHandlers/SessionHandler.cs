@@ -1,4 +1,3 @@
-using BriviNor.ServiceAPI;
 using MFilesAPI;
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using MFilesAPI;
 using PRIVITOR.RestHandlers;
 using PRIVITOR.RestMethods;
-using PRIVITOR.RestMethods.Attributes;
 
 
 namespace PRIVITOR.RestFilters

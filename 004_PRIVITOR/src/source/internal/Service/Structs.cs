@@ -4,19 +4,16 @@ namespace BriviNor.Structs
     using System.Collections.Generic;
     using System.Linq;
 	using System.Web.Script.Serialization;
-	using BriviNor.Util;
 	
 	using MFilesAPI;
     using System.Security.Cryptography;
     using System.Text.RegularExpressions;
-    using BriviNor.Handlers;
     using BriviNor.Exceptions;
     using MivaLia;
     using System.ComponentModel;
     using Microsoft.Win32;
     using PRIVITOR.Utils;
     using System.Linq.Expressions;
-    using BriviNor.Util.Extensions;
 
 	/// <summary>
 	/// JSON representation of a MFPropertyDef object

@@ -7,14 +7,9 @@ using PRIVITOR.Utils;
 using BriviNor.Structs;
 using BriviNor.Utils;
 
-using Objects = BriviNor.Structs.Objects;
 using BriviNor.Structs.Input;
 using System.Collections.Generic;
-using NLib;
-using Ext = BriviNor.Structs.Extensions;
-using ObjectSet = BriviNor.Structs.ObjectSet;
 using PRIVITOR.Comparers;
-using BriviNor.Structs.Settings;
 using BriviNor.Structs.MFilesAPIJSON;
 using ObjVer = MFilesAPI.ObjVer;
 using ObjectVersion = BriviNor.Structs.ObjectVersion;

@@ -1,4 +1,3 @@
-using BriviNor.Attributes;
 using BriviNor.Structs;
 using BriviNor.Utils;
 using PRIVITOR.Utils;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.IO;
 using MFilesAPI;
-using CyviRel.Web.Resources.Resx;
-using CyviRel.Web.Resources.Helpers;
 using BriviNor.Structs;
 using BriviNor.Structs.Input;
 using PRIVITOR.Utils;
