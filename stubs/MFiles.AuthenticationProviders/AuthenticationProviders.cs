@@ -48,6 +48,11 @@ namespace MFiles.AuthenticationProviders
 		{
 			return values.ContainsKey( key );
 		}
+
+		public string GetValueOrDefault( string key, string defaultValue )
+		{
+			return values.TryGetValue( key, out string value ) ? value : defaultValue;
+		}
 	}
 
 	/// <summary>

@@ -17,6 +17,7 @@ using System.Xml.Linq;
 using System.Web.Hosting;
 using System.Web.Caching;
 using System.Web;
+using BriviNor.Exceptions;
 
 namespace PRIVITOR.RestHandlers
 {

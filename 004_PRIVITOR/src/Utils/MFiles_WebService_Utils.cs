@@ -6,6 +6,7 @@ namespace PRIVITOR.Utils
     using System.Collections.Concurrent;
     using System.Web;
     using System.Threading;
+    using BriviNor.Exceptions;
 
     public static class StringExtensions
     {
@@ -69,6 +70,14 @@ namespace PRIVITOR.Utils
         public MFilesAPI.ObjVer GetObjVer(string typeIDParam, string objectIDParam, string versionParam)
         {
             return GetObjVer(typeIDParam, objectIDParam, versionParam, false);
+        }
+
+        /// <summary>
+        /// Negative type IDs are accepted as any other type ID.
+        /// </summary>
+        public MFilesAPI.ObjVer GetObjVer(string typeIDParam, string objectIDParam, string versionParam, bool latestImplicit = false, bool acceptNegativeTypeID = true)
+        {
+            return GetObjVer(typeIDParam, objectIDParam, versionParam, latestImplicit);
         }
 
         public MFilesAPI.ObjVer GetObjVer(string typeIDParam, string objectIDParam, string versionParam, bool latestImplicit)
@@ -189,7 +198,7 @@ namespace PRIVITOR.Utils
             return GetObjVer(typeIDParam, id, version);
         }
 
-        public MFilesAPI.FileVer GetFileVer(string fileParam, string fileVersionParam)
+        public MFilesAPI.FileVer GetFileVer(string fileParam, string fileVersionParam = null)
         {
             MFilesAPI.FileVer fileVer = new MFilesAPI.FileVerClass();
             bool extKeyFile = false;
@@ -240,7 +249,7 @@ namespace PRIVITOR.Utils
             return fileVer;
         }
 
-        public MFilesAPI.ObjectFile GetFileByIDOrGUID(MFilesAPI.ObjectFiles files, string fileParam, MFilesAPI.ObjectVersion ovCanBeNull)
+        public MFilesAPI.ObjectFile GetFileByIDOrGUID(MFilesAPI.ObjectFiles files, string fileParam, MFilesAPI.ObjectVersion ovCanBeNull = null)
         {
             MFilesAPI.ObjectFile file = null;
 

@@ -7,6 +7,7 @@ using System.Web;
 using BriviNor.Structs;
 using PRIVITOR.Applications;
 using PRIVITOR.Utils;
+using BriviNor.Exceptions;
 
 namespace PRIVITOR.RestHandlers
 {

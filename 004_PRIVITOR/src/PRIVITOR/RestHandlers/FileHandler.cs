@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Web;
+using BriviNor.Exceptions;
 
 namespace PRIVITOR.RestHandlers
 {

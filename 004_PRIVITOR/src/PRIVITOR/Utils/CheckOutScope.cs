@@ -30,6 +30,11 @@ namespace PRIVITOR.Utils
         /// </summary>
         /// <param name="folderInfo"></param>
         /// <returns></returns>
+        public static MFilesAPI.FolderUIState GetUIState(FolderInfo folderInfo, bool allowDynamicTypeAndClassFolders, MivaLia.LogicContext logicContext, bool commonUIState = false)
+        {
+            return GetUIState(folderInfo, commonUIState, logicContext);
+        }
+
         public static MFilesAPI.FolderUIState GetUIState(FolderInfo folderInfo, bool commonUIState, MivaLia.LogicContext logicContext)
         {
             MFilesAPI.FolderUIState mfFolderUIState = null;

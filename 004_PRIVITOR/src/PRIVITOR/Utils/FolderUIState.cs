@@ -4,6 +4,7 @@ using BriviNor.Exceptions;
 using MFilesAPI;
 using System;
 using System.Linq;
+using ObjectVersion = MFilesAPI.ObjectVersion;
 
 namespace PRIVITOR.Utils
 {

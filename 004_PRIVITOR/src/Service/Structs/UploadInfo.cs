@@ -7,26 +7,26 @@ namespace BriviNor.Structs
     public class UploadInfo
     {
 
-        public UploadInfo(int? uploadID, string title, string extension, long? size)
+        public UploadInfo(int? UploadID, string Title, string Extension, long? Size)
         {
-            UploadID = uploadID;
-            Title = title;
-            Extension = extension;
-            Size = size;
+            this.UploadID = UploadID;
+            this.Title = Title;
+            this.Extension = Extension;
+            this.Size = Size;
         }
 
         public UploadInfo()
         {
         }
 
-        public UploadInfo(int? uploadID, string title, string extension, long? size, MFFileInformationType fileInformationType, string tempFilePath)
+        public UploadInfo(int? UploadID, string Title, string Extension, long? Size, MFFileInformationType FileInformationType, string TempFilePath)
         {
-            this.UploadID = uploadID;
-            this.Title = title;
-            this.Extension = extension;
-            this.Size = size;
-            this.FileInformationType = fileInformationType;
-            this.TempFilePath = tempFilePath;
+            this.UploadID = UploadID;
+            this.Title = Title;
+            this.Extension = Extension;
+            this.Size = Size;
+            this.FileInformationType = FileInformationType;
+            this.TempFilePath = TempFilePath;
         }
 
         public int? UploadID;

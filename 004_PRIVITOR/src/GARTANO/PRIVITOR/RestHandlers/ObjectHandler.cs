@@ -25,6 +25,9 @@ using ParserTree;
 using BriviNor.Context;
 using System.Security.Policy;
 using System.IO;
+using ObjectVersionAndProperties = MFilesAPI.ObjectVersionAndProperties;
+using SessionInfo = MFilesAPI.SessionInfo;
+using FileVer = MFilesAPI.FileVer;
 
 namespace PRIVITOR.RestHandlers
 {
@@ -140,7 +143,7 @@ namespace PRIVITOR.RestHandlers
             if (updateInfo.PropertyValues != null)
                 foreach (BriviNor.Structs.PropertyValue v in updateInfo.PropertyValues)
                 {
-                    if (v.PropertyDef == (int)MFBuiltInPropertyDef.MFBuiltInPropertyDefSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilities.MFObjectCapabilitySingleFileObj) == MFObjectCapabilities.MFObjectCapabilitySingleFileObj)
+                    if (v.PropertyDef == (int)MFBuiltInPropertyDef.MFBuiltInPropertyDefSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj) == MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj)
                     {
                         shouldBeObjectSingleFile = (bool)v.TypedValue.Value;
                         v.TypedValue.Value = false;
@@ -162,7 +165,7 @@ namespace PRIVITOR.RestHandlers
                             exists = true;
                             if (DBFile.Title != infoFile.Name || DBFile.Extension != infoFile.Extension)
                             {
-                                if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilities.MFObjectCapabilitySingleFileObj) == MFObjectCapabilities.MFObjectCapabilitySingleFileObj)
+                                if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj) == MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj)
                                 {
                                     SetSingleFileObject(typeID, objectID, version, false);
                                     wasObjectSingleFile = false;
@@ -192,7 +195,7 @@ namespace PRIVITOR.RestHandlers
                                     throw new ArgumentException(string.Format("Size must be specified when committing uploads. File '{0}' does not have size specified.", displayName));
                                 }
 
-                                if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilities.MFObjectCapabilitySingleFileObj) == MFObjectCapabilities.MFObjectCapabilitySingleFileObj)
+                                if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj) == MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj)
                                 {
                                     SetSingleFileObject(typeID, objectID, version, false);
                                     wasObjectSingleFile = false;
@@ -206,7 +209,7 @@ namespace PRIVITOR.RestHandlers
                     //if DBFile does not exist in the update instructions, remove it
                     if (!exists)
                     {
-                        if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilities.MFObjectCapabilitySingleFileObj) == MFObjectCapabilities.MFObjectCapabilitySingleFileObj)
+                        if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj) == MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj)
                         {
                             SetSingleFileObject(typeID, objectID, version, false);
                             wasObjectSingleFile = false;
@@ -283,7 +286,7 @@ namespace PRIVITOR.RestHandlers
                             throw new ArgumentException(string.Format("Size must be specified when committing uploads. File '{0}' does not have size specified.", displayName));
                         }
 
-                        if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilities.MFObjectCapabilitySingleFileObj) == MFObjectCapabilities.MFObjectCapabilitySingleFileObj)
+                        if (wasObjectSingleFile && (objVersion.ObjectCapabilityFlags & MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj) == MFObjectCapabilityFlag.MFObjectCapabilityFlagSingleFileObj)
                         {
                             SetSingleFileObject(typeID, objectID, version, false);
                             wasObjectSingleFile = false;

@@ -121,12 +121,12 @@ namespace PRIVITOR.RestHandlers
 
                 if (this.LogicContext != null && this.LogicContext.Connection is BriviNor.Context.Connection.PluginConnection)
                 {
-                    securityPlugin = ((BriviNor.Context.Connection.PluginConnection)this.LogicContext.Connection).Plugin.PluginInfo.Name;
+                    securityPlugin = ((BriviNor.Context.Connection.PluginConnection)this.LogicContext.Connection).PluginInfo.Name;
                 }
 
                 BriviNor.Context.PluginInstance namedPluginInstance = null;
                 if (!string.IsNullOrEmpty(securityPlugin))
-                    namedPluginInstance = BriviNor.Context.PluginCollection.Acquire((TargetContext)this.LogicContext)[securityPlugin];
+                    namedPluginInstance = BriviNor.Context.PluginCollection.Acquire(this.LogicContext)[securityPlugin];
 
                 if (namedPluginInstance != null)
                 {
@@ -152,7 +152,7 @@ namespace PRIVITOR.RestHandlers
                         this.LogicContext.Options.Endpoint, false, hostname, false, true, Utils.Helper
                             .GetCurrentAuthority(), System.Globalization.CultureInfo.CurrentUICulture.Name);
                     mfServerApp.ConnectWithAuthenticationDataEx6(connectionData, namedPluginInstance.PluginInfo,
-                        namedValues, out effectiveUser);
+                        namedValues, effectiveUser);
 
                     // Log in as the logged in user.
                     BriviNor.Context.Connection.PluginConnection signedConnection = new BriviNor.Context.Connection.PluginConnection(mfServerApp,

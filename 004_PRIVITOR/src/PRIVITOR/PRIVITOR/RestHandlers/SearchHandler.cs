@@ -19,6 +19,7 @@ namespace PRIVITOR.RestHandlers
     using System.Web.UI.WebControls;
     using PRIVITOR.Utils;
     using System.Text.RegularExpressions;
+    using BriviNor.Exceptions;
 
     using ObjectVersion = BriviNor.Structs.ObjectVersion;
     using ObjVer = BriviNor.Structs.ObjVer;
@@ -28,6 +29,9 @@ namespace PRIVITOR.RestHandlers
     using ObjectVersionAndProperties = BriviNor.Structs.ObjectVersionAndProperties;
     using PropertyValue = BriviNor.Structs.PropertyValue;
     using ObjType = BriviNor.Structs.ObjType;
+    using I18n = BriviNor.I18n;
+    using FolderUIState = BriviNor.Structs.FolderUIState;
+    using SearchCondition = MFilesAPI.SearchCondition;
 
     public class SearchHandler : RestHandler
     {

@@ -22,6 +22,7 @@ using System.Security;
 using System.Threading;
 using BriviNor;
 using BriviNor.Structs;
+using BriviNor.Exceptions;
 
 namespace MivaLia
 {

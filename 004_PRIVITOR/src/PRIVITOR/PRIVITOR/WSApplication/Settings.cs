@@ -231,6 +231,7 @@ namespace MivaLia
             public string Password { get; set; } = "";
             public string EncryptedPassword { get; set; } = "";
             public bool LoginMode { get; set; }
+            public bool ForceMFilesUserLogin { get; set; }
             public string WindowsSSO { get; set; } = "Disabled";
             public string IpRange { get; set; } = "";
             public bool CheckVaultAccess { get; set; }

@@ -18,6 +18,9 @@ using Lookup = MFilesAPI.Lookup;
 using AccessControlList = MFilesAPI.AccessControlList;
 using SourceObjectFile = BriviNor.Structs.SourceObjectFile;
 using UploadInfo = BriviNor.Structs.UploadInfo;
+using ObjType = MFilesAPI.ObjType;
+using ObjectVersionAndProperties = MFilesAPI.ObjectVersionAndProperties;
+using Vault = MFilesAPI.Vault;
 
 namespace PRIVITOR.RestHandlers {
     public partial class ObjectHandler : RestHandler {

@@ -226,6 +226,17 @@ namespace BriviNor.Structs
             this.FolderDefs = folderDefs;
         }
 
+        public FolderContentItems(List<ObjectVersion> objectVersions, string path, bool groupByApplied, string viewType, ViewModeInfo viewMode, FolderUIState defaultUiState)
+        {
+            this.Path = path;
+            this.MoreResults = false;
+            this.Items = FolderContentItem.ParseCollection(objectVersions);
+            this.ViewSettingsID = viewType;
+            this.ViewModeInfo = viewMode;
+            this.IsGroupingEnabled = groupByApplied;
+            this.FolderUIState = defaultUiState;
+        }
+
         public FolderContentItems(List<PinboardItem> pinboardItems)
         {
             this.Path = "/pinboard";

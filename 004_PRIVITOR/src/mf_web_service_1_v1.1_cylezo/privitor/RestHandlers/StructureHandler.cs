@@ -34,6 +34,7 @@ using Vault = MFilesAPI.Vault;
 using ObjectVersion = MFilesAPI.ObjectVersion;
 using Lookup = MFilesAPI.Lookup;
 using SessionInfo = MFilesAPI.SessionInfo;
+using SearchCondition = MFilesAPI.SearchCondition;
 
 
 namespace PRIVITOR.RestHandlers

@@ -19,6 +19,7 @@ using System.Collections.Specialized;
 using System.Security.Cryptography.X509Certificates;
 using PRIVITOR.HttpHandlers;
 using System.Threading;
+using I18n = BriviNor.I18n;
 
 namespace PRIVITOR.Utils
 {

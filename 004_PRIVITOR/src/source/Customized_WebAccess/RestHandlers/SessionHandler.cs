@@ -16,8 +16,10 @@ using System.Web;
 using System.Web.Compilation;
 using System.IO;
 using System.Reflection;
+using BriviNor.Exceptions;
 using Vault = BriviNor.Structs.Vault;
 using SessionInfo = BriviNor.Structs.SessionInfo;
+using ServerVaultCapabilities = BriviNor.Structs.ServerVaultCapabilities;
 
 namespace PRIVITOR.RestHandlers
 {

@@ -6,6 +6,7 @@ using System.IO;
 using System.Xml.Serialization;
 using MFilesAPI;
 using PRIVITOR.Configuration;
+using BriviNor.Exceptions;
 
 namespace PRIVITOR.Applications
 {

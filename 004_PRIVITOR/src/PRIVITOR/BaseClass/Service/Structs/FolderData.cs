@@ -37,7 +37,7 @@ namespace BriviNor.Structs
 			FolderDefs = new List<FolderDef>();
 			if (mfFolderData.FolderLocation != null)
 			{
-				Path = PRIVITOR.FolderDefConverter.ToPath(mfFolderData.FolderLocation);
+				Path = PRIVITOR.Utils.FolderDefConverter.ToPath(mfFolderData.FolderLocation);
 				foreach (MFilesAPI.FolderDef folderDef in mfFolderData.FolderLocation)
 				{
 					FolderDefs.Add(new FolderDef(folderDef));

@@ -16,6 +16,13 @@ using ObjectVersion = BriviNor.Structs.ObjectVersion;
 using PropertyValue = BriviNor.Structs.PropertyValue;
 using TypedValue = BriviNor.Structs.TypedValue;
 using Lookup = BriviNor.Structs.Lookup;
+using FolderContentItems = BriviNor.Structs.FolderContentItems;
+using NamedACL = BriviNor.Structs.NamedACL;
+using FolderUIState = BriviNor.Structs.FolderUIState;
+using SearchCondition = MFilesAPI.SearchCondition;
+using ObjectVersionPermissions = MFilesAPI.ObjectVersionPermissions;
+using AccessControlList = MFilesAPI.AccessControlList;
+using ObjectVersionAndProperties = MFilesAPI.ObjectVersionAndProperties;
 
 
 namespace PRIVITOR.RestHandlers

@@ -16,6 +16,7 @@ using System.Drawing;
 
 using ObjectVersion = BriviNor.Structs.ObjectVersion;
 using PropertyValue = BriviNor.Structs.PropertyValue;
+using PropertyValueSuggestion = BriviNor.Structs.PropertyValueSuggestion;
 
 namespace PRIVITOR.RestHandlers
 {

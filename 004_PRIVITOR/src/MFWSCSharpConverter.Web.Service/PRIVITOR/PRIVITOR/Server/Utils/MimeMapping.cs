@@ -356,6 +356,14 @@ namespace BriviNor.Utils
             ExtensionMap.Add(".zip", "application/x-zip-compressed");
         }
 
+        /// <summary>
+        /// The MIME type of an extension, or of the extension of a file name.
+        /// </summary>
+        public static string GetMimeMapping(string fileNameOrExtension, bool isExtension)
+        {
+            return GetMimeMapping(isExtension ? fileNameOrExtension : System.IO.Path.GetExtension(fileNameOrExtension));
+        }
+
         public static string GetMimeMapping(string fileExtension)
         {
             string mapping = null;

@@ -60,7 +60,7 @@ namespace ParserTree
         /// A required entry must be one of the dictionary when there is input; an entry that is not optional must be there.
         /// </summary>
         public DictionaryNode( Dictionary<char, object> dictionary, string name, bool required, bool optional )
-            : this( dictionary, name, false, required )
+            : this( dictionary, name, false, required, new IParserNode[ 0 ] )
         {
             this.optional = optional;
         }
