@@ -60,14 +60,11 @@ namespace MFiles.VAF.Configuration
 				return;
 			foreach( var dm in DataMemberInfo.Of( type ) )
 			{
-				var submittedValue = submitted[ dm.Name ];
-				var currentValue = current?[ dm.Name ];
 				var security = dm.GetAttribute<SecurityAttribute>();
 				if( security != null )
-				{
 					action( security, submitted, dm.Name, current?.Property( dm.Name ) );
-					continue;
-				}
+				var submittedValue = submitted[ dm.Name ];
+				var currentValue = current?[ dm.Name ];
 				if( !DataMemberInfo.IsNode( dm.UnderlyingType ) )
 					continue;
 				if( dm.IsList && submittedValue is JArray submittedItems )

@@ -60,11 +60,11 @@ namespace CyviRel.VaultSettingsManager
 			}
 			finally
 			{
-				if (vault != null)
+				if (vault != null && Marshal.IsComObject(vault))
 				{
 					Marshal.ReleaseComObject(vault);
 				}
-				if (vaultOriginal != null)
+				if (vaultOriginal != null && Marshal.IsComObject(vaultOriginal))
 				{
 					Marshal.ReleaseComObject(vaultOriginal);
 				}
@@ -86,11 +86,11 @@ namespace CyviRel.VaultSettingsManager
 			}
 			finally
 			{
-				if (vault != null)
+				if (vault != null && Marshal.IsComObject(vault))
 				{
 					Marshal.ReleaseComObject(vault);
 				}
-				if (vaultOriginal != null)
+				if (vaultOriginal != null && Marshal.IsComObject(vaultOriginal))
 				{
 					Marshal.ReleaseComObject(vaultOriginal);
 				}
@@ -107,11 +107,11 @@ namespace CyviRel.VaultSettingsManager
             }
             finally
             {
-                if (vault != null)
+                if (vault != null && Marshal.IsComObject(vault))
                 {
                     Marshal.ReleaseComObject(vault);
                 }
-                if (vaultOriginal != null)
+                if (vaultOriginal != null && Marshal.IsComObject(vaultOriginal))
                 {
                     Marshal.ReleaseComObject(vaultOriginal);
                 }
