@@ -21,7 +21,7 @@ namespace BriviNor.WOPI
         public static readonly string WOPI_OFFICE_APPS_CACHE = "_WopiOfficeAppsCache";
 
         // Get office apps from discovery XML document.
-        public static List<OfficeApp> GetApps(MivaLia.LogicContext logicContext, XDocument xdocWopiDiscovery)
+        public static List<OfficeApp> GetApps(MivaLia.LogicContext logicContext, XDocument xdocWopiDiscovery = null)
         {
             List<OfficeApp> apps = null;
             try

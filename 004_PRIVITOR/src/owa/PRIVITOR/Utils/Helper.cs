@@ -1071,7 +1071,7 @@ namespace PRIVITOR.Utils
         /// </summary>
         /// <param name="msg"></param>
         /// <param name="type"></param>
-        public static void WriteToApplicationLog(string msg, System.Diagnostics.EventLogEntryType type, bool fullLogging, string guid = "")
+        public static void WriteToApplicationLog(string msg, System.Diagnostics.EventLogEntryType type, bool fullLogging = false, string guid = "")
         {
             System.Diagnostics.EventLog log;
 

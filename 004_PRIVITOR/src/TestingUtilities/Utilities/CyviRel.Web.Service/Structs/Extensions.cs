@@ -55,7 +55,15 @@ namespace BriviNor.Structs
         EnumerateAncestorsForContainer,
         EnumerateAncestorsForFile,
         Bootstrap,
-        GetNewAccessToken
+        GetNewAccessToken,
+        Invalid,
+        EnumerateAncestors,
+        GetConversionStatus,
+        GetLockResource,
+        ChangeFileName,
+        ExecuteFileConversion,
+        ExecuteGetSharedUrl,
+        ExecuteRestrictedLink
     }
     public static class WopiHeaders
     {
