@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using CyviRel.Common.Types;
-using CyviRel.Extensibility.Context;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {

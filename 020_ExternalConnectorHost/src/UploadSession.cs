@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using CyviRel.Extensibility.Context;
 using CyviRel.Common.Types;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting

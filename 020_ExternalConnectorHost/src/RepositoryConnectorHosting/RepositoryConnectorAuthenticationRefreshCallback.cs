@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CyviRel.Common.Cache;
 using CyviRel.Extensibility.ExternalRepositories;
 
 using MFInterop = CyviRel.Common;

@@ -22,6 +22,8 @@ using PropertyValues = MFilesAPI.PropertyValues;
 using ObjVer = CyviRel.Common.Types.ObjVer;
 using PropertyDef = CyviRel.Common.Types.PropertyDef;
 using TypedValue = CyviRel.Common.Types.TypedValue;
+using AutomaticMetadataResult = CyviRel.Extensibility.IntelligenceServices.AutomaticMetadataResult;
+using PropertyValueSuggestion = CyviRel.Extensibility.IntelligenceServices.PropertyValueSuggestion;
 
 namespace CyviRel.ExternalConnectorHost.IntelligenceServiceHosting
 {

@@ -6,8 +6,6 @@ using MFiles.VAF.Configuration;
 using MFiles.VAF.Configuration.Domain;
 using CyviRel.ExternalConnectorHost.UiDashboards.Components.InputPrompt;
 using CyviRel.ExternalConnectorHost.UIDashboards;
-using CyviRel.ExternalConnectorHost.ApplicationHosting.Remoting;
-using CyviRel.ExternalConnectorHost.ApplicationHosting.Common;
 using System.IO;
 using MFilesAPI;
 using MFiles.VAF.Configuration.Interfaces.Domain;

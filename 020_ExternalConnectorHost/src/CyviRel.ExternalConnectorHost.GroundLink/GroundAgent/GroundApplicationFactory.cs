@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using CyviRel.Extensibility.GroundLink;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
-using CyviRel.ExternalConnectorHost.ApplicationHosting.Common;
 
 namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 {

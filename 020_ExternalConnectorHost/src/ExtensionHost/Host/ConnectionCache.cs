@@ -8,10 +8,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 	using System.Threading;
 	using System.Threading.Tasks;
 
-	using CyviRel.Common.Definitions.Identity;
 	using CyviRel.Common.Types;
-	using CyviRel.Common.Types.Search;
-	using CyviRel.Common.Types.SearchParsing;
 	using CyviRel.ExternalConnectorHost.ApplicationHosting;
 	using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 	using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting;
@@ -20,7 +17,6 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 	using CyviRel.Extensibility.Applications;
 	using CyviRel.Extensibility.ExternalRepositories;
 	using CyviRel.Extensibility.ExternalRepositories.Exceptions;
-	using CyviRel.Extensibility.ObjectActions.Validation;
 	using MFilesAPI;
 
 	class ConnectionCache

@@ -1,6 +1,5 @@
 using CyviRel.Common.Types;
 using CyviRel.Extensibility.IntelligenceServices;
-using CyviRel.ExternalConnector.CommonTypesUtils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,10 +1,8 @@
 using CyviRel.Extensibility;
 using CyviRel.Extensibility.Applications;
 using CyviRel.GroundLink;
-using CyviRel.GroundLink.Implementation;
 using CyviRel.GroundLink;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
-using CyviRel.ExternalConnectorHost.GroundLink.Common;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
 using MFilesAPI;
 using Newtonsoft.Json;

@@ -1,4 +1,6 @@
 using CyviRel.Common.Types;
+using Acl = CyviRel.Common.Types.Acl;
+using PropertyValueCollection = CyviRel.Common.Types.PropertyValueCollection;
 using CyviRel.Extensibility.Applications;
 using CyviRel.Extensibility.ExternalRepositories;
 using CyviRel.Extensibility.ExternalRepositories.Exceptions;

@@ -4,7 +4,6 @@ using System.Linq;
 using CyviRel.Common.Types;
 using CyviRel.ExternalConnectorHost;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
-using CyviRel.ExternalConnectorHost.TranslationLayers;
 using CyviRel.Extensibility.ExternalRepositories;
 using MFInt = MFilesAPI;
 

@@ -1,5 +1,4 @@
 using CyviRel.Common.Types;
-using CyviRel.ExternalConnector.DataAccess;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing;
 using CyviRel.Extensibility.Authentication;
 using CyviRel.Extensibility.ExternalRepositories;

@@ -5,7 +5,6 @@ using System.Threading;
 using Interop = MFilesAPI;
 using OSS = CyviRel.Extensibility;
 using CyviRel.Extensibility.ExternalRepositories;
-using CyviRel.Extensibility.ExternalRepositories.OnDemandTrees;
 using CyviRel.Common.Types;
 using CyviRel.Extensibility.Hosting;
 using CyviRel.Extensibility.Hosting.ExternalRepositories;

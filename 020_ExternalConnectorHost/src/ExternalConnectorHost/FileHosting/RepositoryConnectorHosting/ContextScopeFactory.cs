@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.SessionCache;
 using CyviRel.Extensibility.ExternalRepositories;
-using CyviRel.Extensibility.ExternalRepositories.Declaration;
 using CyviRel.Extensibility.ExternalRepositories.Exceptions;
 using CyviRel.Extensibility.Hosting;
 using CyviRel.Extensibility.Hosting.ExternalRepositories;

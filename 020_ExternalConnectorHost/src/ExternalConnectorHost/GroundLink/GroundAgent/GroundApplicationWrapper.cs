@@ -1,6 +1,5 @@
 using CrossDomain = CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
-using CyviRel.ExternalConnectorHost.GroundLink.GroundAgent.Nlog;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting;
 using CyviRel.Extensibility.Applications;

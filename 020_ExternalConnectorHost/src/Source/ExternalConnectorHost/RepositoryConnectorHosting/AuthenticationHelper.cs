@@ -11,6 +11,9 @@ using CyviRel.Extensibility.Hosting.ExternalRepositories;
 using CyviRel.Extensibility.Authentication;
 using CyviRel.GroundLink;
 using MFilesAPI;
+using ExtensionAuthenticationResponse = CyviRel.Common.Types.ExtensionAuthenticationResponse;
+using PluginInfo = CyviRel.Common.Types.PluginInfo;
+using PluginInfoCollection = CyviRel.Common.Types.PluginInfoCollection;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {

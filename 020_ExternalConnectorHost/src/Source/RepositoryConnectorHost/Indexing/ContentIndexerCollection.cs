@@ -10,7 +10,6 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 	using CyviRel.Extensibility.ExternalRepositories;
 	using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 	using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting;
-	using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Configuration;
 	using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Exceptions;
 	using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.FolderCrawler;
 

@@ -14,7 +14,6 @@ using FolderContents = CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.
 using ExternalFolderContents = CyviRel.Extensibility.ExternalRepositories.FolderContents;
 using HostFolderContentsRequest = CyviRel.Extensibility.Hosting.ExternalRepositories.HostFolderContentsRequest;
 using System.IO;
-using CyviRel.ExternalConnectorHost.Utility;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.FolderCrawler
 {
