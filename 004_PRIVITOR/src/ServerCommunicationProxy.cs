@@ -113,7 +113,7 @@ namespace BriviNor
 			catch (COMException ex)
 			{
 				uint code = PRIVITOR.Utils.ErrorHelper.ExtractMFilesErrorCode(ex.Message);
-				if (code == (uint)PRIVITOR.Utils.ErrorHelper.MFErrorCode.MFErrorServerAlreadyRunning || code == (uint)PRIVITOR.Utils.ErrorHelper.MFErrorCode.MFErrorAnotherLoginAlreadyInProgress)
+				if (code == (uint)MFilesErrorCodes.MFErrorServerAlreadyRunning || code == (uint)MFilesErrorCodes.MFErrorAnotherLoginAlreadyInProgress)
 				{
 					PRIVITOR.WebAccessException.ThrowFromCOMException(ex);
 				}

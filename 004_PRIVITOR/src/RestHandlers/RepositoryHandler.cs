@@ -129,7 +129,7 @@ namespace PRIVITOR.RestHandlers
         {
             // Find the extensions authentication information for the passed ID.
             var repositories = this.GetRepositories();
-            var lPluginCollection = Context.PluginCollection.Acquire(LogicContext);
+            var lPluginCollection = BriviNor.Context.PluginCollection.Acquire(LogicContext);
             string redirectURL = this.GetParameter("loginuri", null);
 
             foreach (var lRepository in repositories)

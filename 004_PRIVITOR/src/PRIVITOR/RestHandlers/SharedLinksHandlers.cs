@@ -224,7 +224,7 @@ namespace PRIVITOR.RestHandlers
 
                 HttpContext.Response.ContentType = BriviNor.Utils.MimeMapping.GetMimeMapping(sharedFile.Extension, true) ?? "application/octet-stream";
 
-                string contentDispositionData = Helper.GetDispositionHeaderData(disposition, fileType);
+                string contentDispositionData = Helper.GetDispositionHeaderData(disposition, fileType, LogicContext);
 
                 HttpContext.Response.AppendHeader("Content-Disposition",contentDispositionData);
 

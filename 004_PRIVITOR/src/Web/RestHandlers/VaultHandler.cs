@@ -36,6 +36,7 @@ using AccessControlList = BriviNor.Structs.AccessControlList;
 using ValueListItem = BriviNor.Structs.ValueListItem;
 using Workflow = BriviNor.Structs.Workflow;
 using WorkflowState = BriviNor.Structs.WorkflowState;
+using Newtonsoft.Json.Linq;
 
 namespace PRIVITOR.RestHandlers
 {

@@ -17,6 +17,7 @@ using PRIVITOR.RestMethods;
 
 namespace PRIVITOR
 {
+
     /// <summary>
     /// Routes the REST requests onto the [RestMethod] methods of the <see cref="RestHandler"/> classes.
     /// Registered for the "REST*" paths of the site.
@@ -46,7 +47,7 @@ namespace PRIVITOR
         /// <summary>
         /// Finds the method of the route; the route with the most literal characters wins.
         /// </summary>
-        public static RestHandlerInfo GetRestHandlerInfo(string path, string verb, HttpContext context)
+        public static HttpHandler GetRestHandlerInfo(string path, string verb, HttpContext context)
         {
             RestMethodInfo found = null;
             string[] values = null;
@@ -61,7 +62,7 @@ namespace PRIVITOR
                     values = match;
                 }
             }
-            return new RestHandlerInfo(path, verb, found, values);
+            return new HttpHandler(path, verb, found, values);
         }
 
         /// <summary>
@@ -115,18 +116,21 @@ namespace PRIVITOR
             return path;
         }
     }
+}
 
+namespace PRIVITOR.HttpHandlers
+{
     /// <summary>
     /// A REST request bound to its method: runs the filters, checks the security, binds and invokes the method
     /// and writes its result or error as JSON.
     /// </summary>
-    public class RestHandlerInfo : IHttpHandler, IHandlerDelegate, IRequiresSessionState
+    public class HttpHandler : IHttpHandler, IHandlerDelegate, IRequiresSessionState
     {
         private readonly string path;
         private readonly string verb;
         private readonly string[] values;
 
-        public RestHandlerInfo(string path, string verb, RestMethodInfo method, string[] values)
+        public HttpHandler(string path, string verb, RestMethodInfo method, string[] values)
         {
             this.path = path;
             this.verb = verb;

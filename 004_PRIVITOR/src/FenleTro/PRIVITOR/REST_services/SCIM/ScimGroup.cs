@@ -61,11 +61,6 @@ namespace BriviNor.Structs.Scim
             this.meta = new ScimMetadata(host, ScimMetadata.ResourceType.Group, -mfGroup.ID);
         }
 
-        public ScimGroup(UserGroupAdmin group, string host, MFilesAPI.Vault vault, bool excludeMembers)
-            : this(vault, (-group.UserGroup.ID).ToString(), host, excludeMembers)
-        {
-        }
-
         public ScimGroup(MFilesAPI.Vault vault, string groupID, string host, bool excludeMembers = false)
         {
             UserGroupAdmin Eadmg = vault.UserGroupOperations.GetUserGroupAdmin(-int.Parse(groupID));

@@ -177,7 +177,7 @@ namespace PRIVITOR.RestHandlers
             List<ObjectTemplateSelectorItem> recentTemplates = tdState.GetRecentTemplates(objectType).ToList();
 
             //in a case of an existing object it flushes the model in order to allow same order of recent templates as it was in the list send to client
-            if (item.Type == ObjectType.ExistingObject)
+            if (item.Type == ObjectTemplateSelectorItemType.Template)
             {
                 recentTemplates = recentTemplates.Where(t => t.ObjectID != item.ObjectID).ToList();
             }
@@ -185,7 +185,7 @@ namespace PRIVITOR.RestHandlers
             recentTemplates.Insert(0, item);
             tdState.WriteRecentTemplates(objectType, recentTemplates);
 
-            if (item.Type == ObjectType.ExistingObject && item.ClassID >= 0)
+            if (item.Type == ObjectTemplateSelectorItemType.Template && item.ClassID >= 0)
             {
                 tdState.WriteDefaultTemplate(objectType, item.ClassID, item.ObjectID);
             }
