@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.Services;
 using BriviNor.Structs;
 using BriviNor;
-using PRIVITOR.RestHandlers.V1;
 using PRIVITOR;
 using PRIVITOR.RestHandlers;
 using PRIVITOR.Utils;

@@ -7,7 +7,6 @@ using BriviNor.Utils;
 using MFilesAPI;
 using System.Net;
 using System.Net.Sockets;
-using PRIVITOR.Restful;
 using MivaLia;
 namespace GARTANO
 {

@@ -15,7 +15,6 @@ using Microsoft.Reporting.WebForms;
 using System.Configuration;
 using MivaLia;
 using System.Web.Security;
-using MivaLia.DTO.Configuration;
 
 using System.Collections;
 using System.Text;
