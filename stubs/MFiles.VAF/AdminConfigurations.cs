@@ -134,7 +134,7 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 				[ "description" ] = node.GetDescription( context ),
 				[ "sortPriority" ] = node.GetSortPriority( context ),
 				[ "capabilities" ] = new JArray( Enum.GetValues( typeof( ConfigurationDomain.Capabilities ) ).Cast<ConfigurationDomain.Capabilities>()
-					.Where( c => capabilities.HasFlag( c ) ).Select( c => c.ToString() ) ),
+					.Where( c => c != 0 && capabilities.HasFlag( c ) ).Select( c => c.ToString() ) ),
 				[ "subDomains" ] = new JArray( ( node.GetSubDomainNodes( context ) ?? new IConfigurationDomainNode[ 0 ] ).Select( n => n.GetID() ) ),
 				[ "commands" ] = JArray.FromObject( node.GetCommands( context ) ?? new CustomDomainCommand[ 0 ] ),
 				[ "schema" ] = capabilities.HasFlag( ConfigurationDomain.Capabilities.StructuredGui ) ? node.GetConfigurationSchema( context )?.Json : null

@@ -45,7 +45,7 @@ namespace MFiles.VAF.Configuration.JsonEditor
 		{
 			var editor = type.GetCustomAttribute<JsonConfEditorAttribute>( false );
 			var schema = new JObject { [ "type" ] = "object" };
-			this.AddTexts( schema, editor, type.Name );
+			this.AddTexts( schema, editor, null );
 			if( visiting.Contains( type ) )
 			{
 				schema[ "ref" ] = type.FullName;
@@ -151,7 +151,9 @@ namespace MFiles.VAF.Configuration.JsonEditor
 
 		private void AddTexts( JObject schema, JsonConfEditorAttribute editor, string fallbackLabel )
 		{
-			schema[ "label" ] = this.Text( editor?.Label, editor?.ResourceIdPrefix ) ?? fallbackLabel;
+			var label = this.Text( editor?.Label, editor?.ResourceIdPrefix ) ?? fallbackLabel;
+			if( label != null )
+				schema[ "label" ] = label;
 			var help = this.Text( editor?.HelpText, editor?.ResourceIdPrefix );
 			if( help != null )
 				schema[ "helpText" ] = help;

@@ -11,17 +11,33 @@ namespace VaultSettingsManager.Tests
 	public class VaultSettingsManagerTests
 	{
 		const string Method = "MFiles.VaultSettings.BuiltInVaultExtensionMethod";
-		const int UserId = 1;
+		// A login account of the stand-in server's seed (stubs/MFilesAPI/seed.json).
+		const string Account = "admin", Password = "admin";
 
+		static int UserId;
+
+		/// <summary>A session on the seeded vault, with the settings namespaces emptied and the given documents stored.</summary>
 		static Vault NewVault( string configuration = null, string client = null )
 		{
-			var vault = new Vault();
+			var application = new MFilesServerApplication();
+			application.Connect( MFAuthType.MFAuthTypeSpecificMFilesUser, Account, Password );
+			var vault = application.GetVaults()[ 1 ].LogIn();
+			UserId = vault.CurrentLoggedInUserID;
+			var ops = vault.NamedValueStorageOperations;
+			foreach( var ns in new[] { ( (MFNamedValueType)8, "M-Files.Settings" ), ( MFNamedValueType.MFUserData, "M-Files.Settings.Client" ),
+				( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings" ), ( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings.Backup" ) } )
+			{
+				var names = new Strings();
+				foreach( string name in ops.GetNamedValues( ns.Item1, ns.Item2 ).Names )
+					names.Add( -1, name );
+				ops.RemoveNamedValues( ns.Item1, ns.Item2, names );
+			}
 			var values = new NamedValues();
 			if( configuration != null )
 				values[ "configuration" ] = configuration;
 			if( client != null )
 				values[ "client" ] = client;
-			vault.NamedValueStorageOperations.SetNamedValues( (MFNamedValueType)8, "M-Files.Settings", values );
+			ops.SetNamedValues( (MFNamedValueType)8, "M-Files.Settings", values );
 			return vault;
 		}
 
@@ -63,6 +79,27 @@ namespace VaultSettingsManager.Tests
 		}
 
 		[Fact]
+		public void SaveWithClientSettingsEnabledBacksUpAndDeploysTheRegistryDocument()
+		{
+			var vault = NewVault();
+			var deployed = new NamedValues();
+			deployed[ "Old" ] = @"{""MFShell"":{""Old"":1}}";
+			vault.NamedValueStorageOperations.SetNamedValues( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings", deployed );
+
+			Call( new CoVaultSettingsManager(), vault, "VaultSettings", "SaveConfiguration", @"{""client"":{""enabled"":true,""searchBar"":{""advancedSearchHierarchyDepth"":3}}}" );
+
+			var ops = vault.NamedValueStorageOperations;
+			var backup = ops.GetNamedValues( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings.Backup" );
+			var deploy = ops.GetNamedValues( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings" );
+			var flags = ops.GetNamedValues( MFNamedValueType.MFUserData, "M-Files.Settings.Client" );
+			Assert.True( backup.Contains( "Old" ) );
+			Assert.False( deploy.Contains( "Old" ) );
+			Assert.Equal( 3, (int)JObject.Parse( (string)deploy[ "$configuration" ] ).SelectToken( "MFShell.SearchBar.AdvancedSearchHierarchyDepth" ) );
+			Assert.True( deploy.Contains( "$clear-all" ) );
+			Assert.Equal( "true", flags[ "Enabled" ] );
+		}
+
+		[Fact]
 		public void ValidateReportsVaultReferencesThatDoNotResolve()
 		{
 			var vault = NewVault();
@@ -89,7 +126,9 @@ namespace VaultSettingsManager.Tests
 		{
 			var client = @"{""MFClient"":{""DocumentComparison"":{""Enabled"":true}}}";
 
-			var json = new CoVaultSettingsManager().GetClientSettings( NewVault( client: client ), UserId );
+			var vault = NewVault( client: client );
+
+			var json = new CoVaultSettingsManager().GetClientSettings( vault, UserId );
 
 			Assert.True( JToken.DeepEquals( JObject.Parse( client ), JObject.Parse( json ) ) );
 		}
@@ -97,11 +136,12 @@ namespace VaultSettingsManager.Tests
 		[Fact]
 		public void UnlicensedFeatureHidesItsSettings()
 		{
+			var vault = NewVault();
 			var manager = new CoVaultSettingsManager();
-			// The server passes on what its licence says; the stand-in server is unlicensed.
-			manager.SetLicenseForProductFeature( (long)ProductFeature.Title21CFRPart11, false );
+			// The server passes on what its licence says (the stand-in server holds none).
+			manager.SetLicenseForProductFeature( (long)ProductFeature.Title21CFRPart11, !vault.GetServerLicenseStatus().Expired );
 
-			var domain = JObject.Parse( Call( manager, NewVault(), "VaultSettings", "GetDomain" ) );
+			var domain = JObject.Parse( Call( manager, vault, "VaultSettings", "GetDomain" ) );
 
 			var eventLog = domain[ "schema" ][ "members" ].Single( m => (string)m[ "key" ] == "eventLog" );
 			var keys = eventLog[ "members" ].Select( m => (string)m[ "key" ] ).ToList();
