@@ -75,7 +75,7 @@ namespace MFilesAPI
 	[Serializable]
 	public class ObjectVersions : ComCollection<ObjectVersion>
 	{
-		public void Sort( IComparer<ObjectVersion> comparer ) { items.Sort( comparer ); }
+		public void Sort( IComparer comparer ) { items.Sort( ( a, b ) => comparer.Compare( a, b ) ); }
 	}
 
 	[Serializable] public class ObjectVersionsClass : ObjectVersions { }

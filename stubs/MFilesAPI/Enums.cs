@@ -71,8 +71,8 @@ namespace MFilesAPI
 	public enum MFDataType
 	{
 		MFDatatypeUninitialized = 0, MFDatatypeText = 1, MFDatatypeInteger = 2, MFDatatypeFloating = 3, MFDatatypeDate = 5,
-		MFDatatypeTime = 6, MFDatatypeTimestamp = 7, MFDatatypeBoolean = 8, MFDatatypeLookup = 9, MFDataTypeLookup = 9,
-		MFDatatypeMultiSelectLookup = 10, MFDataTypeMultiSelectLookup = 10, MFDatatypeInteger64 = 11, MFDatatypeFILETIME = 12,
+		MFDatatypeTime = 6, MFDatatypeTimestamp = 7, MFDatatypeBoolean = 8, MFDatatypeLookup = 9,
+		MFDatatypeMultiSelectLookup = 10, MFDatatypeInteger64 = 11, MFDatatypeFILETIME = 12,
 		MFDatatypeMultiLineText = 13, MFDatatypeACL = 14
 	}
 

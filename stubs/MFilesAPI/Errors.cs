@@ -4,6 +4,13 @@ using System.Runtime.InteropServices;
 
 namespace MFilesAPI
 {
+	// Codes that callers compare with the code in an error's message.
+	public enum MFilesErrorCodes
+	{
+		MFErrorNotFound = 0xB, MFErrorAuthenticationFailed = 0x1A, MFErrorInvalidSession = 0x1B, MFErrorServerAlreadyRunning = 0x1C,
+		MFErrorAnotherLoginAlreadyInProgress = 0x1D, MFErrorRESTProxyError = 0x1E, MFErrorAccessDenied = 0x7E4
+	}
+
 	internal static class Errors
 	{
 		internal const int NotFound = 0xB, AuthenticationFailed = 0x1A, InvalidSession = 0x1B, VaultOffline = 0x61,

@@ -44,7 +44,7 @@ namespace MFilesAPI
 			{
 				var account = new LoginAccount
 				{
-					AccountName = Str( l, "accountName" ), UserName = Str( l, "accountName" ), FullName = Str( l, "fullName" ),
+					AccountName = User( Str( l, "accountName" ) ), UserName = User( Str( l, "accountName" ) ), FullName = Str( l, "fullName" ),
 					EmailAddress = Str( l, "email" ), DomainName = Str( l, "domain" ), Enabled = (bool?)l[ "enabled" ] ?? true,
 					AccountType = Str( l, "type" ) == "Windows" ? MFLoginAccountType.MFLoginAccountTypeWindows : MFLoginAccountType.MFLoginAccountTypeMFiles,
 					ServerRoles = MFLoginServerRole.MFLoginServerRoleLogIn | ( (bool?)l[ "systemAdministrator" ] == true ? MFLoginServerRole.MFLoginServerRoleSystemAdministrator : 0 )
@@ -64,7 +64,7 @@ namespace MFilesAPI
 			foreach( JObject u in Items( v, "users" ) )
 			{
 				var roles = Str( v: u, name: "role" ) == "FullControl" ? MFUserAccountVaultRole.MFUserAccountVaultRoleFullControl : MFUserAccountVaultRole.MFUserAccountVaultRoleDefaultRoles;
-				vault.Users[ (int)u[ "id" ] ] = new UserAccount { ID = (int)u[ "id" ], LoginName = Str( u, "loginName" ), VaultRoles = roles };
+				vault.Users[ (int)u[ "id" ] ] = new UserAccount { ID = (int)u[ "id" ], LoginName = User( Str( u, "loginName" ) ), VaultRoles = roles };
 			}
 			foreach( JObject g in Items( v, "userGroups" ) )
 			{
@@ -174,6 +174,12 @@ namespace MFilesAPI
 				var view = new View { ID = (int)w[ "id" ], Name = Str( w, "name" ), Common = true };
 				foreach( JObject c in Items( w, "conditions" ) )
 					view.SearchConditions.Add( -1, Condition( c ) );
+				foreach( JObject c in Items( w, "levels" ) )
+				{
+					var level = new ExpressionEx();
+					level.Expression.DataPropertyValuePropertyDef = (int)c[ "propertyDef" ];
+					view.Levels.Add( -1, level );
+				}
 				vault.Views[ view.ID ] = view;
 			}
 			foreach( JObject n in Items( v, "namedValues" ) )
@@ -185,6 +191,9 @@ namespace MFilesAPI
 					values[ kv.Key ] = kv.Value.Type == JTokenType.String ? (string)kv.Value : kv.Value.ToString( Newtonsoft.Json.Formatting.None );
 				VaultNamedValueStorageOperations.Seed( vault, type, Str( n, "namespace" ), values );
 			}
+			var report = (JObject)v[ "reportAccount" ];
+			if( report != null )
+				vault.ReportCredentials[ 0 ] = new KeyValuePair<string, string>( Str( report, "userName" ), Str( report, "password" ) );
 			foreach( JObject r in Items( v, "notificationRules" ) )
 				vault.NotificationRules.Add( new KeyNamePair { Key = (int)r[ "id" ], Name = Str( r, "name" ) } );
 			foreach( JObject o in Items( v, "objects" ) )
@@ -267,6 +276,9 @@ namespace MFilesAPI
 			}
 			return acl;
 		}
+
+		// "{ProcessUser}" names the account this process runs as: the Windows account the web server signs in with.
+		static string User( string name ) { return name.Replace( "{ProcessUser}", Environment.UserName ); }
 
 		static IEnumerable<JToken> Items( JObject o, string name ) { return (IEnumerable<JToken>)o[ name ] ?? new JArray(); }
 

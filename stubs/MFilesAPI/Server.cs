@@ -43,10 +43,11 @@ namespace MFilesAPI
 			Connected = true;
 		}
 
-		public void ConnectEx7( ConnectionData connectionData, MFAuthType authType, string userName, string password, string domain, object timeZone = null )
+		public MFServerConnection ConnectEx7( ConnectionData connectionData, MFAuthType authType, string userName, string password, string domain, object timeZone = null )
 		{
 			Connect( authType, userName, password, domain, connectionData.ProtocolSequence, connectionData.NetworkAddress, connectionData.Endpoint,
 				connectionData.LocalComputerName, connectionData.AllowAnonymousConnection );
+			return Login == null ? MFServerConnection.MFServerConnectionAnonymous : MFServerConnection.MFServerConnectionAuthenticated;
 		}
 
 		// Authentication plug-ins of the server: the stand-in takes a user name and password from the authentication data.

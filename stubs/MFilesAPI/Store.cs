@@ -191,7 +191,8 @@ namespace MFilesAPI
 			get
 			{
 				string path = Environment.GetEnvironmentVariable( "MFILESAPI_SEED" );
-				return string.IsNullOrEmpty( path ) ? Path.Combine( Path.GetDirectoryName( typeof( ServerStore ).Assembly.Location ), "seed.json" ) : path;
+				// CodeBase: under ASP.NET the assembly runs from a shadow copy, without the seed beside it.
+				return string.IsNullOrEmpty( path ) ? Path.Combine( Path.GetDirectoryName( new Uri( typeof( ServerStore ).Assembly.CodeBase ).LocalPath ), "seed.json" ) : path;
 			}
 		}
 

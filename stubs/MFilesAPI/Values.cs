@@ -194,7 +194,21 @@ namespace MFilesAPI
 	{
 		object value;
 
-		public MFDataType DataType { get; private set; } = MFDataType.MFDatatypeUninitialized;
+		MFDataType dataType = MFDataType.MFDatatypeUninitialized;
+
+		// Setting a single-select type on a multi-select value keeps its first lookup.
+		public MFDataType DataType
+		{
+			get { return dataType; }
+			set
+			{
+				if( value == MFDataType.MFDatatypeLookup && this.value is Lookups ls )
+					this.value = ls.Count > 0 ? ls[ 1 ] : null;
+				else if( value == MFDataType.MFDatatypeMultiSelectLookup && this.value is Lookup l )
+					this.value = Convert( value, l );
+				dataType = value;
+			}
+		}
 
 		// Scalars as they are; a lookup as its item ID, a multi-select lookup as the item IDs.
 		public object Value
@@ -237,7 +251,7 @@ namespace MFilesAPI
 
 		public void SetValue( MFDataType dataType, object v )
 		{
-			DataType = dataType;
+			this.dataType = dataType;
 			value = v == null || v is DBNull ? null : Convert( dataType, v );
 		}
 
@@ -282,11 +296,11 @@ namespace MFilesAPI
 			}
 		}
 
-		public void SetValueToLookup( Lookup lookup ) { DataType = MFDataType.MFDatatypeLookup; value = lookup.Clone(); }
+		public void SetValueToLookup( Lookup lookup ) { dataType = MFDataType.MFDatatypeLookup; value = lookup.Clone(); }
 
 		public void SetValueToMultiSelectLookup( Lookups lookups ) { SetValue( MFDataType.MFDatatypeMultiSelectLookup, lookups ); }
 
-		public void SetValueToNULL( MFDataType dataType ) { DataType = dataType; value = null; }
+		public void SetValueToNULL( MFDataType dataType ) { this.dataType = dataType; value = null; }
 
 		public bool IsNULL() { return value == null || ( value is Lookups ls && ls.Count == 0 ); }
 
@@ -343,7 +357,7 @@ namespace MFilesAPI
 		public TypedValue Clone()
 		{
 			var c = new TypedValue();
-			c.DataType = DataType;
+			c.dataType = dataType;
 			c.value = value is Lookup l ? l.Clone() : value is Lookups ls ? Convert( MFDataType.MFDatatypeMultiSelectLookup, ls ) : value;
 			return c;
 		}
