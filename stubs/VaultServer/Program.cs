@@ -16,6 +16,7 @@ namespace VaultServer
 			switch( args[ 0 ] )
 			{
 				case "transport": return TransportVerb.Run( args );
+				case "settings": return SettingsVerb.Run( args );
 				default:
 					Console.Error.WriteLine( "unknown verb: " + args[ 0 ] );
 					return 2;
