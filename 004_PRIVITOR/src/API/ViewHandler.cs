@@ -1133,7 +1133,7 @@ namespace PRIVITOR.RestHandlers
                 bool isClass = false;
                 if (searchObjectType.DefaultPropertyDef != propVal.PropertyDef && originalValue != null)
                 {
-                    if (originalValue.DataType == MFilesAPI.MFDataType.MFDataTypeLookup || originalValue.DataType == MFilesAPI.MFDataType.MFDataTypeMultiSelectLookup)
+                    if (originalValue.DataType == MFilesAPI.MFDataType.MFDatatypeLookup || originalValue.DataType == MFilesAPI.MFDataType.MFDatatypeMultiSelectLookup)
                     {
                         System.Collections.Generic.List<int> allowedClasses = new System.Collections.Generic.List<int>();
                         int valueListID = LogicContext.Vault.PropertyDefOperations.GetPropertyDef(propVal.PropertyDef).ValueList;
@@ -1153,9 +1153,9 @@ namespace PRIVITOR.RestHandlers
                         {
                             MFilesAPI.ObjType valueListObjectType = LogicContext.Vault.ObjectTypeOperations.GetObjectType(valueListID);
                             propVal.PropertyDef = valueListObjectType.OwnerPropertyDef;
-                            if (originalValue.DataType == MFilesAPI.MFDataType.MFDataTypeMultiSelectLookup)
+                            if (originalValue.DataType == MFilesAPI.MFDataType.MFDatatypeMultiSelectLookup)
                             {
-                                originalValue.DataType = MFilesAPI.MFDataType.MFDataTypeLookup;
+                                originalValue.DataType = MFilesAPI.MFDataType.MFDatatypeLookup;
                                 originalValue.Lookup = (originalValue.Lookups != null) ? originalValue.Lookups[0] : null;
                                 originalValue.Lookups = null;
                             }

@@ -29,7 +29,7 @@ namespace PRIVITOR.RestHandlers
                 ConfigurationSource = new MFilesAPI.NamedValuesClass()
             };
             
-            BriviNor.Context.PluginInstance pluginInstance = new BriviNor.Context.PluginInstance( pluginInfo, (PluginInstance) null, MivaLia.Options.Default.Endpoint );
+            BriviNor.Context.PluginInstance pluginInstance = new BriviNor.Context.PluginInstance( pluginInfo, (MFiles.AuthenticationProviders.IWebAuthentication) null, MivaLia.Options.Default.Endpoint );
             
             MFilesAPI.NamedValues authenticationData = new MFilesAPI.NamedValuesClass();
             
@@ -104,7 +104,7 @@ namespace PRIVITOR.RestHandlers
             MFilesAPI.ObjectVersion objectVersion = vault.ObjectOperations.GetObjectInfo(objVer, objVer.IsLatest(), false);
             return new SharedLinkInfo(sharedLink)
             {
-                objectVersion = objectVersion
+                objectVersion = new BriviNor.Structs.ObjectVersion(objectVersion)
             };
         }
 

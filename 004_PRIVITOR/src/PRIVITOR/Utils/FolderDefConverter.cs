@@ -39,13 +39,7 @@ namespace PRIVITOR.Utils
                         break;
                     default:
                         var dataType = DataTypeCharMapping.GetDataType(segment[0]);
-                        var typedValue = new TypedValueClass();
-                        string serialized = Helper.DecodeURIPart(value);
-                        if (string.IsNullOrEmpty(serialized))
-                            typedValue.SetValueToNULL(dataType);
-                        else
-                            typedValue.SetValue(dataType, TypedValueConverter.ToValue(serialized, dataType));
-                        folderDef.SetPropertyFolder(typedValue);
+                        folderDef.SetPropertyFolder(TypedValueConverter.ToValue(Helper.DecodeURIPart(value), dataType));
                         break;
                 }
                 folderDefs.Add(-1, folderDef);

@@ -35,7 +35,20 @@ namespace PRIVITOR
             }
         }
 
-        public static object ToValue(string text, MFDataType dataType)
+        /// <summary>
+        /// The typed value that a text stands for; an empty text is the empty value of the type.
+        /// </summary>
+        public static TypedValue ToValue(string text, MFDataType dataType)
+        {
+            var value = new TypedValueClass();
+            if (string.IsNullOrEmpty(text))
+                value.SetValueToNULL(dataType);
+            else
+                value.SetValue(dataType, Parse(text, dataType));
+            return value;
+        }
+
+        private static object Parse(string text, MFDataType dataType)
         {
             switch (dataType)
             {

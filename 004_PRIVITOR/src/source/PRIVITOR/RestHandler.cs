@@ -62,7 +62,7 @@ namespace PRIVITOR
         /// Reads the condition of a name filter from its wildcards: "abc*" starts with, "*abc*" or "abc" contains,
         /// other wildcards match the pattern. Returns the filter without the wildcards it consumed.
         /// </summary>
-        protected string GetFilteringType(string filter, out MFConditionType conditionType)
+        protected static string GetFilteringType(string filter, out MFConditionType conditionType)
         {
             string inner = filter.Trim('*');
             if (inner.IndexOfAny(new[] { '*', '?' }) >= 0)
@@ -79,12 +79,12 @@ namespace PRIVITOR
             return inner;
         }
 
-        protected string GetRegExEquivalantForWildcardPattern(string pattern)
+        protected static string GetRegExEquivalantForWildcardPattern(string pattern)
         {
             return "^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
         }
 
-        protected bool CheckFilterMatch(MFConditionType conditionType, string name, string filter)
+        protected static bool CheckFilterMatch(MFConditionType conditionType, string name, string filter)
         {
             switch (conditionType)
             {
@@ -99,7 +99,7 @@ namespace PRIVITOR
             }
         }
 
-        protected bool CheckPatternMatchs(string name, string regExString)
+        protected static bool CheckPatternMatchs(string name, string regExString)
         {
             return Regex.IsMatch(name, regExString, RegexOptions.IgnoreCase);
         }

@@ -107,7 +107,7 @@ namespace PRIVITOR
         {
             if (!string.IsNullOrEmpty(request.PathInfo))
                 return request.PathInfo;
-            string path = request.AppRelativeCurrentExecutionFilePath.Substring(1);
+            string path = request.Path;
             int rest = path.IndexOf("/REST", StringComparison.OrdinalIgnoreCase);
             if (rest >= 0)
                 path = path.Substring(rest + "/REST".Length);

@@ -91,7 +91,7 @@ namespace BriviNor.Structs
 		public AccessControlList AccessControlList1;
 		public NamedACL DefaultNameACL;
 
-		public static List<ObjType> ParseCollection(ObjTypes objTypes, SessionInfo sessionInfo)
+		public static List<ObjType> ParseCollection(ObjTypes objTypes, MFilesAPI.SessionInfo sessionInfo)
 		{
 			var theList = new List<ObjType>();
 

@@ -495,7 +495,7 @@ namespace PRIVITOR.RestHandlers
                             // Cut the type information off from the value.
                             var theTypedValue = TypedValueConverter.ToValue(searchValue.Substring(1), dataType);
 
-                            sc.TypedValue.SetValue(dataType, theTypedValue);
+                            sc.TypedValue = theTypedValue;
                         }
                     }
                     else if (searchType == ParamType.ValueList)

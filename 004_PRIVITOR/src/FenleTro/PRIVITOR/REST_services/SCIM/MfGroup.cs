@@ -35,7 +35,7 @@ namespace BriviNor.Structs.Scim
             return new MfGroup(vault, group);
 
         }
-        public static List<ScimGroup> GetGroups(Vault vault, string host, Attributes fields, ScimFilter filter)
+        public static List<ScimGroup> GetGroups(MFilesAPI.Vault vault, string host, Attributes fields, ScimFilter filter)
         {
             var sResults = new List<ScimGroup>();
             UserGroupsAdmin an_UserGroups = vault.UserGroupOperations.GetUserGroupsAdmin();
@@ -51,7 +51,7 @@ namespace BriviNor.Structs.Scim
             return sResults;
         }
 
-        public static void DeleteGroup(Vault vault, string groupID)
+        public static void DeleteGroup(MFilesAPI.Vault vault, string groupID)
         {
             vault.UserGroupOperations.RemoveUserGroupAdmin(-int.Parse(groupID));
         }
@@ -83,7 +83,7 @@ namespace BriviNor.Structs.Scim
         private static Regex pathRegex = new Regex("^members\\[value\\s+eq\\s+\"(-?\\w+)\"\\]$");
         private static Regex pathRegexInt = new Regex("^members\\[value\\s+eq\\s+(-?\\d+)\\]$");
 
-        public static bool FastRemoveMember(Vault vault, string fieldname, int groupId)
+        public static bool FastRemoveMember(MFilesAPI.Vault vault, string fieldname, int groupId)
         {
             var pathMatch = pathRegex.Match(fieldname);
             if (pathMatch.Success)
@@ -168,7 +168,7 @@ namespace BriviNor.Structs.Scim
             return true;
         }
 
-        public static void FastAddMember(Vault vault, int UserGroup, int MemberID)
+        public static void FastAddMember(MFilesAPI.Vault vault, int UserGroup, int MemberID)
         {
             vault.UserOperationsEx.AddMemberToUserGroup(-UserGroup, MemberID);
         }

@@ -52,7 +52,7 @@ namespace BriviNor.Structs.Scim
             this.vault = vault;
         }
 
-        private MFLicenseType GetLicenseType(Vault vault)
+        private MFLicenseType GetLicenseType(MFilesAPI.Vault vault)
         {
             try
             {
