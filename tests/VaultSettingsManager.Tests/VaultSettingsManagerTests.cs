@@ -1,4 +1,5 @@
 using System.Linq;
+using CyviRel.Common;
 using CyviRel.VaultSettingsManager;
 using MFilesAPI;
 using Newtonsoft.Json;
@@ -147,6 +148,22 @@ namespace VaultSettingsManager.Tests
 			var keys = eventLog[ "members" ].Select( m => (string)m[ "key" ] ).ToList();
 			Assert.DoesNotContain( "userActionLogSettings", keys );
 			Assert.Contains( "UserActionLogNodeEmpty", keys );
+		}
+
+		[Fact]
+		public void SwitchedOffFeatureHidesItsSettings()
+		{
+			FlaggedFeatures.Server.F6632_DocumentComparison = false;
+			try
+			{
+				var domain = JObject.Parse( Call( new CoVaultSettingsManager(), NewVault(), "VaultSettings", "GetDomain" ) );
+
+				Assert.DoesNotContain( domain[ "schema" ][ "members" ], m => (string)m[ "key" ] == "documentComparison" );
+			}
+			finally
+			{
+				FlaggedFeatures.Server.F6632_DocumentComparison = true;
+			}
 		}
 	}
 }
