@@ -252,6 +252,10 @@ namespace MFilesAPI
 
 	public enum MFFolderColumnId { MFFolderColumnIdName = 0, MFFolderColumnIdSize = -1, MFFolderColumnIdType = -2 }
 
+	public enum MFACLEnforcingMode { MFACLEnforcingModeNone = 0, MFACLEnforcingModeAutomatic = 1 }
+
+	public enum MFFileSizePrecision { MFFileSizePrecisionExact = 0, MFFileSizePrecisionEstimatedFast = 1 }
+
 	public enum MFACLMode { MFACLModeSimple = 0, MFACLModeAutomaticPermissionsWithComponents = 1 }
 
 	[Flags]

@@ -46,7 +46,7 @@ namespace MFilesAPI
 			};
 		}
 
-		public ObjectVersion GetObjectInfo( ObjVer objVer, bool latestVersion, bool updateFromServer = false )
+		public ObjectVersion GetObjectInfo( ObjVer objVer, bool latestVersion = false, bool updateFromServer = false )
 		{
 			return Locked( s => { var r = Readable( s, objVer.ObjID ); return ObjectStore.Snapshot( vault, r, Visible( r, latestVersion ? -1 : objVer.Version ) ); } );
 		}
@@ -67,7 +67,7 @@ namespace MFilesAPI
 		}
 
 		// Objects the caller may not read are left out.
-		public ObjectVersionAndPropertiesOfMultipleObjects GetObjectVersionAndPropertiesOfMultipleObjects( ObjVers objVers, bool latestVersions, bool allowMissing, bool allowMissingAccess, bool updateFromServer = false )
+		public ObjectVersionAndPropertiesOfMultipleObjects GetObjectVersionAndPropertiesOfMultipleObjects( ObjVers objVers, bool latestVersions, bool allowMissing, bool allowMissingAccess = false, bool updateFromServer = false )
 		{
 			return Locked( s =>
 			{

@@ -46,7 +46,7 @@ namespace MFilesAPI
 	public class FileSize
 	{
 		public long Size { get; set; }
-		public int Precision { get { return 0; } }
+		public MFFileSizePrecision Precision { get { return MFFileSizePrecision.MFFileSizePrecisionExact; } }
 	}
 
 	[Serializable]
@@ -182,12 +182,14 @@ namespace MFilesAPI
 		public ObjVer ObjVer { get; set; }
 		public PropertyValues PropertyValuesToSet { get; set; } = new PropertyValues();
 		public bool AllowModifyingCheckedInObject { get; set; }
+		internal bool ReplaceAll;
 
-		public void SetWithPermissions( ObjVer objVer, bool allowModifyingCheckedInObject, bool ignored, PropertyValues values, bool replace, IDs permissions, MFObjectOperationFlags flags, int notUsed, object extra )
+		public void SetWithPermissions( ObjVer objVer, bool allowModifyingCheckedInObject, bool ignored, PropertyValues values, bool replace, IDs permissions, MFObjectOperationFlags flags, MFACLEnforcingMode aclEnforcing, AccessControlList acl )
 		{
 			ObjVer = objVer;
 			AllowModifyingCheckedInObject = allowModifyingCheckedInObject;
 			PropertyValuesToSet = values;
+			ReplaceAll = replace;
 		}
 	}
 

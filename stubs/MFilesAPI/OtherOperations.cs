@@ -334,7 +334,7 @@ namespace MFilesAPI
 		public int PropertyDef { get; internal set; }
 		public TypedValue TypedValue { get; internal set; }
 		public string DisplayValue { get { return TypedValue.DisplayValue; } }
-		public double Quality { get; internal set; }
+		public float Quality { get; internal set; }
 		public bool IsFact { get; internal set; }
 		public bool IsNewValue { get; internal set; }
 	}

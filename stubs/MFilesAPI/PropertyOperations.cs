@@ -95,7 +95,7 @@ namespace MFilesAPI
 			var result = new ObjectVersionAndPropertiesOfMultipleObjects();
 			foreach( var p in parameters )
 			{
-				var ov = ObjectStore.Modify( vault, p.ObjVer, ( r, v ) => Apply( v, p.PropertyValuesToSet, false ), p.AllowModifyingCheckedInObject );
+				var ov = ObjectStore.Modify( vault, p.ObjVer, ( r, v ) => Apply( v, p.PropertyValuesToSet, p.ReplaceAll ), p.AllowModifyingCheckedInObject );
 				result.Add( -1, vault.ObjectOperations.GetObjectVersionAndProperties( ov.ObjVer ) );
 			}
 			return result;

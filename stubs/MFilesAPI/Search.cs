@@ -15,7 +15,7 @@ namespace MFilesAPI
 		public MFExpressionType Type { get; private set; }
 		public int DataPropertyValuePropertyDef { get { return propertyDef; } set { propertyDef = value; Type = MFExpressionType.MFExpressionTypePropertyValue; } }
 		public MFDataFunction DataPropertyValueDataFunction { get; set; }
-		public MFStatusType DataStatusValueType { get; private set; }
+		public MFStatusType DataStatusValueType { get { return statusType; } set { statusType = value; Type = MFExpressionType.MFExpressionTypeStatusValue; } }
 		public MFDataFunction DataStatusValueDataFunction { get; set; }
 		public MFDataType DataTypedValueDataType { get; private set; }
 		public int DataTypedValueValueList { get; private set; }
@@ -25,6 +25,7 @@ namespace MFilesAPI
 		public PropertyDefOrObjectTypes IndirectionLevels { get; set; } = new PropertyDefOrObjectTypes();
 
 		int propertyDef;
+		MFStatusType statusType;
 
 		public void SetPropertyValueExpression( int propertyDef, MFParentChildBehavior behavior, PropertyDefOrObjectTypes indirectionLevels = null )
 		{
@@ -34,7 +35,6 @@ namespace MFilesAPI
 
 		public void SetStatusValueExpression( MFStatusType statusType, PropertyDefOrObjectTypes indirectionLevels = null )
 		{
-			Type = MFExpressionType.MFExpressionTypeStatusValue;
 			DataStatusValueType = statusType;
 			IndirectionLevels = indirectionLevels ?? new PropertyDefOrObjectTypes();
 		}
