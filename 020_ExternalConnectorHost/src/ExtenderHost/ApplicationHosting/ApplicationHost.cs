@@ -43,6 +43,7 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting
 			this.ServerVaultDataAccess = serverVaultDataAccess;
 			this.ErrorReporter = errorReporter;
 			this.systemUsers = systemUsers;
+			CallContext.InitializeSystemContexts( systemUsers, serverVaultDataAccess );
 		}
 
 		/// <summary>
