@@ -126,6 +126,26 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
         }
 
         /// <summary>
+        /// Raises an event indicating that objects from the result of an object data request have changed.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        /// <param name="affectedObjects">The affected objects.</param>
+        internal void RaiseObjectEventsFromObjectVersionDataResponse(
+            RepositoryConnectorContext context,
+            IConnectorOperationResultForEvents<ObjectVersionDataResponse> affectedObjects)
+        {
+            // Objects whose data was returned may have changed; objects reported as removed are gone.
+            var potentiallyChanged = affectedObjects.PotentiallyChangedObjects.ToList();
+            this.TriggerObjectChangedEventsIfNeeded(
+                context,
+                affectedObjects.Operation,
+                new List<ConnectorCallResult>(),
+                potentiallyChanged.Where(r => IsRemoved(r.Error)).Select(r => ConnectorCallResult.ConstructFrom(context, r)).ToList(),
+                affectedObjects.UpdatedObjects.Concat(potentiallyChanged.Where(r => r.Successful))
+                    .Select(r => ConnectorCallResult.ConstructFrom(context, r)).ToList());
+        }
+
+        /// <summary>
         /// Raises an event indicating that objects have changed.
         /// </summary>
         /// <param name="context">The context.</param>
