@@ -15,6 +15,7 @@ namespace VaultServer
 			"  steps, run in order on the first vault of the account:\n" +
 			"    save <settings.json>      the admin tool saves settings (SaveConfiguration)\n" +
 			"    get                       the settings JSON (GetSettingsJson; passwords stripped)\n" +
+			"    configuration             the same through the extension method (GetConfiguration; stores missing element GUIDs)\n" +
 			"    validate [<settings.json>] validation findings of the given or the stored settings\n" +
 			"    schema                    the configuration domain with its schema (GetDomain)\n" +
 			"    client                    the stored client settings (GetClientSettings)\n" +
@@ -47,6 +48,9 @@ namespace VaultServer
 						break;
 					case "get":
 						Console.WriteLine( manager.GetSettingsJson( vault, userId ) );
+						break;
+					case "configuration":
+						Console.WriteLine( Call( manager, vault, userId, "GetConfiguration" ) );
 						break;
 					case "validate":
 						Console.WriteLine( i + 1 < args.Length && File.Exists( args[ i + 1 ] )

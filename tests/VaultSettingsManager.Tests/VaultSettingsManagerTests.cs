@@ -66,6 +66,18 @@ namespace VaultSettingsManager.Tests
 		}
 
 		[Fact]
+		public void GetConfigurationStoresMissingArrayElementGuids()
+		{
+			var vault = NewVault( @"{""MFServer"":{""Thumbnail"":{""FileFormats"":[{""Ext"":""pdf""}]}}}" );
+
+			var settings = JObject.Parse( Call( new CoVaultSettingsManager(), vault, "VaultSettings", "GetConfiguration" ) );
+
+			var guid = (string)settings.SelectToken( "thumbnails.fileFormats[0].arrayElementGuid" );
+			Assert.False( string.IsNullOrEmpty( guid ) );
+			Assert.Equal( guid, (string)Stored( vault, "configuration" ).SelectToken( "MFServer.Thumbnail.FileFormats[0].ArrayElementGuid" ) );
+		}
+
+		[Fact]
 		public void SaveSettingsWritesTheDocumentsAndDropsProtectedEdits()
 		{
 			var vault = NewVault( @"{""MFServer"":{""BlobStorage"":{""SasTokenForFileDataImport"":""secret""}}}" );
