@@ -86,7 +86,7 @@ namespace MFilesAPI
 
 		public ObjectVersionAndProperties SetProperties( ObjVer objVer, PropertyValues values )
 		{
-			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) => Apply( v, values, true ), false );
+			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) => Apply( v, values, true ), true );
 			return vault.ObjectOperations.GetObjectVersionAndProperties( ov.ObjVer );
 		}
 
@@ -103,7 +103,7 @@ namespace MFilesAPI
 
 		public ObjectVersionAndProperties SetProperty( ObjVer objVer, PropertyValue value )
 		{
-			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) => Apply( v, new[] { value }, false ), false );
+			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) => Apply( v, new[] { value }, false ), true );
 			return vault.ObjectOperations.GetObjectVersionAndProperties( ov.ObjVer );
 		}
 
@@ -117,7 +117,7 @@ namespace MFilesAPI
 				if( i < 0 )
 					throw Errors.NotFoundError( "property " + propertyDef );
 				v.Properties.Remove( i );
-			}, false );
+			}, true );
 			return vault.ObjectOperations.GetObjectVersionAndProperties( ov.ObjVer );
 		}
 

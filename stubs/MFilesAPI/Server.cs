@@ -38,6 +38,11 @@ namespace MFilesAPI
 				if( Login == null && !allowAnonymousConnection )
 					throw Errors.Error( Errors.AuthenticationFailed, "Login to server failed. Authentication failed." );
 			}
+			else if( authType == MFAuthType.MFAuthTypeSpecificWindowsUser )
+			{
+				string domainName = AsString( domain );
+				Login = server.Login( domainName.Length == 0 ? AsString( userName ) : domainName + "\\" + AsString( userName ), AsString( password ), MFLoginAccountType.MFLoginAccountTypeWindows );
+			}
 			else
 				Login = server.Login( AsString( userName ), AsString( password ) );
 			Connected = true;

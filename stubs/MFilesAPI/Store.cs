@@ -213,12 +213,13 @@ namespace MFilesAPI
 			return v;
 		}
 
-		public LoginRecord Login( string accountName, string password )
+		// A Windows account signs in with a name and password only when the seed gives it a password.
+		public LoginRecord Login( string accountName, string password, MFLoginAccountType type = MFLoginAccountType.MFLoginAccountTypeMFiles )
 		{
 			LoginRecord login;
 			lock( sync )
-				login = Logins.FirstOrDefault( l => string.Equals( l.Account.AccountName, accountName ?? "", StringComparison.OrdinalIgnoreCase ) );
-			if( login == null || !login.Account.Enabled || login.Password != ( password ?? "" ) )
+				login = Logins.FirstOrDefault( l => l.Account.AccountType == type && string.Equals( l.Account.AccountName, accountName ?? "", StringComparison.OrdinalIgnoreCase ) );
+			if( login == null || !login.Account.Enabled || login.Password != ( password ?? "" ) || type == MFLoginAccountType.MFLoginAccountTypeWindows && login.Password.Length == 0 )
 				throw Errors.Error( Errors.AuthenticationFailed, "Login to server failed. Authentication failed." );
 			return login;
 		}

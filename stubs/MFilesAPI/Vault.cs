@@ -111,7 +111,7 @@ namespace MFilesAPI
 		public void ChangePassword( string oldPassword, string newPassword )
 		{
 			Check();
-			var login = ServerStore.Instance.Login( Info.AccountName, oldPassword );
+			var login = ServerStore.Instance.Login( Info.AccountName, oldPassword, Application.Login.Account.AccountType );
 			login.Password = newPassword ?? "";
 		}
 
