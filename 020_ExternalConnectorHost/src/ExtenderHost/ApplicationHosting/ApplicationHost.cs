@@ -50,14 +50,19 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting
 		/// Loads an application into a new app domain and initializes it.
 		/// </summary>
 		/// <param name="applicationInfo">The application and its context.</param>
+		/// <param name="permanentVault">The server-side vault of the application's permanent session.</param>
+		/// <param name="serverAccess">The server operations offered to the application.</param>
 		/// <param name="operationContext">The operation that loads the application.</param>
 		/// <param name="groundLink">True for a GroundLink application that is wrapped by the ground agent.</param>
 		/// <returns>The services of the application.</returns>
 		public IEnumerable<Tuple<VaultApplicationInfo, RemoteRef<IService>>> LoadApplication(
-			VaultApplicationInfo applicationInfo, OperationContext operationContext, bool groundLink = false )
+			VaultApplicationInfo applicationInfo, MFilesAPI.Vault permanentVault, IServerAccess serverAccess,
+			OperationContext operationContext, bool groundLink = false )
 		{
 			using( this.ApplicationLock.Write() )
 			{
+				applicationInfo.PermanentVault = permanentVault;
+				applicationInfo.ServerAccess = serverAccess;
 				var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase };
 				var domain = AppDomain.CreateDomain( applicationInfo.Name, null, setup );
 				var resolver = (AssemblyResolver) domain.CreateInstanceFromAndUnwrap(
