@@ -22,6 +22,8 @@ namespace Aspose.Cells
             byte[] bytes = File.ReadAllBytes(fileName);
             this.stream.Write(bytes, 0, bytes.Length);
             this.package = SpreadsheetDocument.Open(this.stream, true);
+            if (this.package.WorkbookPart?.Workbook == null)
+                throw new NotSupportedException("Not an Excel workbook of the Office Open XML family: " + fileName);
             this.Worksheets = new WorksheetCollection(this.package.WorkbookPart.Workbook);
             this.Settings = new WorkbookSettings(this.package.WorkbookPart.Workbook);
         }

@@ -1,4 +1,5 @@
 // Stand-in for Aspose.Words (paid licence, not used): a Word document (.docx family) read and written with DocumentFormat.OpenXml.
+using System;
 using System.Globalization;
 using System.IO;
 using DocumentFormat.OpenXml.Packaging;
@@ -18,6 +19,8 @@ namespace Aspose.Words
             byte[] bytes = File.ReadAllBytes(fileName);
             this.stream.Write(bytes, 0, bytes.Length);
             this.Package = WordprocessingDocument.Open(this.stream, true);
+            if (this.Package.MainDocumentPart?.Document == null)
+                throw new NotSupportedException("Not a Word document of the Office Open XML family: " + fileName);
             this.Range = new Range(this);
             this.CustomDocumentProperties = new CustomDocumentProperties(this.Package);
             this.Variables = new VariableCollection(this.Package);
