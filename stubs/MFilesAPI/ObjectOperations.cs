@@ -41,8 +41,7 @@ namespace MFilesAPI
 			return new ObjectVersionAndProperties
 			{
 				VersionData = ObjectStore.Snapshot( vault, record, version ),
-				Properties = ObjectStore.Resolve( vault.Store, version.Properties.Clone() ),
-				Vault = vault
+				Properties = ObjectStore.Resolve( vault.Store, version.Properties.Clone() )
 			};
 		}
 

@@ -45,7 +45,7 @@ namespace MFilesAPI
 	[Serializable]
 	public class FileSize
 	{
-		public long Size { get; set; }
+		internal long Size { get; set; }
 		public MFFileSizePrecision Precision { get { return MFFileSizePrecision.MFFileSizePrecisionExact; } }
 	}
 
@@ -99,7 +99,6 @@ namespace MFilesAPI
 		public ObjVer ObjVer { get { return VersionData.ObjVer; } }
 		public ObjectVersion VersionData { get; internal set; }
 		public PropertyValues Properties { get; internal set; }
-		public Vault Vault { get; internal set; }
 	}
 
 	[Serializable]
@@ -137,10 +136,7 @@ namespace MFilesAPI
 	public class PropertyValueForDisplay
 	{
 		public int PropertyDef { get { return PropertyValue.PropertyDef; } }
-		public string PropertyDefName { get; internal set; }
 		public PropertyValue PropertyValue { get; internal set; }
-		public TypedValue TypedValue { get { return PropertyValue.TypedValue; } }
-		public string DisplayValue { get { return TypedValue.DisplayValue; } }
 		public MFContentType ContentType { get; internal set; }
 	}
 
@@ -149,7 +145,6 @@ namespace MFilesAPI
 	{
 		public int PropertyDef { get; internal set; }
 		public int ValueListItem { get; internal set; }
-		public string IconID { get; internal set; }
 	}
 
 	[Serializable]
@@ -157,15 +152,14 @@ namespace MFilesAPI
 	{
 		public int DownloadID { get; internal set; }
 		public long FileSize { get; internal set; }
-		public long FileSize32 { get { return FileSize; } }
 	}
 
 	[Serializable]
 	public class SourceObjectFile
 	{
-		public string Title { get; set; } = "";
-		public string Extension { get; set; } = "";
-		public string SourceFilePath { get; set; } = "";
+		internal string Title { get; set; } = "";
+		internal string Extension { get; set; } = "";
+		internal string SourceFilePath { get; set; } = "";
 	}
 
 	[Serializable]
@@ -181,7 +175,7 @@ namespace MFilesAPI
 	{
 		public ObjVer ObjVer { get; set; }
 		public PropertyValues PropertyValuesToSet { get; set; } = new PropertyValues();
-		public bool AllowModifyingCheckedInObject { get; set; }
+		internal bool AllowModifyingCheckedInObject { get; set; }
 		internal bool ReplaceAll;
 
 		public void SetWithPermissions( ObjVer objVer, bool allowModifyingCheckedInObject, bool ignored, PropertyValues values, bool replace, IDs permissions, MFObjectOperationFlags flags, MFACLEnforcingMode aclEnforcing, AccessControlList acl )

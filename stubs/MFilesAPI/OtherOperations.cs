@@ -238,9 +238,6 @@ namespace MFilesAPI
 	{
 		public string ConfigurationName { get; set; } = "";
 		public NamedValues AuthenticationData { get; set; } = new NamedValues();
-		public NamedValues Output { get; set; } = new NamedValues();
-
-		public bool HasValidAuthenticationData() { return AuthenticationData.values.Count > 0; }
 	}
 
 	[Serializable] public class ExtensionAuthenticationResponseClass : ExtensionAuthenticationResponse { }
@@ -296,7 +293,6 @@ namespace MFilesAPI
 	public class CustomApplication
 	{
 		public string ID { get; internal set; }
-		public string Name { get; internal set; }
 		public string Version { get; internal set; }
 		public string ChecksumHash { get; internal set; }
 	}

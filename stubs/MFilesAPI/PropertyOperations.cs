@@ -67,7 +67,7 @@ namespace MFilesAPI
 			var s = Store;
 			var result = new PropertyValuesForDisplay();
 			foreach( var pv in GetProperties( objVer ) )
-				result.Add( -1, new PropertyValueForDisplay { PropertyValue = pv, PropertyDefName = s.PropertyDefs[ pv.PropertyDef ].Name, ContentType = s.PropertyDefs[ pv.PropertyDef ].ContentType } );
+				result.Add( -1, new PropertyValueForDisplay { PropertyValue = pv, ContentType = s.PropertyDefs[ pv.PropertyDef ].ContentType } );
 			return result;
 		}
 

@@ -17,11 +17,11 @@ namespace MFilesAPI
 		public MFDataFunction DataPropertyValueDataFunction { get; set; }
 		public MFStatusType DataStatusValueType { get { return statusType; } set { statusType = value; Type = MFExpressionType.MFExpressionTypeStatusValue; } }
 		public MFDataFunction DataStatusValueDataFunction { get; set; }
-		public MFDataType DataTypedValueDataType { get; private set; }
+		internal MFDataType DataTypedValueDataType { get; private set; }
 		public int DataTypedValueValueList { get; private set; }
 		public MFDataFunction DataTypedValueDataFunction { get; set; }
-		public MFValueListItemPropertyDef DataValueListItemPropertyDef { get; private set; }
-		public MFFullTextSearchFlags DataAnyFieldFTSFlags { get; private set; }
+		internal MFValueListItemPropertyDef DataValueListItemPropertyDef { get; private set; }
+		internal MFFullTextSearchFlags DataAnyFieldFTSFlags { get; private set; }
 		public PropertyDefOrObjectTypes IndirectionLevels { get; set; } = new PropertyDefOrObjectTypes();
 
 		int propertyDef;

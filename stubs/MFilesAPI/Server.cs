@@ -197,7 +197,6 @@ namespace MFilesAPI
 
 	public interface IClientCapabilities
 	{
-		bool UnmanagedObjectsSupported { get; set; }
 	}
 
 	[Serializable]
@@ -246,7 +245,6 @@ namespace MFilesAPI
 
 	public interface ILicenseStatus
 	{
-		bool Expired { get; }
 	}
 
 	// The stand-in server holds no licence: it answers unlicensed.

@@ -11,8 +11,8 @@ namespace MFilesAPI
 		public int ID { get; set; }
 		public string NameSingular { get; set; } = "";
 		public string NamePlural { get; set; } = "";
-		public string Alias { get; set; } = "";
-		public string GUID { get; set; } = "";
+		internal string Alias { get; set; } = "";
+		internal string GUID { get; set; } = "";
 		public bool RealObjectType { get; set; }
 		public bool CanHaveFiles { get; set; }
 		public bool AllowAdding { get; set; } = true;
@@ -52,8 +52,8 @@ namespace MFilesAPI
 	{
 		public int ID { get; set; }
 		public string Name { get; set; } = "";
-		public string Alias { get; set; } = "";
-		public string GUID { get; set; } = "";
+		internal string Alias { get; set; } = "";
+		internal string GUID { get; set; } = "";
 		public int ObjectType { get; set; }
 		public int NamePropertyDef { get; set; }
 		public int Workflow { get; set; }
@@ -104,7 +104,7 @@ namespace MFilesAPI
 	[Serializable]
 	public class ClassGroup
 	{
-		public int ID { get; set; }
+		internal int ID { get; set; }
 		public string Name { get; set; } = "";
 		public IDs Members { get; set; } = new IDs();
 	}
@@ -114,7 +114,7 @@ namespace MFilesAPI
 	{
 		public int ID { get; set; }
 		public string Name { get; set; } = "";
-		public string Alias { get; set; } = "";
+		internal string Alias { get; set; } = "";
 		public string GUID { get; set; } = "";
 		public MFDataType DataType { get; set; } = MFDataType.MFDatatypeText;
 		public int ValueList { get; set; }
@@ -151,7 +151,6 @@ namespace MFilesAPI
 	public interface IValueListItem
 	{
 		int ID { get; }
-		string Name { get; }
 	}
 
 	[Serializable]
@@ -183,8 +182,8 @@ namespace MFilesAPI
 	{
 		public int ID { get; set; }
 		public string Name { get; set; } = "";
-		public string Alias { get; set; } = "";
-		public string GUID { get; set; } = "";
+		internal string Alias { get; set; } = "";
+		internal string GUID { get; set; } = "";
 		public int ObjectClass { get; set; }
 	}
 
@@ -230,7 +229,7 @@ namespace MFilesAPI
 	{
 		public int ID { get; set; }
 		public string Name { get; set; } = "";
-		public string Alias { get; set; } = "";
+		internal string Alias { get; set; } = "";
 		public AccessControlList AccessControlList { get; set; } = new AccessControlList();
 	}
 
@@ -286,8 +285,6 @@ namespace MFilesAPI
 	{
 		internal readonly List<KeyValuePair<AccessControlEntryKey, AccessControlEntryData>> entries = new List<KeyValuePair<AccessControlEntryKey, AccessControlEntryData>>();
 
-		public int Count { get { return entries.Count; } }
-
 		public List<AccessControlEntryKey> GetKeys() { return entries.Select( e => e.Key ).ToList(); }
 
 		public AccessControlEntryData At( AccessControlEntryKey key ) { return entries.First( e => e.Key.UserOrGroupID == key.UserOrGroupID && e.Key.IsGroup == key.IsGroup ).Value; }
@@ -316,8 +313,6 @@ namespace MFilesAPI
 	[Serializable]
 	public class AccessControlListComponentKey
 	{
-		public int ItemID { get; set; }
-		public int PropertyDef { get; set; }
 	}
 
 	[Serializable]

@@ -17,9 +17,7 @@ namespace MFilesAPI
 
 		public void SetIDs( int objType, int id ) { Type = objType; ID = id; }
 
-		public ObjID Clone() { return (ObjID)MemberwiseClone(); }
-
-		public string ToJSON() { return JsonConvert.SerializeObject( new { Type, ID } ); }
+		internal ObjID Clone() { return (ObjID)MemberwiseClone(); }
 
 		public void FromJSON( string json )
 		{
@@ -76,7 +74,7 @@ namespace MFilesAPI
 		public bool IsLatest() { return Version < 0; }
 		public bool IsSpecific() { return Version >= 0; }
 
-		public ObjVer Clone()
+		internal ObjVer Clone()
 		{
 			var c = (ObjVer)MemberwiseClone();
 			c.ObjID = ObjID.Clone();
@@ -119,7 +117,7 @@ namespace MFilesAPI
 			Type = MFFileVerVersionType.MFFileVerVersionTypeSpecific;
 		}
 
-		public FileVer Clone() { return (FileVer)MemberwiseClone(); }
+		internal FileVer Clone() { return (FileVer)MemberwiseClone(); }
 	}
 
 	[Serializable] public class FileVerClass : FileVer { }
@@ -166,7 +164,7 @@ namespace MFilesAPI
 			return text;
 		}
 
-		public Lookup Clone()
+		internal Lookup Clone()
 		{
 			var c = (Lookup)MemberwiseClone();
 			c.VersionEx = (ObjVerVersion)VersionEx.MemberwiseCloneHelper();
@@ -336,7 +334,7 @@ namespace MFilesAPI
 			return result;
 		}
 
-		public string GetValueAsUnlocalizedText()
+		internal string GetValueAsUnlocalizedText()
 		{
 			switch( value )
 			{
@@ -354,7 +352,7 @@ namespace MFilesAPI
 
 		internal object Raw { get { return value; } }
 
-		public TypedValue Clone()
+		internal TypedValue Clone()
 		{
 			var c = new TypedValue();
 			c.dataType = dataType;
@@ -374,7 +372,7 @@ namespace MFilesAPI
 
 		public string GetValueAsUnlocalizedText() { return TypedValue.GetValueAsUnlocalizedText(); }
 
-		public PropertyValue Clone() { return new PropertyValue { PropertyDef = PropertyDef, TypedValue = TypedValue.Clone() }; }
+		internal PropertyValue Clone() { return new PropertyValue { PropertyDef = PropertyDef, TypedValue = TypedValue.Clone() }; }
 	}
 
 	[Serializable] public class PropertyValueClass : PropertyValue { }

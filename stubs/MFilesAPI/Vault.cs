@@ -239,7 +239,7 @@ namespace MFilesAPI
 	public class Language
 	{
 		public int ID { get; internal set; }
-		public string Name { get; internal set; }
+		internal string Name { get; set; }
 		public string LanguageCode { get; internal set; }
 	}
 

@@ -43,7 +43,7 @@ namespace MFilesAPI
 		public int TraditionalFolder { get; private set; }
 		public TypedValue PropertyFolder { get; private set; }
 		public ExternalViewID ExternalFolder { get; private set; }
-		public SearchDef SearchDef { get; private set; }
+		internal SearchDef SearchDef { get; private set; }
 
 		public void SetView( int view ) { FolderDefType = MFFolderDefType.MFFolderDefTypeViewFolder; View = view; }
 		public void SetTraditionalFolder( int folder ) { FolderDefType = MFFolderDefType.MFFolderDefTypeTraditionalFolder; TraditionalFolder = folder; }
