@@ -55,7 +55,9 @@ namespace PRIVITOR
                 return httpException.GetHttpCode();
             if (exception is ArgumentException || exception is FormatException)
                 return 400;
-            return ErrorHelper.GetHttpStatusCode(exception);
+            // The server's error code, read from the innermost exception when the outer one carries none.
+            int status = ErrorHelper.GetHttpStatusCode(exception);
+            return status == 500 && exception.InnerException != null ? ErrorHelper.GetHttpStatusCode(exception.GetBaseException()) : status;
         }
     }
 

@@ -738,7 +738,7 @@ namespace PRIVITOR.RestHandlers
             new ValueNode("condition", MFConditionType.MFConditionTypeEqual)
           ),
           new WhileNode("negated", new CharNode('!'))))
-        ),
+        ,
         // Type of search: quick, property, lookup, typed value or inner parameter.
         new MatchNode(
           // Quick search
@@ -772,7 +772,7 @@ namespace PRIVITOR.RestHandlers
             )),
           // Other
           new DictionaryNode(statusSearches, "search", new Leaf())
-          )
+          ))
     });
 
         // Code parser for separating values from their type encoding
