@@ -74,10 +74,10 @@ namespace MFilesAPI
 			Connected = true;
 		}
 
-		// Resumes a vault session that another connection detached (Vault.DetachSession / Vault.LoginSessionID).
-		public Vault ConnectWithExistingVaultSession( byte[] sessionToken, string vaultGuid, string protocolSequence, string networkAddress, bool encrypted )
+		// Resumes an open vault session: the bytes of its Base64 LoginSessionID (or DetachSession()).
+		public Vault ConnectWithExistingVaultSession( byte[] session, string protocolSequence, string networkAddress, string endpoint, bool encrypted )
 		{
-			string id = Encoding.UTF8.GetString( sessionToken ?? new byte[ 0 ] );
+			string id = Convert.ToBase64String( session ?? new byte[ 0 ] );
 			Vault original;
 			lock( Vault.Sessions )
 				Vault.Sessions.TryGetValue( id, out original );
@@ -115,7 +115,7 @@ namespace MFilesAPI
 			Check();
 			var result = new VaultsOnServer();
 			foreach( var v in ServerStore.Instance.Vaults )
-				if( Login == null || UserOf( v ) != null )
+				if( UserOf( v ) != null )
 					result.Add( -1, new VaultOnServer { GUID = v.Guid, Name = v.Name, Application = this } );
 			return result;
 		}

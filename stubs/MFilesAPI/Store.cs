@@ -217,7 +217,7 @@ namespace MFilesAPI
 		public LoginRecord Login( string accountName, string password, MFLoginAccountType type = MFLoginAccountType.MFLoginAccountTypeMFiles )
 		{
 			LoginRecord login;
-			lock( sync )
+			lock( this )
 				login = Logins.FirstOrDefault( l => l.Account.AccountType == type && string.Equals( l.Account.AccountName, accountName ?? "", StringComparison.OrdinalIgnoreCase ) );
 			if( login == null || !login.Account.Enabled || login.Password != ( password ?? "" ) || type == MFLoginAccountType.MFLoginAccountTypeWindows && login.Password.Length == 0 )
 				throw Errors.Error( Errors.AuthenticationFailed, "Login to server failed. Authentication failed." );

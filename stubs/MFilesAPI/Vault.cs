@@ -15,7 +15,8 @@ namespace MFilesAPI
 	internal class SessionState
 	{
 		public bool LoggedIn = true;
-		public string ID = Guid.NewGuid().ToString( "N" );
+		// Base64, as callers turn it into bytes for ConnectWithExistingVaultSession.
+		public string ID = Convert.ToBase64String( Guid.NewGuid().ToByteArray() );
 	}
 
 	public class Vault : MarshalByRefObject, IVault
