@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MFiles.VAF.Configuration.Domain;
+using MFiles.VAF.Configuration.Interfaces.Domain;
 using MFilesAPI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -25,17 +26,37 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 		public virtual SessionInfo CurrentUserSessionInfo => null;
 	}
 
-	/// <summary>What the admin tool is asked to do after a save.</summary>
+	/// <summary>What the admin tool is asked to do after a command: the directives of the response.</summary>
 	public class ClientOperations
 	{
-		public List<string> Directives { get; private set; } = new List<string>();
+		public List<ClientDirective> Directives { get; private set; } = new List<ClientDirective>();
+
+		/// <summary>The node the command runs on.</summary>
+		public DomainNodeLocation DefaultNodeLocation { get; set; }
+
+		public void ShowMessage( string message ) { this.Directives.Add( new ClientDirective.ShowMessage { Message = message } ); }
+		public void RefreshDashboard() { this.Directives.Add( new ClientDirective.RefreshDashboard() ); }
+		public void UpdateCommands() { this.Directives.Add( new ClientDirective.UpdateCommands() ); }
+		public void UpdateDomain( DomainNodeLocation location ) { this.Directives.Add( new ClientDirective.UpdateDomain { Node = Reference( location ) } ); }
+		public void RemoveNode( DomainNodeLocation location = null ) { this.Directives.Add( new ClientDirective.RemoveNode { Node = Reference( location ) } ); }
+
+		public void UpdateDashboard( DomainNodeLocation location = null, string content = null,
+			ClientDirective.DashboardUpdateMode mode = ClientDirective.DashboardUpdateMode.Refresh )
+		{
+			this.Directives.Add( new ClientDirective.UpdateDashboard { Node = Reference( location ), Content = content, Mode = mode } );
+		}
+
+		private string Reference( DomainNodeLocation location )
+		{
+			return ( location ?? this.DefaultNodeLocation )?.Node?.GetID();
+		}
 	}
 
-	/// <summary>A command a domain offers besides the standard ones.</summary>
-	public class CustomDomainCommand
+	/// <summary>A command a domain offers besides the built-in ones; the manager runs Execute when it is called.</summary>
+	public class CustomDomainCommand : ConfigurationDomainCommand
 	{
-		public string ID { get; set; }
-		public string DisplayName { get; set; }
+		[JsonIgnore]
+		public Action<IConfigurationRequestContext, ClientOperations> Execute { get; set; }
 	}
 
 	/// <summary>One node of the configuration tree of the admin tool.</summary>
@@ -66,6 +87,11 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 		{
 			this.Node = node;
 			this.Parent = parent;
+		}
+
+		public DomainNodeLocation CreateSubNodeLocation( IConfigurationDomainNode node )
+		{
+			return new DomainNodeLocation( node, this );
 		}
 	}
 
@@ -98,45 +124,109 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 
 		public abstract DomainNodeLocation ResolveNodeReference( IConfigurationRequestContext context, string reference );
 
+		/// <summary>Where the admin tool reads (and writes) the result of a built-in command on a node.</summary>
+		public virtual SourceDefinition CreateSourceDefinition( DomainNodeLocation nodeLocation, BuiltInDomainCommand command, params string[] argNames )
+		{
+			var input = argNames.ToDictionary( a => a, a => (object)null );
+			input[ "domainPath" ] = this.GetNodeReference( nodeLocation );
+			return new SourceDefinition( new ExtendedVaultExtensionMethodSource { Read = this.Call( command.ToString(), input ) } );
+		}
+
+		/// <summary>Where the admin tool reads and writes the configuration of a node.</summary>
+		public virtual SourceDefinition CreateReadWriteConfigurationSourceDefinition( DomainNodeLocation nodeLocation )
+		{
+			var definition = this.CreateSourceDefinition( nodeLocation, BuiltInDomainCommand.GetConfiguration );
+			( (ExtendedVaultExtensionMethodSource)definition.Source ).Write = this.Call( BuiltInDomainCommand.SetConfiguration.ToString(),
+				new Dictionary<string, object> { { "text", null }, { "domainPath", this.GetNodeReference( nodeLocation ) } } );
+			return definition;
+		}
+
+		/// <summary>How the admin tool calls a custom command of a node.</summary>
+		public virtual MethodSourceDefinition CreateCommandMethodSource( DomainNodeLocation nodeLocation, string commandId )
+		{
+			return new MethodSourceDefinition( new ExtendedVaultExtensionMethodSource
+			{
+				Read = this.Call( commandId, new Dictionary<string, object> { { "domainPath", this.GetNodeReference( nodeLocation ) } } )
+			} );
+		}
+
+		private ExtendedVaultExtensionMethodCall Call( string method, Dictionary<string, object> input )
+		{
+			return new ExtendedVaultExtensionMethodCall { Method = method, Input = input };
+		}
+
+		/// <summary>Saves a node's configuration and returns what the admin tool is to do next.</summary>
+		public virtual ConfigurationDomainCommandResponse SaveConfiguration( IConfigurationRequestContext context, DomainNodeLocation nodeLocation, string configuration )
+		{
+			var clientOps = new ClientOperations { DefaultNodeLocation = nodeLocation };
+			nodeLocation.Node.SaveConfiguration( context, configuration, clientOps );
+			var response = new ConfigurationDomainCommandResponse();
+			response.Directives.AddRange( clientOps.Directives );
+			return response;
+		}
+
 		/// <summary>Runs a command on the node named by the reference and returns its answer as text.</summary>
-		public virtual string ProcessRequest( IConfigurationRequestContext context, string reference, string command, string[] parameters )
+		public virtual string ProcessRequest( IConfigurationRequestContext context, string reference, string command, params string[] parameters )
 		{
 			parameters = parameters ?? new string[ 0 ];
-			var node = this.ResolveNodeReference( context, reference ).Node;
-			switch( command )
+			var location = this.ResolveNodeReference( context, reference );
+			var node = location.Node;
+			BuiltInDomainCommand builtIn;
+			if( !Enum.TryParse( command, out builtIn ) )
 			{
-				case "GetDomain":
-					return this.GetDomain( context, node ).ToString( Formatting.None );
-				case "GetConfiguration":
+				var custom = ( node.GetCommands( context ) ?? new CustomDomainCommand[ 0 ] ).FirstOrDefault( c => c.ID == command );
+				if( custom == null || custom.Execute == null )
+					throw new InvalidOperationException( "Unknown configuration command: " + command );
+				var ops = new ClientOperations { DefaultNodeLocation = location };
+				custom.Execute( context, ops );
+				var response = new ConfigurationDomainCommandResponse();
+				response.Directives.AddRange( ops.Directives );
+				return JsonConvert.SerializeObject( response );
+			}
+			switch( builtIn )
+			{
+				case BuiltInDomainCommand.GetDomain:
+					return this.GetDomain( context, location ).ToString( Formatting.None );
+				case BuiltInDomainCommand.GetConfiguration:
 					return node.GetConfiguration( context );
-				case "SaveConfiguration":
-					var clientOps = new ClientOperations();
-					node.SaveConfiguration( context, parameters.FirstOrDefault() ?? "{}", clientOps );
-					return JsonConvert.SerializeObject( clientOps );
-				case "Validate":
-					return JsonConvert.SerializeObject( node.Validate( context, parameters.FirstOrDefault() ), new Newtonsoft.Json.Converters.StringEnumConverter() );
-				case "GetDashboard":
+				case BuiltInDomainCommand.GetSettingsSchema:
+					return node.GetConfigurationSchema( context )?.ToString();
+				case BuiltInDomainCommand.SetConfiguration:
+				case BuiltInDomainCommand.SaveConfiguration:
+					return JsonConvert.SerializeObject( this.SaveConfiguration( context, location, parameters.FirstOrDefault() ?? "{}" ) );
+				case BuiltInDomainCommand.Validate:
+				case BuiltInDomainCommand.ValidateConfiguration:
+					return JsonConvert.SerializeObject( node.Validate( context, parameters.FirstOrDefault() ) );
+				case BuiltInDomainCommand.GetDashboard:
 					return node.GetDashboardContent( context );
-				case "GetStatus":
+				case BuiltInDomainCommand.GetStatusSummary:
 					return JsonConvert.SerializeObject( node.GetStatusSummary( context ) );
+				case BuiltInDomainCommand.GetCommands:
+					return JsonConvert.SerializeObject( node.GetCommands( context ) ?? new CustomDomainCommand[ 0 ] );
 			}
 			throw new InvalidOperationException( "Unknown configuration command: " + command );
 		}
 
-		/// <summary>The node's description for the admin tool: names, capabilities, sub-domains and schema.</summary>
-		protected virtual JObject GetDomain( IConfigurationRequestContext context, IConfigurationDomainNode node )
+		/// <summary>The node's description for the admin tool: names, capabilities, sub-domains, commands, sources and schema.</summary>
+		protected virtual JObject GetDomain( IConfigurationRequestContext context, DomainNodeLocation location )
 		{
+			var node = location.Node;
 			var capabilities = node.GetCapabilities();
+			var commands = ( node.GetCommands( context ) ?? new CustomDomainCommand[ 0 ] ).ToList();
+			foreach( var command in commands.Where( c => c.ExtensionMethod == null ) )
+				command.ExtensionMethod = this.CreateCommandMethodSource( location, command.ID );
 			return new JObject
 			{
 				[ "id" ] = node.GetID(),
+				[ "reference" ] = this.GetNodeReference( location ),
 				[ "name" ] = node.GetName( context ),
 				[ "description" ] = node.GetDescription( context ),
 				[ "sortPriority" ] = node.GetSortPriority( context ),
-				[ "capabilities" ] = new JArray( Enum.GetValues( typeof( ConfigurationDomain.Capabilities ) ).Cast<ConfigurationDomain.Capabilities>()
-					.Where( c => c != 0 && capabilities.HasFlag( c ) ).Select( c => c.ToString() ) ),
-				[ "subDomains" ] = new JArray( ( node.GetSubDomainNodes( context ) ?? new IConfigurationDomainNode[ 0 ] ).Select( n => n.GetID() ) ),
-				[ "commands" ] = JArray.FromObject( node.GetCommands( context ) ?? new CustomDomainCommand[ 0 ] ),
+				[ "capabilities" ] = new JArray( Enum.GetNames( typeof( ConfigurationDomain.Capabilities ) )
+					.Where( n => { var c = (ConfigurationDomain.Capabilities)Enum.Parse( typeof( ConfigurationDomain.Capabilities ), n ); return c != 0 && capabilities.HasFlag( c ); } ) ),
+				[ "subDomains" ] = new JArray( ( node.IsCapable( ConfigurationDomain.Capabilities.SUBNODES ) ? node.GetSubDomainNodes( context ) : null )?.Select( n => n.GetID() ) ?? Enumerable.Empty<string>() ),
+				[ "commands" ] = JArray.FromObject( commands ),
+				[ "configurationSource" ] = JObject.FromObject( this.CreateReadWriteConfigurationSourceDefinition( location ) ),
 				[ "schema" ] = capabilities.HasFlag( ConfigurationDomain.Capabilities.StructuredGui ) ? node.GetConfigurationSchema( context )?.Json : null
 			};
 		}
@@ -175,28 +265,5 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 			}
 			return found;
 		}
-	}
-}
-
-namespace MFiles.VAF.Configuration.Domain
-{
-	public class ConfigurationDomain
-	{
-		[Flags]
-		public enum Capabilities
-		{
-			None = 0,
-			StructuredGui = 1,
-			TextEditor = 2,
-			TextValidation = 4,
-			BinaryDownload = 8
-		}
-	}
-
-	/// <summary>A short status of a domain for the admin tool.</summary>
-	public class DomainStatusSummary
-	{
-		public string Label { get; set; }
-		public string Description { get; set; }
 	}
 }

@@ -46,20 +46,22 @@ namespace MFiles.VAF.Configuration
 		/// <summary>User levels, lowest first; several names stand for the same rank.</summary>
 		public enum UserLevel
 		{
-			NamedUserOrService = 10,
-			PowerUser = 20,
-			AdminPluginRead = 30,
-			VaultSettings = 40,
-			VaultOwner = 50,
-			VaultAdministration = 50,
-			VaultAdmin = 50,
-			ACCOUNT_ADMINISTRATOR = 60,
-			Administrator = 60,
-			SystemAdministrator = 70,
-			SystemAdmin = 70,
-			SYSTEM_ADMINISTRATOR = 70,
-			FullAdmin = 70,
-			GlobalAdministrator = 70,
+			NamedUserOrService = 1,
+			PowerUser = 2,
+			AdminPluginRead = 3,
+			VaultSettings = 4,
+			VaultOwner = 4,
+			VaultAdministration = 4,
+			VaultAdmin = 4,
+			VaultAdmins = 4,
+			ConfigurationAdmin = 4,
+			ACCOUNT_ADMINISTRATOR = 5,
+			Administrator = 5,
+			SystemAdministrator = 6,
+			SystemAdmin = 6,
+			SYSTEM_ADMINISTRATOR = 6,
+			FullAdmin = 6,
+			GlobalAdministrator = 6,
 			Protected = 100
 		}
 

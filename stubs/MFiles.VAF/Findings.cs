@@ -7,21 +7,29 @@ using Newtonsoft.Json.Linq;
 
 namespace MFiles.VAF.Configuration
 {
+	[JsonConverter( typeof( Newtonsoft.Json.Converters.StringEnumConverter ) )]
 	public enum ValidationFindingType
 	{
 		Hint,
 		Warning,
-		Error
+		Error,
+		Exception
 	}
 
 	/// <summary>One problem found in a configuration.</summary>
 	public class ValidationFinding
 	{
+		[JsonProperty( "type" )]
 		public ValidationFindingType Type { get; set; }
+		[JsonProperty( "domain" )]
 		public string Domain { get; set; }
+		[JsonProperty( "label" )]
 		public string Label { get; set; }
+		[JsonProperty( "path" )]
 		public string Path { get; set; }
+		[JsonProperty( "message" )]
 		public string Message { get; set; }
+		[JsonProperty( "details" )]
 		public string Details { get; set; }
 
 		public ValidationFinding( ValidationFindingType type, string location, string message )

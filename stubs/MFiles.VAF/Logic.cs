@@ -33,7 +33,7 @@ namespace MFiles.VAF.Configuration.Logic
 	{
 		/// <summary>Walks the object's data members: every vault reference must resolve (and a property definition must
 		/// have one of the allowed data types), and members required by [RequireWhen] must not be empty.</summary>
-		public void ValidateItem( Vault vault, string name, object item, ValidationResultForValidation result, ResourceManager resourceManager )
+		public void ValidateItem( Vault vault, string name, object item, ValidationResultForValidation result, ResourceManager resourceManager = null )
 		{
 			this.Validate( vault, name, item, result, new SchemaGenerator { ResourceManager = resourceManager }, 0 );
 		}

@@ -1,7 +1,6 @@
 // Stand-in for MFiles.VAF: namespaces that the callers import without using a member of them.
 namespace MFiles.VAF.Common { internal static class NamespaceMarker { } }
 namespace MFiles.VAF.AdminConfigurations { internal static class NamespaceMarker { } }
-namespace MFiles.VAF.Configuration.Domain.Dashboards { internal static class NamespaceMarker { } }
 namespace MFiles.VAF.Configuration.JsonAdaptor { internal static class NamespaceMarker { } }
 namespace MFiles.VAF.Configuration.JsonEditor.Components.Arrays { internal static class NamespaceMarker { } }
 namespace MFiles.VAF.Configuration.JsonEditor.ConfigurationElements { internal static class NamespaceMarker { } }

@@ -159,14 +159,16 @@ namespace MFiles.VAF.Configuration.JsonEditor
 				schema[ "helpText" ] = help;
 		}
 
-		/// <summary>The text itself, or for "$$$suffix" the resource prefix + suffix (null when there is none).</summary>
+		/// <summary>The text itself; for "$$$suffix" the resource at the member's prefix + suffix, for "$$key" the resource at
+		/// the key (null when there is none).</summary>
 		public string Text( string text, string resourceIdPrefix )
 		{
-			if( text == null || !text.StartsWith( "$$$" ) )
+			if( text == null || !text.StartsWith( "$$" ) )
 				return text;
-			if( this.ResourceManager == null || resourceIdPrefix == null )
+			bool suffix = text.StartsWith( "$$$" );
+			if( this.ResourceManager == null || ( suffix && resourceIdPrefix == null ) )
 				return null;
-			return this.ResourceManager.GetString( resourceIdPrefix + text.Substring( 3 ) );
+			return this.ResourceManager.GetString( suffix ? resourceIdPrefix + text.Substring( 3 ) : text.Substring( 2 ) );
 		}
 	}
 }

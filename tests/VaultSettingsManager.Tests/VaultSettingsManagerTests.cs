@@ -120,7 +120,7 @@ namespace VaultSettingsManager.Tests
 
 			var findings = JArray.Parse( Call( new CoVaultSettingsManager(), vault, "VaultSettings", "Validate", settings ) );
 
-			Assert.Contains( findings, f => (string)f[ "Type" ] == "Error" && ( (string)f[ "Message" ] ).Contains( "NoSuchAlias" ) );
+			Assert.Contains( findings, f => (string)f[ "type" ] == "Error" && ( (string)f[ "message" ] ).Contains( "NoSuchAlias" ) );
 		}
 
 		[Fact]
