@@ -17,6 +17,7 @@ namespace VaultServer
 			{
 				case "transport": return TransportVerb.Run( args );
 				case "settings": return SettingsVerb.Run( args );
+				case "filemetadata": return FileMetadataVerb.Run( args );
 				default:
 					Console.Error.WriteLine( "unknown verb: " + args[ 0 ] );
 					return 2;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
@@ -34,7 +35,8 @@ namespace Aspose.Cells
 
         /// <summary>
         /// Refreshes the cached value of each cell whose formula is just a defined name whose RefersTo is a constant
-        /// (text, number, TRUE/FALSE or an error such as #NAME?) or another such name. There is no general formula engine.
+        /// (text, number, TRUE/FALSE, DATE(y,m,d) with an optional +TIME(h,m,s), or an error such as #NAME?) or another such name.
+        /// There is no general formula engine.
         /// </summary>
         public void CalculateFormula()
         {
@@ -73,6 +75,13 @@ namespace Aspose.Cells
             {
                 cell.DataType = null;
                 cell.CellValue = new CellValue(number.ToString("R", CultureInfo.InvariantCulture));
+            }
+            else if (Regex.Match(constant, @"^DATE\((\d+),(\d+),(\d+)\)(?:\+TIME\((\d+),(\d+),(\d+)\))?$", RegexOptions.IgnoreCase) is Match date && date.Success)
+            {
+                int[] n = date.Groups.Cast<System.Text.RegularExpressions.Group>().Skip(1).Select(g => g.Success ? int.Parse(g.Value, CultureInfo.InvariantCulture) : 0).ToArray();
+                double serial = (new DateTime(n[0], n[1], n[2], n[3], n[4], n[5]) - new DateTime(1899, 12, 30)).TotalDays;
+                cell.DataType = null;
+                cell.CellValue = new CellValue(serial.ToString("R", CultureInfo.InvariantCulture));
             }
             else if (constant.StartsWith("#"))
             {
