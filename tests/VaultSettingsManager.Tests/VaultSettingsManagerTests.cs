@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using CyviRel.Common;
 using CyviRel.VaultSettingsManager;
@@ -9,7 +11,7 @@ using Xunit;
 namespace VaultSettingsManager.Tests
 {
 	/// <summary>The jobs of the vault settings manager, called as the server calls CoVaultSettingsManager.</summary>
-	public class VaultSettingsManagerTests
+	public class VaultSettingsManagerTests : IDisposable
 	{
 		const string Method = "MFiles.VaultSettings.BuiltInVaultExtensionMethod";
 		// A login account of the stand-in server's seed (stubs/MFilesAPI/seed.json).
@@ -17,29 +19,49 @@ namespace VaultSettingsManager.Tests
 
 		static int UserId;
 
+		// The namespaces the settings manager writes; the vault is shared by all tests of the process, so each test
+		// starts from them empty and puts back what was there.
+		static readonly (MFNamedValueType, string)[] Namespaces = { ( (MFNamedValueType)8, "M-Files.Settings" ), ( MFNamedValueType.MFUserData, "M-Files.Settings.Client" ),
+			( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings" ), ( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings.Backup" ) };
+
+		Vault session;
+		readonly List<NamedValues> saved = new List<NamedValues>();
+
 		/// <summary>A session on the seeded vault, with the settings namespaces emptied and the given documents stored.</summary>
-		static Vault NewVault( string configuration = null, string client = null )
+		Vault NewVault( string configuration = null, string client = null )
 		{
 			var application = new MFilesServerApplication();
 			application.Connect( MFAuthType.MFAuthTypeSpecificMFilesUser, Account, Password );
-			var vault = application.GetVaults()[ 1 ].LogIn();
-			UserId = vault.CurrentLoggedInUserID;
-			var ops = vault.NamedValueStorageOperations;
-			foreach( var ns in new[] { ( (MFNamedValueType)8, "M-Files.Settings" ), ( MFNamedValueType.MFUserData, "M-Files.Settings.Client" ),
-				( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings" ), ( MFNamedValueType.MFAdminConfiguration, "M-Files.Core.Client.Settings.Backup" ) } )
-			{
-				var names = new Strings();
-				foreach( string name in ops.GetNamedValues( ns.Item1, ns.Item2 ).Names )
-					names.Add( -1, name );
-				ops.RemoveNamedValues( ns.Item1, ns.Item2, names );
-			}
+			session = application.GetVaults()[ 1 ].LogIn();
+			UserId = session.CurrentLoggedInUserID;
+			foreach( var ns in Namespaces )
+				saved.Add( Clear( session, ns ) );
 			var values = new NamedValues();
 			if( configuration != null )
 				values[ "configuration" ] = configuration;
 			if( client != null )
 				values[ "client" ] = client;
-			ops.SetNamedValues( (MFNamedValueType)8, "M-Files.Settings", values );
-			return vault;
+			session.NamedValueStorageOperations.SetNamedValues( (MFNamedValueType)8, "M-Files.Settings", values );
+			return session;
+		}
+
+		static NamedValues Clear( Vault vault, (MFNamedValueType, string) ns )
+		{
+			var values = vault.NamedValueStorageOperations.GetNamedValues( ns.Item1, ns.Item2 );
+			var names = new Strings();
+			foreach( string name in values.Names )
+				names.Add( -1, name );
+			vault.NamedValueStorageOperations.RemoveNamedValues( ns.Item1, ns.Item2, names );
+			return values;
+		}
+
+		public void Dispose()
+		{
+			for( int i = 0; i < saved.Count; i++ )
+			{
+				Clear( session, Namespaces[ i ] );
+				session.NamedValueStorageOperations.SetNamedValues( Namespaces[ i ].Item1, Namespaces[ i ].Item2, saved[ i ] );
+			}
 		}
 
 		static JObject Stored( Vault vault, string key )
