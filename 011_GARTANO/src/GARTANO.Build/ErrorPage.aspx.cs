@@ -5,6 +5,7 @@ using System.Web.UI.HtmlControls;
 using System.Diagnostics;
 using PRIVITOR.Utils;
 using BriviNor;
+using PRIVITOR;
 
 namespace GARTANO
 {

@@ -127,7 +127,7 @@ namespace GARTANO
 			}
 
 			var currentCulture = System.Globalization.CultureInfo.CurrentCulture;
-			if (!currentCulture.DateTimeFormat.Calendar.IsReadOnly)
+			if (!currentCulture.DateTimeFormat.IsReadOnly)
 			{
 				System.Globalization.Calendar gc = currentCulture.OptionalCalendars.FirstOrDefault(c => c is System.Globalization.GregorianCalendar);
 				currentCulture.DateTimeFormat.Calendar = gc != null ? gc : currentCulture.Calendar;
