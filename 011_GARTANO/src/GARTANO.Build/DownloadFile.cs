@@ -46,6 +46,8 @@ namespace GARTANO
             objectGUID = getParameter(hyperlinkConstants.ObjectGUID);
             fileGUID = getParameter(hyperlinkConstants.FileGUID);
             ShowOpenDialog = getParameter(hyperlinkConstants.ShowOpenDialog);
+            if (String.IsNullOrEmpty(objectVersion))
+                objectVersion = hyperlinkConstants.LatestObjectVersion;
             StringBuilder sb = new StringBuilder(RedirectLink);
 
             if (!hasValidVault)
@@ -73,9 +75,6 @@ namespace GARTANO
             }
             else
                 throw Hyperlink.getHyperlinkException(hyperlinkConstants.FileGUID + "/" + hyperlinkConstants.FileID);
-
-            if (String.IsNullOrEmpty(objectVersion))
-                objectVersion = hyperlinkConstants.LatestObjectVersion;
 
             sb.Append(String.Format(versionOrFileIDFormat, objectVersion));
             if (!string.IsNullOrEmpty(ShowOpenDialog))

@@ -386,8 +386,8 @@ namespace GARTANO
 					while (filesize > size && iDownloadId != 0)
 					{
 						data = (byte[])vault.ObjectFileOperations.DownloadFileInBlocks_ReadBlock(iDownloadId, (int)bufferSize, positionOfReadBuffer);
-						positionOfReadBuffer = positionOfReadBuffer + Microsoft.VisualBasic.Information.UBound(data, 1) + 1;
-						size = size + Microsoft.VisualBasic.Information.UBound(data, 1) + 1;
+						positionOfReadBuffer = positionOfReadBuffer + data.GetUpperBound(0) + 1;
+						size = size + data.GetUpperBound(0) + 1;
 
 						Response.BinaryWrite(data);
 						Response.Flush();
