@@ -1,10 +1,14 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Applications
 {
-	[Serializable]
-	public class ApplicationExtension
+	/// <summary>
+	/// An object that an application exposes to other applications through the host.
+	/// </summary>
+	public abstract class ApplicationExtension : MarshalByRefObject
 	{
+		public abstract void RegisterTracker(IApplicationExtensionTracker tracker);
+
+		public abstract void UnregisterTracker(IApplicationExtensionTracker tracker);
 	}
 }

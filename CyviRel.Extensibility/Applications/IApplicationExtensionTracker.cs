@@ -1,8 +1,10 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Applications
 {
+	/// <summary>
+	/// Tracks an application extension on behalf of its user.
+	/// </summary>
 	public interface IApplicationExtensionTracker
 	{
 	}

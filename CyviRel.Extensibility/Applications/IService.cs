@@ -1,9 +1,14 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Applications
 {
+	/// <summary>
+	/// A service that an application offers to the host.
+	/// </summary>
 	public interface IService
 	{
+		Guid Guid { get; }
+
+		string Name { get; }
 	}
 }

@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.ExternalObjectTypes
 	[Serializable]
 	public class ColumnValue
 	{
+		public object Definition { get; set; }
+
 	}
 }

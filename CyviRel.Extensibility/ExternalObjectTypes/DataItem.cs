@@ -6,5 +6,15 @@ namespace CyviRel.Extensibility.ExternalObjectTypes
 	[Serializable]
 	public class DataItem
 	{
+		public object GetValue(int arg0)
+		{
+			throw new NotImplementedException();
+		}
+
+		public object[] GetValues(int[] arg0)
+		{
+			throw new NotImplementedException();
+		}
+
 	}
 }

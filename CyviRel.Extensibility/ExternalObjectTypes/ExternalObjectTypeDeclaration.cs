@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.ExternalObjectTypes
 	[Serializable]
 	public class ExternalObjectTypeDeclaration
 	{
+		public object Enabled { get; set; }
+
 	}
 }

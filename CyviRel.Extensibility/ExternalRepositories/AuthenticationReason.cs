@@ -5,6 +5,10 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum AuthenticationReason
 	{
+		AutomaticRecovery,
+		CurrentLoggedOnWindowsUser,
+		Default,
+		ManuallyStartedRecoveryInUnknownContext,
 		BackgroundUserLongRunning,
 		InteractiveUse,
 		OpenBackgroundSession,

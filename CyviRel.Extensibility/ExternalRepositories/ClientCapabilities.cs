@@ -6,5 +6,9 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class ClientCapabilities
 	{
+		public bool TypedMetadataSuggestionsSupported { get; set; }
+
+		public bool UnknownFileSizeSupported { get; set; }
+
 	}
 }

@@ -6,5 +6,13 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class CombinedIndexingOptions
 	{
+		public virtual bool Enabled { get; }
+
+		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; }
+
+		public virtual bool NotifyServerAboutChangesDuringIndexing { get; }
+
+		public virtual ParallelIndexingOptions ParallelIndexing { get; }
+
 	}
 }

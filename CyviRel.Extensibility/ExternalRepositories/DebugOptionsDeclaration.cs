@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class DebugOptionsDeclaration
 	{
+		public bool FastFolderCrawlerRefresh { get; set; }
+
 	}
 }

@@ -5,6 +5,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum ErrorLevel
 	{
+		Fatal,
 		FailureNotification,
 		Major,
 	}

@@ -5,6 +5,9 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum ErrorType
 	{
+		IsLikelyExternallyTransient,
+		IsSessionTransient,
+		HasBeenVersioned,
 		AccessDenied,
 		AuthenticationFailed,
 		Cancelled,

@@ -1,10 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// Identifies a file of the repository, any version.
+	/// </summary>
 	[Serializable]
-	public class FileIdentity
+	public class FileIdentity : Identity
 	{
+		public FileIdentity(string id) : base(id)
+		{
+		}
 	}
 }

@@ -1,12 +1,14 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// How exact the size of a file that a connector reports is.
+	/// </summary>
 	public enum FileSizePrecision
 	{
-		Estimate,
 		Exact,
+		Estimate,
 		Unknown,
 	}
 }

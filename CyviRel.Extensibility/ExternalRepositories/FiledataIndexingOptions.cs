@@ -6,5 +6,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class FiledataIndexingOptions
 	{
+		public virtual bool Enabled { get; }
+
+		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; }
+
+		public virtual bool NotifyServerAboutChangesDuringIndexing { get; }
+
 	}
 }

@@ -3,8 +3,24 @@ using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// The sub-folders and the objects of a folder.
+	/// </summary>
 	[Serializable]
 	public class FolderContents
 	{
+		public FolderContents()
+		{
+		}
+
+		public FolderContents(IEnumerable<FolderData> folders, IEnumerable<ObjectVersionData> objects)
+		{
+			this.Folders.AddRange(folders);
+			this.Objects.AddRange(objects);
+		}
+
+		public List<FolderData> Folders { get; } = new List<FolderData>();
+
+		public List<ObjectVersionData> Objects { get; } = new List<ObjectVersionData>();
 	}
 }

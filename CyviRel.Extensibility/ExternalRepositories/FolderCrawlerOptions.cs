@@ -6,5 +6,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class FolderCrawlerOptions
 	{
+		public virtual bool IndexObjectDataAssociatedWithFolders { get; }
+
+		public virtual int NewObjectCheckPeriodInHours { get; }
+
+		public virtual int RefreshPeriodInHours { get; }
+
 	}
 }

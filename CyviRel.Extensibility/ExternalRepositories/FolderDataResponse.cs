@@ -1,10 +1,16 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
 	[Serializable]
-	public class FolderDataResponse
+	public class FolderDataResponse : Response<FolderIdentity, FolderData>
 	{
+		public FolderDataResponse(FolderIdentity requestedIdentity, FolderData result) : base(requestedIdentity, result)
+		{
+		}
+
+		public FolderDataResponse(FolderIdentity requestedIdentity, ErrorInfo error) : base(requestedIdentity, error)
+		{
+		}
 	}
 }

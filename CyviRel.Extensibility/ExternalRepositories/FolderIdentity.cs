@@ -3,8 +3,19 @@ using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// Identifies a folder of the repository.
+	/// </summary>
 	[Serializable]
-	public class FolderIdentity
+	public class FolderIdentity : Identity
 	{
+		/// <summary>
+		/// Orders folders by ID (ordinal).
+		/// </summary>
+		public static IComparer<FolderIdentity> Comparer { get; } = Comparer<FolderIdentity>.Create((x, y) => string.CompareOrdinal(x?.Id, y?.Id));
+
+		public FolderIdentity(string id) : base(id)
+		{
+		}
 	}
 }

@@ -1,9 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
-	public interface IDeltaCrawler
+	/// <summary>
+	/// A crawler that returns the changes of the repository since a position.
+	/// </summary>
+	public interface IDeltaCrawler : IFullCrawler
 	{
+		/// <summary>
+		/// Moves to the present, so that the next batches hold only later changes.
+		/// </summary>
+		void MoveToLatestPosition();
 	}
 }

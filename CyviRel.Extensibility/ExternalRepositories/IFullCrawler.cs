@@ -1,9 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
-	public interface IFullCrawler
+	/// <summary>
+	/// A crawler that walks all the objects of the repository.
+	/// </summary>
+	public interface IFullCrawler : ICrawler
 	{
+		void MoveToFirstPosition();
 	}
 }

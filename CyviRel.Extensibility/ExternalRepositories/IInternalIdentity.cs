@@ -5,5 +5,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public interface IInternalIdentity<T>
 	{
+		int InternalIdentity { get; }
+
 	}
 }

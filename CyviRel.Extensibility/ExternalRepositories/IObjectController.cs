@@ -1,9 +1,39 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using CyviRel.Extensibility.Hosting.ExternalRepositories;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// A session that changes objects in the repository.
+	/// </summary>
 	public interface IObjectController
 	{
+		CyviRel.Extensibility.Hosting.ExternalRepositories.ObjectOperationResult CheckIn(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.ObjectVersionIdentity> arg0, bool arg1, CyviRel.Extensibility.Hosting.ExternalRepositories.HostObjectVersionDataRequest arg2);
+
+		CyviRel.Extensibility.Hosting.ExternalRepositories.ObjectOperationResult CheckOut(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.ObjectVersionIdentity> arg0, bool arg1, CyviRel.Extensibility.Hosting.ExternalRepositories.HostObjectVersionDataRequest arg2);
+
+		CyviRel.Extensibility.Hosting.ExternalRepositories.ObjectOperationResult UndoCheckout(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.ObjectVersionIdentity> arg0, bool arg1, bool arg2, CyviRel.Extensibility.Hosting.ExternalRepositories.HostObjectVersionDataRequest arg3);
+
+		ObjectOperationResult DeleteObjects(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+
+		ObjectOperationResult UndeleteObjects(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+
+		ObjectOperationResult DestroyObjects(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+
+		ObjectVersionData RenameObject(ObjectVersionIdentity objectVersion, string newName, HostObjectVersionDataRequest request);
+
+		ObjectVersionData RenameFile(ObjectVersionIdentity objectVersion, FileVersionIdentity fileVersion, string newName, string newExtension, HostObjectVersionDataRequest request);
+
+		/// <summary>
+		/// Replaces the content of a file; returns the new version of the object.
+		/// </summary>
+		ObjectVersionIdentity UploadFile(ObjectVersionIdentity objectVersion, FileVersionIdentity fileVersion, Stream content);
+
+		/// <summary>
+		/// True if the objects are still checked out to the session's user.
+		/// </summary>
+		bool VerifyCheckedOut(List<ObjectVersionIdentity> objects);
 	}
 }

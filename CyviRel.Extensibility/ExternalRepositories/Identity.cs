@@ -1,10 +1,50 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// The base of the identities of repository items (folders, objects, files, users and groups).
+	/// Identities of the same kind are equal when their values are equal.
+	/// </summary>
 	[Serializable]
-	public class Identity
+	public abstract class Identity
 	{
+		protected Identity(string id)
+		{
+			this.Id = id;
+		}
+
+		/// <summary>
+		/// The ID of the item in the repository.
+		/// </summary>
+		public string Id { get; }
+
+		/// <summary>
+		/// True if the identity names an item (has an ID).
+		/// </summary>
+		public virtual bool IsValid()
+		{
+			return !string.IsNullOrEmpty(this.Id);
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is Identity other && other.GetType() == this.GetType() && string.Equals(other.Key, this.Key);
+		}
+
+		public override int GetHashCode()
+		{
+			return (this.Key ?? "").GetHashCode();
+		}
+
+		public override string ToString()
+		{
+			return this.Key;
+		}
+
+		/// <summary>
+		/// The values that make up the identity, as one string.
+		/// </summary>
+		protected virtual string Key => this.Id;
 	}
 }

@@ -6,5 +6,9 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class LoggingOptions
 	{
+		public bool Enabled { get; set; }
+
+		public object[] SensitivityLevel { get; set; }
+
 	}
 }

@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class ObjectFilteringOption
 	{
+		public string Extension { get; set; }
+
 	}
 }

@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class ParallelIndexingOptions
 	{
+		public virtual uint ParallelIndexers { get; }
+
 	}
 }

@@ -6,5 +6,9 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class PropertyDeclaration
 	{
+		public string ExternalProperty { get; set; }
+
+		public object PropertyDefId { get; set; }
+
 	}
 }

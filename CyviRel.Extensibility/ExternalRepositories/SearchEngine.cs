@@ -5,6 +5,10 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum SearchEngine
 	{
+		CyviRelFullText,
+		Lucene,
+		MicrosoftSearch,
+		MicrosoftSearchOnline,
 		DefaultEngine,
 		Idol,
 		MF5,

@@ -6,5 +6,9 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class SearchEngineOptions
 	{
+		public object Engine { get; set; }
+
+		public object Idol { get; set; }
+
 	}
 }

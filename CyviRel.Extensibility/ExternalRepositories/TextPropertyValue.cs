@@ -1,10 +1,17 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
 	[Serializable]
-	public class TextPropertyValue
+	public class TextPropertyValue : PropertyValue
 	{
+		public TextPropertyValue(string propertyName, string value) : base(propertyName)
+		{
+			this.Value = value;
+		}
+
+		public string Value { get; }
+
+		public override string DisplayValue => this.Value;
 	}
 }

@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class BooleanValueMetadataSuggestion
+	public class BooleanValueMetadataSuggestion : MetadataSuggestion
 	{
+		public bool BooleanValue { get; set; }
+
+		protected override object SuggestedValue => this.BooleanValue;
 	}
 }

@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class DateTimeValueMetadataSuggestion
+	public class DateTimeValueMetadataSuggestion : MetadataSuggestion
 	{
+		public DateTime DateTimeValue { get; set; }
+
+		protected override object SuggestedValue => this.DateTimeValue;
 	}
 }

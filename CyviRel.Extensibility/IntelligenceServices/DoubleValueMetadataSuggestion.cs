@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class DoubleValueMetadataSuggestion
+	public class DoubleValueMetadataSuggestion : MetadataSuggestion
 	{
+		public double DoubleValue { get; set; }
+
+		protected override object SuggestedValue => this.DoubleValue;
 	}
 }

@@ -1,9 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
+	/// <summary>
+	/// A provider that can also be addressed by a name of its own.
+	/// </summary>
 	public interface IAtomicIntelligenceProvider
 	{
+		string NameAsAtomicProvider { get; }
 	}
 }

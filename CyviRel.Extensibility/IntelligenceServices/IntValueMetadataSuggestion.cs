@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class IntValueMetadataSuggestion
+	public class IntValueMetadataSuggestion : MetadataSuggestion
 	{
+		public int IntegerValue { get; set; }
+
+		protected override object SuggestedValue => this.IntegerValue;
 	}
 }

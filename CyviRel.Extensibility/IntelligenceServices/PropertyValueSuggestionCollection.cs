@@ -6,5 +6,12 @@ namespace CyviRel.Extensibility.IntelligenceServices
 	[Serializable]
 	public class PropertyValueSuggestionCollection : List<PropertyValueSuggestion>
 	{
+		public PropertyValueSuggestionCollection()
+		{
+		}
+
+		public PropertyValueSuggestionCollection(IEnumerable<PropertyValueSuggestion> suggestions) : base(suggestions)
+		{
+		}
 	}
 }

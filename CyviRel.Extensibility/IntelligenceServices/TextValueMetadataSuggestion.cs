@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class TextValueMetadataSuggestion
+	public class TextValueMetadataSuggestion : MetadataSuggestion
 	{
+		public string DisplayValue { get; set; }
+
+		protected override object SuggestedValue => this.DisplayValue;
 	}
 }

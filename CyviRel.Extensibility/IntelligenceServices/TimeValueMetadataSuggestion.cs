@@ -1,10 +1,16 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class TimeValueMetadataSuggestion
+	public class TimeValueMetadataSuggestion : MetadataSuggestion
 	{
+		public int Hour { get; set; }
+
+		public int Minute { get; set; }
+
+		public int Second { get; set; }
+
+		protected override object SuggestedValue => Tuple.Create(this.Hour, this.Minute, this.Second);
 	}
 }

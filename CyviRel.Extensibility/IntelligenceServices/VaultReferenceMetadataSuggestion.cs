@@ -1,10 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
 	[Serializable]
-	public class VaultReferenceMetadataSuggestion
+	public class VaultReferenceMetadataSuggestion : MetadataSuggestion
 	{
+		/// <summary>
+		/// The suggested object by its type and ID in the vault.
+		/// </summary>
+		public CyviRel.Common.Types.ObjID ObjId { get; set; }
+
+		protected override object SuggestedValue => this.ObjId == null ? null : Tuple.Create(this.ObjId.Type, this.ObjId.ID);
 	}
 }

@@ -6,5 +6,9 @@ namespace CyviRel.Extensibility.ObjectIndexer
 	[Serializable]
 	public class FolderInExternalRepository
 	{
+		public object FolderId { get; set; }
+
+		public object RepositoryConnectionId { get; set; }
+
 	}
 }

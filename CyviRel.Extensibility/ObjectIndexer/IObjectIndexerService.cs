@@ -5,5 +5,7 @@ namespace CyviRel.Extensibility.ObjectIndexer
 {
 	public interface IObjectIndexerService
 	{
+		IEnumerable<object> ObjectIndexers { get; }
+
 	}
 }

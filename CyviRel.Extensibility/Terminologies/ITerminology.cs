@@ -1,9 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Terminologies
 {
+	/// <summary>
+	/// The terms that a repository connection or an intelligence service knows.
+	/// </summary>
 	public interface ITerminology
 	{
+		IThesaurus Thesaurus { get; }
 	}
 }

@@ -1,10 +1,10 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Terminologies
 {
 	[Serializable]
 	public class Term
 	{
+		public string Name { get; set; }
 	}
 }

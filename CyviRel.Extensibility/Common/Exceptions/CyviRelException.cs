@@ -6,6 +6,11 @@ namespace CyviRel.Extensibility.Common.Exceptions
 	[Serializable]
 	public class CyviRelException : Exception
 	{
+		public static int GetCyviRelErrorCode(uint arg0)
+		{
+			throw new NotImplementedException();
+		}
+
 		public CyviRelException() { }
 
 		public CyviRelException(string message) : base(message) { }

@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.Common.ServerCapabilities
 	[Serializable]
 	public class ExternalObjectTypeCapabilities
 	{
+		public virtual bool HostSupportsSomething { get; }
+
 	}
 }

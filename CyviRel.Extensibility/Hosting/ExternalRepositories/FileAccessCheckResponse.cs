@@ -1,10 +1,31 @@
 using System;
-using System.Collections.Generic;
+using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
+	/// <summary>
+	/// Whether the user may read a file version.
+	/// </summary>
 	[Serializable]
-	public class FileAccessCheckResponse
+	public class FileAccessCheckResponse : Response<ObjectFileVersionIdentity, object>
 	{
+		public FileAccessCheckResponse(ObjectFileVersionIdentity requestedIdentity, bool readAccessAllowed) : base(requestedIdentity, (object)readAccessAllowed)
+		{
+			this.ReadAccessAllowed = readAccessAllowed;
+		}
+
+		public FileAccessCheckResponse(ObjectFileVersionIdentity requestedIdentity, ErrorInfo error) : base(requestedIdentity, error)
+		{
+		}
+
+		public bool ReadAccessAllowed { get; }
+
+		/// <summary>
+		/// The same file version, reported as not readable.
+		/// </summary>
+		public static FileAccessCheckResponse CreateReadDenied(FileAccessCheckResponse response)
+		{
+			return new FileAccessCheckResponse(response.RequestedIdentity, false);
+		}
 	}
 }

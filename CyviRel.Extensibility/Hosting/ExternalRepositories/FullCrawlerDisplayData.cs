@@ -6,5 +6,7 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 	[Serializable]
 	public class FullCrawlerDisplayData
 	{
+		public double Progress { get; set; }
+
 	}
 }

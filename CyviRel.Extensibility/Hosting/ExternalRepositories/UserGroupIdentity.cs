@@ -1,10 +1,13 @@
 using System;
-using System.Collections.Generic;
+using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
 	[Serializable]
-	public class UserGroupIdentity
+	public class UserGroupIdentity : Identity
 	{
+		public UserGroupIdentity(string repositorySubjectId) : base(repositorySubjectId)
+		{
+		}
 	}
 }

@@ -1,10 +1,13 @@
 using System;
-using System.Collections.Generic;
+using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
 	[Serializable]
-	public class UserIdentity
+	public class UserIdentity : Identity
 	{
+		public UserIdentity(string repositorySubjectId) : base(repositorySubjectId)
+		{
+		}
 	}
 }

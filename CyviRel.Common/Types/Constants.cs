@@ -1,9 +1,0 @@
-using System;
-using System.Collections.Generic;
-
-namespace CyviRel.Common.Types
-{
-	public static class Constants
-	{
-	}
-}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Common.Types
+{
+	[Serializable]
+	public class ExternalViewCollection : List<ExternalView>
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace CyviRel.Common.Types
+{
+	/// <summary>
+	/// How exact the size of a file is.
+	/// </summary>
+	public enum FileSizePrecision
+	{
+		Exact,
+		Estimate,
+		Unknown,
+	}
+}

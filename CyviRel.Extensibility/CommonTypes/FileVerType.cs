@@ -1,0 +1,11 @@
+using System;
+
+namespace CyviRel.Common.Types
+{
+	public enum FileVerType
+	{
+		LatestFileVersion,
+		Specific,
+		RepositoryFileVersionId,
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace CyviRel.Common.Types
+{
+	public enum ObjVerVersionType
+	{
+		Latest,
+		Specific,
+		RepositoryObjectVersionId,
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+
+namespace CyviRel.Common.Types
+{
+	[Serializable]
+	public class PropertyDef
+	{
+		public CyviRel.Common.Types.AccessControlList Acl { get; set; }
+
+		public int AllowedObjectType { get; set; }
+
+		public bool AllowForAllObjectTypes { get; set; }
+
+		public CyviRel.Common.Types.AutomaticPropertyValueType AutomaticPropertyValueType { get; set; }
+
+		public CyviRel.Common.Types.DataType Datatype { get; set; }
+
+		public int ID { get; set; }
+
+		public bool IsBasedOnValueList { get; set; }
+
+		public bool IsOwnerPropertyDef { get; set; }
+
+		public string Name { get; set; }
+
+		public int ValueList { get; set; }
+
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Drawing;
+
+namespace CyviRel.Extensibility.ExternalRepositories
+{
+	/// <summary>
+	/// An icon of a repository, by the ID that its folders and objects refer to.
+	/// </summary>
+	[Serializable]
+	public class RepositoryIcon
+	{
+		public string IconId { get; set; }
+
+		public Icon Icon { get; set; }
+	}
+}
