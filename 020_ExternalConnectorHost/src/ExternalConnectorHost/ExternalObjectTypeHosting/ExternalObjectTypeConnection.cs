@@ -1,5 +1,6 @@
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.Extensibility.ExternalObjectTypes;
+using CyviRel.Server.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Threading;

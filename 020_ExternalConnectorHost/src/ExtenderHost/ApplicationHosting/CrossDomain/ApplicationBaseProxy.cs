@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using CyviRel.Extensibility.Applications;
+using MFilesAPI;
 
 namespace CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain
 {

@@ -10,7 +10,7 @@ using MFiles.VAF.Configuration;
 using MFiles.VAF.Configuration.AdminConfigurations;
 using MFiles.VAF.Configuration.Domain;
 using MFiles.VAF.Configuration.Domain.Dashboards;
-using MFiles.VAF.Configuration.Domain.ClientDirective;
+using static MFiles.VAF.Configuration.Domain.ClientDirective;
 using MFiles.VAF.Configuration.Interfaces.Domain;
 using MFiles.VAF.Configuration.JsonEditor;
 

@@ -5,6 +5,7 @@ using Grpc.Core;
 using CyviRel.ExternalConnectorHost.GroundLink.GrpcRemoting;
 using MFiles.VAF.Configuration;
 using CyviRel.Extensibility.ExternalObjectTypes;
+using CyviRel.Server.Extensions;
 using CyviRel.Extensibility.GroundLink;
 using CyviRel.Extensibility.Applications;
 
