@@ -19,8 +19,11 @@ namespace MFilesAPI
 			set { items[ index - 1 ] = value; }
 		}
 
+		// Stores a copy, as callers reuse one item for several Add calls.
 		public void Add( int index, T item )
 		{
+			if( item is ICloneable c )
+				item = (T)c.Clone();
 			if( index < 0 || index > items.Count )
 				items.Add( item );
 			else

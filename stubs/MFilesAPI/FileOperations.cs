@@ -59,11 +59,15 @@ namespace MFilesAPI
 				byte[] content;
 				if( !store.Downloads.TryGetValue( downloadID, out content ) )
 					throw Errors.NotFoundError( "download session " + downloadID );
-				int n = (int)Math.Max( 0, Math.Min( blockSize, content.LongLength - offset ) );
+				// A read at the end (callers read once more to complete the download) returns nothing and closes the session.
+				if( offset >= content.LongLength )
+				{
+					store.Downloads.Remove( downloadID );
+					return new byte[ 0 ];
+				}
+				int n = (int)Math.Min( blockSize, content.LongLength - offset );
 				var block = new byte[ n ];
 				Array.Copy( content, offset, block, 0, n );
-				if( offset + n >= content.LongLength )
-					store.Downloads.Remove( downloadID );
 				return block;
 			}
 		}

@@ -82,7 +82,7 @@ namespace MFilesAPI
 				PropertyDef pd;
 				if( !vault.PropertyDefs.TryGetValue( pv.PropertyDef, out pd ) || !pd.BasedOnValueList )
 					continue;
-				foreach( var l in pv.TypedValue.GetValueAsLookups() )
+				foreach( var l in pv.TypedValue.StoredLookups )
 				{
 					l.ObjectType = pd.ValueList;
 					l.DisplayValue = ItemName( vault, pd.ValueList, l.Item, out bool deleted ) ?? l.DisplayValue;

@@ -171,7 +171,7 @@ namespace MFilesAPI
 	[Serializable] public class SourceObjectFilesClass : SourceObjectFiles { }
 
 	[Serializable]
-	public class SetPropertiesParams
+	public class SetPropertiesParams : ICloneable
 	{
 		public ObjVer ObjVer { get; set; }
 		public PropertyValues PropertyValuesToSet { get; set; } = new PropertyValues();
@@ -184,6 +184,14 @@ namespace MFilesAPI
 			AllowModifyingCheckedInObject = allowModifyingCheckedInObject;
 			PropertyValuesToSet = values;
 			ReplaceAll = replace;
+		}
+
+		object ICloneable.Clone()
+		{
+			var c = (SetPropertiesParams)MemberwiseClone();
+			c.ObjVer = ObjVer?.Clone();
+			c.PropertyValuesToSet = PropertyValuesToSet?.Clone();
+			return c;
 		}
 	}
 

@@ -10,7 +10,7 @@ using Newtonsoft.Json.Linq;
 namespace MFilesAPI
 {
 	[Serializable]
-	public class Expression
+	public class Expression : ICloneable
 	{
 		public MFExpressionType Type { get; private set; }
 		public int DataPropertyValuePropertyDef { get { return propertyDef; } set { propertyDef = value; Type = MFExpressionType.MFExpressionTypePropertyValue; } }
@@ -59,6 +59,16 @@ namespace MFilesAPI
 			DataAnyFieldFTSFlags = flags;
 		}
 
+		internal Expression Clone()
+		{
+			var c = (Expression)MemberwiseClone();
+			c.IndirectionLevels = new PropertyDefOrObjectTypes();
+			c.IndirectionLevels.AddRange( IndirectionLevels );
+			return c;
+		}
+
+		object ICloneable.Clone() { return Clone(); }
+
 		// The indirection levels followed by the property itself.
 		public PropertyDefOrObjectTypes GetWholeExpressionAsIndirectionLevels()
 		{
@@ -74,16 +84,18 @@ namespace MFilesAPI
 
 	// A view's grouping level.
 	[Serializable]
-	public class ExpressionEx
+	public class ExpressionEx : ICloneable
 	{
 		public Expression Expression { get; set; } = new Expression();
 		public string NULLFolderName { get; set; } = "(no value)";
+
+		object ICloneable.Clone() { return new ExpressionEx { Expression = Expression.Clone(), NULLFolderName = NULLFolderName }; }
 	}
 
 	[Serializable] public class ExpressionExs : ComCollection<ExpressionEx> { }
 
 	[Serializable]
-	public class SearchCondition
+	public class SearchCondition : ICloneable
 	{
 		public MFConditionType ConditionType { get; set; } = MFConditionType.MFConditionTypeEqual;
 		public Expression Expression { get; set; } = new Expression();
@@ -95,6 +107,8 @@ namespace MFilesAPI
 			ConditionType = conditionType;
 			TypedValue = value;
 		}
+
+		object ICloneable.Clone() { return new SearchCondition { ConditionType = ConditionType, Expression = Expression.Clone(), TypedValue = TypedValue.Clone() }; }
 	}
 
 	[Serializable] public class SearchConditionClass : SearchCondition { }

@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 namespace MFilesAPI
 {
 	[Serializable]
-	public class ObjID
+	public class ObjID : ICloneable
 	{
 		public int Type { get; set; }
 		public int ID { get; set; }
@@ -18,6 +18,7 @@ namespace MFilesAPI
 		public void SetIDs( int objType, int id ) { Type = objType; ID = id; }
 
 		internal ObjID Clone() { return (ObjID)MemberwiseClone(); }
+		object ICloneable.Clone() { return Clone(); }
 
 		public void FromJSON( string json )
 		{
@@ -45,7 +46,7 @@ namespace MFilesAPI
 	}
 
 	[Serializable]
-	public class ObjVer
+	public class ObjVer : ICloneable
 	{
 		int version = -1;
 
@@ -82,6 +83,8 @@ namespace MFilesAPI
 			return c;
 		}
 
+		object ICloneable.Clone() { return Clone(); }
+
 		public string ToJSON() { return JsonConvert.SerializeObject( new { Type, ID, Version } ); }
 
 		public override string ToString() { return Type + "-" + ID + "-" + Version; }
@@ -90,7 +93,7 @@ namespace MFilesAPI
 	[Serializable] public class ObjVerClass : ObjVer { }
 
 	[Serializable]
-	public class FileVer
+	public class FileVer : ICloneable
 	{
 		int version = -1;
 
@@ -118,6 +121,7 @@ namespace MFilesAPI
 		}
 
 		internal FileVer Clone() { return (FileVer)MemberwiseClone(); }
+		object ICloneable.Clone() { return Clone(); }
 	}
 
 	[Serializable] public class FileVerClass : FileVer { }
@@ -138,7 +142,7 @@ namespace MFilesAPI
 	[Serializable] public class ObjOrFileVerClass : ObjOrFileVer { }
 
 	[Serializable]
-	public class Lookup
+	public class Lookup : ICloneable
 	{
 		public int Item { get; set; }
 		public int ObjectType { get; set; }
@@ -170,6 +174,8 @@ namespace MFilesAPI
 			c.VersionEx = (ObjVerVersion)VersionEx.MemberwiseCloneHelper();
 			return c;
 		}
+
+		object ICloneable.Clone() { return Clone(); }
 	}
 
 	[Serializable] public class LookupClass : Lookup { }
@@ -188,7 +194,7 @@ namespace MFilesAPI
 	[Serializable] public class LookupsClass : Lookups { }
 
 	[Serializable]
-	public class TypedValue
+	public class TypedValue : ICloneable
 	{
 		object value;
 
@@ -352,6 +358,17 @@ namespace MFilesAPI
 
 		internal object Raw { get { return value; } }
 
+		// The stored lookups themselves (GetValueAsLookups copies a single lookup into a new collection).
+		internal IEnumerable<Lookup> StoredLookups
+		{
+			get
+			{
+				if( value is Lookup l )
+					return new[] { l };
+				return value as Lookups ?? Enumerable.Empty<Lookup>();
+			}
+		}
+
 		internal TypedValue Clone()
 		{
 			var c = new TypedValue();
@@ -359,12 +376,14 @@ namespace MFilesAPI
 			c.value = value is Lookup l ? l.Clone() : value is Lookups ls ? Convert( MFDataType.MFDatatypeMultiSelectLookup, ls ) : value;
 			return c;
 		}
+
+		object ICloneable.Clone() { return Clone(); }
 	}
 
 	[Serializable] public class TypedValueClass : TypedValue { }
 
 	[Serializable]
-	public class PropertyValue
+	public class PropertyValue : ICloneable
 	{
 		public int PropertyDef { get; set; }
 		public TypedValue TypedValue { get; set; } = new TypedValue();
@@ -373,6 +392,7 @@ namespace MFilesAPI
 		public string GetValueAsUnlocalizedText() { return TypedValue.GetValueAsUnlocalizedText(); }
 
 		internal PropertyValue Clone() { return new PropertyValue { PropertyDef = PropertyDef, TypedValue = TypedValue.Clone() }; }
+		object ICloneable.Clone() { return Clone(); }
 	}
 
 	[Serializable] public class PropertyValueClass : PropertyValue { }
@@ -527,10 +547,12 @@ namespace MFilesAPI
 	}
 
 	[Serializable]
-	public class PropertyDefOrObjectType
+	public class PropertyDefOrObjectType : ICloneable
 	{
 		public int ID { get; set; }
 		public bool PropertyDef { get; set; }
+
+		object ICloneable.Clone() { return MemberwiseClone(); }
 	}
 
 	[Serializable] public class PropertyDefOrObjectTypeClass : PropertyDefOrObjectType { }

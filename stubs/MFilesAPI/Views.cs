@@ -36,7 +36,7 @@ namespace MFilesAPI
 	}
 
 	[Serializable]
-	public class FolderDef
+	public class FolderDef : ICloneable
 	{
 		public MFFolderDefType FolderDefType { get; private set; }
 		public int View { get; private set; }
@@ -54,6 +54,13 @@ namespace MFilesAPI
 		{
 			FolderDefType = MFFolderDefType.MFFolderDefTypeExternalView;
 			ExternalFolder = new ExternalViewID { ExternalRepositoryName = externalRepositoryName, ID = id };
+		}
+
+		object ICloneable.Clone()
+		{
+			var c = (FolderDef)MemberwiseClone();
+			c.PropertyFolder = PropertyFolder?.Clone();
+			return c;
 		}
 	}
 
