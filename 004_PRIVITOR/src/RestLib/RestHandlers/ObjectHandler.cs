@@ -179,7 +179,7 @@ namespace PRIVITOR.RestHandlers
 
         if (signedVault != null)
         {
-          Marshal.ReleaseComObject(signedVault);
+          if (Marshal.IsComObject(signedVault)) Marshal.ReleaseComObject(signedVault);
         }
 
         try
@@ -420,7 +420,7 @@ namespace PRIVITOR.RestHandlers
 
         if (signedVault != null)
         {
-          Marshal.ReleaseComObject(signedVault);
+          if (Marshal.IsComObject(signedVault)) Marshal.ReleaseComObject(signedVault);
         }
 
         ObjectStructs.ObjectVersion returnObject = new ObjectStructs.ObjectVersion(objectVersion);

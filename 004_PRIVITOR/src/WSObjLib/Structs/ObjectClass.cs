@@ -90,9 +90,9 @@ namespace BriviNor.Structs
       foreach (MFilesAPI.ObjectClass objectClass in collection)
       {
         result.Add(new ObjectClass(objectClass, sessionInfo));
-        System.Runtime.InteropServices.Marshal.ReleaseComObject(objectClass);
+        if (System.Runtime.InteropServices.Marshal.IsComObject(objectClass)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objectClass);
       }
-      System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
+      if (System.Runtime.InteropServices.Marshal.IsComObject(sessionInfo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
       return result.ToArray();
     }
 

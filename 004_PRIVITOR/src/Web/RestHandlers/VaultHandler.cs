@@ -720,10 +720,10 @@ namespace PRIVITOR.RestHandlers
             {
                 classList.Add(new ObjectClass(@class, session));
                 // The primitive's value is copied, so we can release COM right away
-                Marshal.ReleaseComObject(@class);
+                if (Marshal.IsComObject(@class)) Marshal.ReleaseComObject(@class);
             }
             // Not expecting subfunctions that would change session info -> we can release the session context.
-            Marshal.ReleaseComObject(session);
+            if (Marshal.IsComObject(session)) Marshal.ReleaseComObject(session);
             return classList.ToArray();
         }
 
@@ -1302,7 +1302,7 @@ namespace PRIVITOR.RestHandlers
                 objTypeList.Add(new BriviNor.Structs.ObjType(objType, session));
             }
             // Not expecting subfunctions that would change session info -> we can release the session context.
-            Marshal.ReleaseComObject(session);
+            if (Marshal.IsComObject(session)) Marshal.ReleaseComObject(session);
             return objTypeList.ToArray();
         }
 

@@ -29,7 +29,7 @@ namespace PRIVITOR.RestHandlers
                 ret.Add(o);
             }
 
-            Marshal.ReleaseComObject(sessionInfo);
+            if (Marshal.IsComObject(sessionInfo)) Marshal.ReleaseComObject(sessionInfo);
 
             return ret;
         }

@@ -204,8 +204,16 @@ namespace PRIVITOR.HttpHandlers
             catch (Exception e)
             {
                 var error = new RESTError(context.Request.RawUrl, verb, e);
-                response.Clear();
-                response.StatusCode = error.Status;
+                try
+                {
+                    response.Clear();
+                    response.StatusCode = error.Status;
+                }
+                catch (HttpException)
+                {
+                    // A method that writes the response itself has already sent it.
+                    return;
+                }
                 response.TrySkipIisCustomErrors = true;
                 WriteJson(response, error);
             }

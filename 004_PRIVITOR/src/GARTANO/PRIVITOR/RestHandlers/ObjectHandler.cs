@@ -256,7 +256,7 @@ namespace PRIVITOR.RestHandlers
                         // IGNORE
                     }
                 }
-                Marshal.ReleaseComObject(session);
+                if (Marshal.IsComObject(session)) Marshal.ReleaseComObject(session);
                 SetProperties(typeID, objectID, version, true, values);
             }
 
@@ -643,7 +643,7 @@ namespace PRIVITOR.RestHandlers
             // Release ref count on allocated COM memory block
             // apparently it is not done in setworkflowstate
             if (signed != null)
-                Marshal.ReleaseComObject(signed);
+                if (Marshal.IsComObject(signed)) Marshal.ReleaseComObject(signed);
 
             return ExtendedObjectVersion.CreateAndFillMissingExtensionsFromServer(obj, GetParameter("include", ""), LogicContext);
 

@@ -355,7 +355,7 @@ namespace PRIVITOR.RestHandlers
       ObjectClasses classes = this.LogicContext.Vault.ClassOperations.GetObjectClasses(typeId);
       ObjectClass[] items = ObjectClass.ParseCollection(classes, LogicContext.Vault);
 
-      System.Runtime.InteropServices.Marshal.ReleaseComObject(classes);
+      if (System.Runtime.InteropServices.Marshal.IsComObject(classes)) System.Runtime.InteropServices.Marshal.ReleaseComObject(classes);
       classes = null;
 
       string filter = this.HttpContext.Request["filter"];
@@ -648,7 +648,7 @@ namespace PRIVITOR.RestHandlers
         tempTemplates.TryGetValue(objClass.ID, out templatesBlank);
         extendedClasses.Add(new ExtendedObjectClass(objClass, templatesBlank, sessionInfo));
       }
-      System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
+      if (System.Runtime.InteropServices.Marshal.IsComObject(sessionInfo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
       return extendedClasses.ToArray();
     }
 
@@ -757,7 +757,7 @@ namespace PRIVITOR.RestHandlers
                 }
             }
 
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(sessionInfo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
             sessionInfo = null;           
 
             string filter = HttpContext.Request["filter"];
@@ -1101,7 +1101,7 @@ namespace PRIVITOR.RestHandlers
             SessionInfo sessionInfo = LogicContext.Vault.SessionInfo;
             ObjType objTypeObj = new ObjType(pObjType, sessionInfo);
             objTypeObj.Permission = new Permissions(pObjType.AccessControlList, sessionInfo);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(sessionInfo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
             if (pObjType.DefaultAccessControlList != null)
             {
                 objTypeObj.DefaultAccessControlList = new AccessControlList(pObjType.DefaultAccessControlList);

@@ -486,7 +486,7 @@ namespace PRIVITOR.RestHandlers
             }
             catch { }          
 
-            Marshal.ReleaseComObject(vaultSession);
+            if (Marshal.IsComObject(vaultSession)) Marshal.ReleaseComObject(vaultSession);
 
             return session;
         }

@@ -77,7 +77,13 @@ namespace PRIVITOR.RestMethods
                 }
                 string group = route.Substring(pos, end - pos + 1);
                 var named = placeholder.Match(group);
-                if (named.Success && named.Length == group.Length)
+                if (named.Success && named.Length == group.Length && IsPath(named.Groups[1].Value, named.Groups[2].Value) && pattern.ToString().EndsWith("/"))
+                {
+                    // A path may be empty, and takes its leading slash with it: "/views/(path)/items" is also "/views/items".
+                    pattern.Length--;
+                    pattern.Append("(?:/(" + Format(named.Groups[1].Value, named.Groups[2].Value) + "))?");
+                }
+                else if (named.Success && named.Length == group.Length)
                     pattern.Append("(" + Format(named.Groups[1].Value, named.Groups[2].Value) + ")");
                 else
                     pattern.Append(group);
@@ -86,12 +92,17 @@ namespace PRIVITOR.RestMethods
             return pattern.ToString();
         }
 
+        private static bool IsPath(string prefix, string name)
+        {
+            return prefix == "*" || (prefix.Length == 0 && name.Equals("path", StringComparison.OrdinalIgnoreCase));
+        }
+
         private static string Format(string prefix, string name)
         {
             switch (prefix.TrimEnd(':'))
             {
                 case "*":
-                    return ".*";
+                    return ".*?";
                 case "int":
                     return @"-?\d+";
                 case "bool":
@@ -104,7 +115,7 @@ namespace PRIVITOR.RestMethods
             switch (name.ToLowerInvariant())
             {
                 case "path":
-                    return ".*";
+                    return ".*?";
                 case "type":
                     return @"-?\d+|guid";
                 case "objectid":

@@ -49,7 +49,7 @@ namespace BriviNor.Structs
 			foreach (MFilesAPI.AssociatedPropertyDef def in collection)
 			{
 				propDefs.Add(new AssociatedPropertyDef(def));
-				Marshal.ReleaseComObject(def);
+				if (Marshal.IsComObject(def)) Marshal.ReleaseComObject(def);
 			}
 			return propDefs.ToArray();
 		}

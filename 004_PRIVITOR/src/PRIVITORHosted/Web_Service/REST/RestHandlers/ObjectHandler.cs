@@ -309,7 +309,7 @@ namespace PRIVITOR.RestHandlers
             ep.Delete = sessInfo.CheckObjectAccess(acl, MFObjectAccess.MFObjectAccessDelete);
             ep.ChangePermissions = sessInfo.CheckObjectAccess(acl, MFObjectAccess.MFObjectAccessChangePermissions);
 
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(sessInfo);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(sessInfo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessInfo);
 
             return ep;
         }

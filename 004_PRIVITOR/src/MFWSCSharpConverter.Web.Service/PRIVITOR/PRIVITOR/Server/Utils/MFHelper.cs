@@ -14,7 +14,7 @@ namespace BriviNor.Utils
             }
             finally
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
+                if (System.Runtime.InteropServices.Marshal.IsComObject(sessionInfo)) System.Runtime.InteropServices.Marshal.ReleaseComObject(sessionInfo);
             }
         }
 

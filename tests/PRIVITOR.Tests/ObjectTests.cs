@@ -1,0 +1,51 @@
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace PRIVITOR.Tests
+{
+	public class ObjectTests
+	{
+		[Fact]
+		public void ReadsObjectAndItsProperties()
+		{
+			var host = SessionTests.LoggedIn();
+			host.Send( "GET", "/objects/0/1/latest" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "\"Title\":\"Welcome\"", host.Body );
+			host.Send( "GET", "/objects/0/1/latest/properties" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "A first document in the sample vault.", host.Body );
+		}
+
+		[Fact]
+		public void CreatesObjectAndRenamesIt()
+		{
+			var host = SessionTests.LoggedIn();
+			host.Send( "POST", "/objects/101", "{\"PropertyValues\":[" +
+				"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":101}}}," +
+				"{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Globex\"}}],\"Files\":[]}" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "\"Title\":\"Globex\"", host.Body );
+			int id = (int)JObject.Parse( host.Body )[ "ObjVer" ][ "ID" ];
+			host.Send( "PUT", "/objects/101/" + id + "/latest/title", "{\"Value\":\"Globex Inc\"}" );
+			Assert.True( 200 == host.Status, host.Body );
+			host.Send( "GET", "/objects/101/" + id + "/latest/title" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "Globex Inc", host.Body );
+		}
+
+		[Fact]
+		public void ChecksOutAndChecksIn()
+		{
+			var host = SessionTests.LoggedIn();
+			host.Send( "PUT", "/objects/0/2/latest/checkedout", "{\"Value\":2}" );
+			Assert.True( 200 == host.Status, host.Body );
+			host.Send( "GET", "/objects/0/2/latest/checkedout" );
+			Assert.Equal( "{\"Value\":2}", host.Body );
+			host.Send( "PUT", "/objects/0/2/latest/checkedout", "{\"Value\":0}" );
+			Assert.True( 200 == host.Status, host.Body );
+			host.Send( "GET", "/objects/0/2/latest/checkedout" );
+			Assert.Equal( "{\"Value\":0}", host.Body );
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using Xunit;
+
+namespace PRIVITOR.Tests
+{
+	public class SearchTests
+	{
+		[Fact]
+		public void QuickSearchAndPropertyConditionFindObjects()
+		{
+			var host = SessionTests.LoggedIn();
+			host.Send( "GET", "/objects?q=ACME" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "ACME service contract", host.Body );
+			Assert.DoesNotContain( "\"Title\":\"Welcome\"", host.Body );
+
+			host.Send( "GET", "/objects?pr1004>>=1000" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "ACME service contract", host.Body );
+			host.Send( "GET", "/objects?pr1004>>=2000" );
+			Assert.DoesNotContain( "ACME service contract", host.Body );
+		}
+	}
+}
