@@ -1099,7 +1099,7 @@ namespace PRIVITOR.Utils
                 {
                     intEventId = (long)2147745797;
                 }
-                log.WriteEvent(new System.Diagnostics.EventInstance(intEventId, 0, type), null, new object[] { msg });
+                log.WriteEvent(new System.Diagnostics.EventInstance(intEventId & 0xFFFF, 0, type), null, new object[] { msg });
             }
         }
 
