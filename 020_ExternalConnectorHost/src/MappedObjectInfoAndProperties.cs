@@ -61,23 +61,23 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 
         public MappedObjectInfoAndProperties(
             int objectType,
-            Identity originalIdentity,
-            Identity currentIdentity,
+            Identity requestedIdentity,
+            Identity latestResultIdentity,
             SearchResultsItem objectInfo,
             PropertyValueCollection properties,
             AccessControlList acl,
-            DateTime lastModifiedDateForIndexing,
-            FolderCollection repositoryPath,
+            DateTime lastSetOrUpdatedInRepository,
+            FolderCollection location,
             ObjectVersionDataResponse response)
         {
             this.ObjectType = objectType;
-            this.OriginalIdentity = originalIdentity;
-            this.CurrentIdentity = currentIdentity;
+            this.OriginalIdentity = requestedIdentity;
+            this.CurrentIdentity = latestResultIdentity;
             this.ObjectInfo = objectInfo;
             this.Properties = properties;
             this.Acl = acl;
-            this.LastModifiedDateForIndexing = lastModifiedDateForIndexing;
-            this.RepositoryPath = repositoryPath;
+            this.LastModifiedDateForIndexing = lastSetOrUpdatedInRepository;
+            this.RepositoryPath = location;
             this.Response = response;
         }
 

@@ -6,18 +6,6 @@ namespace CyviRel.ExternalConnectorHost
 {
 	internal static class ExtensionMethods
 	{
-		/// <summary>
-		/// Takes a read lock until the returned object is disposed.
-		/// </summary>
-		internal static AutoReaderWriterLock Read(this System.Threading.ReaderWriterLockSlim rwLock)
-			=> new AutoReaderWriterLock(AutoReaderWriterLock.Mode.Read, rwLock);
-
-		/// <summary>
-		/// Takes a write lock until the returned object is disposed.
-		/// </summary>
-		internal static AutoReaderWriterLock Write(this System.Threading.ReaderWriterLockSlim rwLock)
-			=> new AutoReaderWriterLock(AutoReaderWriterLock.Mode.Write, rwLock);
-
 		internal static IEnumerable<MFCommon.FileInfoForFIX> GetAsFileInfoForFix(this MFCommon.SearchResultsItem item, bool destroyed, MFCommon.LogicalTimestamp timestamp, bool includeAllFileIds)
 		{
 			MFCommon.FileIdCollection allFileIds;

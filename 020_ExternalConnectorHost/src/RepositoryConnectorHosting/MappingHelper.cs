@@ -11,6 +11,7 @@ using PropertyValueCollection = CyviRel.Common.Types.PropertyValueCollection;
 using FolderData = CyviRel.Extensibility.ExternalRepositories.FolderData;
 using CommonFolderData = CyviRel.Common.Types.FolderData;
 using CyviRel.Common.Types.Acl;
+using FileSizePrecision = CyviRel.Extensibility.ExternalRepositories.FileSizePrecision;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {

@@ -19,6 +19,7 @@ using ExternalObjectVersionData = CyviRel.Extensibility.ExternalRepositories.Obj
 using ExternalFileVersionIdentity = CyviRel.Extensibility.ExternalRepositories.FileVersionIdentity;
 using ExternalFileIdentity = CyviRel.Extensibility.ExternalRepositories.FileIdentity;
 using ExternalObjectInfo = CyviRel.Extensibility.ExternalRepositories.ObjectFileInfo;
+using PropertyValueCollection = CyviRel.Common.Types.PropertyValueCollection;
 
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting

@@ -44,12 +44,12 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 					if (!tracedDuplicates)
 					{
 						var vaultGuid = host.GetVaultGuid().Replace("{", "").Replace("}", "");
-						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.TraceError(loggingOptions, connectionId, $"Crawler of the vault \"{vaultGuid}\" returned a duplicate.");
-						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Indent();
-						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.TraceError(loggingOptions, connectionId, "Duplicates from the crawler:");
-						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Indent();
+						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.TraceError(loggingOptions, connectionId, $"Crawler of the vault \"{vaultGuid}\" returned a duplicate.");
+						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Indent();
+						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.TraceError(loggingOptions, connectionId, "Duplicates from the crawler:");
+						CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Indent();
 					}
-					CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.TraceError(loggingOptions, connectionId, result.ObjectIdentity);
+					CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.TraceError(loggingOptions, connectionId, result.ObjectIdentity);
 					tracedDuplicates = true;
 				}
 				else
@@ -59,20 +59,20 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 			}
 			if (tracedDuplicates)
 			{
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Unindent();
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.TraceError(loggingOptions, connectionId, "Unique objects from the crawler:");
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Indent();
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.TraceErrors(loggingOptions, connectionId, uniques.Keys);
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Unindent();
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Unindent();
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.TraceError(loggingOptions, connectionId, "Unique objects from the crawler:");
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Indent();
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.TraceErrors(loggingOptions, connectionId, uniques.Keys);
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Unindent();
 				host.ApplicationHost.ErrorReporter.ReportWarning(connectionId,
 					string.Format(ErrorStrings.CrawlerReturnedDuplicatesSummary,
 					host.GetVaultGuid(),
 					originalCount,
 					results.Count));
 
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Unindent();
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.Unindent();
-				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.TraceHelper.TryFlush(connectionId, host.ApplicationHost.ErrorReporter);
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Unindent();
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.Unindent();
+				CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.TraceHelper.TryFlush(connectionId, host.ApplicationHost.ErrorReporter);
 			}
 			if (uniques.Count != results.Count)
 				return uniques.Values.ToList();

@@ -94,6 +94,12 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 			return new string[0];
 		}
 
+		public IRepositoryConnection CreateRepositoryConnection( IOperationContext operationContext, string connectionId )
+		{
+			// The ground agent has no connections of its own (see GetRepositoryConnectionIds).
+			throw new KeyNotFoundException( connectionId );
+		}
+
 		public  bool CheckExtensionMethodAccess( IOperationContext operationContext, string instance, string method )
 		{
 			return true;

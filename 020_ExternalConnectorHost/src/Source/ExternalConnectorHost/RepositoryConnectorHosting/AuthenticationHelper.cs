@@ -14,6 +14,7 @@ using MFilesAPI;
 using ExtensionAuthenticationResponse = CyviRel.Common.Types.ExtensionAuthenticationResponse;
 using PluginInfo = CyviRel.Common.Types.PluginInfo;
 using PluginInfoCollection = CyviRel.Common.Types.PluginInfoCollection;
+using TypedValue = CyviRel.Common.Types.TypedValue;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {

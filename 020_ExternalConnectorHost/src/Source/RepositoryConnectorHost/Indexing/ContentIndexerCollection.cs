@@ -1083,7 +1083,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 					if (createIndexers)
 					{
 						// create indexers unless they already exist
-						if (CyviRel.UnitTestStatus.NotTesting
+						if (CyviRel.ExternalConnectorHost.UnitTestStatus.NotTesting
 							&& CyviRel.Common.FlaggedFeatures.Server.SettingsManager
 							&& CyviRel.Common.FlaggedFeatures.Server.F5664_IndexerSettings
 							&& CyviRel.Common.FlaggedFeatures.Server.us18597_SharedIndexConfiguration)

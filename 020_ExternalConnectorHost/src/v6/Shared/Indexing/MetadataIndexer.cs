@@ -4,6 +4,8 @@ using CyviRel.GroundLink;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PropertyValue = CyviRel.Common.Types.PropertyValue;
+using PropertyValueCollection = CyviRel.Common.Types.PropertyValueCollection;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 {

@@ -97,7 +97,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
             if (this.extMethodTarget == null)
                 throw new NotSupportedException(ErrorStrings.GroundLink_ExtensionMethodsNotSupported);
 
-            var remoteOperationContext = new GroundLink.RemoteOperationContext(operationContext.TransactionVault, this.ConnectionSettings, asAdmin: true);
+            var remoteOperationContext = new GroundLink.RemoteOperationContext(operationContext.TransactionVault, this.ConnectionSettings, includeSessionAccessInfo: true);
             var response = "";
             try
             {

@@ -14,6 +14,7 @@ using FolderContents = CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.
 using ExternalFolderContents = CyviRel.Extensibility.ExternalRepositories.FolderContents;
 using HostFolderContentsRequest = CyviRel.Extensibility.Hosting.ExternalRepositories.HostFolderContentsRequest;
 using System.IO;
+using FolderData = CyviRel.Extensibility.ExternalRepositories.FolderData;
 
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.FolderCrawler
 {
