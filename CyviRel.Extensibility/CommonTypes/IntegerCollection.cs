@@ -6,12 +6,12 @@ namespace CyviRel.Common.Types
 	[Serializable]
 	public class IntegerCollection : List<int>
 	{
-		public System.Collections.Generic.List<int> Arg0 { get; set; }
-
-		public IntegerCollection(System.Collections.Generic.List<int> arg0)
+		public IntegerCollection()
 		{
-			Arg0 = arg0;
 		}
 
+		public IntegerCollection(IEnumerable<int> values) : base(values ?? new int[0])
+		{
+		}
 	}
 }

@@ -1,14 +1,24 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalObjectTypes
 {
+	/// <summary>
+	/// The connection string of an external object type that a plug-in serves: the plug-in's GUID, a ';', and the plug-in's own connection string.
+	/// </summary>
 	public static class ConnectionStringHelper
 	{
-		public static void Split(string arg0, out string arg1, out string arg2)
+		public static void Split(string connectionString, out string pluginGuid, out string pluginConnectionString)
 		{
-			throw new NotImplementedException();
+			connectionString = connectionString ?? "";
+			int separator = connectionString.IndexOf(';');
+			if (separator < 0)
+			{
+				pluginGuid = connectionString.Trim();
+				pluginConnectionString = "";
+				return;
+			}
+			pluginGuid = connectionString.Substring(0, separator).Trim();
+			pluginConnectionString = connectionString.Substring(separator + 1);
 		}
-
 	}
 }

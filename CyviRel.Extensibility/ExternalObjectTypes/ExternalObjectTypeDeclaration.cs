@@ -1,12 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalObjectTypes
 {
+	/// <summary>
+	/// The configuration of an external object type connection.
+	/// </summary>
 	[Serializable]
 	public class ExternalObjectTypeDeclaration
 	{
-		public object Enabled { get; set; }
+		public string DisplayName { get; set; }
 
+		public bool Enabled { get; set; } = true;
 	}
 }

@@ -1,59 +1,66 @@
 using System;
 using System.Collections.Generic;
+using CyviRel.Server.Extensions;
 
 namespace CyviRel.Extensibility.ExternalObjectTypes
 {
+	/// <summary>
+	/// A connection to the data source of an external object type: reads its items and, where allowed, changes them.
+	/// Rows and columns are the data source SDK's <see cref="ColumnDefinition"/>, <see cref="ColumnValue"/> and <see cref="DataItem"/>.
+	/// </summary>
 	public interface IExternalObjectTypeConnection
 	{
-		bool CanDelete();
+		ExternalObjectTypeDeclaration Declaration { get; }
+
+		/// <summary>
+		/// True if the connection only stands in for a data source that is not available.
+		/// </summary>
+		bool PlaceholderOnly { get; }
+
+		void PrepareForDataRetrieval(string selectStatement);
+
+		void SetColumnsToRetrieve(int[] columnOrdinals);
+
+		List<ColumnDefinition> GetAvailableColumns();
+
+		List<DataItem> GetItems();
 
 		bool CanGetOneItem();
+
+		DataItem GetOneItem(int columnOrdinalExtId, string externalId);
+
+		void SetMaxItemsToRetrieve(int maxItemsToRetrieve);
+
+		void SetTimestampRangeToRetrieve(bool rangeMinSpecified, DateTime rangeMinUtc, bool rangeMaxSpecified, DateTime rangeMaxUtc);
+
+		bool IsPartialResultSet();
+
+		List<string> GetDeletedItems(out bool moreAvailable);
+
+		void CompletedDataRetrieval();
+
+		void CloseConnection();
+
+		void Interrupt();
+
+		bool CanUpdate();
+
+		bool ValidateUpdateStatement(string updateStatement, List<ColumnDefinition> updatedColumns);
+
+		void UpdateItem(string updateStatement, string extId, List<ColumnValue> values, List<ColumnValue> previousValues);
 
 		bool CanInsert();
 
 		bool CanReturnIdOnInsert();
 
-		bool CanUpdate();
+		bool ValidateInsertStatement(string insertStatement, List<ColumnDefinition> insertedColumns);
 
-		void CloseConnection();
+		string InsertItem(string insertStatement, List<ColumnValue> values);
 
-		void CompletedDataRetrieval();
+		bool CanDelete();
 
-		CyviRel.Extensibility.ExternalObjectTypes.ExternalObjectTypeDeclaration Declaration { get; }
+		bool ValidateDeleteStatement(string deleteStatement, ColumnDefinition extIdColumn);
 
-		void DeleteItem(string arg0, CyviRel.Extensibility.ExternalObjectTypes.ColumnValue arg1);
-
-		System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.ColumnDefinition> GetAvailableColumns();
-
-		System.Collections.Generic.List<string> GetDeletedItems(out bool arg0);
-
-		System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.DataItem> GetItems();
-
-		CyviRel.Extensibility.ExternalObjectTypes.DataItem GetOneItem(int arg0, string arg1);
-
-		string InsertItem(string arg0, System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.ColumnValue> arg1);
-
-		void Interrupt();
-
-		bool IsPartialResultSet();
-
-		bool PlaceholderOnly { get; }
-
-		void PrepareForDataRetrieval(string arg0);
-
-		void SetColumnsToRetrieve(int[] arg0);
-
-		void SetMaxItemsToRetrieve(int arg0);
-
-		void SetTimestampRangeToRetrieve(bool arg0, System.DateTime arg1, bool arg2, System.DateTime arg3);
-
-		void UpdateItem(string arg0, string arg1, System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.ColumnValue> arg2, System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.ColumnValue> arg3);
-
-		bool ValidateDeleteStatement(string arg0, CyviRel.Extensibility.ExternalObjectTypes.ColumnDefinition arg1);
-
-		bool ValidateInsertStatement(string arg0, System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.ColumnDefinition> arg1);
-
-		bool ValidateUpdateStatement(string arg0, System.Collections.Generic.List<CyviRel.Extensibility.ExternalObjectTypes.ColumnDefinition> arg1);
-
+		void DeleteItem(string deleteStatement, ColumnValue extId);
 	}
 }

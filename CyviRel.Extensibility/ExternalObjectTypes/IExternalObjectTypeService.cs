@@ -1,17 +1,18 @@
 using System;
 using System.Collections.Generic;
+using CyviRel.Extensibility.Applications;
 
 namespace CyviRel.Extensibility.ExternalObjectTypes
 {
-	public interface IExternalObjectTypeService
+	/// <summary>
+	/// A plug-in service that offers data sources for external object types.
+	/// </summary>
+	public interface IExternalObjectTypeService : IService
 	{
-		CyviRel.Extensibility.ExternalObjectTypes.ConfigurationMode Configurability { get; }
+		ConfigurationMode Configurability { get; }
 
-		object GetConnectionIds(CyviRel.Extensibility.Applications.IOperationContext arg0, bool arg1);
+		IEnumerable<string> GetConnectionIds(IOperationContext operationContext, bool refresh);
 
-		System.Guid Guid { get; }
-
-		CyviRel.Extensibility.ExternalObjectTypes.IExternalObjectTypeConnection OpenConnection(CyviRel.Extensibility.Applications.IOperationContext arg0, string arg1, bool arg2);
-
+		IExternalObjectTypeConnection OpenConnection(IOperationContext operationContext, string connectionString, bool placeholderOnly = false);
 	}
 }

@@ -1,19 +1,21 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalObjectTypes
 {
+	/// <summary>
+	/// A copy of a connection's declaration that travels by value (over GroundLink).
+	/// </summary>
 	[Serializable]
-	public class SerializableExternalObjectTypeDeclaration
+	public class SerializableExternalObjectTypeDeclaration : ExternalObjectTypeDeclaration
 	{
-		public object DisplayName { get; set; }
-
-		public object Declaration { get; set; }
-
-		public SerializableExternalObjectTypeDeclaration(object declaration)
+		public SerializableExternalObjectTypeDeclaration()
 		{
-			Declaration = declaration;
 		}
 
+		public SerializableExternalObjectTypeDeclaration(ExternalObjectTypeDeclaration declaration)
+		{
+			this.DisplayName = declaration?.DisplayName;
+			this.Enabled = declaration?.Enabled ?? false;
+		}
 	}
 }

@@ -1,34 +1,43 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// What a connection tells the host about its repository.
+	/// </summary>
 	[Serializable]
 	public class ConnectionInfo
 	{
-		public string IconId { get; set; }
+		public ConnectionInfo(string rootFolderId, string iconId)
+		{
+			this.RootFolderId = rootFolderId;
+			this.IconId = iconId;
+		}
 
 		public string RootFolderId { get; set; }
 
-		public object AccountCapabilities { get; set; }
+		public string IconId { get; set; }
 
-		public CyviRel.Extensibility.ExternalRepositories.FilteringCapabilities FilteringCapabilities { get; set; }
+		public FilteringCapabilities FilteringCapabilities { get; set; }
 
-		public object FolderCrawlerOptions { get; set; }
+		public MultipleLocationCapabilities MultipleLocationCapabilities { get; set; }
 
-		public int MultipleLocationCapabilities { get; set; }
+		public PermissionsCapabilities PermissionsCapabilities { get; set; } = new PermissionsCapabilities();
 
-		public CyviRel.Extensibility.Authentication.PermissionsCapabilities PermissionsCapabilities { get; set; }
+		public AccountCapabilities AccountCapabilities { get; set; } = new AccountCapabilities();
 
-		public string Empty { get; set; }
+		public FolderCrawlerOptions FolderCrawlerOptions { get; set; } = new FolderCrawlerOptions();
+	}
 
-		public string Empty2 { get; set; }
-
-		public ConnectionInfo(string empty, string empty2)
-		{
-			Empty = empty;
-			Empty2 = empty2;
-		}
-
+	/// <summary>
+	/// What the accounts of the repository can do.
+	/// </summary>
+	[Serializable]
+	public class AccountCapabilities
+	{
+		/// <summary>
+		/// True if any account can read the permissions of all items, so no account of its own is needed for them.
+		/// </summary>
+		public bool AnyAccountCanFetchAllPermissions { get; set; }
 	}
 }

@@ -1,10 +1,14 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// Whether the connector itself filters objects (by file extension).
+	/// </summary>
+	[Flags]
 	public enum FilteringCapabilities
 	{
-		Native,
+		None = 0,
+		Native = 1,
 	}
 }

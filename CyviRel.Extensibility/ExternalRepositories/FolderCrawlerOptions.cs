@@ -3,14 +3,21 @@ using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// How the host's folder crawler walks the repository.
+	/// </summary>
 	[Serializable]
 	public class FolderCrawlerOptions
 	{
+		public virtual int RefreshPeriodInHours { get; } = 24;
+
+		public virtual int NewObjectCheckPeriodInHours { get; } = 1;
+
 		public virtual bool IndexObjectDataAssociatedWithFolders { get; }
 
-		public virtual int NewObjectCheckPeriodInHours { get; }
-
-		public virtual int RefreshPeriodInHours { get; }
-
+		/// <summary>
+		/// Folders that the crawler skips.
+		/// </summary>
+		public virtual IEnumerable<FolderIdentity> FolderBlacklist { get; } = new List<FolderIdentity>();
 	}
 }

@@ -5,7 +5,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// <summary>
 	/// Walks the repository in batches from a position that can be saved as a string and restored.
 	/// </summary>
-	public interface ICrawler
+	public interface ICrawler : IDisposable
 	{
 		bool HasMoreObjects { get; }
 

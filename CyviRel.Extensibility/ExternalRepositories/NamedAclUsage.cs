@@ -1,13 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// When a named access control list of the vault is used for the repository's objects.
+	/// </summary>
 	public enum NamedAclUsage
 	{
-		Always,
-		FromNamedAcl,
-		IfEmpty,
 		None,
+		Always,
+		IfEmpty,
+		FromNamedAcl,
 	}
 }

@@ -1,18 +1,19 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// How the host checks that a connection still answers.
+	/// </summary>
 	[Serializable]
 	public class ResponsivenessCheckOptions
 	{
-		public sbyte CheckPeriodInSeconds { get; set; }
-
 		public bool Enabled { get; set; }
 
-		public bool ReportErrorsToEventLog { get; set; }
+		public uint TimeoutInSeconds { get; set; } = 60;
 
-		public sbyte TimeoutInSeconds { get; set; }
+		public uint CheckPeriodInSeconds { get; set; } = 60;
 
+		public bool ReportErrorsToEventLog { get; set; } = true;
 	}
 }

@@ -1,14 +1,27 @@
 using System;
-using System.Collections.Generic;
+using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.Extensibility.ObjectIndexer
 {
+	/// <summary>
+	/// A folder of a repository connection.
+	/// </summary>
 	[Serializable]
 	public class FolderInExternalRepository
 	{
-		public object FolderId { get; set; }
+		public RepositoryConnectionIdentity RepositoryConnectionId { get; set; }
 
-		public object RepositoryConnectionId { get; set; }
+		public FolderIdentity FolderId { get; set; }
+	}
 
+	/// <summary>
+	/// Identifies a repository connection.
+	/// </summary>
+	[Serializable]
+	public class RepositoryConnectionIdentity : Identity
+	{
+		public RepositoryConnectionIdentity(string id) : base(id)
+		{
+		}
 	}
 }

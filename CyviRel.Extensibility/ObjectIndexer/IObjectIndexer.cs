@@ -1,13 +1,19 @@
 using System;
-using System.Collections.Generic;
+using CyviRel.Extensibility.Applications;
 
 namespace CyviRel.Extensibility.ObjectIndexer
 {
+	/// <summary>
+	/// An indexer to which the server hands the objects that change, as its configuration selects them.
+	/// </summary>
 	public interface IObjectIndexer
 	{
-		void IndexDestroyedObjects(CyviRel.Extensibility.Applications.IOperationContext arg0, MFilesAPI.ObjIDs arg1);
+		string Id { get; }
 
-		void IndexObjects(CyviRel.Extensibility.Applications.IOperationContext arg0, MFilesAPI.ObjectVersionAndPropertiesOfMultipleObjects arg1);
+		ObjectIndexerConfiguration Configuration { get; }
 
+		void IndexObjects(IOperationContext operationContext, MFilesAPI.ObjectVersionAndPropertiesOfMultipleObjects objects);
+
+		void IndexDestroyedObjects(IOperationContext operationContext, MFilesAPI.ObjIDs objects);
 	}
 }

@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using CyviRel.Extensibility.Applications;
 
 namespace CyviRel.Extensibility.ObjectIndexer
 {
-	public interface IObjectIndexerService
+	/// <summary>
+	/// A plug-in service that offers object indexers (auxiliary indexes of vault objects).
+	/// </summary>
+	public interface IObjectIndexerService : IService
 	{
-		IEnumerable<object> ObjectIndexers { get; }
-
+		IEnumerable<IObjectIndexer> ObjectIndexers { get; }
 	}
 }

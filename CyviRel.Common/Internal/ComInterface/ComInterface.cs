@@ -1,10 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Internal.ComInterface
 {
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+	/// <summary>
+	/// Marks a class that the server's native side reaches through a COM interface of the given name and GUID.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
 	public class ComInterface : Attribute
 	{
+		public string Name { get; set; }
+
+		public string Guid { get; set; }
 	}
 }

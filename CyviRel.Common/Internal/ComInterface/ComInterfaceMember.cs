@@ -1,9 +1,11 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Internal.ComInterface
 {
-	[AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
+	/// <summary>
+	/// Marks a method that belongs to the class's COM interface.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property)]
 	public class ComInterfaceMember : Attribute
 	{
 	}
