@@ -6,6 +6,7 @@ using System.Linq;
 namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
 {
     using CyviRel.Extensibility.ExternalRepositories;
+    using PropertyValueCollection = CyviRel.Common.Types.PropertyValueCollection;
 
     // Class to match searching results and property values
     // for access control and search indexing.
