@@ -20,7 +20,7 @@ namespace PRIVITOR.Tests
 		[Fact]
 		public void CreatesObjectAndRenamesIt()
 		{
-			var host = SessionTests.LoggedIn();
+			var host = SessionTests.LoggedIn( "admin" );
 			host.Send( "POST", "/objects/101", "{\"PropertyValues\":[" +
 				"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":101}}}," +
 				"{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Globex\"}}],\"Files\":[]}" );
@@ -32,6 +32,20 @@ namespace PRIVITOR.Tests
 			host.Send( "GET", "/objects/101/" + id + "/latest/title" );
 			Assert.True( 200 == host.Status, host.Body );
 			Assert.Contains( "Globex Inc", host.Body );
+			host.Send( "DELETE", "/objects/101/" + id + "/latest?allVersions=true" );
+			Assert.True( 204 == host.Status, host.Body );
+			host.Send( "GET", "/objects/101/" + id + "/latest" );
+			Assert.Equal( 404, host.Status );
+		}
+
+		[Fact]
+		public void MovesContractToTheNextWorkflowState()
+		{
+			var host = SessionTests.LoggedIn();
+			host.Send( "PUT", "/objects/0/2/latest/workflowstate", "{\"WorkflowID\":101,\"StateID\":202}" );
+			Assert.True( 200 == host.Status, host.Body );
+			host.Send( "GET", "/objects/0/2/latest/workflowstate" );
+			Assert.Contains( "Waiting for approval", host.Body );
 		}
 
 		[Fact]

@@ -183,13 +183,13 @@ namespace PRIVITOR.HttpHandlers
                 object result = GetObject(context);
                 if (Method.Attribute.RawOutput || Method.Method.ReturnType == typeof(void))
                     return;
+                if (result is Union union)
+                    result = union.Value;
                 if (result is HttpStatus status)
                 {
                     response.StatusCode = status.Status;
                     return;
                 }
-                if (result is Union union)
-                    result = union.Value;
                 if (Method.Attribute.Cache)
                 {
                     response.Cache.SetCacheability(HttpCacheability.Private);
