@@ -1,0 +1,221 @@
+// Sample plug-in for the server stand-in: a vault application whose repository connector serves a folder of this
+// machine, subfolders as folders and files as single-file documents. Connections are named values in the vault
+// (namespace "FolderConnector.Connections": name = connection id, value = the folder).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CyviRel.Extensibility.Applications;
+using CyviRel.Extensibility.Authentication;
+using CyviRel.Extensibility.ExternalRepositories;
+using CyviRel.Extensibility.Hosting.ExternalRepositories;
+using CyviRel.Extensibility.Terminologies;
+using MFNamedValueType = MFilesAPI.MFNamedValueType;
+
+namespace FolderConnector
+{
+	public class FolderConnectorApplication : ApplicationBase
+	{
+		FolderConnectorService service;
+
+		public override void Initialize( IOperationContext operationContext, IApplicationContext applicationContext )
+		{
+			this.service = new FolderConnectorService( applicationContext );
+		}
+
+		public override IEnumerable<IService> Services => new List<IService> { this.service };
+	}
+
+	public class FolderConnectorService : MarshalByRefObject, IRepositoryConnectorService
+	{
+		public const string ConnectionsNamespace = "FolderConnector.Connections";
+
+		readonly IApplicationContext context;
+
+		public FolderConnectorService( IApplicationContext context )
+		{
+			this.context = context;
+		}
+
+		public Guid Guid => new Guid( "9D4C1E27-6B80-4F35-A2D9-0E7B3C5F1A64" );
+
+		public string Name => "Folder connector";
+
+		Dictionary<string, string> Connections()
+		{
+			var values = this.context.PermanentVault.NamedValueStorageOperations.GetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, ConnectionsNamespace );
+			return values.Names.Cast<string>().ToDictionary( name => name, name => (string) values[ name ] );
+		}
+
+		public IEnumerable<string> GetRepositoryConnectionIds( IOperationContext operationContext, bool refresh ) => this.Connections().Keys.ToList();
+
+		public IRepositoryConnection CreateRepositoryConnection( IOperationContext operationContext, string connectionId ) =>
+			new FolderConnection( connectionId, this.Connections()[ connectionId ] );
+
+		public override object InitializeLifetimeService() => null;
+	}
+
+	public class FolderConnection : MarshalByRefObject, IRepositoryConnection
+	{
+		// Files are documents (object type 0) with their name as the only mapped property (0 = name or title).
+		internal const string FileType = "file";
+
+		readonly string id;
+		readonly string root;
+
+		public FolderConnection( string id, string root )
+		{
+			this.id = id;
+			this.root = root;
+		}
+
+		public RepositoryConnectorDeclaration Declaration => new RepositoryConnectorDeclaration
+		{
+			DisplayName = "Folder " + this.id,
+			AuthenticationMode = ExtensionAuthenticationMode.Anonymous,
+			ObjectTypes = new List<ObjectTypeDeclaration>
+			{
+				new ObjectTypeDeclaration
+				{
+					ExternalType = FileType, ObjectTypeId = 0,
+					Properties = new List<PropertyDeclaration> { new PropertyDeclaration { ExternalProperty = "name", PropertyDefId = 0 } },
+				},
+			},
+		};
+
+		public bool CanOpenSessions => Directory.Exists( this.root );
+
+		public ConnectionInfo GetConnectionInfo() => new ConnectionInfo( "", null );
+
+		public RepositoryIcon GetConnectionIcon() => null;
+
+		public AuthenticationInfoCollection GetSupportedAuthentications( AuthenticationReason reason ) => new AuthenticationInfoCollection();
+
+		public ITerminology GetTerminology( AuthenticationData authenticationData ) => null;
+
+		public IRepositorySession Open( RepositorySessionInformation sessionInformation ) => new FolderSession( this.root );
+
+		public override object InitializeLifetimeService() => null;
+	}
+
+	/// <summary>
+	/// A session over the folder: folder ids and object ids are paths relative to the root ("" is the root),
+	/// a file's version is its last write time.
+	/// </summary>
+	public class FolderSession : MarshalByRefObject, IRepositorySession, IFolderSource, IObjectSource
+	{
+		readonly string root;
+
+		public FolderSession( string root )
+		{
+			this.root = root;
+		}
+
+		public override object InitializeLifetimeService() => null;
+
+		string FullPath( string relative ) => Path.Combine( this.root, relative.Replace( '/', Path.DirectorySeparatorChar ) );
+
+		string Relative( string full ) => full.Substring( this.root.Length ).TrimStart( Path.DirectorySeparatorChar ).Replace( Path.DirectorySeparatorChar, '/' );
+
+		static string ParentOf( string relative ) => relative.Contains( "/" ) ? relative.Substring( 0, relative.LastIndexOf( '/' ) ) : "";
+
+		ObjectVersionIdentity VersionOf( string relative )
+		{
+			long ticks = File.GetLastWriteTimeUtc( this.FullPath( relative ) ).Ticks;
+			return new ObjectVersionIdentity( FolderConnection.FileType, relative, ticks.ToString(), ticks );
+		}
+
+		ObjectVersionData DataOf( string relative )
+		{
+			var info = new FileInfo( this.FullPath( relative ) );
+			var identity = this.VersionOf( relative );
+			return new ObjectVersionData( identity )
+			{
+				ObjectVersionInfo = new ObjectVersionInfo
+				{
+					Identity = identity,
+					Type = FolderConnection.FileType,
+					Name = Path.GetFileNameWithoutExtension( info.Name ),
+					ParentFolderId = new FolderIdentity( ParentOf( relative ) ),
+					CreatedAt = info.CreationTimeUtc,
+					ModifiedAt = info.LastWriteTimeUtc,
+					FileContainerType = FileContainerType.Container,
+					Files = new List<ObjectFileInfo>
+					{
+						new ObjectFileInfo
+						{
+							Identity = new FileVersionIdentity( relative, identity.VersionId, identity.SortKey ),
+							Name = info.Name, Size = info.Length, CreatedAt = info.CreationTimeUtc, ModifiedAt = info.LastWriteTimeUtc,
+						},
+					},
+				},
+				Properties = new List<PropertyValue> { new TextPropertyValue( "name", Path.GetFileNameWithoutExtension( info.Name ) ) },
+				Location = new Location { Path = new RepositoryPath { DisplayName = "/" + ParentOf( relative ) } },
+				IndexingInfo = new IndexingInfo { LastChange = info.LastWriteTimeUtc },
+			};
+		}
+
+		FolderData FolderDataOf( string relative ) => new FolderData( new FolderIdentity( relative ) )
+		{
+			FolderInfo = new FolderInfo { Name = relative.Length == 0 ? "" : Path.GetFileName( this.FullPath( relative ) ) },
+		};
+
+		#region IFolderSource
+
+		public FolderContents GetFolderContents( FolderIdentity folder, HostFolderContentsRequest contentsRequest,
+			HostObjectVersionDataRequest objectDataRequest, HostFolderDataRequest folderDataRequest )
+		{
+			string path = this.FullPath( folder.Id );
+			if( !Directory.Exists( path ) )
+				throw new DirectoryNotFoundException( folder.Id );
+			return new FolderContents(
+				Directory.GetDirectories( path ).OrderBy( d => d ).Select( d => this.FolderDataOf( this.Relative( d ) ) ),
+				Directory.GetFiles( path ).OrderBy( f => f ).Select( f => this.DataOf( this.Relative( f ) ) ) );
+		}
+
+		public IEnumerable<FolderDataResponse> GetFolderData( IReadOnlyList<FolderIdentity> folders, HostFolderDataRequest request ) =>
+			folders.Select( f => Directory.Exists( this.FullPath( f.Id ) )
+				? new FolderDataResponse( f, this.FolderDataOf( f.Id ) )
+				: new FolderDataResponse( f, new ErrorInfo( ErrorType.NotFound ) ) ).ToList();
+
+		public IEnumerable<Location> GetFoldersAsLocations( List<FolderIdentity> folders ) =>
+			folders.Select( f => new Location { Path = new RepositoryPath { DisplayName = "/" + f.Id } } ).ToList();
+
+		#endregion
+
+		#region IObjectSource
+
+		public IEnumerable<ObjectVersionDataResponse> GetObjectData( IReadOnlyList<ObjectVersionIdentity> objects, HostObjectVersionDataRequest request ) =>
+			objects.Select( o => File.Exists( this.FullPath( o.Id ) )
+				? new ObjectVersionDataResponse( o, this.DataOf( o.Id ) )
+				: new ObjectVersionDataResponse( o, ErrorType.ObjectRemoved ) ).ToList();
+
+		public IEnumerable<VersionVisibilityCheckResponse> GetVersionVisibilityToUser( IReadOnlyList<ObjectVersionIdentity> objects ) =>
+			objects.Select( o => File.Exists( this.FullPath( o.Id ) )
+				? VersionVisibilityCheckResponse.CreateVisible( o, this.VersionOf( o.Id ) )
+				: VersionVisibilityCheckResponse.CreateObjectNotVisible( o ) ).ToList();
+
+		#endregion
+
+		#region IRepositorySession
+
+		public void Ping() { }
+
+		public UserData GetCurrentUserData( HostUserDataRequest request ) =>
+			new UserData( new UserIdentity( Environment.UserName ) ) { UserInfo = new UserInfo { UserName = Environment.UserName } };
+
+		public FileContent DownloadFile( ObjectIdentity objectIdentity, FileVersionIdentity fileVersionIdentity, RequestPart objectVersionInfoRequest )
+		{
+			string path = this.FullPath( objectIdentity.Id );
+			return new FileContent( File.OpenRead( path ), new FileInfo( path ).Length, this.DataOf( objectIdentity.Id ).ObjectVersionInfo );
+		}
+
+		public IEnumerable<FileAccessCheckResponse> GetFileReadAccessForUser( List<ObjectFileVersionIdentity> fileVersions ) =>
+			fileVersions.Select( f => new FileAccessCheckResponse( f, File.Exists( this.FullPath( f.ObjectIdentity.Id ) ) ) ).ToList();
+
+		public IEnumerable<VersionVisibilityCheckResponse> GetVersionVisibilityToUser( List<ObjectVersionIdentity> objectVersions ) =>
+			this.GetVersionVisibilityToUser( (IReadOnlyList<ObjectVersionIdentity>) objectVersions );
+
+		#endregion
+	}
+}
