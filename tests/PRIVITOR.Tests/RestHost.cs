@@ -46,7 +46,7 @@ namespace PRIVITOR.Tests
 				query = path.Substring( q + 1 );
 				path = path.Substring( 0, q );
 			}
-			Context = new HttpContext( new Request( "REST" + path, query, verb, body, contentType, output ) );
+			Context = new HttpContext( new Request( path, query, verb, body, contentType, output ) );
 			SessionStateUtility.AddHttpSessionStateToContext( Context, new HttpSessionStateContainer( "test", session,
 				new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false ) );
 			HttpContext.Current = Context;
@@ -64,16 +64,26 @@ namespace PRIVITOR.Tests
 			private readonly string verb;
 			private readonly byte[] body;
 			private readonly string contentType;
+			private readonly string path;
 
-			public Request( string page, string query, string verb, string body, string contentType, TextWriter output )
-				: base( "/", Path.GetTempPath(), page, query, output )
+			public Request( string path, string query, string verb, string body, string contentType, TextWriter output )
+				: base( "/", Path.GetTempPath(), "REST", query, output )
 			{
+				this.path = path;
 				this.verb = verb;
 				this.body = Encoding.UTF8.GetBytes( body ?? "" );
 				this.contentType = contentType;
 			}
 
 			public override string GetHttpVerbName() { return verb; }
+
+			public override string GetUriPath() { return "/REST" + path; }
+
+			public override string GetFilePath() { return "/REST"; }
+
+			public override string GetPathInfo() { return path; }
+
+			public override string GetRawUrl() { return GetUriPath() + ( GetQueryString().Length > 0 ? "?" + GetQueryString() : "" ); }
 
 			public override string MapPath( string virtualPath )
 			{
