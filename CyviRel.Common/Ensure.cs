@@ -1,9 +1,16 @@
 using System;
-using System.Collections.Generic;
 
-namespace CyviRel.Common
+namespace CyviRel
 {
+	/// <summary>
+	/// Argument checks.
+	/// </summary>
 	public static class Ensure
 	{
+		public static void NotNull(object value, string name)
+		{
+			if (value == null)
+				throw new ArgumentNullException(name);
+		}
 	}
 }

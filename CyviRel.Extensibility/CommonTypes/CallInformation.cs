@@ -1,22 +1,23 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// Who calls the server, and what the caller may see and do.
+	/// </summary>
 	[Serializable]
 	public class CallInformation
 	{
-		public CyviRel.Extensibility.ExternalRepositories.ClientCapabilities ClientCapabilities { get; set; }
+		public int UserID { get; set; }
 
-		public CyviRel.Common.Types.ExtensionAuthenticationSpecialUserType SpecialUserType { get; set; }
-
-		public bool UserCanEditAndDeleteAllObjects { get; set; }
+		public ExtensionAuthenticationSpecialUserType SpecialUserType { get; set; }
 
 		public bool UserCanSeeAllObjects { get; set; }
 
 		public bool UserCanSeeDeletedObjects { get; set; }
 
-		public int UserID { get; set; }
+		public bool UserCanEditAndDeleteAllObjects { get; set; }
 
+		public ClientCapabilities ClientCapabilities { get; set; } = new ClientCapabilities();
 	}
 }

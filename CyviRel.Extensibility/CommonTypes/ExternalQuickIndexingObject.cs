@@ -1,14 +1,18 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// An object that changed since the last indexing batch, to be indexed soon.
+	/// </summary>
 	[Serializable]
 	public class ExternalQuickIndexingObject
 	{
-		public CyviRel.Common.Types.ObjID ID { get; set; }
+		public ObjID ID { get; set; }
 
+		/// <summary>
+		/// When the change was seen (a file time).
+		/// </summary>
 		public long Timestamp { get; set; }
-
 	}
 }

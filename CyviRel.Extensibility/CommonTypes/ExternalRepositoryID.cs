@@ -18,9 +18,12 @@ namespace CyviRel.Common.Types
 			this.RepositoryItemId = repositoryItemId;
 		}
 
-		public string RepositoryConnectionId { get; set; }
+		/// <summary>
+		/// The repository connection; empty for an item of the vault itself.
+		/// </summary>
+		public string RepositoryConnectionId { get; set; } = "";
 
-		public string RepositoryItemId { get; set; }
+		public string RepositoryItemId { get; set; } = "";
 
 		public override string ToString()
 		{

@@ -10,5 +10,6 @@ namespace CyviRel.Common.Types
 		Exact,
 		Estimate,
 		Unknown,
+		None = Unknown,
 	}
 }

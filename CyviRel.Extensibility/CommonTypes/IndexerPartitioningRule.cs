@@ -8,6 +8,11 @@ namespace CyviRel.Common.Types
 	[Serializable]
 	public class IndexerPartitioningRule
 	{
+		/// <summary>
+		/// One partition only.
+		/// </summary>
+		public static IndexerPartitioningRule Single => new IndexerPartitioningRule { PartitionCount = 1 };
+
 		public IndexerPartitioningMode PartitioningMode { get; set; }
 
 		public uint PartitionCount { get; set; } = 1;

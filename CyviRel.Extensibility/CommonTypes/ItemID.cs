@@ -8,7 +8,7 @@ namespace CyviRel.Common.Types
 	/// by its repository connection and its ID in that repository.
 	/// </summary>
 	[Serializable]
-	public class ItemID
+	public class ItemID : ExternalRepositoryID
 	{
 		/// <summary>
 		/// Compares items by ID, or by repository connection and repository ID for unmanaged items.
@@ -16,13 +16,6 @@ namespace CyviRel.Common.Types
 		public static IEqualityComparer<ItemID> EqualityComparer { get; } = new ItemIDEqualityComparer();
 
 		public int ID { get; set; }
-
-		/// <summary>
-		/// The repository connection of an unmanaged item; empty for an item of the vault.
-		/// </summary>
-		public string RepositoryConnectionId { get; set; } = "";
-
-		public string RepositoryItemId { get; set; } = "";
 
 		public bool IsUnmanaged => !string.IsNullOrEmpty(this.RepositoryConnectionId);
 

@@ -1,30 +1,27 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// A search for value list items of a property by name.
+	/// </summary>
 	[Serializable]
 	public class ItemSearchParameters
 	{
-		public object PropertyDefinitionId { get; set; }
-
-		public object SearchString { get; set; }
-
-		public object ID { get; set; }
-
-		public CyviRel.Extensibility.ExternalRepositories.ConditionType StartsWithAtWordBoundary { get; set; }
-
-		public string DisplayValue { get; set; }
-
-		public int MaxResultCount { get; set; }
-
-		public ItemSearchParameters(object iD, CyviRel.Extensibility.ExternalRepositories.ConditionType startsWithAtWordBoundary, string displayValue, int maxResultCount)
+		public ItemSearchParameters(int propertyDefinitionId, ConditionType condition, string searchString, int maxResultCount)
 		{
-			ID = iD;
-			StartsWithAtWordBoundary = startsWithAtWordBoundary;
-			DisplayValue = displayValue;
-			MaxResultCount = maxResultCount;
+			this.PropertyDefinitionId = propertyDefinitionId;
+			this.Condition = condition;
+			this.SearchString = searchString;
+			this.MaxResultCount = maxResultCount;
 		}
 
+		public int PropertyDefinitionId { get; }
+
+		public ConditionType Condition { get; }
+
+		public string SearchString { get; }
+
+		public int MaxResultCount { get; }
 	}
 }

@@ -3,10 +3,10 @@ using System;
 namespace CyviRel.Common.Types
 {
 	/// <summary>
-	/// An object version with its property values and its permissions.
+	/// An object version with its files, property values and permissions.
 	/// </summary>
 	[Serializable]
-	public class ObjectVersionExWithProperties
+	public class ObjectVersionExWithProperties : ObjectVersionEx
 	{
 		public ObjectVersionExWithProperties()
 		{
@@ -14,17 +14,18 @@ namespace CyviRel.Common.Types
 
 		public ObjectVersionExWithProperties(ObjectVersionEx objectInfo, PropertyValueCollection properties, AccessControlList acl)
 		{
-			this.ObjectInfo = objectInfo;
+			if (objectInfo != null)
+			{
+				this.ObjectLevelInfo = objectInfo.ObjectLevelInfo;
+				this.Version = objectInfo.Version;
+				this.Files = objectInfo.Files;
+			}
 			this.Properties = properties;
 			this.Acl = acl;
 		}
 
-		public ObjectVersionEx ObjectInfo { get; set; }
-
 		public PropertyValueCollection Properties { get; set; }
 
 		public AccessControlList Acl { get; set; }
-
-		public ObjectLevelInfo ObjectLevelInfo => this.ObjectInfo?.ObjectLevelInfo;
 	}
 }

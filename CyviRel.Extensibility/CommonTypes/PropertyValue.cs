@@ -3,16 +3,42 @@ using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// A value of a property definition.
+	/// </summary>
 	[Serializable]
 	public class PropertyValue
 	{
-		public CyviRel.Common.Types.DataType DataType { get; set; }
+		/// <summary>
+		/// Equality of property values by property definition only (a set holds one value per property).
+		/// </summary>
+		public static IEqualityComparer<PropertyValue> PropertyDefEqualityComparer { get; } = new PropertyDefComparer();
+
+		public PropertyValue()
+		{
+		}
+
+		public PropertyValue(int propertyDef, TypedValue value)
+		{
+			this.PropertyDef = propertyDef;
+			this.Value = value;
+		}
 
 		public int PropertyDef { get; set; }
 
-		public static object PropertyDefEqualityComparer { get; set; }
+		public TypedValue Value { get; set; } = new TypedValue();
 
-		public CyviRel.Common.Types.TypedValue Value { get; set; }
+		private class PropertyDefComparer : IEqualityComparer<PropertyValue>
+		{
+			public bool Equals(PropertyValue x, PropertyValue y)
+			{
+				return x?.PropertyDef == y?.PropertyDef;
+			}
 
+			public int GetHashCode(PropertyValue obj)
+			{
+				return obj.PropertyDef;
+			}
+		}
 	}
 }

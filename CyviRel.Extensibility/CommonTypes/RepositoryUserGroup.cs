@@ -1,22 +1,25 @@
 using System;
 using System.Collections.Generic;
+using CyviRel.Common.Types.Acl;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// A user group of a repository, with its members, for group replication.
+	/// </summary>
 	[Serializable]
 	public class RepositoryUserGroup
 	{
-		public object Members { get; set; }
-
-		public object RepositoryDisplayName { get; set; }
-
-		public object RepositoryGroupId { get; set; }
-
-		public object RepositoryGroupName { get; set; }
-
-		public CyviRel.Common.Types.Acl.AccessControlEntrySubjectType RepositoryGroupType { get; set; }
-
 		public string RepositoryName { get; set; }
 
+		public string RepositoryDisplayName { get; set; }
+
+		public string RepositoryGroupId { get; set; }
+
+		public string RepositoryGroupName { get; set; }
+
+		public AccessControlEntrySubjectType RepositoryGroupType { get; set; }
+
+		public List<RepositoryAclSubject> Members { get; set; } = new List<RepositoryAclSubject>();
 	}
 }

@@ -1,18 +1,21 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// The search engines of the server.
+	/// </summary>
 	public enum SearchEngine
 	{
 		DefaultEngine,
 		Idol,
-		Legacy,
-		Lucene,
+		Sql,
 		MF5,
 		MF5_Indexer,
+		Legacy,
+		Lucene,
 		MicrosoftSearch,
 		MicrosoftSearchOnline,
-		Sql,
+		CyviRelFullText,
 	}
 }

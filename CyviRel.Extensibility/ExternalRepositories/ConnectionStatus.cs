@@ -1,27 +1,39 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// Whether a repository connection is in use, and why not.
+	/// </summary>
 	[Serializable]
 	public class ConnectionStatus
 	{
-		public static CyviRel.Extensibility.ExternalRepositories.ConnectionStatus CreateDisabled(string arg0, CyviRel.Extensibility.ExternalRepositories.ConnectionState arg1)
+		private ConnectionStatus(string connectionId, ConnectionState state, string reason)
 		{
-			throw new NotImplementedException();
+			this.ConnectionId = connectionId;
+			this.State = state;
+			this.Reason = reason;
 		}
 
-		public static CyviRel.Extensibility.ExternalRepositories.ConnectionStatus CreateDisabledWithReason(string arg0, CyviRel.Extensibility.ExternalRepositories.ConnectionState arg1, string arg2)
+		public string ConnectionId { get; }
+
+		public ConnectionState State { get; }
+
+		public string Reason { get; }
+
+		public static ConnectionStatus CreateEnabled(string connectionId)
 		{
-			throw new NotImplementedException();
+			return new ConnectionStatus(connectionId, ConnectionState.Connected, null);
 		}
 
-		public static CyviRel.Extensibility.ExternalRepositories.ConnectionStatus CreateEnabled(string arg0)
+		public static ConnectionStatus CreateDisabled(string connectionId, ConnectionState state)
 		{
-			throw new NotImplementedException();
+			return new ConnectionStatus(connectionId, state, null);
 		}
 
-		public CyviRel.Extensibility.ExternalRepositories.ConnectionState State { get; set; }
-
+		public static ConnectionStatus CreateDisabledWithReason(string connectionId, ConnectionState state, string reason)
+		{
+			return new ConnectionStatus(connectionId, state, reason);
+		}
 	}
 }

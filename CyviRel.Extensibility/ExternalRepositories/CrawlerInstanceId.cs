@@ -1,20 +1,24 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// Identifies a crawler instance: the connection, the index it feeds and the partition.
+	/// </summary>
 	[Serializable]
 	public class CrawlerInstanceId
 	{
-		public object ConnectionId { get; set; }
+		public string ConnectionId { get; set; }
 
-		public CyviRel.Extensibility.ExternalRepositories.CrawlerConsumerFunction ConsumerFunction { get; set; }
+		public CrawlerConsumerFunction ConsumerFunction { get; set; }
 
+		/// <summary>
+		/// The auxiliary indexer, for <see cref="CrawlerConsumerFunction.AuxiliaryMetadataIndex"/>.
+		/// </summary>
 		public string CustomIndexerId { get; set; }
 
-		public object PartitionCount { get; set; }
+		public uint PartitionNumber { get; set; }
 
-		public object PartitionNumber { get; set; }
-
+		public uint PartitionCount { get; set; }
 	}
 }

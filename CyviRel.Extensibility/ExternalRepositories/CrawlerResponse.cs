@@ -25,6 +25,8 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		/// </summary>
 		public enum DataAvailability
 		{
+			NotSet,
+			VersionIdentityOnly,
 			NotAvailable,
 			NoDataAvailable,
 			Available,
@@ -36,14 +38,14 @@ namespace CyviRel.Extensibility.ExternalRepositories
 
 		public DataAvailability MoreDataAvailable { get; set; }
 
-		public IEnumerable<ObjectVersionIdentity> NewAndModifiedObjects { get; set; } = new ObjectVersionIdentity[0];
+		public List<ObjectVersionIdentity> NewAndModifiedObjects { get; set; } = new List<ObjectVersionIdentity>();
 
 		/// <summary>
 		/// The data of the new and changed objects, if the crawler returns it with the batch.
 		/// </summary>
-		public IEnumerable<ObjectVersionData> NewAndModifiedObjectsData { get; set; }
+		public List<ObjectVersionData> NewAndModifiedObjectsData { get; set; }
 
-		public IEnumerable<ObjectIdentity> RemovedObjects { get; set; } = new ObjectIdentity[0];
+		public List<ObjectIdentity> RemovedObjects { get; set; } = new List<ObjectIdentity>();
 
 		public bool HasObjectData => this.NewAndModifiedObjectsData != null;
 	}

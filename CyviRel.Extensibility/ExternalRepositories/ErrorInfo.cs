@@ -15,6 +15,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 			this.Exception = exception;
 		}
 
+		public ErrorInfo(ErrorType type, Exception exception)
+			: this(type, null, exception)
+		{
+		}
+
 		public ErrorType Type { get; }
 
 		public string Message { get; }

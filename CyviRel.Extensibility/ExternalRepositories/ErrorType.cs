@@ -1,32 +1,32 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// The kind of an error that a connector reports.
+	/// </summary>
 	public enum ErrorType
 	{
-		IsLikelyExternallyTransient,
-		IsSessionTransient,
-		HasBeenVersioned,
-		AccessDenied,
-		AuthenticationFailed,
-		Cancelled,
-		ExtensionRequiresRestart,
-		FilteredOut,
-		Forbidden,
 		GeneralError,
 		Generic,
-		InvalidCredentials,
-		InvalidParameters,
-		Invisible,
-		LockInvalid,
-		LockOverridden,
-		NoPermissionsToReadEntity,
-		NoPermissionToAccessEntity,
-		NotFound,
+		System,
 		NotSupported,
+		InvalidParameters,
+		NotFound,
 		ObjectNotFound,
 		ObjectRemoved,
-		System,
+		HasBeenVersioned,
+		Invisible,
+		FilteredOut,
+		AccessDenied,
+		Forbidden,
+		NoPermissionToAccessEntity,
+		NoPermissionsToReadEntity,
+		AuthenticationFailed,
+		InvalidCredentials,
+		LockInvalid,
+		LockOverridden,
+		Cancelled,
+		ExtensionRequiresRestart,
 	}
 }

@@ -1,18 +1,20 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// A file's content stream, with the version of the object that the file belongs to.
+	/// </summary>
 	[Serializable]
 	public class FileContentInfo
 	{
-		public bool CanSeek { get; set; }
-
-		public System.IO.Stream Content { get; set; }
-
-		public object ObjectVersion { get; set; }
+		public Stream Content { get; set; }
 
 		public long Size { get; set; }
 
+		public bool CanSeek { get; set; }
+
+		public ObjectVersionInfo ObjectVersion { get; set; }
 	}
 }

@@ -10,5 +10,6 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		Exact,
 		Estimate,
 		Unknown,
+		None = Unknown,
 	}
 }

@@ -44,6 +44,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 
 		public RepositoryPath Path { get; set; }
 
+		/// <summary>
+		/// True for the root folder of the repository.
+		/// </summary>
+		public bool IsRoot { get; set; }
+
 		public bool IsValid()
 		{
 			return this.Identity != null && this.Identity.IsValid();

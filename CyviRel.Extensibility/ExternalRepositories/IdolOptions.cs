@@ -1,30 +1,34 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// The IDOL search engine that indexes a repository.
+	/// </summary>
 	[Serializable]
 	public class IdolOptions
 	{
-		public object DistributedAciPort { get; set; }
+		public virtual IdolVersion Version { get; }
 
-		public object DistributedAciPortForDah { get; set; }
+		public virtual string Hostname { get; }
 
-		public object DistributedAciPortForDih { get; set; }
+		/// <summary>
+		/// An index name to use instead of the one the host derives, if set.
+		/// </summary>
+		public virtual string IndexNameOverride { get; }
 
-		public object DistributedIndexingPort { get; set; }
+		public virtual ushort ServerIndexingPort { get; }
 
-		public object Hostname { get; set; }
+		public virtual ushort ServerAciPort { get; }
 
-		public string IndexNameOverride { get; set; }
+		public virtual ushort DistributedIndexingPort { get; }
 
-		public object ServerAciPort { get; set; }
+		public virtual ushort DistributedAciPort { get; }
 
-		public object ServerIndexingPort { get; set; }
+		public virtual ushort DistributedAciPortForDah { get; }
 
-		public object SupplementaryOptions { get; set; }
+		public virtual ushort DistributedAciPortForDih { get; }
 
-		public object Version { get; set; }
-
+		public virtual SupplementaryIdolOptions SupplementaryOptions { get; }
 	}
 }

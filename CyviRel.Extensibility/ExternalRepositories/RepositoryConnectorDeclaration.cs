@@ -33,7 +33,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 
 		public SearchIndexOptions SearchIndexOptions { get; set; }
 
-		public DebugOptions DebugOptions { get; set; } = new DebugOptions();
+		public DebugOptionsDeclaration DebugOptions { get; set; } = new DebugOptionsDeclaration();
 	}
 
 	/// <summary>
@@ -90,7 +90,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Options for diagnosing a connection.
 	/// </summary>
 	[Serializable]
-	public class DebugOptions
+	public class DebugOptionsDeclaration
 	{
 		public LoggingOptions LoggingOptions { get; set; } = new LoggingOptions();
 

@@ -1,18 +1,17 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum SearchEngine
 	{
-		CyviRelFullText,
+		DefaultEngine,
+		Idol,
+		Sql,
+		MF5,
+		MF5_Indexer,
 		Lucene,
 		MicrosoftSearch,
 		MicrosoftSearchOnline,
-		DefaultEngine,
-		Idol,
-		MF5,
-		MF5_Indexer,
-		Sql,
+		CyviRelFullText,
 	}
 }

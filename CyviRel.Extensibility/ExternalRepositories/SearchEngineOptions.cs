@@ -1,14 +1,18 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
+	/// <summary>
+	/// The search engine that indexes a repository.
+	/// </summary>
 	[Serializable]
 	public class SearchEngineOptions
 	{
-		public object Engine { get; set; }
+		public virtual SearchEngine Engine { get; }
 
-		public object Idol { get; set; }
-
+		/// <summary>
+		/// The IDOL settings, when the engine is IDOL.
+		/// </summary>
+		public virtual IdolOptions Idol { get; }
 	}
 }

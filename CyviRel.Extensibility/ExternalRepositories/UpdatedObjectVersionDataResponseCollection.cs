@@ -6,5 +6,12 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class UpdatedObjectVersionDataResponseCollection : List<UpdatedObjectVersionDataResponse>
 	{
+		public UpdatedObjectVersionDataResponseCollection()
+		{
+		}
+
+		public UpdatedObjectVersionDataResponseCollection(IEnumerable<UpdatedObjectVersionDataResponse> responses) : base(responses)
+		{
+		}
 	}
 }

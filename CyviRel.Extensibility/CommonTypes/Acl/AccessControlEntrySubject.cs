@@ -17,20 +17,20 @@ namespace CyviRel.Common.Types.Acl
 
 		public static AccessControlEntrySubject User(int userId)
 		{
-			return new AccessControlEntrySubject { Type = AccessControlEntrySubjectType.User, Data = { User = userId } };
+			return new AccessControlEntrySubject { Type = AccessControlEntrySubjectType.User, Data = { User = unchecked((uint)userId) } };
 		}
 
 		public static AccessControlEntrySubject Group(int groupId)
 		{
-			return new AccessControlEntrySubject { Type = AccessControlEntrySubjectType.UserGroup, Data = { Group = groupId } };
+			return new AccessControlEntrySubject { Type = AccessControlEntrySubjectType.UserGroup, Data = { Group = unchecked((uint)groupId) } };
 		}
 	}
 
 	[Serializable]
 	public class AccessControlEntrySubjectData
 	{
-		public int User { get; set; }
+		public uint User { get; set; }
 
-		public int Group { get; set; }
+		public uint Group { get; set; }
 	}
 }

@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// The user may not do the operation.
+	/// </summary>
 	[Serializable]
-	public class AccessDeniedException : Exception
+	public class AccessDeniedException : ConnectorException
 	{
-		public AccessDeniedException() { }
+		public AccessDeniedException()
+			: base(ErrorType.AccessDenied, "Access denied.")
+		{
+		}
 
-		public AccessDeniedException(string message) : base(message) { }
+		public AccessDeniedException(string message)
+			: base(ErrorType.AccessDenied, message)
+		{
+		}
 
-		public AccessDeniedException(string message, Exception innerException) : base(message, innerException) { }
+		public AccessDeniedException(string message, Exception innerException)
+			: base(ErrorType.AccessDenied, message, innerException)
+		{
+		}
 
-		protected AccessDeniedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected AccessDeniedException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

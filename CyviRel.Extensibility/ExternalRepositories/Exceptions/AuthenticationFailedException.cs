@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// The repository refused the credentials.
+	/// </summary>
 	[Serializable]
-	public class AuthenticationFailedException : Exception
+	public class AuthenticationFailedException : ConnectorException
 	{
-		public AuthenticationFailedException() { }
+		public AuthenticationFailedException()
+			: base(ErrorType.InvalidCredentials, "Authentication failed.")
+		{
+		}
 
-		public AuthenticationFailedException(string message) : base(message) { }
+		public AuthenticationFailedException(string message)
+			: base(ErrorType.InvalidCredentials, message)
+		{
+		}
 
-		public AuthenticationFailedException(string message, Exception innerException) : base(message, innerException) { }
+		public AuthenticationFailedException(string message, Exception innerException)
+			: base(ErrorType.InvalidCredentials, message, innerException)
+		{
+		}
 
-		protected AuthenticationFailedException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected AuthenticationFailedException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

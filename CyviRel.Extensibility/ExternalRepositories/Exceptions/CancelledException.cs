@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// The operation was cancelled.
+	/// </summary>
 	[Serializable]
-	public class CancelledException : Exception
+	public class CancelledException : ConnectorException
 	{
-		public CancelledException() { }
+		public CancelledException()
+			: base(ErrorType.Cancelled, "The operation was cancelled.")
+		{
+		}
 
-		public CancelledException(string message) : base(message) { }
+		public CancelledException(string message)
+			: base(ErrorType.Cancelled, message)
+		{
+		}
 
-		public CancelledException(string message, Exception innerException) : base(message, innerException) { }
+		public CancelledException(string message, Exception innerException)
+			: base(ErrorType.Cancelled, message, innerException)
+		{
+		}
 
-		protected CancelledException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected CancelledException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

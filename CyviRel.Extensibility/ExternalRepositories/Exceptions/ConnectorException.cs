@@ -1,32 +1,42 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// An error of a connector, of a given <see cref="ErrorType"/>. Crosses AppDomains by serialization.
+	/// </summary>
 	[Serializable]
 	public class ConnectorException : Exception
 	{
-		public CyviRel.Extensibility.ExternalRepositories.ErrorType ErrorType { get; set; }
-
-		public CyviRel.Extensibility.ExternalRepositories.ErrorType Arg0 { get; set; }
-
-		public string Arg1 { get; set; }
-
-		public System.Exception InnerException { get; set; }
-
-		public ConnectorException(CyviRel.Extensibility.ExternalRepositories.ErrorType arg0, string arg1, System.Exception innerException)
+		public ConnectorException(ErrorType errorType)
+			: this(errorType, errorType.ToString(), null)
 		{
-			Arg0 = arg0;
-			Arg1 = arg1;
-			InnerException = innerException;
 		}
 
-		public ConnectorException() { }
+		public ConnectorException(ErrorType errorType, string message)
+			: this(errorType, message, null)
+		{
+		}
 
-		public ConnectorException(string message) : base(message) { }
+		public ConnectorException(ErrorType errorType, string message, Exception innerException)
+			: base(message, innerException)
+		{
+			this.ErrorType = errorType;
+		}
 
-		public ConnectorException(string message, Exception innerException) : base(message, innerException) { }
+		protected ConnectorException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+			this.ErrorType = (ErrorType)info.GetInt32(nameof(this.ErrorType));
+		}
 
-		protected ConnectorException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		public ErrorType ErrorType { get; }
+
+		public override void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			base.GetObjectData(info, context);
+			info.AddValue(nameof(this.ErrorType), (int)this.ErrorType);
+		}
 	}
 }

@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// The item exists, but the user does not see it.
+	/// </summary>
 	[Serializable]
-	public class InvisibleException : Exception
+	public class InvisibleException : ConnectorException
 	{
-		public InvisibleException() { }
+		public InvisibleException()
+			: base(ErrorType.Invisible, "The item is not visible.")
+		{
+		}
 
-		public InvisibleException(string message) : base(message) { }
+		public InvisibleException(string message)
+			: base(ErrorType.Invisible, message)
+		{
+		}
 
-		public InvisibleException(string message, Exception innerException) : base(message, innerException) { }
+		public InvisibleException(string message, Exception innerException)
+			: base(ErrorType.Invisible, message, innerException)
+		{
+		}
 
-		protected InvisibleException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected InvisibleException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// Someone else took over the object's check-out.
+	/// </summary>
 	[Serializable]
-	public class LockOverriddenException : Exception
+	public class LockOverriddenException : ConnectorException
 	{
-		public LockOverriddenException() { }
+		public LockOverriddenException()
+			: base(ErrorType.LockOverridden, "The object is no longer checked out.")
+		{
+		}
 
-		public LockOverriddenException(string message) : base(message) { }
+		public LockOverriddenException(string message)
+			: base(ErrorType.LockOverridden, message)
+		{
+		}
 
-		public LockOverriddenException(string message, Exception innerException) : base(message, innerException) { }
+		public LockOverriddenException(string message, Exception innerException)
+			: base(ErrorType.LockOverridden, message, innerException)
+		{
+		}
 
-		protected LockOverriddenException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected LockOverriddenException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

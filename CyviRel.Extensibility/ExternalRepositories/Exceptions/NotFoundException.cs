@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// The item does not exist in the repository.
+	/// </summary>
 	[Serializable]
-	public class NotFoundException : Exception
+	public class NotFoundException : ConnectorException
 	{
-		public NotFoundException() { }
+		public NotFoundException()
+			: base(ErrorType.NotFound, "The item was not found.")
+		{
+		}
 
-		public NotFoundException(string message) : base(message) { }
+		public NotFoundException(string message)
+			: base(ErrorType.NotFound, message)
+		{
+		}
 
-		public NotFoundException(string message, Exception innerException) : base(message, innerException) { }
+		public NotFoundException(string message, Exception innerException)
+			: base(ErrorType.NotFound, message, innerException)
+		{
+		}
 
-		protected NotFoundException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected NotFoundException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

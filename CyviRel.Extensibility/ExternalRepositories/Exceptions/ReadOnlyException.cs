@@ -1,17 +1,32 @@
 using System;
-using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories.Exceptions
 {
+	/// <summary>
+	/// The repository does not allow changes.
+	/// </summary>
 	[Serializable]
-	public class ReadOnlyException : Exception
+	public class ReadOnlyException : ConnectorException
 	{
-		public ReadOnlyException() { }
+		public ReadOnlyException()
+			: base(ErrorType.NotSupported, "The repository is read-only.")
+		{
+		}
 
-		public ReadOnlyException(string message) : base(message) { }
+		public ReadOnlyException(string message)
+			: base(ErrorType.NotSupported, message)
+		{
+		}
 
-		public ReadOnlyException(string message, Exception innerException) : base(message, innerException) { }
+		public ReadOnlyException(string message, Exception innerException)
+			: base(ErrorType.NotSupported, message, innerException)
+		{
+		}
 
-		protected ReadOnlyException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) { }
+		protected ReadOnlyException(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
 	}
 }

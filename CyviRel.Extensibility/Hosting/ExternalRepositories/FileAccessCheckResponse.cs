@@ -21,11 +21,11 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 		public bool ReadAccessAllowed { get; }
 
 		/// <summary>
-		/// The same file version, reported as not readable.
+		/// The file version, reported as not readable.
 		/// </summary>
-		public static FileAccessCheckResponse CreateReadDenied(FileAccessCheckResponse response)
+		public static FileAccessCheckResponse CreateReadDenied(ObjectFileVersionIdentity fileVersion)
 		{
-			return new FileAccessCheckResponse(response.RequestedIdentity, false);
+			return new FileAccessCheckResponse(fileVersion, false);
 		}
 	}
 }

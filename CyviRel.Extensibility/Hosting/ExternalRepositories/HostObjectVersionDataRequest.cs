@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using CyviRel.Extensibility.ExternalRepositories;
@@ -56,11 +57,11 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 		}
 
 		/// <param name="propertyNames">The properties to return, if other than the mapped ones.</param>
-		public HostObjectVersionDataRequest SetPropertiesRequest(RequestPartUsage usage, ReadOnlyCollection<string> propertyNames = null)
+		public HostObjectVersionDataRequest SetPropertiesRequest(RequestPartUsage usage, IEnumerable<string> propertyNames = null)
 		{
 			this.Properties.Usage = usage;
 			if (propertyNames != null)
-				this.PropertyNames = propertyNames;
+				this.PropertyNames = new ReadOnlyCollection<string>(propertyNames.ToList());
 			return this;
 		}
 

@@ -1,24 +1,23 @@
 using System;
 using System.Collections.Generic;
+using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
+	/// <summary>
+	/// The result of an operation on several objects: the objects' data after it, and the error that stopped it, if any.
+	/// </summary>
 	[Serializable]
 	public class ObjectOperationResult
 	{
-		public System.Exception Exception { get; set; }
-
-		public System.Collections.Generic.IEnumerable<CyviRel.Extensibility.ExternalRepositories.UpdatedObjectVersionDataResponse> ObjectVersionData { get; set; }
-
-		public System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.UpdatedObjectVersionDataResponse> Arg0 { get; set; }
-
-		public System.Exception E { get; set; }
-
-		public ObjectOperationResult(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.UpdatedObjectVersionDataResponse> arg0, System.Exception e)
+		public ObjectOperationResult(IEnumerable<UpdatedObjectVersionDataResponse> objectVersionData, Exception exception)
 		{
-			Arg0 = arg0;
-			E = e;
+			this.ObjectVersionData = new UpdatedObjectVersionDataResponseCollection(objectVersionData);
+			this.Exception = exception;
 		}
 
+		public UpdatedObjectVersionDataResponseCollection ObjectVersionData { get; }
+
+		public Exception Exception { get; }
 	}
 }

@@ -1,10 +1,14 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
+	/// <summary>
+	/// Why an object is not available after an operation.
+	/// </summary>
 	public enum UnavailabilityReason
 	{
 		Available,
+		Deleted,
+		Destroyed,
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CyviRel.Extensibility.Hosting.ExternalRepositories
+namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum VersionVisibilityCheckContext
 	{

@@ -1,6 +1,6 @@
 using System;
 
-namespace CyviRel.Extensibility.IntelligenceServices
+namespace CyviRel.Extensibility.AtomicIntelligenceProvider
 {
 	/// <summary>
 	/// A provider that can also be addressed by a name of its own.
