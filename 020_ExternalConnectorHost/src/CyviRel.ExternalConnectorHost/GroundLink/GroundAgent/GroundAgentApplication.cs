@@ -4,6 +4,7 @@ using CyviRel.Extensibility;
 using CyviRel.Extensibility.Applications;
 using CyviRel.Extensibility.ExternalObjectTypes;
 using CyviRel.Extensibility.ExternalRepositories;
+using MFiles.VAF.Configuration;
 using MFiles.VAF.Configuration.AdminConfigurations;
 using MFiles.VAF.Configuration.JsonEditor;
 using Newtonsoft.Json;
@@ -133,6 +134,17 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.GroundAgent
 
 
 		#region IServiceConfigurationDomainNode
+
+		public IEnumerable<IConfigurationDomainNode> GetSubDomainNodes( IConfigurationRequestContext context )
+		{
+			// The ground agent's settings form a single node.
+			return new IConfigurationDomainNode[ 0 ];
+		}
+
+		public IEnumerable<CustomDomainCommand> GetCommands( IConfigurationRequestContext context )
+		{
+			return new CustomDomainCommand[ 0 ];
+		}
 
 		public ConfigurationDomain.Capabilities GetCapabilities()
 		{
