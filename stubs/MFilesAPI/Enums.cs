@@ -43,10 +43,11 @@ namespace MFilesAPI
 		MFBuiltInValueListUserGroups = 16
 	}
 
+	// View IDs as 004 opens them ("V14" recently accessed, "V15" favorites, "V5" checked out, "V7" inbox).
 	public enum MFBuiltInView
 	{
-		MFBuiltInViewCheckedOutToCurrentUser = 5, MFBuiltInViewRecentlyAccessedByMe = 9, MFBuiltInViewAssignedToMe = 10,
-		MFBuiltInViewFavorites = 11, MFBuiltInViewInbox = 12
+		MFBuiltInViewCheckedOutToCurrentUser = 5, MFBuiltInViewInbox = 7, MFBuiltInViewAssignedToMe = 9,
+		MFBuiltInViewRecentlyAccessedByMe = 14, MFBuiltInViewFavorites = 15
 	}
 
 	public enum MFClientType { MFClientTypeUnknown = 0, MFClientTypeWeb = 1 }

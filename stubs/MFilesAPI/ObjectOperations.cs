@@ -259,7 +259,9 @@ namespace MFilesAPI
 				s.NamedACLs.TryGetValue( r.Acl.CustomComponent.NamedACLLink, out named );
 				var acl = r.Acl.Clone();
 				acl.CheckedOutToUserID = r.CheckedOutTo;
-				return new ObjectVersionPermissions { ObjVer = ObjectStore.Snapshot( vault, r, Visible( r, objVer.Version ) ).ObjVer, AccessControlList = acl, NamedACL = named, CustomACL = named == null };
+				// Without a named ACL the object's own list stands in an unnamed one (ID 0).
+				var shown = named == null ? new NamedACL { AccessControlList = acl.Clone() } : new NamedACL { ID = named.ID, Name = named.Name, AccessControlList = named.AccessControlList.Clone() };
+				return new ObjectVersionPermissions { ObjVer = ObjectStore.Snapshot( vault, r, Visible( r, objVer.Version ) ).ObjVer, AccessControlList = acl, NamedACL = shown, CustomACL = named == null };
 			} );
 		}
 

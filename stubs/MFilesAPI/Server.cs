@@ -290,27 +290,41 @@ namespace MFilesAPI
 				return Find( accountName ).Account.Clone();
 		}
 
+		// The server names the account: DOMAIN\user for a Windows account with a domain, else the user name.
+		static LoginAccount Named( LoginAccount account )
+		{
+			var named = account.Clone();
+			string user = string.IsNullOrEmpty( account.UserName ) ? account.AccountName : account.UserName;
+			named.AccountName = account.AccountType == MFLoginAccountType.MFLoginAccountTypeWindows && !string.IsNullOrEmpty( account.DomainName )
+				? account.DomainName + "\\" + user : user;
+			named.UserName = user;
+			return named;
+		}
+
 		public void AddLoginAccount( LoginAccount account, string password )
 		{
 			CheckAdmin();
+			var named = Named( account );
 			lock( ServerStore.Instance )
 			{
-				if( ServerStore.Instance.Logins.Any( l => string.Equals( l.Account.AccountName, account.AccountName, StringComparison.OrdinalIgnoreCase ) ) )
+				if( ServerStore.Instance.Logins.Any( l => string.Equals( l.Account.AccountName, named.AccountName, StringComparison.OrdinalIgnoreCase ) ) )
 					throw Errors.Error( Errors.AlreadyExists, "The login account already exists." );
-				ServerStore.Instance.Logins.Add( new LoginRecord { Account = account.Clone(), Password = password ?? "" } );
+				ServerStore.Instance.Logins.Add( new LoginRecord { Account = named, Password = password ?? "" } );
 			}
 		}
 
-		public void ModifyLoginAccount( LoginAccount account ) { ModifyLoginAccountEx( account.AccountName, false, account ); }
+		public void ModifyLoginAccount( LoginAccount account ) { ModifyLoginAccountEx( Named( account ).AccountName, false, account ); }
 
+		// Renaming: accountName is the account's current name and the new name comes from the account's user and domain.
 		public void ModifyLoginAccountEx( string accountName, bool rename, LoginAccount account )
 		{
 			CheckAdmin();
 			lock( ServerStore.Instance )
 			{
-				var login = Find( rename ? accountName : account.AccountName );
+				var login = Find( accountName );
 				string oldName = login.Account.AccountName;
-				login.Account = account.Clone();
+				login.Account = rename ? Named( account ) : account.Clone();
+				login.Account.AccountName = rename ? login.Account.AccountName : oldName;
 				if( rename )
 					foreach( var v in ServerStore.Instance.Vaults )
 						foreach( var u in v.Users.Values.Where( x => string.Equals( x.LoginName, oldName, StringComparison.OrdinalIgnoreCase ) ) )
