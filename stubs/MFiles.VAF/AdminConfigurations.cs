@@ -101,7 +101,7 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 	}
 
 	/// <summary>Finds the node that a request names and runs the request's command on it.</summary>
-	public abstract class AdminConfigurationManagerBase
+	public abstract class AdminConfigurationManagerBase : IDisposable
 	{
 		public Vault Vault { get; private set; }
 		public string RegistrationNamespace { get; private set; }
@@ -117,6 +117,12 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 		public void AddRootNode( IConfigurationDomainNode node )
 		{
 			this.RootNodes.Add( node );
+		}
+
+		/// <summary>Unregisters the root nodes.</summary>
+		public virtual void Dispose()
+		{
+			this.RootNodes.Clear();
 		}
 
 		/// <summary>The reference by which the admin tool names a node.</summary>
