@@ -13,10 +13,10 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		{
 		}
 
-		public FolderContents(IEnumerable<FolderData> folders, IEnumerable<ObjectVersionData> objects)
+		public FolderContents(IEnumerable<ObjectVersionData> objects, IEnumerable<FolderData> folders)
 		{
-			this.Folders.AddRange(folders);
 			this.Objects.AddRange(objects);
+			this.Folders.AddRange(folders);
 		}
 
 		public List<FolderData> Folders { get; } = new List<FolderData>();

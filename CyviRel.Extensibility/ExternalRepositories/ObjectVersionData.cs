@@ -18,7 +18,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 
 		public ObjectVersionInfo ObjectVersionInfo { get; set; }
 
-		public IEnumerable<PropertyValue> Properties { get; set; }
+		public PropertyValueCollection Properties { get; set; }
 
 		public IEnumerable<Permissions> Permissions { get; set; }
 

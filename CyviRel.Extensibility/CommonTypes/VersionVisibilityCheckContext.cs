@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace CyviRel.Extensibility.ExternalRepositories
+namespace CyviRel.Common.Types
 {
 	public enum VersionVisibilityCheckContext
 	{
