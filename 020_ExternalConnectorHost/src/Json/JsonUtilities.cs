@@ -66,7 +66,7 @@ namespace CyviRel.ExternalConnectorHost.Json
 		/// <summary>
 		/// Generic method for converting JSON strings to objects.
 		/// </summary>
-		public static T FromJson<T>(string json)
+		public static T FromJson<T>(this string json)
 			where T : class
 		{
 			return JsonConvert.DeserializeObject<T>(json);

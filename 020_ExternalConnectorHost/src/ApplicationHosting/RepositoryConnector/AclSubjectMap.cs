@@ -1,5 +1,4 @@
 using Acl = CyviRel.Common.Types.Acl;
-using Identifier = CyviRel.Extensibility.ExternalRepositories.Identifier;
 using System.Collections.Generic;
 using System;
 using CyviRel.Extensibility.ExternalRepositories;

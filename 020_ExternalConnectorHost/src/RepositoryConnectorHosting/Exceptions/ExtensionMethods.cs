@@ -72,6 +72,30 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Exceptions
         /// <param name="errorType">The type of the error.</param>
         /// <param name="message">Message provided by user.</param>
         /// <returns></returns>
+        /// <summary>
+        /// Formats an error for the event log: the exception with its inner exceptions and stack.
+        /// </summary>
+        public static string Format(this Exception ex)
+        {
+            return ex.ToString();
+        }
+
+        /// <summary>
+        /// Gets whether the error is one of the external system itself, which may pass when retried.
+        /// </summary>
+        public static bool IsLikelyExternallyTransient(this ErrorType errorType)
+        {
+            return errorType == ErrorType.System;
+        }
+
+        /// <summary>
+        /// Gets whether the error may pass with a new session (the session's authentication is no longer valid).
+        /// </summary>
+        public static bool IsSessionTransient(this ErrorType errorType)
+        {
+            return errorType == ErrorType.AuthenticationFailed;
+        }
+
         public static ConnectorException CreateException(this ErrorType errorType, string message)
         {
             return CreateException(errorType, new object[] { message });

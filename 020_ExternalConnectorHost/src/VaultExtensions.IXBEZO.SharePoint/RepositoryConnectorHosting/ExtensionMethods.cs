@@ -582,7 +582,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
             return connectorType + ObjectTypeSeparator + connectorId;
         }
 
-        internal static ExternalObjectIdentity ToIdentity(this ObjID objId, bool includeVersion)
+        internal static ExternalObjectIdentity ToIdentity(this ObjID objId, bool includeVersion = true)
         {
             var objVer = objId as ObjVer;
             if (includeVersion && objVer != null)

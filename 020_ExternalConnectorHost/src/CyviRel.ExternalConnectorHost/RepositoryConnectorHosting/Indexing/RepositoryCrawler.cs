@@ -336,7 +336,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
                                                 .ToList();
             this.NewAndModifiedObjectsData.Clear();
             this.RemovedObjects = position.RemovedObjects
-                                                .Select(o => o.ToIdentity(isObjVerGuid: false))
+                                                .Select(o => o.ToIdentity(includeVersion: false))
                                                 .ToList();
             this.CrawlingStartedUtc = position.CrawlingStartedUtc;
             this.PreviousCrawlingStartedUtc = position.PreviousCrawlingStartedUtc;
