@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="GARTANO.WopiEnded" %>
+<%-- Nothing is rendered when the page suppresses its content: Mono would still send the content's length. --%><%@ Page Language="C#" Inherits="GARTANO.WopiEnded" %><% if (!Response.SuppressContent) { %>
 <!DOCTYPE html>
 <html>
 <head>
@@ -8,3 +8,4 @@
 	<div id="ended"><%: Title %></div>
 </body>
 </html>
+<% } %>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="GARTANO.WopiHost" %>
+<%-- Nothing is rendered when the page suppresses its content: Mono would still send the content's length. --%><%@ Page Language="C#" Inherits="GARTANO.WopiHost" %><% if (!Response.SuppressContent) { %>
 <!DOCTYPE html>
 <html>
 <head>
@@ -14,3 +14,4 @@
 	<script type="text/javascript">document.getElementById("office_form").submit();</script>
 </body>
 </html>
+<% } %>

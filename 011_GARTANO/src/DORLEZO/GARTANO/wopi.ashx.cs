@@ -2442,6 +2442,7 @@ namespace GARTANO
 			Dictionary<String, Object> tokenData = new Dictionary<String, Object>();
 			tokenData.Add("VaultGUID", requestData.VaultGUID);
 			tokenData.Add("ServerAddress", requestData.ServerAddress);
+			tokenData.Add("MainAppURL", requestData.MainAppURL);
 
 			if (requestData.headers.ContainsKey("Authorization"))
 			{

@@ -1,0 +1,97 @@
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace GARTANO.Tests
+{
+	// The WOPI host: Office Online calls wopi.ashx with the access token that the web client made for the user's session.
+	[Collection( "Site" )]
+	public class WopiTests
+	{
+		private readonly Site site;
+
+		public WopiTests( Site site ) { this.site = site; }
+
+		private string AccessToken( Browser user, int objectID, int fileID )
+		{
+			string sessionID = user.Cookies.GetCookies( site.Root )[ "ASP.NET_SessionId" ].Value;
+			var data = new JObject
+			{
+				[ "sessionID" ] = sessionID, [ "VaultGUID" ] = Site.VaultGuid, [ "MainAppURL" ] = site.Root.ToString(), [ "ServerAddress" ] = site.Root.ToString().TrimEnd( '/' ), [ "returnURI" ] = "",
+				[ "ObjVer" ] = new JObject { [ "Type" ] = 0, [ "ID" ] = objectID, [ "Version" ] = -1 },
+				[ "fileObj" ] = new JObject { [ "ID" ] = fileID, [ "Version" ] = -1 }
+			};
+			var response = Site.Send( user, HttpMethod.Post, "REST/session/tempauthenticationtokens", JsonConvert.SerializeObject( data.ToString() ), Site.CsrfToken( user ) );
+			return (string) JObject.Parse( response.Content.ReadAsStringAsync().Result )[ "Value" ];
+		}
+
+		private static HttpResponseMessage Wopi( HttpClient office, HttpMethod method, string path, string token, string body = null, params string[] headers )
+		{
+			var request = new HttpRequestMessage( method, "wopi.ashx/" + path + "?access_token=" + token );
+			if( body != null )
+				request.Content = new StringContent( body );
+			for( int i = 0; i < headers.Length; i += 2 )
+				request.Headers.Add( headers[ i ], headers[ i + 1 ] );
+			return office.SendAsync( request ).Result;
+		}
+
+		[Fact]
+		public void OfficeReadsLocksAndSavesTheFile()
+		{
+			using( var user = site.LogIn( "admin" ) )
+			using( var office = site.Client( presharedKey: false ) )
+			{
+				string token = AccessToken( user, 2, 1002 );
+
+				var info = JObject.Parse( Wopi( office, HttpMethod.Get, "files/0;2;1002", token ).Content.ReadAsStringAsync().Result );
+				Assert.Equal( "ACME service contract.txt", (string) info[ "BaseFileName" ] );
+				Assert.True( (bool) info[ "UserCanWrite" ] );
+
+				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002", token, null, "X-WOPI-Override", "LOCK", "X-WOPI-Lock", "L1" ).StatusCode );
+				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002/contents", token, "Signed contract.", "X-WOPI-Override", "PUT", "X-WOPI-Lock", "L1" ).StatusCode );
+				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002", token, null, "X-WOPI-Override", "UNLOCK", "X-WOPI-Lock", "L1" ).StatusCode );
+
+				Assert.Equal( "Signed contract.", Wopi( office, HttpMethod.Get, "files/0;2;1002/contents", token ).Content.ReadAsStringAsync().Result );
+			}
+		}
+
+		[Fact]
+		public void OfficeBrowsesTheVaultAndCreatesAFile()
+		{
+			using( var user = site.LogIn( "admin" ) )
+			using( var office = site.Client( presharedKey: false ) )
+			{
+				string token = AccessToken( user, 1, 1001 );
+
+				var bootstrap = JObject.Parse( Wopi( office, HttpMethod.Get, "wopibootstrapper", token ).Content.ReadAsStringAsync().Result )[ "Bootstrap" ];
+				Assert.Equal( "admin", (string) bootstrap[ "SignInName" ] );
+
+				var root = JObject.Parse( Wopi( office, HttpMethod.Get, "ecosystem/root_container_pointer", token ).Content.ReadAsStringAsync().Result )[ "ContainerPointer" ];
+				Assert.Equal( "Sample Vault", (string) root[ "Name" ] );
+				string container = (string) root[ "Url" ];
+
+				var created = JObject.Parse( office.SendAsync( new HttpRequestMessage( HttpMethod.Post, container )
+				{ Headers = { { "X-WOPI-Override", "CREATE_CHILD_FILE" }, { "X-WOPI-RelativeTarget", "Notes.docx" }, { "X-WOPI-OverwriteRelativeTarget", "true" } } } )
+					.Result.Content.ReadAsStringAsync().Result );
+				Assert.Equal( "Notes.docx", (string) created[ "Name" ] );
+
+				var info = JObject.Parse( office.GetAsync( (string) created[ "Url" ] ).Result.Content.ReadAsStringAsync().Result );
+				Assert.Equal( "Notes.docx", (string) info[ "BaseFileName" ] );
+				Assert.Contains( "\"Name\":\"All documents\"", office.GetAsync( container.Replace( "?", "/children?" ) ).Result.Content.ReadAsStringAsync().Result );
+			}
+		}
+
+		[Fact]
+		public void HostPagesRefuseRequestsWithoutTokenData()
+		{
+			using( var client = site.Client() )
+			{
+				Assert.Equal( HttpStatusCode.Forbidden, client.GetAsync( "WopiHost.aspx" ).Result.StatusCode );
+				Assert.Equal( HttpStatusCode.NotFound, client.GetAsync( "WopiEnded.aspx?select=unknown" ).Result.StatusCode );
+			}
+		}
+	}
+}
