@@ -149,7 +149,7 @@ namespace FolderConnector
 						},
 					},
 				},
-				Properties = new List<PropertyValue> { new TextPropertyValue( "name", Path.GetFileNameWithoutExtension( info.Name ) ) },
+				Properties = new PropertyValueCollection { new TextPropertyValue( "name", Path.GetFileNameWithoutExtension( info.Name ) ) },
 				Location = new Location { Path = new RepositoryPath { DisplayName = "/" + ParentOf( relative ) } },
 				IndexingInfo = new IndexingInfo { LastChange = info.LastWriteTimeUtc },
 			};
@@ -169,8 +169,8 @@ namespace FolderConnector
 			if( !Directory.Exists( path ) )
 				throw new DirectoryNotFoundException( folder.Id );
 			return new FolderContents(
-				Directory.GetDirectories( path ).OrderBy( d => d ).Select( d => this.FolderDataOf( this.Relative( d ) ) ),
-				Directory.GetFiles( path ).OrderBy( f => f ).Select( f => this.DataOf( this.Relative( f ) ) ) );
+				Directory.GetFiles( path ).OrderBy( f => f ).Select( f => this.DataOf( this.Relative( f ) ) ),
+				Directory.GetDirectories( path ).OrderBy( d => d ).Select( d => this.FolderDataOf( this.Relative( d ) ) ) );
 		}
 
 		public IEnumerable<FolderDataResponse> GetFolderData( IReadOnlyList<FolderIdentity> folders, HostFolderDataRequest request ) =>
@@ -207,7 +207,11 @@ namespace FolderConnector
 		public FileContent DownloadFile( ObjectIdentity objectIdentity, FileVersionIdentity fileVersionIdentity, RequestPart objectVersionInfoRequest )
 		{
 			string path = this.FullPath( objectIdentity.Id );
-			return new FileContent( File.OpenRead( path ), new FileInfo( path ).Length, this.DataOf( objectIdentity.Id ).ObjectVersionInfo );
+			return new FileContent( new FileContentInfo
+			{
+				Content = File.OpenRead( path ), Size = new FileInfo( path ).Length, CanSeek = true,
+				ObjectVersion = this.DataOf( objectIdentity.Id ).ObjectVersionInfo,
+			} );
 		}
 
 		public IEnumerable<FileAccessCheckResponse> GetFileReadAccessForUser( List<ObjectFileVersionIdentity> fileVersions ) =>
