@@ -5,7 +5,7 @@ namespace CyviRel.Common.Types
 {
 	public enum AutomaticPropertyValueType
 	{
-		AutomaticPropertyValueType_None,
 		NotAutomatic,
+		AutomaticPropertyValueType_None = NotAutomatic,
 	}
 }

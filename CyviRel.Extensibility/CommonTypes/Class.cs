@@ -1,12 +1,15 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
+	/// <summary>
+	/// A class of the vault, with the object type it belongs to.
+	/// </summary>
 	[Serializable]
 	public class Class
 	{
-		public int ObjectType { get; set; }
+		public int ID { get; set; }
 
+		public int ObjectType { get; set; }
 	}
 }

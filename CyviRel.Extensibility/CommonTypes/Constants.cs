@@ -1,11 +1,12 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Common.Types
 {
 	public static class Constants
 	{
-		public static System.DateTime ZeroFileTimeUtc { get; set; }
-
+		/// <summary>
+		/// The time of file time zero (1601-01-01 UTC): the server's "no time".
+		/// </summary>
+		public static DateTime ZeroFileTimeUtc { get; } = DateTime.FromFileTimeUtc(0);
 	}
 }

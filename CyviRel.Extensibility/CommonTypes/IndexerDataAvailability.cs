@@ -5,18 +5,18 @@ namespace CyviRel.Common.Types
 {
 	public enum IndexerDataAvailability
 	{
-		Aborted,
-		AllDataIndexed,
+		Unknown,
+		Unavailable,
 		Available,
-		IndexerAborted,
-		IndexerDone,
-		IndexingMayContinue,
 		IndexOnly,
-		PauseUntilOperationIdle,
+		ReadyForIndexing,
 		ReadyForBatchRetry,
 		ReadyForBatchSmallerThanThreshold,
-		ReadyForIndexing,
-		Unavailable,
-		Unknown,
+		IndexingMayContinue,
+		PauseUntilOperationIdle,
+		AllDataIndexed,
+		IndexerDone,
+		IndexerAborted,
+		Aborted,
 	}
 }

@@ -6,15 +6,15 @@ namespace CyviRel.Common.Types
 	[Serializable]
 	public class PropertyDef
 	{
-		public CyviRel.Common.Types.AccessControlList Acl { get; set; }
+		public AccessControlList Acl { get; set; }
 
 		public int AllowedObjectType { get; set; }
 
 		public bool AllowForAllObjectTypes { get; set; }
 
-		public CyviRel.Common.Types.AutomaticPropertyValueType AutomaticPropertyValueType { get; set; }
+		public AutomaticPropertyValueType AutomaticPropertyValueType { get; set; }
 
-		public CyviRel.Common.Types.DataType Datatype { get; set; }
+		public DataType Datatype { get; set; }
 
 		public int ID { get; set; }
 
@@ -25,6 +25,5 @@ namespace CyviRel.Common.Types
 		public string Name { get; set; }
 
 		public int ValueList { get; set; }
-
 	}
 }

@@ -5,16 +5,16 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum AuthenticationReason
 	{
-		AutomaticRecovery,
-		CurrentLoggedOnWindowsUser,
 		Default,
-		ManuallyStartedRecoveryInUnknownContext,
-		BackgroundUserLongRunning,
-		InteractiveUse,
-		OpenBackgroundSession,
-		PullPermissionSessionOpen,
-		ReAuthenticateSingleUserSession,
 		UnknownReason,
+		InteractiveUse,
 		ValidateUserSession,
+		ReAuthenticateSingleUserSession,
+		OpenBackgroundSession,
+		BackgroundUserLongRunning,
+		PullPermissionSessionOpen,
+		CurrentLoggedOnWindowsUser,
+		AutomaticRecovery,
+		ManuallyStartedRecoveryInUnknownContext,
 	}
 }

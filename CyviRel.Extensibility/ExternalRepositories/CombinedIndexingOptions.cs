@@ -13,6 +13,5 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		public virtual bool NotifyServerAboutChangesDuringIndexing { get; }
 
 		public virtual ParallelIndexingOptions ParallelIndexing { get; }
-
 	}
 }

@@ -7,10 +7,10 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	{
 		Connected,
 		Disconnected,
-		NotFound,
 		TemporarilyOffline,
 		Unavailable,
 		Unresponsive,
+		NotFound,
 		UnsupportedState,
 	}
 }

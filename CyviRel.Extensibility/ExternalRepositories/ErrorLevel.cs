@@ -5,8 +5,8 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum ErrorLevel
 	{
-		Fatal,
-		FailureNotification,
 		Major,
+		FailureNotification,
+		Fatal,
 	}
 }

@@ -5,10 +5,10 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum ErrorReportingLevel
 	{
-		DebugInformation,
 		Disabled,
-		Errors,
 		Failure,
+		Errors,
 		IndividualObjects,
+		DebugInformation,
 	}
 }

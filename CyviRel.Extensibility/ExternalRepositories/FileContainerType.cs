@@ -5,7 +5,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 {
 	public enum FileContainerType
 	{
-		Container,
 		None,
+		Container,
 	}
 }

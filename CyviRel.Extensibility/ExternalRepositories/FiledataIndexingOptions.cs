@@ -11,6 +11,5 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; }
 
 		public virtual bool NotifyServerAboutChangesDuringIndexing { get; }
-
 	}
 }

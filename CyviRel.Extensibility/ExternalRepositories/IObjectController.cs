@@ -10,17 +10,17 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// </summary>
 	public interface IObjectController
 	{
-		CyviRel.Extensibility.Hosting.ExternalRepositories.ObjectOperationResult CheckIn(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.ObjectVersionIdentity> arg0, bool arg1, CyviRel.Extensibility.Hosting.ExternalRepositories.HostObjectVersionDataRequest arg2);
-
-		CyviRel.Extensibility.Hosting.ExternalRepositories.ObjectOperationResult CheckOut(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.ObjectVersionIdentity> arg0, bool arg1, CyviRel.Extensibility.Hosting.ExternalRepositories.HostObjectVersionDataRequest arg2);
-
-		CyviRel.Extensibility.Hosting.ExternalRepositories.ObjectOperationResult UndoCheckout(System.Collections.Generic.List<CyviRel.Extensibility.ExternalRepositories.ObjectVersionIdentity> arg0, bool arg1, bool arg2, CyviRel.Extensibility.Hosting.ExternalRepositories.HostObjectVersionDataRequest arg3);
-
 		ObjectOperationResult DeleteObjects(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
 
 		ObjectOperationResult UndeleteObjects(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
 
 		ObjectOperationResult DestroyObjects(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+
+		ObjectOperationResult CheckOut(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+
+		ObjectOperationResult CheckIn(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+
+		ObjectOperationResult UndoCheckout(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
 
 		ObjectVersionData RenameObject(ObjectVersionIdentity objectVersion, string newName, HostObjectVersionDataRequest request);
 

@@ -7,6 +7,5 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	public class ParallelIndexingOptions
 	{
 		public virtual uint ParallelIndexers { get; }
-
 	}
 }

@@ -15,6 +15,5 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		public virtual uint MaxTotalSubFileLengthKb { get; }
 
 		public virtual uint SamplingFieldLengthKb { get; }
-
 	}
 }

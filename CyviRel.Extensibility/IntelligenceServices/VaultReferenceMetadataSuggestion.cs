@@ -1,4 +1,5 @@
 using System;
+using CyviRel.Common.Types;
 
 namespace CyviRel.Extensibility.IntelligenceServices
 {
@@ -8,7 +9,7 @@ namespace CyviRel.Extensibility.IntelligenceServices
 		/// <summary>
 		/// The suggested object by its type and ID in the vault.
 		/// </summary>
-		public CyviRel.Common.Types.ObjID ObjId { get; set; }
+		public ObjID ObjId { get; set; }
 
 		protected override object SuggestedValue => this.ObjId == null ? null : Tuple.Create(this.ObjId.Type, this.ObjId.ID);
 	}

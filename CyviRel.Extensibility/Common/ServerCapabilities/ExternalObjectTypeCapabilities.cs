@@ -7,6 +7,5 @@ namespace CyviRel.Extensibility.Common.ServerCapabilities
 	public class ExternalObjectTypeCapabilities
 	{
 		public virtual bool HostSupportsSomething { get; }
-
 	}
 }

@@ -9,6 +9,5 @@ namespace CyviRel.Extensibility.Common.ServerCapabilities
 		public virtual bool HostAcceptsTypedValueSuggestions { get; }
 
 		public virtual bool HostSupportsMetadataResultCache { get; }
-
 	}
 }

@@ -9,6 +9,5 @@ namespace CyviRel.Extensibility.Common.ServerCapabilities
 		public virtual bool CrawlerDisplayData { get; }
 
 		public virtual bool HostCanReportConnectionStatus { get; }
-
 	}
 }

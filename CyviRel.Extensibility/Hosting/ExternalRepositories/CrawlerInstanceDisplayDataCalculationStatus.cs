@@ -5,8 +5,8 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
 	public enum CrawlerInstanceDisplayDataCalculationStatus
 	{
-		Awaiting,
 		None,
+		Awaiting,
 		Recalculating,
 		UpToDate,
 	}

@@ -5,10 +5,10 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
 	public enum CrawlingAlgorithm
 	{
-		DeltaCrawling,
+		None,
 		FullScanInitialRound,
 		FullScanReiterationRound,
-		None,
+		DeltaCrawling,
 		QuickChangeDetectionCheck,
 	}
 }

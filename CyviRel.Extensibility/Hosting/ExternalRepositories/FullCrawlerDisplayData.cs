@@ -7,6 +7,5 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 	public class FullCrawlerDisplayData
 	{
 		public double Progress { get; set; }
-
 	}
 }

@@ -13,7 +13,7 @@ namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 	[Serializable]
 	public class HostObjectVersionDataRequest
 	{
-		public CyviRel.Extensibility.Hosting.ExternalRepositories.RequestPart ObjectVersionInfo { get; set; }
+		public RequestPart ObjectVersionInfo { get; set; }
 
 		public HostObjectVersionDataRequest(RepositoryConnectorDeclaration target, ReadOnlyCollection<string> types, ReadOnlyCollection<string> properties)
 		{

@@ -1,10 +1,13 @@
 using System;
-using System.Collections.Generic;
 
 namespace CyviRel.Extensibility.Hosting.ExternalRepositories
 {
-	[Serializable]
-	public class RelationshipType
+	/// <summary>
+	/// The direction of a relationship between objects.
+	/// </summary>
+	public enum RelationshipType
 	{
+		FromThis,
+		ToThis,
 	}
 }
