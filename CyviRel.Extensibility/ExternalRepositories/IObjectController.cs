@@ -20,7 +20,8 @@ namespace CyviRel.Extensibility.ExternalRepositories
 
 		ObjectOperationResult CheckIn(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
 
-		ObjectOperationResult UndoCheckout(List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request);
+		/// <param name="force">Undoes the check-out of another user too.</param>
+		ObjectOperationResult UndoCheckout(List<ObjectVersionIdentity> objects, bool force, bool cancellable, HostObjectVersionDataRequest request);
 
 		ObjectVersionData RenameObject(ObjectVersionIdentity objectVersion, string newName, HostObjectVersionDataRequest request);
 
