@@ -247,7 +247,7 @@ namespace BriviNor.Structs
             list.Add(new TaskPaneGoToItem("", "/", "Listing/vault", true));
             if (viewbyRecentlyAccessed != null)
             {
-                list.Add(new TaskPaneGoToItem(viewbyRecentlyAccessed.Name, "/V9", "Listing/CommonViewFolder", viewbyRecentlyAccessed.Visible));
+                list.Add(new TaskPaneGoToItem(viewbyRecentlyAccessed.Name, "/V14", "Listing/CommonViewFolder", viewbyRecentlyAccessed.Visible));
             }
             if (viewbyVaultStructure != null)
             {
@@ -263,7 +263,7 @@ namespace BriviNor.Structs
             }
             if (viewbyNames != null)
             {
-                list.Add(new TaskPaneGoToItem(viewbyNames.Name, "/V14", "Listing/CommonViewFolder", viewbyNames.Visible));
+                list.Add(new TaskPaneGoToItem(viewbyNames.Name, "/V9", "Listing/CommonViewFolder", viewbyNames.Visible));
             }
             return list;
         }
