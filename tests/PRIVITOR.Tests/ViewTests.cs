@@ -21,6 +21,9 @@ namespace PRIVITOR.Tests
 			host.Send( "GET", "/views/V102/L1/items" );
 			Assert.True( 200 == host.Status, host.Body );
 			Assert.Contains( "ACME service contract", host.Body );
+			host.Send( "POST", "/favorites", "{\"Type\":0,\"ID\":1}" );
+			host.Send( "GET", "/favorites" );
+			Assert.Contains( "\"Title\":\"Welcome\"", host.Body );
 		}
 	}
 }
