@@ -116,6 +116,22 @@ namespace CyviRel.Common.Tests
 		}
 
 		[Fact]
+		public void ConnectorErrorsKeepTheirTypeAcrossDomains()
+		{
+			var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			using (var stream = new System.IO.MemoryStream())
+			{
+				formatter.Serialize(stream, new CyviRel.Extensibility.ExternalRepositories.Exceptions.AccessDeniedException("denied"));
+				stream.Position = 0;
+				var copy = (CyviRel.Extensibility.ExternalRepositories.Exceptions.ConnectorException)formatter.Deserialize(stream);
+
+				Assert.IsType<CyviRel.Extensibility.ExternalRepositories.Exceptions.AccessDeniedException>(copy);
+				Assert.Equal(ErrorType.AccessDenied, copy.ErrorType);
+				Assert.Equal("denied", copy.Message);
+			}
+		}
+
+		[Fact]
 		public void EqualSuggestionsAreGroupedRegardlessOfConfidence()
 		{
 			var suggestions = new List<MetadataSuggestion>
