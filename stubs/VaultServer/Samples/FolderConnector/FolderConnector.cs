@@ -73,6 +73,7 @@ namespace FolderConnector
 		{
 			DisplayName = "Folder " + this.id,
 			AuthenticationMode = ExtensionAuthenticationMode.Anonymous,
+			SearchIndexOptions = new SearchIndexOptions(),
 			ObjectTypes = new List<ObjectTypeDeclaration>
 			{
 				new ObjectTypeDeclaration
@@ -150,14 +151,33 @@ namespace FolderConnector
 					},
 				},
 				Properties = new PropertyValueCollection { new TextPropertyValue( "name", Path.GetFileNameWithoutExtension( info.Name ) ) },
-				Location = new Location { Path = new RepositoryPath { DisplayName = "/" + ParentOf( relative ) } },
+				Location = new Location { Path = PathOf( ParentOf( relative ) ) },
 				IndexingInfo = new IndexingInfo { LastChange = info.LastWriteTimeUtc },
 			};
 		}
 
+		// The path of a folder: the folders from the root down to it.
+		static RepositoryPath PathOf( string relative )
+		{
+			var path = new RepositoryPath { DisplayName = "/" + relative };
+			path.Folders.Add( new FolderIdentity( "" ) );
+			if( relative.Length > 0 )
+			{
+				var parts = relative.Split( '/' );
+				for( int i = 1; i <= parts.Length; i++ )
+					path.Folders.Add( new FolderIdentity( string.Join( "/", parts.Take( i ) ) ) );
+			}
+			return path;
+		}
+
 		FolderData FolderDataOf( string relative ) => new FolderData( new FolderIdentity( relative ) )
 		{
-			FolderInfo = new FolderInfo { Name = relative.Length == 0 ? "" : Path.GetFileName( this.FullPath( relative ) ) },
+			IsRoot = relative.Length == 0,
+			FolderInfo = new FolderInfo
+			{
+				Identity = new FolderIdentity( relative ), IsRoot = relative.Length == 0, Path = PathOf( relative ),
+				Name = relative.Length == 0 ? "" : Path.GetFileName( this.FullPath( relative ) ),
+			},
 		};
 
 		#region IFolderSource
@@ -179,7 +199,7 @@ namespace FolderConnector
 				: new FolderDataResponse( f, new ErrorInfo( ErrorType.NotFound ) ) ).ToList();
 
 		public IEnumerable<Location> GetFoldersAsLocations( List<FolderIdentity> folders ) =>
-			folders.Select( f => new Location { Path = new RepositoryPath { DisplayName = "/" + f.Id } } ).ToList();
+			folders.Select( f => new Location { Path = PathOf( f.Id ) } ).ToList();
 
 		#endregion
 
