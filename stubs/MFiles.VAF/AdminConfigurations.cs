@@ -11,6 +11,21 @@ using Newtonsoft.Json.Linq;
 
 namespace MFiles.VAF.Configuration.AdminConfigurations
 {
+	/// <summary>The commands every domain answers.</summary>
+	public enum BuiltInDomainCommand
+	{
+		GetDomain,
+		GetConfiguration,
+		SetConfiguration,
+		SaveConfiguration,
+		GetSettingsSchema,
+		Validate,
+		ValidateConfiguration,
+		GetDashboard,
+		GetStatusSummary,
+		GetCommands
+	}
+
 	public interface IConfigurationRequestContext
 	{
 		Vault Vault { get; }
@@ -39,6 +54,7 @@ namespace MFiles.VAF.Configuration.AdminConfigurations
 		public void UpdateCommands() { this.Directives.Add( new ClientDirective.UpdateCommands() ); }
 		public void UpdateDomain( DomainNodeLocation location ) { this.Directives.Add( new ClientDirective.UpdateDomain { Node = Reference( location ) } ); }
 		public void RemoveNode( DomainNodeLocation location = null ) { this.Directives.Add( new ClientDirective.RemoveNode { Node = Reference( location ) } ); }
+		public void UpdateStatus( DomainNodeLocation location = null ) { this.Directives.Add( new ClientDirective.UpdateStatus { Node = Reference( location ) } ); }
 
 		public void UpdateDashboard( DomainNodeLocation location = null, string content = null,
 			ClientDirective.DashboardUpdateMode mode = ClientDirective.DashboardUpdateMode.Refresh )

@@ -1,9 +1,11 @@
 // Stand-in for MFiles.VAF.Configuration.Domain.Dashboards: dashboard content of configuration domains, written as HTML.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Xml;
 using MFiles.VAF.Configuration.Domain;
 
 namespace MFiles.VAF.Configuration.Domain.Dashboards
@@ -59,6 +61,13 @@ namespace MFiles.VAF.Configuration.Domain.Dashboards
 
 		public DashboardCustomContent( string content ) { this.Content = content; }
 
+		/// <summary>Content built as XML nodes of a document.</summary>
+		public DashboardCustomContent( Func<XmlDocument, XmlNode> build )
+		{
+			var document = new XmlDocument();
+			this.Content = build( document ).OuterXml;
+		}
+
 		public override string ToString() { return this.Content ?? ""; }
 	}
 
@@ -78,7 +87,8 @@ namespace MFiles.VAF.Configuration.Domain.Dashboards
 	public enum DashboardCommandStyle
 	{
 		Link,
-		Button
+		Button,
+		Negative
 	}
 
 	/// <summary>A link or button that runs a command of the domain.</summary>
@@ -94,7 +104,7 @@ namespace MFiles.VAF.Configuration.Domain.Dashboards
 			var command = WebUtility.HtmlEncode( this.DomainCommandID ?? "" );
 			return this.Style == DashboardCommandStyle.Link
 				? "<a class=\"command\" data-command=\"" + command + "\">" + text + "</a>"
-				: "<button class=\"command\" data-command=\"" + command + "\">" + text + "</button>";
+				: "<button class=\"command " + this.Style.ToString().ToLowerInvariant() + "\" data-command=\"" + command + "\">" + text + "</button>";
 		}
 	}
 
@@ -115,12 +125,15 @@ namespace MFiles.VAF.Configuration.Domain.Dashboards
 	public class DashboardList : DashboardContent
 	{
 		public string Title { get; set; }
+		/// <summary>The domain node the list belongs to (path in the admin tool's tree).</summary>
+		public string TreePath { get; set; }
 		public List<DashboardListItem> Items { get; private set; } = new List<DashboardListItem>();
 
 		public override string ToString()
 		{
 			return ( this.Title == null ? "" : "<h3>" + WebUtility.HtmlEncode( this.Title ) + "</h3>" )
-				+ "<ul>" + string.Concat( this.Items.Select( i => i.ToString() ) ) + "</ul>";
+				+ "<ul" + ( this.TreePath == null ? "" : " data-tree-path=\"" + WebUtility.HtmlEncode( this.TreePath ) + "\"" ) + ">"
+				+ string.Concat( this.Items.Select( i => i.ToString() ) ) + "</ul>";
 		}
 	}
 
@@ -130,6 +143,8 @@ namespace MFiles.VAF.Configuration.Domain.Dashboards
 		public int RefreshInterval { get; set; }
 		public string UpdateCommand { get; set; }
 		public DashboardContentCollection Contents { get; private set; } = new DashboardContentCollection();
+
+		public void AddContent( DashboardContent content ) { this.Contents.Add( content ); }
 
 		public override string ToString()
 		{

@@ -116,5 +116,10 @@ namespace MFiles.VAF.Configuration.Domain
 		{
 			public string Node { get; set; }
 		}
+
+		public class UpdateStatus : ClientDirective
+		{
+			public string Node { get; set; }
+		}
 	}
 }

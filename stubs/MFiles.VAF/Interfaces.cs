@@ -8,21 +8,6 @@ using Newtonsoft.Json.Converters;
 
 namespace MFiles.VAF.Configuration.Interfaces.Domain
 {
-	/// <summary>The commands every domain answers.</summary>
-	public enum BuiltInDomainCommand
-	{
-		GetDomain,
-		GetConfiguration,
-		SetConfiguration,
-		SaveConfiguration,
-		GetSettingsSchema,
-		Validate,
-		ValidateConfiguration,
-		GetDashboard,
-		GetStatusSummary,
-		GetCommands
-	}
-
 	/// <summary>A call of a vault extension method with its input.</summary>
 	public class ExtendedVaultExtensionMethodCall
 	{

@@ -1,4 +1,4 @@
-// Stand-in for MFiles.VAF.Configuration.Logic: checks the vault references of a configuration object against the vault,
+// Stand-in for MFiles.VAF.Configuration (validation logic): checks the vault references of a configuration object against the vault,
 // and the members that [RequireWhen] makes required.
 using System;
 using System.Collections;
@@ -10,7 +10,7 @@ using MFiles.VAF.Configuration.JsonMapping;
 using MFiles.VAF.Configuration.Validation;
 using MFilesAPI;
 
-namespace MFiles.VAF.Configuration.Logic
+namespace MFiles.VAF.Configuration
 {
 	/// <summary>The findings of one validation run.</summary>
 	public class ValidationResultForValidation

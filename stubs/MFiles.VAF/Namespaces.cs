@@ -6,3 +6,4 @@ namespace MFiles.VAF.Configuration.JsonEditor.Components.Arrays { internal stati
 namespace MFiles.VAF.Configuration.JsonEditor.ConfigurationElements { internal static class NamespaceMarker { } }
 namespace MFiles.VAF.Configuration.JsonEditor.ManagedVaultAccess { internal static class NamespaceMarker { } }
 namespace MFiles.VAF.Configuration.JsonMapping.Mapper { internal static class NamespaceMarker { } }
+namespace MFiles.VAF.Configuration.Logic { internal static class NamespaceMarker { } }
