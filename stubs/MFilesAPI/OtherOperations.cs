@@ -242,18 +242,58 @@ namespace MFilesAPI
 
 	[Serializable] public class ExtensionAuthenticationResponseClass : ExtensionAuthenticationResponse { }
 
-	// Authentication to external repositories: the stand-in server has no repository connections.
+	// Sign-in to the vault's external repositories (seeded with the accounts each accepts), per vault user.
 	public class VaultExtensionAuthenticationOperations : VaultOperationsBase
 	{
 		internal VaultExtensionAuthenticationOperations( Vault vault ) : base( vault ) { }
 
-		public ExtensionAuthenticationTargets GetExtensionAuthenticationTargets() { Store.ToString(); return new ExtensionAuthenticationTargets(); }
+		RepositoryRecord Find( string targetID )
+		{
+			var repository = Store.Repositories.FirstOrDefault( r => r.ID == targetID );
+			if( repository == null )
+				throw Errors.NotFoundError( "repository " + targetID );
+			return repository;
+		}
 
-		public ExtensionAuthenticationStatuses GetExtensionAuthenticationStatus() { Store.ToString(); return new ExtensionAuthenticationStatuses(); }
+		public ExtensionAuthenticationTargets GetExtensionAuthenticationTargets()
+		{
+			var result = new ExtensionAuthenticationTargets();
+			result.AddRange( Store.Repositories.Select( r => new ExtensionAuthenticationTarget { ID = r.ID, DisplayName = r.Name, IconID = r.ID, RequiresUserSpecificAuthentication = true } ) );
+			return result;
+		}
 
-		public void LogInWithExtensionAuthentication( string targetID, ExtensionAuthenticationResponse response ) { throw Errors.NotFoundError( "repository " + targetID ); }
+		// The repositories the user is signed in to.
+		public ExtensionAuthenticationStatuses GetExtensionAuthenticationStatus()
+		{
+			var s = Store;
+			var result = new ExtensionAuthenticationStatuses();
+			lock( s.Lock )
+				foreach( var r in s.Repositories )
+				{
+					string account;
+					if( r.SignedIn.TryGetValue( UserID, out account ) )
+						result.Add( -1, new ExtensionAuthenticationStatus { TargetID = r.ID, UserID = UserID, AccountName = account } );
+				}
+			return result;
+		}
 
-		public void LogOutWithExtensionAuthentication( string targetID ) { throw Errors.NotFoundError( "repository " + targetID ); }
+		// The repository accepts its own accounts' user names and passwords; it issues no tokens.
+		public void LogInWithExtensionAuthentication( string targetID, ExtensionAuthenticationResponse response )
+		{
+			var r = Find( targetID );
+			string user = response.AuthenticationData[ "username" ] as string ?? "", password;
+			if( !r.Accounts.TryGetValue( user, out password ) || password != ( response.AuthenticationData[ "password" ] as string ) )
+				throw Errors.Error( Errors.AuthenticationFailed, "Authentication to the repository failed." );
+			lock( Store.Lock )
+				r.SignedIn[ UserID ] = user;
+		}
+
+		public void LogOutWithExtensionAuthentication( string targetID )
+		{
+			var r = Find( targetID );
+			lock( Store.Lock )
+				r.SignedIn.Remove( UserID );
+		}
 	}
 
 	// Promotion and demotion of objects of external repositories: the stand-in server has none.
@@ -297,14 +337,25 @@ namespace MFilesAPI
 		public string ChecksumHash { get; internal set; }
 	}
 
-	// Vault applications: the stand-in server has none installed.
+	// The vault's applications (from the seed) and their packages.
 	public class VaultCustomApplicationManagementOperations : VaultOperationsBase
 	{
 		internal VaultCustomApplicationManagementOperations( Vault vault ) : base( vault ) { }
 
-		public CustomApplications GetCustomApplicationsEx( MFExtApplicationPlatform platform ) { Store.ToString(); return new CustomApplications(); }
+		public CustomApplications GetCustomApplicationsEx( MFExtApplicationPlatform platform )
+		{
+			var result = new CustomApplications();
+			result.AddRange( Store.Applications.Select( a => a.Info ) );
+			return result;
+		}
 
-		public FileDownloadSession DownloadCustomApplicationBlockBegin( string applicationID ) { Store.ToString(); throw Errors.NotFoundError( "application " + applicationID ); }
+		public FileDownloadSession DownloadCustomApplicationBlockBegin( string applicationID )
+		{
+			var app = Store.Applications.FirstOrDefault( a => string.Equals( a.Info.ID, applicationID, StringComparison.OrdinalIgnoreCase ) );
+			if( app == null )
+				throw Errors.NotFoundError( "application " + applicationID );
+			return VaultObjectFileOperations.BeginDownload( Store, app.Package );
+		}
 
 		public byte[] DownloadCustomApplicationBlock( int downloadID, int blockSize, long offset ) { return VaultObjectFileOperations.ReadBlock( Store, downloadID, blockSize, offset ); }
 	}

@@ -51,6 +51,8 @@ namespace MFilesAPI
 				};
 				server.Logins.Add( new LoginRecord { Account = account, Password = Str( l, "password" ) } );
 			}
+			foreach( JObject t in Items( root, "authenticationTokens" ) )
+				server.PluginTokens[ Str( t, "plugin" ) + "|" + Str( t, "token" ) ] = User( Str( t, "account" ) );
 			foreach( JObject v in Items( root, "vaults" ) )
 				server.Vaults.Add( LoadVault( v ) );
 			return server;
@@ -194,6 +196,15 @@ namespace MFilesAPI
 			var report = (JObject)v[ "reportAccount" ];
 			if( report != null )
 				vault.ReportCredentials[ 0 ] = new KeyValuePair<string, string>( Str( report, "userName" ), Str( report, "password" ) );
+			foreach( JObject r in Items( v, "repositories" ) )
+			{
+				var repository = new RepositoryRecord { ID = Str( r, "id" ), Name = Str( r, "name" ) };
+				foreach( JObject a in Items( r, "accounts" ) )
+					repository.Accounts[ Str( a, "userName" ) ] = Str( a, "password" );
+				vault.Repositories.Add( repository );
+			}
+			foreach( JObject a in Items( v, "applications" ) )
+				vault.Applications.Add( Application( a ) );
 			foreach( JObject r in Items( v, "notificationRules" ) )
 				vault.NotificationRules.Add( new KeyNamePair { Key = (int)r[ "id" ], Name = Str( r, "name" ) } );
 			foreach( JObject o in Items( v, "objects" ) )
@@ -258,6 +269,24 @@ namespace MFilesAPI
 			var value = ( (JValue)c[ "value" ] )?.Value;
 			sc.TypedValue.SetValue( value is long ? MFDataType.MFDatatypeInteger : value is bool ? MFDataType.MFDatatypeBoolean : MFDataType.MFDatatypeText, value );
 			return sc;
+		}
+
+		// A vault application's package: a zip of the files the seed lists (appdef.xml and its modules).
+		static ApplicationRecord Application( JObject a )
+		{
+			byte[] package;
+			using( var zip = new MemoryStream() )
+			{
+				using( var archive = new System.IO.Compression.ZipArchive( zip, System.IO.Compression.ZipArchiveMode.Create, true ) )
+					foreach( var f in (JObject)a[ "files" ] ?? new JObject() )
+						using( var w = new StreamWriter( archive.CreateEntry( f.Key ).Open(), new UTF8Encoding( false ) ) )
+							w.Write( (string)f.Value );
+				package = zip.ToArray();
+			}
+			string hash;
+			using( var sha = System.Security.Cryptography.SHA256.Create() )
+				hash = BitConverter.ToString( sha.ComputeHash( package ) ).Replace( "-", "" );
+			return new ApplicationRecord { Info = new CustomApplication { ID = Str( a, "id" ), Version = Str( a, "version" ), ChecksumHash = hash }, Package = package };
 		}
 
 		static AccessControlList Acl( JObject a )

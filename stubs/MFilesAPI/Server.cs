@@ -55,11 +55,20 @@ namespace MFilesAPI
 			return Login == null ? MFServerConnection.MFServerConnectionAnonymous : MFServerConnection.MFServerConnectionAuthenticated;
 		}
 
-		// Authentication plug-ins of the server: the stand-in takes a user name and password from the authentication data.
+		// Authentication plug-ins of the server: a bearer token that the seed gives the plug-in, else a user name and password.
 		public AuthenticationResult ConnectWithAuthenticationDataEx6( ConnectionData connectionData, PluginInfo pluginInfo, NamedValues authenticationData, string attemptIdentifier )
 		{
-			string user = AsString( authenticationData[ "Username" ] ?? authenticationData[ "UserName" ] );
-			Login = ServerStore.Instance.Login( user, AsString( authenticationData[ "Password" ] ) );
+			var server = ServerStore.Instance;
+			string token = AsString( authenticationData[ "Token" ] ), account;
+			if( token.Length > 0 )
+			{
+				if( !server.PluginTokens.TryGetValue( pluginInfo.Name + "|" + token, out account ) )
+					throw Errors.Error( Errors.AuthenticationFailed, "Login to server failed. Authentication failed." );
+				lock( server )
+					Login = server.Logins.First( l => string.Equals( l.Account.AccountName, account, StringComparison.OrdinalIgnoreCase ) );
+			}
+			else
+				Login = server.Login( AsString( authenticationData[ "Username" ] ?? authenticationData[ "UserName" ] ), AsString( authenticationData[ "Password" ] ) );
 			LocalComputerName = connectionData.LocalComputerName ?? "";
 			AuthType = MFAuthType.MFAuthTypeSpecificMFilesUser;
 			Connected = true;

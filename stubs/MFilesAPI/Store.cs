@@ -74,9 +74,18 @@ namespace MFilesAPI
 		}
 	}
 
-	internal class SharedLinkRecord
+	// An external repository that users sign in to, with the accounts it accepts.
+	internal class RepositoryRecord
 	{
-		public SharedLinkInfo Info;
+		public string ID = "", Name = "";
+		public Dictionary<string, string> Accounts = new Dictionary<string, string>( StringComparer.OrdinalIgnoreCase );
+		public Dictionary<int, string> SignedIn = new Dictionary<int, string>();
+	}
+
+	internal class ApplicationRecord
+	{
+		public CustomApplication Info;
+		public byte[] Package;
 	}
 
 	internal class VaultStore
@@ -106,6 +115,8 @@ namespace MFilesAPI
 		public readonly Dictionary<string, string> Aliases = new Dictionary<string, string>();
 		public readonly Dictionary<int, KeyValuePair<string, string>> ReportCredentials = new Dictionary<int, KeyValuePair<string, string>>();
 		public List<KeyNamePair> NotificationRules = new List<KeyNamePair>();
+		public readonly List<RepositoryRecord> Repositories = new List<RepositoryRecord>();
+		public readonly List<ApplicationRecord> Applications = new List<ApplicationRecord>();
 		public int MetadataStructureVersion = 1;
 		int nextId = 1000;
 
@@ -182,7 +193,8 @@ namespace MFilesAPI
 
 		public readonly List<LoginRecord> Logins = new List<LoginRecord>();
 		public readonly List<VaultStore> Vaults = new List<VaultStore>();
-		public readonly Dictionary<string, string> PasswordResetTokens = new Dictionary<string, string>();
+		// Bearer tokens that an authentication plug-in accepts: (plug-in, token) -> login account.
+		public readonly Dictionary<string, string> PluginTokens = new Dictionary<string, string>( StringComparer.Ordinal );
 		public string MailFolder;
 
 		// The seed file: MFILESAPI_SEED names it; else seed.json beside this assembly.
