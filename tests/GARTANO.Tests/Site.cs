@@ -23,6 +23,7 @@ namespace GARTANO.Tests
 		public string AlicePassword = "alice";
 		private readonly string script;
 		private readonly string registry;
+		private readonly string run;
 		private readonly int port;
 
 		public Site()
@@ -35,7 +36,7 @@ namespace GARTANO.Tests
 			Root = new Uri( "http://127.0.0.1:" + port + "/" );
 
 			// The administrator's settings of the site, in a registry of this run (Mono keeps HKLM in files; MONO_REGISTRY_PATH moves it).
-			string run = Path.Combine( Path.GetTempPath(), "gartano-site-test-" + port );
+			run = Path.Combine( Path.GetTempPath(), "gartano-site-test-" + port );
 			string key = Path.Combine( run, "registry", "LocalMachine", "software", "motive", "m-files", "24.1.0.0", "server", "gartano" );
 			Directory.CreateDirectory( key );
 			File.WriteAllText( Path.Combine( key, "values.xml" ),
@@ -121,6 +122,7 @@ namespace GARTANO.Tests
 		public void Dispose()
 		{
 			Run( "stop" );
+			Directory.Delete( run, true );
 		}
 	}
 
