@@ -18,6 +18,7 @@ namespace VaultServer
 				case "transport": return TransportVerb.Run( args );
 				case "settings": return SettingsVerb.Run( args );
 				case "filemetadata": return FileMetadataVerb.Run( args );
+				case "connector": return ExternalConnectorHostVerb.Run( args );
 				default:
 					Console.Error.WriteLine( "unknown verb: " + args[ 0 ] );
 					return 2;

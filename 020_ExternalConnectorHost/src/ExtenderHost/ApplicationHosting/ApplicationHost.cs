@@ -63,7 +63,8 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting
 			{
 				applicationInfo.PermanentVault = permanentVault;
 				applicationInfo.ServerAccess = serverAccess;
-				var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.SetupInformation.ApplicationBase };
+				// The application domain resolves the host assemblies from the host's folder.
+				var setup = new AppDomainSetup { ApplicationBase = System.IO.Path.GetDirectoryName( typeof( RemoteHost ).Assembly.Location ) };
 				var domain = AppDomain.CreateDomain( applicationInfo.Name, null, setup );
 				var resolver = (AssemblyResolver) domain.CreateInstanceFromAndUnwrap(
 					typeof( AssemblyResolver ).Assembly.Location, typeof( AssemblyResolver ).FullName );
