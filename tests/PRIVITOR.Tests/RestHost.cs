@@ -34,6 +34,11 @@ namespace PRIVITOR.Tests
 		public HttpContext Context { get; private set; }
 
 		/// <summary>
+		/// The Authorization header of the requests, if any.
+		/// </summary>
+		public string Authorization { get; set; }
+
+		/// <summary>
 		/// Sends a request; path and query as in "/REST/objects?q=x" minus the "/REST" prefix.
 		/// </summary>
 		public string Send( string verb, string path, string body = null, string contentType = "application/json" )
@@ -46,7 +51,7 @@ namespace PRIVITOR.Tests
 				query = path.Substring( q + 1 );
 				path = path.Substring( 0, q );
 			}
-			Context = new HttpContext( new Request( path, query, verb, body, contentType, output ) );
+			Context = new HttpContext( new Request( path, query, verb, body, contentType, Authorization, output ) );
 			SessionStateUtility.AddHttpSessionStateToContext( Context, new HttpSessionStateContainer( "test", session,
 				new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false ) );
 			HttpContext.Current = Context;
@@ -65,11 +70,13 @@ namespace PRIVITOR.Tests
 			private readonly byte[] body;
 			private readonly string contentType;
 			private readonly string path;
+			private readonly string authorization;
 
-			public Request( string path, string query, string verb, string body, string contentType, TextWriter output )
+			public Request( string path, string query, string verb, string body, string contentType, string authorization, TextWriter output )
 				: base( "/", Path.GetTempPath(), "REST", query, output )
 			{
 				this.path = path;
+				this.authorization = authorization;
 				this.verb = verb;
 				this.body = Encoding.UTF8.GetBytes( body ?? "" );
 				this.contentType = contentType;
@@ -104,6 +111,8 @@ namespace PRIVITOR.Tests
 					return body.Length.ToString();
 				if( index == HeaderContentType )
 					return contentType;
+				if( index == HeaderAuthorization )
+					return authorization;
 				return base.GetKnownRequestHeader( index );
 			}
 		}

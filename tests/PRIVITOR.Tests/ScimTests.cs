@@ -1,3 +1,4 @@
+using Microsoft.Win32;
 using Xunit;
 
 namespace PRIVITOR.Tests
@@ -12,6 +13,31 @@ namespace PRIVITOR.Tests
 			Assert.True( 201 == host.Status || 200 == host.Status, host.Body );
 			host.Send( "GET", "/scim/Users" );
 			Assert.Contains( "bob", host.Body );
+		}
+
+		[Fact]
+		public void BearerTokenSignsInTheProvisioningClient()
+		{
+			// The vault of the site's host name, as the site settings map them.
+			const string key = @"SOFTWARE\Motive\M-Files\23.1.0\Server\GARTANO";
+			using( var settings = Registry.LocalMachine.CreateSubKey( key ) )
+				settings.SetValue( "VaultDNSConfig", "127.0.0.1=" + SessionTests.Vault );
+			try
+			{
+				var client = new RestHost { Authorization = "Bearer sample-scim-token" };
+				client.Send( "GET", "/scim/Groups" );
+				Assert.True( 200 == client.Status, client.Body );
+				Assert.Contains( "Managers", client.Body );
+
+				var intruder = new RestHost { Authorization = "Bearer guessed-token" };
+				intruder.Send( "GET", "/scim/Groups" );
+				Assert.NotEqual( 200, intruder.Status );
+			}
+			finally
+			{
+				using( var settings = Registry.LocalMachine.CreateSubKey( key ) )
+					settings.DeleteValue( "VaultDNSConfig", false );
+			}
 		}
 	}
 }
