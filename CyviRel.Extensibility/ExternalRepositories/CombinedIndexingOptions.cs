@@ -6,12 +6,12 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class CombinedIndexingOptions
 	{
-		public virtual bool Enabled { get; }
+		public virtual bool Enabled { get; set; }
 
-		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; }
+		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; set; } = new FolderCrawlerOptions();
 
-		public virtual bool NotifyServerAboutChangesDuringIndexing { get; }
+		public virtual bool NotifyServerAboutChangesDuringIndexing { get; set; }
 
-		public virtual ParallelIndexingOptions ParallelIndexing { get; }
+		public virtual ParallelIndexingOptions ParallelIndexing { get; set; } = new ParallelIndexingOptions();
 	}
 }

@@ -6,10 +6,10 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class FiledataIndexingOptions
 	{
-		public virtual bool Enabled { get; }
+		public virtual bool Enabled { get; set; }
 
-		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; }
+		public virtual FolderCrawlerOptions FolderCrawlerOptions { get; set; } = new FolderCrawlerOptions();
 
-		public virtual bool NotifyServerAboutChangesDuringIndexing { get; }
+		public virtual bool NotifyServerAboutChangesDuringIndexing { get; set; }
 	}
 }

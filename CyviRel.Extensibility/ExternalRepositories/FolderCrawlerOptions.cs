@@ -9,15 +9,15 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class FolderCrawlerOptions
 	{
-		public virtual int RefreshPeriodInHours { get; } = 24;
+		public virtual int RefreshPeriodInHours { get; set; } = 24;
 
-		public virtual int NewObjectCheckPeriodInHours { get; } = 1;
+		public virtual int NewObjectCheckPeriodInHours { get; set; } = 1;
 
-		public virtual bool IndexObjectDataAssociatedWithFolders { get; }
+		public virtual bool IndexObjectDataAssociatedWithFolders { get; set; }
 
 		/// <summary>
 		/// Folders that the crawler skips.
 		/// </summary>
-		public virtual IEnumerable<FolderIdentity> FolderBlacklist { get; } = new List<FolderIdentity>();
+		public virtual IEnumerable<FolderIdentity> FolderBlacklist { get; set; } = new List<FolderIdentity>();
 	}
 }

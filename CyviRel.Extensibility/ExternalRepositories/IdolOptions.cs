@@ -8,27 +8,27 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class IdolOptions
 	{
-		public virtual IdolVersion Version { get; }
+		public virtual IdolVersion Version { get; set; }
 
-		public virtual string Hostname { get; }
+		public virtual string Hostname { get; set; }
 
 		/// <summary>
 		/// An index name to use instead of the one the host derives, if set.
 		/// </summary>
-		public virtual string IndexNameOverride { get; }
+		public virtual string IndexNameOverride { get; set; }
 
-		public virtual ushort ServerIndexingPort { get; }
+		public virtual ushort ServerIndexingPort { get; set; }
 
-		public virtual ushort ServerAciPort { get; }
+		public virtual ushort ServerAciPort { get; set; }
 
-		public virtual ushort DistributedIndexingPort { get; }
+		public virtual ushort DistributedIndexingPort { get; set; }
 
-		public virtual ushort DistributedAciPort { get; }
+		public virtual ushort DistributedAciPort { get; set; }
 
-		public virtual ushort DistributedAciPortForDah { get; }
+		public virtual ushort DistributedAciPortForDah { get; set; }
 
-		public virtual ushort DistributedAciPortForDih { get; }
+		public virtual ushort DistributedAciPortForDih { get; set; }
 
-		public virtual SupplementaryIdolOptions SupplementaryOptions { get; }
+		public virtual SupplementaryIdolOptions SupplementaryOptions { get; set; } = new SupplementaryIdolOptions();
 	}
 }

@@ -6,6 +6,6 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class ParallelIndexingOptions
 	{
-		public virtual uint ParallelIndexers { get; }
+		public virtual uint ParallelIndexers { get; set; }
 	}
 }

@@ -6,14 +6,14 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class SearchEngineContentLimits
 	{
-		public virtual uint MaxFieldLengthKb { get; }
+		public virtual uint MaxFieldLengthKb { get; set; }
 
-		public virtual uint MaxSubFileCount { get; }
+		public virtual uint MaxSubFileCount { get; set; }
 
-		public virtual uint MaxTotalFileDataLengthKb { get; }
+		public virtual uint MaxTotalFileDataLengthKb { get; set; }
 
-		public virtual uint MaxTotalSubFileLengthKb { get; }
+		public virtual uint MaxTotalSubFileLengthKb { get; set; }
 
-		public virtual uint SamplingFieldLengthKb { get; }
+		public virtual uint SamplingFieldLengthKb { get; set; }
 	}
 }

@@ -8,11 +8,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class SearchEngineOptions
 	{
-		public virtual SearchEngine Engine { get; }
+		public virtual SearchEngine Engine { get; set; }
 
 		/// <summary>
 		/// The IDOL settings, when the engine is IDOL.
 		/// </summary>
-		public virtual IdolOptions Idol { get; }
+		public virtual IdolOptions Idol { get; set; }
 	}
 }

@@ -8,28 +8,28 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class SearchIndexOptions
 	{
-		public virtual MetadataIndexingOptions MetadataIndexingOptions { get; }
+		public virtual MetadataIndexingOptions MetadataIndexingOptions { get; set; } = new MetadataIndexingOptions();
 
-		public virtual FiledataIndexingOptions FiledataIndexingOptions { get; }
+		public virtual FiledataIndexingOptions FiledataIndexingOptions { get; set; } = new FiledataIndexingOptions();
 
-		public virtual CombinedIndexingOptions CombinedIndexingOptions { get; }
+		public virtual CombinedIndexingOptions CombinedIndexingOptions { get; set; } = new CombinedIndexingOptions();
 
-		public virtual SearchEngineOptions SearchEngineOptions { get; }
+		public virtual SearchEngineOptions SearchEngineOptions { get; set; } = new SearchEngineOptions();
 
 		/// <summary>
 		/// True if changes that the host sees in objects are indexed at once.
 		/// </summary>
-		public virtual bool ReactToChangesInObjects { get; }
+		public virtual bool ReactToChangesInObjects { get; set; }
 
-		public virtual bool EnforceVersionVisibilityToUserInSearches { get; }
+		public virtual bool EnforceVersionVisibilityToUserInSearches { get; set; }
 
-		public virtual bool IndexAccessControlLists { get; }
+		public virtual bool IndexAccessControlLists { get; set; }
 
-		public virtual int ErrorLimitInOneBatch { get; }
+		public virtual int ErrorLimitInOneBatch { get; set; }
 
-		public virtual ErrorReportingLevel ErrorReportingLevel { get; }
+		public virtual ErrorReportingLevel ErrorReportingLevel { get; set; }
 
-		public virtual uint IndexJobBatchSize { get; }
+		public virtual uint IndexJobBatchSize { get; set; }
 
 		public bool IsMetadataIndexingEnabled()
 		{

@@ -9,27 +9,27 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	[Serializable]
 	public class SupplementaryIdolOptions
 	{
-		public virtual ushort CfsPort { get; }
+		public virtual ushort CfsPort { get; set; }
 
-		public virtual bool UseCfs { get; }
+		public virtual bool UseCfs { get; set; }
 
-		public virtual IdolAnsiEncoding ImportOriginalEncodingForAnsi { get; }
+		public virtual IdolAnsiEncoding ImportOriginalEncodingForAnsi { get; set; }
 
 		/// <summary>
 		/// An encoding name that replaces <see cref="ImportOriginalEncodingForAnsi"/>, if set.
 		/// </summary>
-		public virtual string ImportOriginalEncodingForAnsiOverride { get; }
+		public virtual string ImportOriginalEncodingForAnsiOverride { get; set; }
 
-		public virtual bool UseLanguageAnalyzer { get; } = true;
+		public virtual bool UseLanguageAnalyzer { get; set; } = true;
 
-		public virtual SearchEngineContentLimits ContentLimits { get; } = new SearchEngineContentLimits();
+		public virtual SearchEngineContentLimits ContentLimits { get; set; } = new SearchEngineContentLimits();
 
-		public virtual uint DistributedIndexPropagationThreshold { get; }
+		public virtual uint DistributedIndexPropagationThreshold { get; set; }
 
-		public virtual List<int> ObjectTypesSearchedSeparately { get; } = new List<int>();
+		public virtual List<int> ObjectTypesSearchedSeparately { get; set; } = new List<int>();
 
-		public virtual uint MetadataIndexingBatchSize { get; }
+		public virtual uint MetadataIndexingBatchSize { get; set; }
 
-		public virtual uint FiledataIndexingBatchSize { get; }
+		public virtual uint FiledataIndexingBatchSize { get; set; }
 	}
 }
