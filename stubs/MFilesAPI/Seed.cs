@@ -37,6 +37,8 @@ namespace MFilesAPI
 			if( !File.Exists( path ) )
 				throw Errors.Error( Errors.VaultOffline, "The server's seed data file was not found: " + path );
 			var root = JObject.Parse( File.ReadAllText( path ) );
+			using( var sha = System.Security.Cryptography.SHA256.Create() )
+				server.SeedKey = sha.ComputeHash( File.ReadAllBytes( path ) );
 			server.MailFolder = Environment.GetEnvironmentVariable( "MFILESAPI_MAIL" );
 			if( string.IsNullOrEmpty( server.MailFolder ) )
 				server.MailFolder = Path.Combine( Path.GetTempPath(), "mfilesapi-mail" );

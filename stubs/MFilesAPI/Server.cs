@@ -90,6 +90,30 @@ namespace MFilesAPI
 			Vault original;
 			lock( Vault.Sessions )
 				Vault.Sessions.TryGetValue( id, out original );
+			Guid vaultGuid;
+			int userID;
+			if( original == null && SessionState.TryRead( session, out vaultGuid, out userID ) )
+			{
+				// A session that another process of the same server opened: open it here for the same vault and user.
+				var server = ServerStore.Instance;
+				var store = server.Vault( vaultGuid.ToString( "B" ) );
+				UserAccount user;
+				if( store.Users.TryGetValue( userID, out user ) )
+				{
+					Login = server.Logins.FirstOrDefault( l => string.Equals( l.Account.AccountName, user.LoginName, StringComparison.OrdinalIgnoreCase ) );
+					if( Login != null )
+					{
+						AuthType = MFAuthType.MFAuthTypeSpecificMFilesUser;
+						original = Vault.Open( store, this, user );
+						lock( Vault.Sessions )
+						{
+							Vault.Sessions.Remove( original.Session.ID );
+							original.Session.ID = id;
+							Vault.Sessions[ id ] = original;
+						}
+					}
+				}
+			}
 			if( original == null || !original.Session.LoggedIn )
 				throw Errors.Error( Errors.InvalidSession, "The session is not valid." );
 			Connected = true;

@@ -15,8 +15,36 @@ namespace MFilesAPI
 	internal class SessionState
 	{
 		public bool LoggedIn = true;
-		// Base64, as callers turn it into bytes for ConnectWithExistingVaultSession.
-		public string ID = Convert.ToBase64String( Guid.NewGuid().ToByteArray() );
+		public string ID;
+
+		// The ID names the vault and the user and is signed with a key from the seed file, so that another process
+		// serving the same seed can resume the session (GroundLink); Base64, as callers turn it into bytes.
+		internal static string NewID( VaultStore store, int userID )
+		{
+			var data = new List<byte>( Guid.Parse( store.Guid ).ToByteArray() );
+			data.AddRange( BitConverter.GetBytes( userID ) );
+			data.AddRange( Guid.NewGuid().ToByteArray() );
+			data.AddRange( Sign( data.ToArray() ) );
+			return Convert.ToBase64String( data.ToArray() );
+		}
+
+		static byte[] Sign( byte[] data )
+		{
+			using( var hmac = new System.Security.Cryptography.HMACSHA256( ServerStore.Instance.SeedKey ) )
+				return hmac.ComputeHash( data );
+		}
+
+		// The vault and user that a signed session ID names.
+		internal static bool TryRead( byte[] id, out Guid vault, out int userID )
+		{
+			vault = Guid.Empty;
+			userID = 0;
+			if( id == null || id.Length != 36 + 32 || !Sign( id.Take( 36 ).ToArray() ).SequenceEqual( id.Skip( 36 ) ) )
+				return false;
+			vault = new Guid( id.Take( 16 ).ToArray() );
+			userID = BitConverter.ToInt32( id, 16 );
+			return true;
+		}
 	}
 
 	public class Vault : MarshalByRefObject, IVault
@@ -35,7 +63,7 @@ namespace MFilesAPI
 		internal static Vault Open( VaultStore store, MFilesServerApplication application, UserAccount user )
 		{
 			var login = application.Login.Account;
-			var vault = new Vault { Store = store, Session = new SessionState(), User = user, Application = application };
+			var vault = new Vault { Store = store, Session = new SessionState { ID = SessionState.NewID( store, user.ID ) }, User = user, Application = application };
 			bool full = ( user.VaultRoles & MFUserAccountVaultRole.MFUserAccountVaultRoleFullControl ) != 0;
 			vault.Info = new SessionInfo
 			{
