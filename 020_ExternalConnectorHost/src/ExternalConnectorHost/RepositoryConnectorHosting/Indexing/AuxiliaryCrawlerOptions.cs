@@ -5,17 +5,21 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
 {
     internal class AuxiliaryCrawlerOptions : FolderCrawlerOptions
     {
-        public override int RefreshPeriodInHours { get; }
+        private readonly int refreshPeriodInHours;
+        private readonly int newObjectCheckPeriodInHours;
+        private readonly bool indexObjectDataAssociatedWithFolders;
 
-        public override int NewObjectCheckPeriodInHours { get; }
+        public override int RefreshPeriodInHours => this.refreshPeriodInHours;
 
-        public override bool IndexObjectDataAssociatedWithFolders { get; }
+        public override int NewObjectCheckPeriodInHours => this.newObjectCheckPeriodInHours;
+
+        public override bool IndexObjectDataAssociatedWithFolders => this.indexObjectDataAssociatedWithFolders;
 
         public AuxiliaryCrawlerOptions(int refreshPeriodInHours, int newObjectCheckPeriodInHours, bool indexObjectDataAssociatedWithFolders)
         {
-            RefreshPeriodInHours = refreshPeriodInHours;
-            NewObjectCheckPeriodInHours = newObjectCheckPeriodInHours;
-            IndexObjectDataAssociatedWithFolders = indexObjectDataAssociatedWithFolders;
+            this.refreshPeriodInHours = refreshPeriodInHours;
+            this.newObjectCheckPeriodInHours = newObjectCheckPeriodInHours;
+            this.indexObjectDataAssociatedWithFolders = indexObjectDataAssociatedWithFolders;
         }
     }
 }
