@@ -5,6 +5,7 @@ namespace CyviRel.Server.Extensions
     /// The base class for objects returned from the query results set in <see cref="BasicDataSourceConnection.GetItems"/>.
     /// </para>
     /// </summary>
+    [System.Serializable]
     public abstract class DataItem
     {
         /// <summary>

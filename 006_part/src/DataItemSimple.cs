@@ -7,6 +7,7 @@ namespace CyviRel.Server.Extensions
     /// A simple implementation of <see cref="DataItem"/>
     /// </para>
     /// </summary>
+    [System.Serializable]
     public class DataItemSimple : DataItem
     {
         /// <summary>

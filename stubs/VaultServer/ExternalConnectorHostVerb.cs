@@ -27,8 +27,6 @@ namespace VaultServer
 				return 2;
 			}
 			string root = Path.GetFullPath( args[ 1 ] );
-			// The server's event log: the hosts' error reports go to stderr.
-			System.Diagnostics.Trace.Listeners.Add( new System.Diagnostics.ConsoleTraceListener( true ) );
 			string action = args.Length > 2 ? args[ 2 ] : "list";
 
 			using( var server = Server.Start( "docs", root ) )
@@ -83,43 +81,70 @@ namespace VaultServer
 		}
 
 		/// <summary>
-		/// The server's objects for one vault with the sample folder connector loaded.
+		/// The server's objects for one vault: the vault, its data access, the application host and the loaded applications.
 		/// </summary>
 		public sealed class Server : IDisposable
 		{
 			public Vault Vault;
 			public ServerVaultDataAccess DataAccess;
+			public ServerAccess Access;
 			public ApplicationHost Applications;
+			public List<Tuple<VaultApplicationInfo, RemoteRef<IService>>> Services = new List<Tuple<VaultApplicationInfo, RemoteRef<IService>>>();
 			public RepositoryConnectorHost Connectors;
 
 			public static CallInformation User( int id ) => new CallInformation { UserID = id, SpecialUserType = ExtensionAuthenticationSpecialUserType.Normal };
 
-			public static Server Start( string connectionId, string root )
+			/// <summary>
+			/// Opens the vault and the application host, as the server does when the vault comes online.
+			/// </summary>
+			public static Server Open()
 			{
+				// The server's event log: the hosts' error reports go to stderr.
+				if( !System.Diagnostics.Trace.Listeners.OfType<System.Diagnostics.ConsoleTraceListener>().Any() )
+					System.Diagnostics.Trace.Listeners.Add( new System.Diagnostics.ConsoleTraceListener( true ) );
 				var app = new MFilesServerApplicationClass();
 				var vault = app.LogInAsUserToVaultEx( VaultGuid, null, MFAuthType.MFAuthTypeSpecificMFilesUser, "admin", "admin", "" );
-
-				// The administrator configures the connection: its id and the folder it serves.
-				var values = new NamedValues();
-				values[ connectionId ] = root;
-				vault.NamedValueStorageOperations.SetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, "FolderConnector.Connections", values );
-
 				var server = new Server { Vault = vault, DataAccess = new ServerVaultDataAccess( vault ) };
+				server.Access = new ServerAccess( server.DataAccess );
 				var systemUsers = new[]
 				{
 					new CallInformation { UserID = -101, SpecialUserType = ExtensionAuthenticationSpecialUserType.Background },
 					new CallInformation { UserID = -102, SpecialUserType = ExtensionAuthenticationSpecialUserType.Permissions },
 				};
 				server.Applications = new ApplicationHost( server.DataAccess, new ProviderErrorReporting(), systemUsers );
+				return server;
+			}
 
-				// The sample plug-ins are built beside the server.
+			/// <summary>
+			/// Loads one of the sample applications built beside the server ("FolderConnector" is FolderConnector.dll,
+			/// class FolderConnector.FolderConnectorApplication) into its own AppDomain.
+			/// </summary>
+			public void Load( string application )
+			{
 				string baseDir = Path.GetDirectoryName( typeof( Server ).Assembly.Location );
-				var info = new VaultApplicationInfo( new Guid( "8C0B7F4E-2D1A-4E55-9E3B-6A0F1C2D3E4F" ), "Folder connector", "1.0", "Sample folder connector",
-					"VaultServer", Path.Combine( baseDir, "FolderConnector.dll" ), "FolderConnector.FolderConnectorApplication", baseDir, Path.GetTempPath(), null );
-				var services = server.Applications.LoadApplication( info, vault, new ServerAccess( server.DataAccess ), new OperationContext { TransactionVault = vault } );
+				// Each sample application keeps one guid, as an installed application does.
+				var guid = new Guid( System.Security.Cryptography.MD5.Create().ComputeHash( System.Text.Encoding.UTF8.GetBytes( application ) ) );
+				var info = new VaultApplicationInfo( guid, application, "1.0", "Sample application " + application, "VaultServer",
+					Path.Combine( baseDir, application + ".dll" ), application + "." + application + "Application", baseDir, Path.GetTempPath(), null );
+				this.Services.AddRange( this.Applications.LoadApplication( info, this.Vault, this.Access, new OperationContext { TransactionVault = this.Vault } ) );
+			}
 
+			/// <summary>
+			/// Configures a folder connection and starts the repository connector host over the folder connector.
+			/// </summary>
+			public static Server Start( string connectionId, string root )
+			{
+				var server = Open();
+
+				// The administrator configures the connection: its id and the folder it serves.
+				var values = new NamedValues();
+				values[ connectionId ] = root;
+				server.Vault.NamedValueStorageOperations.SetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, "FolderConnector.Connections", values );
+
+				server.Load( "FolderConnector" );
 				server.Connectors = new RepositoryConnectorHost( server.Applications );
-				server.Connectors.Start( vault, new NativeConverter(), server.Applications, services );
+				server.Connectors.Start( server.Vault, new NativeConverter(), server.Applications, server.Services );
+				server.Access.Connectors = server.Connectors;
 				return server;
 			}
 

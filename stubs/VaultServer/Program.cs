@@ -19,6 +19,10 @@ namespace VaultServer
 				case "settings": return SettingsVerb.Run( args );
 				case "filemetadata": return FileMetadataVerb.Run( args );
 				case "connector": return ExternalConnectorHostVerb.Run( args );
+				case "groundlink": return GroundLinkVerb.Run( args );
+				case "objecttype": return ServiceHostsVerb.RunObjectType( args );
+				case "intelligence": return ServiceHostsVerb.RunIntelligence( args );
+				case "indexer": return ServiceHostsVerb.RunObjectIndexer( args );
 				default:
 					Console.Error.WriteLine( "unknown verb: " + args[ 0 ] );
 					return 2;

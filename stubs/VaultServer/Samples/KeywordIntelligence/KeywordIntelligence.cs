@@ -44,7 +44,7 @@ namespace KeywordIntelligence
 		public IntelligenceServiceDeclaration Declaration => new IntelligenceServiceDeclaration
 		{
 			Enabled = true,
-			Suggestions = KeywordIntelligenceService.Terms.Select( t => new MetadataSuggestionDeclaration { Term = t.Key, PropertyDefId = t.Value } ).ToList(),
+			Suggestions = KeywordIntelligenceService.Terms.Select( t => new MetadataSuggestionDeclaration { Term = t.Key, Mode = TermMode.PropertyValue, PropertyDefId = t.Value } ).ToList(),
 		};
 
 		public MetadataResult ExtractMetadata( IOperationContext operationContext, MetadataRequest request )
