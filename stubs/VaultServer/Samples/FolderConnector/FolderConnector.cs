@@ -14,28 +14,38 @@ using MFNamedValueType = MFilesAPI.MFNamedValueType;
 
 namespace FolderConnector
 {
-	public class FolderConnectorApplication : ApplicationBase
+	public class FolderConnectorApplication : ApplicationBase, IAlternateVaultConfigurable
 	{
 		FolderConnectorService service;
+		MFilesAPI.Vault configurationVault;
 
 		public override void Initialize( IOperationContext operationContext, IApplicationContext applicationContext )
 		{
-			this.service = new FolderConnectorService( applicationContext );
+			this.service = new FolderConnectorService( applicationContext, () => this.configurationVault );
 		}
 
 		public override IEnumerable<IService> Services => new List<IService> { this.service };
+
+		// Run through a GroundLink ground agent, the connections are configured in the local vault it hands in.
+		public bool IsAlternateVaultConfigurable => true;
+
+		public void SetConfigurationVault( MFilesAPI.Vault configurationVault ) => this.configurationVault = configurationVault;
 	}
 
-	public class FolderConnectorService : MarshalByRefObject, IRepositoryConnectorService
+	public class FolderConnectorService : MarshalByRefObject, IRepositoryConnectorService, IServiceCustomCommands
 	{
 		public const string ConnectionsNamespace = "FolderConnector.Connections";
 
 		readonly IApplicationContext context;
+		readonly Func<MFilesAPI.Vault> configurationVault;
 
-		public FolderConnectorService( IApplicationContext context )
+		public FolderConnectorService( IApplicationContext context, Func<MFilesAPI.Vault> configurationVault )
 		{
 			this.context = context;
+			this.configurationVault = configurationVault;
 		}
+
+		public IEnumerable<object> GetServiceSubDomainCommandsAsObjects( string instance ) => new List<object>();
 
 		public Guid Guid => new Guid( "9D4C1E27-6B80-4F35-A2D9-0E7B3C5F1A64" );
 
@@ -43,7 +53,8 @@ namespace FolderConnector
 
 		Dictionary<string, string> Connections()
 		{
-			var values = this.context.PermanentVault.NamedValueStorageOperations.GetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, ConnectionsNamespace );
+			var vault = this.configurationVault() ?? this.context.PermanentVault;
+			var values = vault.NamedValueStorageOperations.GetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, ConnectionsNamespace );
 			return values.Names.Cast<string>().ToDictionary( name => name, name => (string) values[ name ] );
 		}
 
