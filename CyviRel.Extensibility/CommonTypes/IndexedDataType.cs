@@ -3,17 +3,18 @@ using System;
 namespace CyviRel.Common.Types
 {
 	/// <summary>
-	/// The data that an index holds.
+	/// The data that an index holds. The names of the older indexer generation stand for the same values.
 	/// </summary>
 	public enum IndexedDataType
 	{
 		Metadata,
 		FileData,
 		Combined,
-		Version,
-		Both,
-		MetadataOnly,
-		FileDataOnly,
+
+		Version = Metadata,
+		MetadataOnly = Metadata,
 		Filedata = FileData,
+		FileDataOnly = FileData,
+		Both = Combined,
 	}
 }
