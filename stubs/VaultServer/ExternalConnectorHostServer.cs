@@ -190,8 +190,22 @@ namespace VaultServer
 
 		public SearchResultsItemCollection SearchForObjectsById( CallInformation callinfo, IEnumerable<ObjID> objects ) => new SearchResultsItemCollection();
 
-		// The index options of the repositories: none configured until the search engine is set up.
-		public RepositoryIndexerOptionsCollection GetIndexOptionsForRepositories( List<RepositoryConnection> connections ) => new RepositoryIndexerOptionsCollection();
+		// The server's search index configuration: each connection is indexed for metadata, file data and combined.
+		public RepositoryIndexerOptionsCollection GetIndexOptionsForRepositories( List<RepositoryConnection> connections )
+		{
+			var options = new RepositoryIndexerOptionsCollection();
+			foreach( var connection in connections )
+				foreach( var dataType in new[] { IndexedDataType.Metadata, IndexedDataType.FileData, IndexedDataType.Combined } )
+					options.Add( new RepositoryIndexerOptions
+					{
+						IndexInfo = new IndexInfo { ExternalRepository = connection.Id, IndexedDataType = dataType },
+						ConfigurationNameCbn = "Default",
+						SearchEngineOptions = new CyviRel.Common.Types.SearchEngineOptions(),
+						IndexJobBatchSize = 100,
+						PartitioningRule = new IndexerPartitioningRule { PartitioningMode = IndexerPartitioningMode.VaultPartitionCount, PartitionCount = 1 },
+					} );
+			return options;
+		}
 
 		public TypedValue ConvertTypedValueFromApiToCommon( MFilesAPI.TypedValue tv ) => throw NotServed( nameof( ConvertTypedValueFromApiToCommon ) );
 		public MFilesAPI.PropertyValue ConvertPropertyValueFromCommonToApi( PropertyValue pv ) => throw NotServed( nameof( ConvertPropertyValueFromCommonToApi ) );

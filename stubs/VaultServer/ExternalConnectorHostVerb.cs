@@ -9,6 +9,7 @@ using CyviRel.ExternalConnectorHost;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting;
+using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing;
 using CyviRel.Extensibility.Applications;
 using MFilesAPI;
 
@@ -70,6 +71,36 @@ namespace VaultServer
 							while( ( block = session.Read( 4096, out int read ) ) != null && read > 0 )
 								target.Write( block, 0, read );
 							Console.WriteLine( "downloaded " + target.Length + " bytes" );
+						}
+						return 0;
+					}
+					case "crawl":
+					{
+						// The server's indexing rounds: it asks each index's indexer for more until the crawl is complete.
+						var name = new IndexName { RepositoryConnectionId = "docs" };
+						var metadata = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Metadata ), LastVersion = new LogicalTimestamp() };
+						while( server.Connectors.HasMoreObjectsForMetadataIx( metadata, null, 100 ) > 0 )
+						{
+							var batch = server.Connectors.GetNextObjectsForMix( metadata, 100, null );
+							foreach( var result in batch.Results )
+								Console.WriteLine( "metadata " + result.Object.ObjID.RepositoryItemId );
+							metadata = new IndexingRequest( metadata, batch.LastSeenVersion );
+						}
+						var files = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.FileData ), LastVersion = new LogicalTimestamp() };
+						while( server.Connectors.HasMoreObjectsForFiledataIx( files, 100 ) > 0 )
+						{
+							var batch = server.Connectors.GetNextFilesForFix( files, 100, false );
+							foreach( var result in batch.Results )
+								Console.WriteLine( "file " + result.File.ObjFileVersion.ObjID.RepositoryItemId );
+							files = new IndexingRequest( files, batch.LastSeenVersion );
+						}
+						var combined = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Combined ), LastVersion = new LogicalTimestamp() };
+						while( server.Connectors.HasMoreObjectsForIx( combined, null, 100 ).MoreObjects > 0 )
+						{
+							var batch = server.Connectors.GetNextObjectsForIx( combined, 100, null );
+							foreach( var result in batch.Results )
+								Console.WriteLine( "combined " + result.Object.PrimaryId.RepositoryItemId );
+							combined = new IndexingRequest( combined, batch.LastSeenVersion );
 						}
 						return 0;
 					}
