@@ -146,6 +146,20 @@ namespace VaultSettingsManager.Tests
 		}
 
 		[Fact]
+		public void ValidateReportsConditionallyRequiredMembersAndWrongDataTypes()
+		{
+			var vault = NewVault();
+			// A property value facet needs its property definition; a translated title property must be a text property
+			// (21 is the built-in "Last modified" timestamp).
+			var settings = @"{""search"":{""indexes"":[],""facetSources"":[{""type"":""PV""}]},""translatableTitles"":{""translatedTitleProperties"":[{""languageCode"":""fi"",""propertyDef"":21}]}}";
+
+			var findings = JArray.Parse( Call( new CoVaultSettingsManager(), vault, "VaultSettings", "Validate", settings ) );
+
+			Assert.Contains( findings, f => (string)f[ "path" ] == "Configuration.search.facetSources[0].propertyDefPV" && ( (string)f[ "message" ] ).Contains( "required" ) );
+			Assert.Contains( findings, f => (string)f[ "path" ] == "Configuration.translatableTitles.translatedTitleProperties[0].propertyDef" && ( (string)f[ "message" ] ).Contains( "data type" ) );
+		}
+
+		[Fact]
 		public void GetDomainGivesTheSchemaWithLabelsFromTheResources()
 		{
 			var domain = JObject.Parse( Call( new CoVaultSettingsManager(), NewVault(), "VaultSettings", "GetDomain" ) );
