@@ -365,14 +365,23 @@ namespace MFilesAPI
 		void OnServerDataPush( int requestID, string jsonDataContent );
 	}
 
-	// Server requests pushed to the client during an operation (such as electronic signatures); the stand-in server pushes none.
+	// Requests that the server pushes to the client during an operation (electronic signatures) and the client's answers.
 	public class VaultServerDataPushOperations : VaultOperationsBase
 	{
 		internal VaultServerDataPushOperations( Vault vault ) : base( vault ) { }
 
-		public void SetServerDataPushSink( IServerDataPushSink sink ) { Store.ToString(); }
+		public void SetServerDataPushSink( IServerDataPushSink sink ) { Store.ToString(); vault.PushSink = sink; }
 
-		public void SendResponse( int requestID, string response ) { throw Errors.NotFoundError( "server request " + requestID ); }
+		public void SendResponse( int requestID, string response )
+		{
+			var s = Store;
+			lock( s.Lock )
+			{
+				if( !s.PushResponses.ContainsKey( requestID ) )
+					throw Errors.NotFoundError( "server request " + requestID );
+				s.PushResponses[ requestID ] = response;
+			}
+		}
 	}
 
 	[Serializable]

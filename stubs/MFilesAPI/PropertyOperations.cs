@@ -170,6 +170,14 @@ namespace MFilesAPI
 		public ObjectVersionAndProperties SetWorkflowStateEx( ObjVer objVer, ObjectVersionWorkflowState state, Vault signer )
 		{
 			var s = Store;
+			if( !state.State.TypedValue.IsNULL() )
+			{
+				var current = GetWorkflowState( objVer, false ).State.TypedValue;
+				int from = current.IsNULL() ? 0 : current.GetLookupID(), to = state.State.TypedValue.GetLookupID();
+				var transition = s.Transitions.Values.FirstOrDefault( t => t.FromState == from && t.ToState == to );
+				if( transition?.SignatureMeaning != null )
+					Sign( objVer, transition, signer );
+			}
 			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) =>
 			{
 				var values = new List<PropertyValue>();
@@ -194,6 +202,58 @@ namespace MFilesAPI
 				Apply( v, values, false );
 			}, true );
 			return vault.ObjectOperations.GetObjectVersionAndProperties( ov.ObjVer );
+		}
+
+		// A transition that needs an electronic signature: the signer's session, or the proof that the client sends back for the
+		// request pushed to the vault's data push sink, must be an open session of the same user.
+		void Sign( ObjVer objVer, StateTransition transition, Vault signer )
+		{
+			const string required = "Electronic signature required.";
+			if( signer == null )
+			{
+				var sink = vault.PushSink;
+				if( sink == null )
+					throw Errors.Error( Errors.AccessDenied, required );
+				var s = Store;
+				int requestID;
+				lock( s.Lock )
+				{
+					requestID = s.NextId();
+					s.PushResponses[ requestID ] = null;
+				}
+				var title = vault.ObjectOperations.GetObjectInfo( objVer ).Title;
+				var request = new Newtonsoft.Json.Linq.JObject
+				{
+					[ "__type" ] = new Newtonsoft.Json.Linq.JObject { [ "name" ] = "class CMF_ElectronicSignatureRequest", [ "version" ] = 1 },
+					[ "context" ] = 0, [ "userId" ] = UserID, [ "stateTransitionId" ] = transition.ID,
+					[ "targetObjVer" ] = new Newtonsoft.Json.Linq.JObject { [ "type" ] = objVer.Type, [ "id" ] = objVer.ID, [ "version" ] = objVer.Version },
+					[ "targetObjectTitle" ] = title
+				};
+				string response;
+				try
+				{
+					sink.OnServerDataPush( requestID, request.ToString( Newtonsoft.Json.Formatting.None ) );
+				}
+				catch( Exception ex ) when( !( ex is System.Runtime.InteropServices.COMException ) )
+				{
+					throw Errors.Error( Errors.AccessDenied, ex.Message );
+				}
+				finally
+				{
+					lock( s.Lock )
+					{
+						s.PushResponses.TryGetValue( requestID, out response );
+						s.PushResponses.Remove( requestID );
+					}
+				}
+				if( response == null )
+					throw Errors.Error( Errors.AccessDenied, required );
+				string proof = (string)Newtonsoft.Json.Linq.JObject.Parse( response )[ "signatureProofSessionId" ] ?? "";
+				lock( Vault.Sessions )
+					Vault.Sessions.TryGetValue( proof, out signer );
+			}
+			if( signer == null || !signer.LoggedIn || signer.Info.UserID != UserID )
+				throw Errors.Error( Errors.AuthenticationFailed, "The electronic signature could not be verified." );
 		}
 
 		public ObjectVersionAndProperties SetWorkflowStateTransition( ObjVer objVer, int workflow, int transition, string comment ) { return SetWorkflowStateTransitionEx( objVer, workflow, transition, comment, null ); }

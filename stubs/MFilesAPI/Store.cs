@@ -111,6 +111,7 @@ namespace MFilesAPI
 		public readonly Dictionary<int, MemoryStream> Uploads = new Dictionary<int, MemoryStream>();
 		public readonly Dictionary<int, byte[]> Downloads = new Dictionary<int, byte[]>();
 		public readonly Dictionary<string, FolderUIState> UIStates = new Dictionary<string, FolderUIState>();
+		public readonly Dictionary<int, string> PushResponses = new Dictionary<int, string>();
 		public readonly Dictionary<string, short> UserLanguages = new Dictionary<string, short>();
 		public readonly Dictionary<string, string> Aliases = new Dictionary<string, string>();
 		public readonly Dictionary<int, KeyValuePair<string, string>> ReportCredentials = new Dictionary<int, KeyValuePair<string, string>>();

@@ -57,6 +57,7 @@ namespace MFilesAPI
 		internal SessionState Session;
 		internal UserAccount User;
 		internal MFilesServerApplication Application;
+		internal IServerDataPushSink PushSink;
 
 		public Vault() { }
 
