@@ -200,7 +200,13 @@ namespace VaultServer
 					{
 						IndexInfo = new IndexInfo { ExternalRepository = connection.Id, IndexedDataType = dataType },
 						ConfigurationNameCbn = "Default",
-						SearchEngineOptions = new CyviRel.Common.Types.SearchEngineOptions(),
+						// The vault's search engine: an IDOL server on this machine (the indexers hand their results to the server).
+						SearchEngineOptions = new CyviRel.Common.Types.SearchEngineOptions
+						{
+							Engine = CyviRel.Common.Types.SearchEngine.Idol,
+							EngineSpecificOptions = new CyviRel.Common.Types.SearchEngineOptions.EngineOptions(
+								new CyviRel.Common.Types.IdolOptions { IDOLServerHost = "127.0.0.1", IDOLServerIndexingPort = 9001, IDOLServerACIPort = 9000, ImportOriginalEncodingForANSI = "UTF8" } ),
+						},
 						IndexJobBatchSize = 100,
 						PartitioningRule = new IndexerPartitioningRule { PartitioningMode = IndexerPartitioningMode.VaultPartitionCount, PartitionCount = 1 },
 					} );

@@ -78,7 +78,7 @@ namespace VaultServer
 					{
 						// The server's indexing rounds: it asks each index's indexer for more until the crawl is complete.
 						var name = new IndexName { RepositoryConnectionId = "docs" };
-						var metadata = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Metadata ), LastVersion = new LogicalTimestamp() };
+						var metadata = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Metadata ), LastVersion = Baseline() };
 						while( server.Connectors.HasMoreObjectsForMetadataIx( metadata, null, 100 ) > 0 )
 						{
 							var batch = server.Connectors.GetNextObjectsForMix( metadata, 100, null );
@@ -86,7 +86,7 @@ namespace VaultServer
 								Console.WriteLine( "metadata " + result.Object.ObjID.RepositoryItemId );
 							metadata = new IndexingRequest( metadata, batch.LastSeenVersion );
 						}
-						var files = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.FileData ), LastVersion = new LogicalTimestamp() };
+						var files = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.FileData ), LastVersion = Baseline() };
 						while( server.Connectors.HasMoreObjectsForFiledataIx( files, 100 ) > 0 )
 						{
 							var batch = server.Connectors.GetNextFilesForFix( files, 100, false );
@@ -94,7 +94,7 @@ namespace VaultServer
 								Console.WriteLine( "file " + result.File.ObjFileVersion.ObjID.RepositoryItemId );
 							files = new IndexingRequest( files, batch.LastSeenVersion );
 						}
-						var combined = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Combined ), LastVersion = new LogicalTimestamp() };
+						var combined = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Combined ), LastVersion = Baseline() };
 						while( server.Connectors.HasMoreObjectsForIx( combined, null, 100 ).MoreObjects > 0 )
 						{
 							var batch = server.Connectors.GetNextObjectsForIx( combined, 100, null );
@@ -110,6 +110,9 @@ namespace VaultServer
 				}
 			}
 		}
+
+		// The timestamp of an index that has seen nothing yet: the server's first request of a full crawl.
+		static LogicalTimestamp Baseline() => new LogicalTimestamp( new CyviRel.Extensibility.Hosting.ExternalRepositories.LogicalTimestampString() );
 
 		/// <summary>
 		/// The server's objects for one vault: the vault, its data access, the application host and the loaded applications.

@@ -520,6 +520,9 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
                 case CyviRel.Common.Types.ExtensionAuthenticationSpecialUserType.LoggedInUser:
                     return CyviRel.Extensibility.ExternalRepositories.CyviRelUserType.LoggedInUser;
                 case CyviRel.Common.Types.ExtensionAuthenticationSpecialUserType.AllAuthenticatedUsersExceptExtensionUser:
+                // The server's own system users (indexing, permission retrieval) act for all internal users.
+                case CyviRel.Common.Types.ExtensionAuthenticationSpecialUserType.Background:
+                case CyviRel.Common.Types.ExtensionAuthenticationSpecialUserType.Permissions:
                     return CyviRel.Extensibility.ExternalRepositories.CyviRelUserType.AllInternalUsers;
                 case CyviRel.Common.Types.ExtensionAuthenticationSpecialUserType.Guest:
                     return CyviRel.Extensibility.ExternalRepositories.CyviRelUserType.GuestUser;

@@ -84,7 +84,11 @@ namespace FolderConnector
 		{
 			DisplayName = "Folder " + this.id,
 			AuthenticationMode = ExtensionAuthenticationMode.Anonymous,
-			SearchIndexOptions = new SearchIndexOptions(),
+			SearchIndexOptions = new SearchIndexOptions
+			{
+				MetadataIndexingOptions = { Enabled = true }, FiledataIndexingOptions = { Enabled = true }, CombinedIndexingOptions = { Enabled = true },
+				SearchEngineOptions = { Engine = SearchEngine.CyviRelFullText },
+			},
 			ObjectTypes = new List<ObjectTypeDeclaration>
 			{
 				new ObjectTypeDeclaration
@@ -97,7 +101,7 @@ namespace FolderConnector
 
 		public bool CanOpenSessions => Directory.Exists( this.root );
 
-		public ConnectionInfo GetConnectionInfo() => new ConnectionInfo( "", null );
+		public ConnectionInfo GetConnectionInfo() => new ConnectionInfo( FolderSession.RootId, null );
 
 		public RepositoryIcon GetConnectionIcon() => null;
 
@@ -111,11 +115,13 @@ namespace FolderConnector
 	}
 
 	/// <summary>
-	/// A session over the folder: folder ids and object ids are paths relative to the root ("" is the root),
+	/// A session over the folder: folder ids and object ids are paths relative to the root ("." is the root),
 	/// a file's version is its last write time.
 	/// </summary>
 	public class FolderSession : MarshalByRefObject, IRepositorySession, IFolderSource, IObjectSource
 	{
+		public const string RootId = ".";
+
 		readonly string root;
 
 		public FolderSession( string root )
@@ -129,7 +135,7 @@ namespace FolderConnector
 
 		string Relative( string full ) => full.Substring( this.root.Length ).TrimStart( Path.DirectorySeparatorChar ).Replace( Path.DirectorySeparatorChar, '/' );
 
-		static string ParentOf( string relative ) => relative.Contains( "/" ) ? relative.Substring( 0, relative.LastIndexOf( '/' ) ) : "";
+		static string ParentOf( string relative ) => relative.Contains( "/" ) ? relative.Substring( 0, relative.LastIndexOf( '/' ) ) : RootId;
 
 		ObjectVersionIdentity VersionOf( string relative )
 		{
@@ -170,9 +176,10 @@ namespace FolderConnector
 		// The path of a folder: the folders from the root down to it.
 		static RepositoryPath PathOf( string relative )
 		{
-			var path = new RepositoryPath { DisplayName = "/" + relative };
-			path.Folders.Add( new FolderIdentity( "" ) );
-			if( relative.Length > 0 )
+			bool isRoot = relative == RootId || relative.Length == 0;
+			var path = new RepositoryPath { DisplayName = isRoot ? "/" : "/" + relative };
+			path.Folders.Add( new FolderIdentity( RootId ) );
+			if( !isRoot )
 			{
 				var parts = relative.Split( '/' );
 				for( int i = 1; i <= parts.Length; i++ )
@@ -183,11 +190,11 @@ namespace FolderConnector
 
 		FolderData FolderDataOf( string relative ) => new FolderData( new FolderIdentity( relative ) )
 		{
-			IsRoot = relative.Length == 0,
+			IsRoot = relative == RootId,
 			FolderInfo = new FolderInfo
 			{
-				Identity = new FolderIdentity( relative ), IsRoot = relative.Length == 0, Path = PathOf( relative ),
-				Name = relative.Length == 0 ? "" : Path.GetFileName( this.FullPath( relative ) ),
+				Identity = new FolderIdentity( relative ), IsRoot = relative == RootId, Path = PathOf( relative ),
+				Name = relative == RootId ? "" : Path.GetFileName( this.FullPath( relative ) ),
 			},
 		};
 
