@@ -49,6 +49,31 @@ namespace PRIVITOR.Tests
 		}
 
 		[Fact]
+		public void ApprovalNeedsAnElectronicSignature()
+		{
+			var host = SessionTests.LoggedIn();
+			host.Send( "POST", "/objects/0", "{\"PropertyValues\":[" +
+				"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
+				"{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Support contract\"}}," +
+				"{\"PropertyDef\":1001,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
+				"{\"PropertyDef\":38,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":101}}}," +
+				"{\"PropertyDef\":39,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":202}}}],\"Files\":[]}" );
+			Assert.True( 200 == host.Status, host.Body );
+			string contract = "/objects/0/" + JObject.Parse( host.Body )[ "ObjVer" ][ "ID" ] + "/latest";
+
+			host.Send( "PUT", contract + "/setworkflowstate", "{\"WorkflowID\":101,\"StateID\":203}" );
+			Assert.NotEqual( 200, host.Status );
+			Assert.Contains( "\"Name\":\"ESignException\"", host.Body );
+
+			host.Send( "PUT", contract + "/setworkflowstate", "{\"WorkflowID\":101,\"StateID\":203," +
+				"\"Authentication\":{\"Username\":\"alice\",\"Password\":\"alice\"}," +
+				"\"ESignResponses\":[{\"signatureMeaning\":\"Approved\",\"signatureReason\":\"Contract approval\"}]}" );
+			Assert.True( 200 == host.Status, host.Body );
+			host.Send( "GET", contract + "/workflowstate" );
+			Assert.Contains( "\"StateID\":203", host.Body );
+		}
+
+		[Fact]
 		public void ChecksOutAndChecksIn()
 		{
 			var host = SessionTests.LoggedIn();
