@@ -33,6 +33,8 @@ namespace VaultServer
 				Console.Error.WriteLine( Usage );
 				return 2;
 			}
+			// The server's event log: the hosts' error reports go to stderr.
+			System.Diagnostics.Trace.Listeners.Add( new System.Diagnostics.ConsoleTraceListener( true ) );
 			int port = int.Parse( args[ 2 ] );
 			string key = args[ 3 ];
 			switch( args[ 1 ] )
@@ -171,12 +173,19 @@ namespace VaultServer
 			{
 				foreach( var connection in service.Connections )
 				{
-					var ctx = connectors.CreateCallContext( new CallInformation { UserID = 1, SpecialUserType = ExtensionAuthenticationSpecialUserType.Normal } );
-					var contents = connectors.GetFolderContents( ctx, new ExternalRepositoryID( connection.Id, "" ), 0 );
-					foreach( var f in contents.ExternalViewFolders )
-						Console.WriteLine( connection.Id + " folder " + f.DisplayName );
-					foreach( var o in contents.Objects )
-						Console.WriteLine( connection.Id + " object " + o.Title );
+					try
+					{
+						var ctx = connectors.CreateCallContext( new CallInformation { UserID = 1, SpecialUserType = ExtensionAuthenticationSpecialUserType.Normal } );
+						var contents = connectors.GetFolderContents( ctx, new ExternalRepositoryID( connection.Id, "" ), 0 );
+						foreach( var f in contents.ExternalViewFolders )
+							Console.WriteLine( connection.Id + " folder " + f.DisplayName );
+						foreach( var o in contents.Objects )
+							Console.WriteLine( connection.Id + " object " + o.Title );
+					}
+					catch( Exception e )
+					{
+						Console.WriteLine( connection.Id + " error " + e.Message );
+					}
 				}
 			}
 		}
