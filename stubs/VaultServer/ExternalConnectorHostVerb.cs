@@ -175,6 +175,11 @@ namespace VaultServer
 				values[ connectionId ] = root;
 				server.Vault.NamedValueStorageOperations.SetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, "FolderConnector.Connections", values );
 
+				// ... and the account that reads permissions for the server (the connection is anonymous).
+				var account = new CyviRel.Common.Types.ExtensionAuthenticationResponse { ConfigurationName = "anonymous" };
+				account.Output.Add( new CyviRel.Common.Types.NamedValue( "user", CyviRel.Common.Types.TypedValue.Text( "server" ) ) );
+				server.DataAccess.AddOrUpdateExtensionAuthentication( int.MinValue, ExtensionAuthenticationSpecialUserType.PullPermission, connectionId, "server", account );
+
 				server.Load( "FolderConnector" );
 				server.Connectors = new RepositoryConnectorHost( server.Applications );
 				server.Connectors.Start( server.Vault, new NativeConverter(), server.Applications, server.Services );

@@ -105,7 +105,9 @@ namespace FolderConnector
 
 		public RepositoryIcon GetConnectionIcon() => null;
 
-		public AuthenticationInfoCollection GetSupportedAuthentications( AuthenticationReason reason ) => new AuthenticationInfoCollection();
+		// The folder needs no sign-in: one anonymous authentication for every purpose.
+		public AuthenticationInfoCollection GetSupportedAuthentications( AuthenticationReason reason ) =>
+			new AuthenticationInfoCollection { new AuthenticationInfo { Name = "anonymous", ProviderName = "anonymous", IsDefault = true } };
 
 		public ITerminology GetTerminology( AuthenticationData authenticationData ) => null;
 
