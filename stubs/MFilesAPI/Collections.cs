@@ -100,7 +100,7 @@ namespace MFilesAPI
 			return Newtonsoft.Json.JsonConvert.SerializeObject( items.Select( d => new
 			{
 				type = (int)d.FolderDefType, view = d.View, folder = d.TraditionalFolder, external = d.ExternalFolder,
-				dataType = d.PropertyFolder == null ? 0 : (int)d.PropertyFolder.DataType, value = d.PropertyFolder?.GetValueAsUnlocalizedText()
+				dataType = d.PropertyFolder == null ? 0 : (int)d.PropertyFolder.DataType, value = d.PropertyFolder?.Serialized()
 			} ) );
 		}
 

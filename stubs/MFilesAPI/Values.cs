@@ -340,7 +340,8 @@ namespace MFilesAPI
 			return result;
 		}
 
-		internal string GetValueAsUnlocalizedText()
+		// The value in an invariant form: lookups as their item IDs (folder paths, keys).
+		internal string Serialized()
 		{
 			switch( value )
 			{
@@ -389,7 +390,12 @@ namespace MFilesAPI
 		public TypedValue TypedValue { get; set; } = new TypedValue();
 		public TypedValue Value { get { return TypedValue; } set { TypedValue = value; } }
 
-		public string GetValueAsUnlocalizedText() { return TypedValue.GetValueAsUnlocalizedText(); }
+		// Lookups read as their items' names, other values in an invariant form.
+		public string GetValueAsUnlocalizedText()
+		{
+			var raw = TypedValue.Raw;
+			return raw is Lookup || raw is Lookups ? TypedValue.DisplayValue : TypedValue.Serialized();
+		}
 
 		internal PropertyValue Clone() { return new PropertyValue { PropertyDef = PropertyDef, TypedValue = TypedValue.Clone() }; }
 		object ICloneable.Clone() { return Clone(); }

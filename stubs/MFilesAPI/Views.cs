@@ -341,8 +341,8 @@ namespace MFilesAPI
 				{
 					var tv = LevelValue( o, nextLevel.Expression );
 					foreach( var single in Split( tv ) )
-						if( !values.ContainsKey( single.GetValueAsUnlocalizedText() ) )
-							values[ single.GetValueAsUnlocalizedText() ] = single;
+						if( !values.ContainsKey( single.Serialized() ) )
+							values[ single.Serialized() ] = single;
 				}
 				foreach( var tv in values.Values.OrderBy( v => v.DisplayValue ) )
 					result.Add( -1, new FolderContentItem { FolderContentItemType = MFFolderContentItemType.MFFolderContentItemTypePropertyFolder, PropertyFolder = tv } );
@@ -384,7 +384,7 @@ namespace MFilesAPI
 		public string GetMFilesURLForView( int view, TypedValues propertyFolders, bool useViewPath )
 		{
 			GetView( view );
-			return "m-files://view/" + Store.Guid.Trim( '{', '}' ) + "/" + view + ( propertyFolders == null ? "" : string.Concat( propertyFolders.Select( tv => "/" + Uri.EscapeDataString( tv.GetValueAsUnlocalizedText() ) ) ) );
+			return "m-files://view/" + Store.Guid.Trim( '{', '}' ) + "/" + view + ( propertyFolders == null ? "" : string.Concat( propertyFolders.Select( tv => "/" + Uri.EscapeDataString( tv.Serialized() ) ) ) );
 		}
 
 		// Icons come from external repositories, which the stand-in server has none of.
@@ -395,7 +395,7 @@ namespace MFilesAPI
 
 		string Key( FolderDefs folderDefs )
 		{
-			return UserID + "|" + JsonConvert.SerializeObject( folderDefs.Select( d => new { d.FolderDefType, d.View, d.TraditionalFolder, Value = d.PropertyFolder?.GetValueAsUnlocalizedText() } ) );
+			return UserID + "|" + JsonConvert.SerializeObject( folderDefs.Select( d => new { d.FolderDefType, d.View, d.TraditionalFolder, Value = d.PropertyFolder?.Serialized() } ) );
 		}
 
 		FolderUIState Get( string key )
