@@ -31,8 +31,8 @@ namespace MFilesAPI
 		{
 			if( version >= 0 )
 				return record.Find( version );
-			if( record.Latest.CheckedOut && record.CheckedOutTo != UserID && record.LatestCheckedIn != null )
-				return record.LatestCheckedIn;
+			if( record.Latest.CheckedOut && record.CheckedOutTo != UserID )
+				return record.LatestCheckedIn ?? throw Errors.NotFoundError( "object " + record.Type + "-" + record.ID );
 			return record.Latest;
 		}
 

@@ -339,8 +339,8 @@ namespace MFilesAPI
 				{
 					if( r.Deleted && !deleted || !store.Allows( r.Acl, user, MFObjectAccess.MFObjectAccessRead ) )
 						continue;
-					var v = r.Latest.CheckedOut && r.CheckedOutTo != user && r.LatestCheckedIn != null ? r.LatestCheckedIn : r.Latest;
-					if( !Matches( session, r, v, conditions ) )
+					var v = r.Latest.CheckedOut && r.CheckedOutTo != user ? r.LatestCheckedIn : r.Latest;
+					if( v == null || !Matches( session, r, v, conditions ) )
 						continue;
 					if( maxResults > 0 && results.Count >= maxResults )
 					{
