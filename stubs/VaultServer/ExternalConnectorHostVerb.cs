@@ -74,6 +74,37 @@ namespace VaultServer
 						}
 						return 0;
 					}
+					case "delete":
+					case "undelete":
+					case "lock":
+					case "unlock":
+					{
+						// The server names an external object by its connection and the connector's "type!id".
+						var objVer = new CyviRel.Common.Types.ObjVer( CyviRel.Common.Types.ObjID.Unmanaged( 0, "docs", "file!" + args[ 3 ] ), CyviRel.Common.Types.ObjVerVersion.Latest() );
+						var objVers = new ObjVerCollection { objVer };
+						Exception error = null;
+						if( action == "delete" || action == "undelete" )
+						{
+							IEnumerable<ExtObjectInfo> infos;
+							if( action == "delete" )
+								server.Connectors.DeleteObjects( ctx, objVers, false, false, out infos, out error );
+							else
+								server.Connectors.UndeleteObjects( ctx, objVers, false, out infos, out error );
+							Console.WriteLine( action + "d " + infos.Count() );
+						}
+						else
+						{
+							ObjVerCollection affected;
+							if( action == "lock" )
+								server.Connectors.LockObjects( ctx, objVers, false, out affected, out error );
+							else
+								server.Connectors.ReleaseLockForObjects( ctx, objVers, false, out affected, out error );
+							Console.WriteLine( action + "ed " + affected.Count );
+						}
+						if( error != null )
+							throw error;
+						return 0;
+					}
 					case "crawl":
 					{
 						// The server's indexing rounds: it asks each index's indexer for more until the crawl is complete.

@@ -41,6 +41,31 @@ namespace ExternalConnectorHost.Tests
 		}
 
 		[Fact]
+		public void DeletedObjectLeavesItsFolderUntilUndeletedAndLocksAreKept()
+		{
+			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )
+			{
+				var ctx = server.Connectors.CreateCallContext( ExternalConnectorHostVerb.Server.User( 1 ) );
+				var report = new ObjVerCollection { new ObjVer( ObjID.Unmanaged( 0, "docs", "file!reports/annual.txt" ), ObjVerVersion.Latest() ) };
+				Func<int> reports = () => server.Connectors.GetFolderContents( ctx, new ExternalRepositoryID( "docs", "reports" ), 0 ).Objects.Count;
+
+				server.Connectors.DeleteObjects( ctx, report, false, false, out var deleted, out var error );
+				Assert.Null( error );
+				Assert.Equal( 0, reports() );
+				server.Connectors.UndeleteObjects( ctx, report, false, out var undeleted, out error );
+				Assert.Null( error );
+				Assert.Equal( 1, reports() );
+
+				server.Connectors.LockObjects( ctx, report, false, out var locked, out error );
+				Assert.Null( error );
+				server.Connectors.VerifyObjectLock( ctx, report );
+				server.Connectors.ReleaseLockForObjects( ctx, report, false, out var released, out error );
+				Assert.Null( error );
+				Assert.ThrowsAny<Exception>( () => server.Connectors.VerifyObjectLock( ctx, report ) );
+			}
+		}
+
+		[Fact]
 		public void FolderThatIsGoneIsReportedAsError()
 		{
 			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )

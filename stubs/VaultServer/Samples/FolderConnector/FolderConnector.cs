@@ -120,9 +120,13 @@ namespace FolderConnector
 	/// A session over the folder: folder ids and object ids are paths relative to the root ("." is the root),
 	/// a file's version is its last write time.
 	/// </summary>
-	public class FolderSession : MarshalByRefObject, IRepositorySession, IFolderSource, IObjectSource
+	public class FolderSession : MarshalByRefObject, IRepositorySession, IFolderSource, IObjectSource, IObjectController
 	{
 		public const string RootId = ".";
+
+		// Deleted files wait under this folder of the root until undeleted; a lock is a marker file beside the file.
+		const string DeletedFolder = ".deleted";
+		const string LockSuffix = ".lock";
 
 		readonly string root;
 
@@ -141,13 +145,17 @@ namespace FolderConnector
 
 		ObjectVersionIdentity VersionOf( string relative )
 		{
-			long ticks = File.GetLastWriteTimeUtc( this.FullPath( relative ) ).Ticks;
+			string path = File.Exists( this.FullPath( relative ) ) ? this.FullPath( relative ) : this.DeletedPath( relative );
+			long ticks = File.GetLastWriteTimeUtc( path ).Ticks;
 			return new ObjectVersionIdentity( FolderConnection.FileType, relative, ticks.ToString(), ticks );
 		}
 
+		string DeletedPath( string relative ) => Path.Combine( this.root, DeletedFolder, relative.Replace( '/', Path.DirectorySeparatorChar ) );
+
 		ObjectVersionData DataOf( string relative )
 		{
-			var info = new FileInfo( this.FullPath( relative ) );
+			bool deleted = !File.Exists( this.FullPath( relative ) ) && File.Exists( this.DeletedPath( relative ) );
+			var info = new FileInfo( deleted ? this.DeletedPath( relative ) : this.FullPath( relative ) );
 			var identity = this.VersionOf( relative );
 			return new ObjectVersionData( identity )
 			{
@@ -159,6 +167,8 @@ namespace FolderConnector
 					ParentFolderId = new FolderIdentity( ParentOf( relative ) ),
 					CreatedAt = info.CreationTimeUtc,
 					ModifiedAt = info.LastWriteTimeUtc,
+					IsDeleted = deleted,
+					DeletedAt = deleted ? info.LastWriteTimeUtc : (DateTime?) null,
 					FileContainerType = FileContainerType.Container,
 					Files = new List<ObjectFileInfo>
 					{
@@ -209,8 +219,8 @@ namespace FolderConnector
 			if( !Directory.Exists( path ) )
 				throw new DirectoryNotFoundException( folder.Id );
 			return new FolderContents(
-				Directory.GetFiles( path ).OrderBy( f => f ).Select( f => this.DataOf( this.Relative( f ) ) ),
-				Directory.GetDirectories( path ).OrderBy( d => d ).Select( d => this.FolderDataOf( this.Relative( d ) ) ) );
+				Directory.GetFiles( path ).Where( f => !f.EndsWith( LockSuffix ) ).OrderBy( f => f ).Select( f => this.DataOf( this.Relative( f ) ) ),
+				Directory.GetDirectories( path ).Where( d => Path.GetFileName( d ) != DeletedFolder ).OrderBy( d => d ).Select( d => this.FolderDataOf( this.Relative( d ) ) ) );
 		}
 
 		public IEnumerable<FolderDataResponse> GetFolderData( IReadOnlyList<FolderIdentity> folders, HostFolderDataRequest request ) =>
@@ -226,14 +236,75 @@ namespace FolderConnector
 		#region IObjectSource
 
 		public IEnumerable<ObjectVersionDataResponse> GetObjectData( IReadOnlyList<ObjectVersionIdentity> objects, HostObjectVersionDataRequest request ) =>
-			objects.Select( o => File.Exists( this.FullPath( o.Id ) )
+			objects.Select( o => File.Exists( this.FullPath( o.Id ) ) || File.Exists( this.DeletedPath( o.Id ) )
 				? new ObjectVersionDataResponse( o, this.DataOf( o.Id ) )
 				: new ObjectVersionDataResponse( o, ErrorType.ObjectRemoved ) ).ToList();
 
 		public IEnumerable<VersionVisibilityCheckResponse> GetVersionVisibilityToUser( IReadOnlyList<ObjectVersionIdentity> objects ) =>
-			objects.Select( o => File.Exists( this.FullPath( o.Id ) )
+			objects.Select( o => File.Exists( this.FullPath( o.Id ) ) || File.Exists( this.DeletedPath( o.Id ) )
 				? VersionVisibilityCheckResponse.CreateVisible( o, this.VersionOf( o.Id ) )
 				: VersionVisibilityCheckResponse.CreateObjectNotVisible( o ) ).ToList();
+
+		#endregion
+
+		#region IObjectController
+
+		// Runs an operation on each object and answers with the objects' new data.
+		ObjectOperationResult ForEach( List<ObjectVersionIdentity> objects, Action<string> operation )
+		{
+			var results = new List<UpdatedObjectVersionDataResponse>();
+			foreach( var o in objects )
+			{
+				operation( o.Id );
+				results.Add( new UpdatedObjectVersionDataResponse( o, this.DataOf( o.Id ) ) );
+			}
+			return new ObjectOperationResult( results, null );
+		}
+
+		public ObjectOperationResult DeleteObjects( List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request ) =>
+			this.ForEach( objects, id =>
+			{
+				Directory.CreateDirectory( Path.GetDirectoryName( this.DeletedPath( id ) ) );
+				File.Move( this.FullPath( id ), this.DeletedPath( id ) );
+			} );
+
+		public ObjectOperationResult UndeleteObjects( List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request ) =>
+			this.ForEach( objects, id => File.Move( this.DeletedPath( id ), this.FullPath( id ) ) );
+
+		public ObjectOperationResult DestroyObjects( List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request )
+		{
+			foreach( var o in objects )
+				File.Delete( File.Exists( this.FullPath( o.Id ) ) ? this.FullPath( o.Id ) : this.DeletedPath( o.Id ) );
+			return new ObjectOperationResult( objects.Select( o => new UpdatedObjectVersionDataResponse( o, new ErrorInfo( ErrorType.ObjectRemoved ) ) ), null );
+		}
+
+		public ObjectOperationResult CheckOut( List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request ) =>
+			this.ForEach( objects, id => File.WriteAllText( this.FullPath( id ) + LockSuffix, Environment.UserName ) );
+
+		public ObjectOperationResult CheckIn( List<ObjectVersionIdentity> objects, bool cancellable, HostObjectVersionDataRequest request ) =>
+			this.ForEach( objects, id => File.Delete( this.FullPath( id ) + LockSuffix ) );
+
+		public ObjectOperationResult UndoCheckout( List<ObjectVersionIdentity> objects, bool force, bool cancellable, HostObjectVersionDataRequest request ) =>
+			this.ForEach( objects, id => File.Delete( this.FullPath( id ) + LockSuffix ) );
+
+		public bool VerifyCheckedOut( List<ObjectVersionIdentity> objects ) => objects.All( o => File.Exists( this.FullPath( o.Id ) + LockSuffix ) );
+
+		public ObjectVersionData RenameObject( ObjectVersionIdentity objectVersion, string newName, HostObjectVersionDataRequest request )
+		{
+			string renamed = ( ParentOf( objectVersion.Id ) == RootId ? "" : ParentOf( objectVersion.Id ) + "/" ) + newName + Path.GetExtension( objectVersion.Id );
+			File.Move( this.FullPath( objectVersion.Id ), this.FullPath( renamed ) );
+			return this.DataOf( renamed );
+		}
+
+		public ObjectVersionData RenameFile( ObjectVersionIdentity objectVersion, FileVersionIdentity fileVersion, string newName, string newExtension,
+			HostObjectVersionDataRequest request ) => this.RenameObject( objectVersion, newName, request );
+
+		public ObjectVersionIdentity UploadFile( ObjectVersionIdentity objectVersion, FileVersionIdentity fileVersion, Stream content )
+		{
+			using( var target = File.Create( this.FullPath( objectVersion.Id ) ) )
+				content.CopyTo( target );
+			return this.VersionOf( objectVersion.Id );
+		}
 
 		#endregion
 
