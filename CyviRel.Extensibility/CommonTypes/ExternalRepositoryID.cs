@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -6,6 +7,10 @@ namespace CyviRel.Common.Types
 	/// Identifies an item of an external repository: the repository connection and the item's ID in the repository.
 	/// </summary>
 	[Serializable]
+	[DataContract]
+	[KnownType(typeof(ItemID))]
+	[KnownType(typeof(ObjID))]
+	[KnownType(typeof(ObjVer))]
 	public class ExternalRepositoryID
 	{
 		public ExternalRepositoryID()
@@ -21,8 +26,10 @@ namespace CyviRel.Common.Types
 		/// <summary>
 		/// The repository connection; empty for an item of the vault itself.
 		/// </summary>
+		[DataMember]
 		public string RepositoryConnectionId { get; set; } = "";
 
+		[DataMember]
 		public string RepositoryItemId { get; set; } = "";
 
 		public override string ToString()

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -6,10 +7,13 @@ namespace CyviRel.Common.Types
 	/// Which index an indexer fills: the repository connection and the data type.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class IndexInfo
 	{
+		[DataMember]
 		public string ExternalRepository { get; set; }
 
+		[DataMember]
 		public IndexedDataType IndexedDataType { get; set; }
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -6,10 +7,13 @@ namespace CyviRel.Common.Types
 	/// One partition of a partitioned index.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class IndexerPartition
 	{
+		[DataMember]
 		public uint PartitionId { get; set; }
 
+		[DataMember]
 		public IndexerPartitioningRule PartitioningRule { get; set; } = new IndexerPartitioningRule();
 	}
 }

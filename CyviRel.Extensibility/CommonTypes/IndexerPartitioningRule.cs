@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -6,6 +7,7 @@ namespace CyviRel.Common.Types
 	/// How an index is split into partitions.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class IndexerPartitioningRule
 	{
 		/// <summary>
@@ -13,8 +15,10 @@ namespace CyviRel.Common.Types
 		/// </summary>
 		public static IndexerPartitioningRule Single => new IndexerPartitioningRule { PartitionCount = 1 };
 
+		[DataMember]
 		public IndexerPartitioningMode PartitioningMode { get; set; }
 
+		[DataMember]
 		public uint PartitionCount { get; set; } = 1;
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -8,6 +9,9 @@ namespace CyviRel.Common.Types
 	/// by its repository connection and its ID in that repository.
 	/// </summary>
 	[Serializable]
+	[DataContract]
+	[KnownType(typeof(ObjID))]
+	[KnownType(typeof(ObjVer))]
 	public class ItemID : ExternalRepositoryID
 	{
 		/// <summary>
@@ -15,6 +19,7 @@ namespace CyviRel.Common.Types
 		/// </summary>
 		public static IEqualityComparer<ItemID> EqualityComparer { get; } = new ItemIDEqualityComparer();
 
+		[DataMember]
 		public int ID { get; set; }
 
 		public bool IsUnmanaged => !string.IsNullOrEmpty(this.RepositoryConnectionId);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -7,6 +8,8 @@ namespace CyviRel.Common.Types
 	/// Identifies an object: its object type and its ID (or its repository ID, for an unmanaged object).
 	/// </summary>
 	[Serializable]
+	[DataContract]
+	[KnownType(typeof(ObjVer))]
 	public class ObjID : ItemID
 	{
 		/// <summary>
@@ -14,6 +17,7 @@ namespace CyviRel.Common.Types
 		/// </summary>
 		public static new IEqualityComparer<ObjID> EqualityComparer { get; } = new ObjIDEqualityComparer();
 
+		[DataMember]
 		public int Type { get; set; }
 
 		public static ObjID Unmanaged(int type, string repositoryConnectionId, string repositoryItemId)

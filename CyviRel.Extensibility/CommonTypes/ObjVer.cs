@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -6,6 +7,7 @@ namespace CyviRel.Common.Types
 	/// Identifies a version of an object.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class ObjVer : ObjID
 	{
 		public ObjVer()
@@ -26,6 +28,7 @@ namespace CyviRel.Common.Types
 		/// </summary>
 		public ObjID ObjID => new ObjID { Type = this.Type, ID = this.ID, RepositoryConnectionId = this.RepositoryConnectionId, RepositoryItemId = this.RepositoryItemId };
 
+		[DataMember]
 		public ObjVerVersion Version { get; set; }
 
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Common.Types
 {
@@ -6,14 +7,19 @@ namespace CyviRel.Common.Types
 	/// A version of an object: a version number, the latest version, or a version in an external repository.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class ObjVerVersion
 	{
+		[DataMember]
 		public ObjVerVersionType VersionSpecifier { get; set; }
 
+		[DataMember]
 		public int Version { get; set; }
 
+		[DataMember]
 		public string RepositoryObjectVersionId { get; set; } = "";
 
+		[DataMember]
 		public long SortKey { get; set; }
 
 		public static ObjVerVersion Latest()

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -6,6 +7,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identifies a file of the repository, any version.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class FileIdentity : Identity
 	{
 		public FileIdentity(string id) : base(id)

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -6,6 +7,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identifies a version of a file of the repository, or its latest version.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class FileVersionIdentity : FileIdentity
 	{
 		public FileVersionIdentity(string id, string fileVersionId, long sortKey) : base(id)
@@ -22,11 +24,14 @@ namespace CyviRel.Extensibility.ExternalRepositories
 			this.IsLatest = true;
 		}
 
-		public string FileVersionId { get; }
+		[DataMember]
+		public string FileVersionId { get; private set; }
 
-		public long SortKey { get; }
+		[DataMember]
+		public long SortKey { get; private set; }
 
-		public bool IsLatest { get; }
+		[DataMember]
+		public bool IsLatest { get; private set; }
 
 		protected override string Key => base.Key + "/" + (this.IsLatest ? "latest" : this.FileVersionId);
 	}

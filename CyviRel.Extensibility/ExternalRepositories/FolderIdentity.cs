@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -7,6 +8,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identifies a folder of the repository.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class FolderIdentity : Identity
 	{
 		/// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -7,6 +8,16 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identities of the same kind are equal when their values are equal.
 	/// </summary>
 	[Serializable]
+	[DataContract]
+	[KnownType(typeof(ObjectIdentity))]
+	[KnownType(typeof(ObjectVersionIdentity))]
+	[KnownType(typeof(FolderIdentity))]
+	[KnownType(typeof(FileIdentity))]
+	[KnownType(typeof(FileVersionIdentity))]
+	[KnownType(typeof(ObjectFileVersionIdentity))]
+	[KnownType(typeof(Hosting.ExternalRepositories.UserIdentity))]
+	[KnownType(typeof(Hosting.ExternalRepositories.UserGroupIdentity))]
+	[KnownType(typeof(ObjectIndexer.RepositoryConnectionIdentity))]
 	public abstract class Identity
 	{
 		protected Identity(string id)
@@ -17,7 +28,8 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		/// <summary>
 		/// The ID of the item in the repository.
 		/// </summary>
-		public string Id { get; }
+		[DataMember]
+		public string Id { get; private set; }
 
 		/// <summary>
 		/// True if the identity names an item (has an ID).

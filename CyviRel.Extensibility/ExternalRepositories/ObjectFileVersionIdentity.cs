@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -6,6 +7,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identifies a version of a file of an object.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class ObjectFileVersionIdentity : Identity
 	{
 		public ObjectFileVersionIdentity(ObjectIdentity objectIdentity, FileVersionIdentity fileIdentity) : base(fileIdentity?.Id)
@@ -14,9 +16,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 			this.FileIdentity = fileIdentity;
 		}
 
-		public ObjectIdentity ObjectIdentity { get; }
+		[DataMember]
+		public ObjectIdentity ObjectIdentity { get; private set; }
 
-		public FileVersionIdentity FileIdentity { get; }
+		[DataMember]
+		public FileVersionIdentity FileIdentity { get; private set; }
 
 		protected override string Key => this.ObjectIdentity + "|" + this.FileIdentity;
 	}

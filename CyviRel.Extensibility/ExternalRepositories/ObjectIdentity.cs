@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -7,6 +8,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identifies an object of the repository by its type and ID, any version.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class ObjectIdentity : Identity
 	{
 		/// <summary>
@@ -27,7 +29,8 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		/// <summary>
 		/// The object type in the repository.
 		/// </summary>
-		public string Type { get; }
+		[DataMember]
+		public string Type { get; private set; }
 
 		protected override string Key => this.Type + "/" + this.Id;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 namespace CyviRel.Extensibility.ExternalRepositories
 {
@@ -7,6 +8,7 @@ namespace CyviRel.Extensibility.ExternalRepositories
 	/// Identifies a version of an object of the repository, or its latest version.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class ObjectVersionIdentity : ObjectIdentity
 	{
 		/// <summary>
@@ -32,14 +34,17 @@ namespace CyviRel.Extensibility.ExternalRepositories
 			this.IsLatest = true;
 		}
 
-		public string VersionId { get; }
+		[DataMember]
+		public string VersionId { get; private set; }
 
-		public long SortKey { get; }
+		[DataMember]
+		public long SortKey { get; private set; }
 
 		/// <summary>
 		/// True if this stands for whichever version is the latest.
 		/// </summary>
-		public bool IsLatest { get; }
+		[DataMember]
+		public bool IsLatest { get; private set; }
 
 		protected override string Key => base.Key + "/" + (this.IsLatest ? "latest" : this.VersionId);
 

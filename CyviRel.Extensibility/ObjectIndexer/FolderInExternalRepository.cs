@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using CyviRel.Extensibility.ExternalRepositories;
 
 namespace CyviRel.Extensibility.ObjectIndexer
@@ -18,6 +19,7 @@ namespace CyviRel.Extensibility.ObjectIndexer
 	/// Identifies a repository connection.
 	/// </summary>
 	[Serializable]
+	[DataContract]
 	public class RepositoryConnectionIdentity : Identity
 	{
 		public RepositoryConnectionIdentity(string id) : base(id)

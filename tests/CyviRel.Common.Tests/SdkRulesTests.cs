@@ -132,6 +132,33 @@ namespace CyviRel.Common.Tests
 		}
 
 		[Fact]
+		public void IdentitiesRoundTripInCrawlerPositions()
+		{
+			// Crawler positions are saved with DataContractJsonSerializer and handed back by the server.
+			var position = new List<Identity> { new FolderIdentity("root/a"), new ObjectVersionIdentity("doc", "7", "3", 30), Latest.ObjectVersionIdentity("doc", "8") };
+			var objVers = new List<ObjVer> { new ObjVer(ObjID.Unmanaged(0, "conn", "doc/7"), ObjVerVersion.Unmanaged("3", 30)) };
+
+			var copy = JsonRoundTrip(position);
+			var objVersCopy = JsonRoundTrip(objVers);
+
+			Assert.Equal(position, copy);
+			Assert.True(((ObjectVersionIdentity)copy[2]).IsLatest);
+			Assert.True(ObjID.EqualityComparer.Equals(objVers[0], objVersCopy[0]));
+			Assert.Equal(30, objVersCopy[0].Version.SortKey);
+		}
+
+		private static T JsonRoundTrip<T>(T value)
+		{
+			var serializer = new System.Runtime.Serialization.Json.DataContractJsonSerializer(typeof(T));
+			using (var stream = new System.IO.MemoryStream())
+			{
+				serializer.WriteObject(stream, value);
+				stream.Position = 0;
+				return (T)serializer.ReadObject(stream);
+			}
+		}
+
+		[Fact]
 		public void EqualSuggestionsAreGroupedRegardlessOfConfidence()
 		{
 			var suggestions = new List<MetadataSuggestion>
