@@ -238,6 +238,9 @@ namespace VaultServer
 		// The repository connector host, once started.
 		public RepositoryConnectorHost Connectors { get; set; }
 
+		// The application this access was handed to (null for the hosts' own access).
+		public CyviRel.ExternalConnectorHost.ApplicationHosting.VaultApplicationInfo Application { get; set; }
+
 		public ServerAccess( ServerVaultDataAccess dataAccess )
 		{
 			this.dataAccess = dataAccess;
@@ -254,7 +257,7 @@ namespace VaultServer
 		public void NotifyVaultStructureChange() => this.dataAccess.NotifyVaultStructureChange();
 
 		public void InvalidateRepositoryConnection( IOperationContext operationContext, IRepositoryConnectorService service, string connectionId, bool reconnect ) =>
-			this.Connectors.InvalidateConnection( operationContext, service, null, Guid.Empty, connectionId, reconnect );
+			this.Connectors.InvalidateConnection( operationContext, service, this.Application, this.Application?.Guid ?? Guid.Empty, connectionId, reconnect );
 
 		public string GetTextContent( string filePath, ContentExtractionOptions options ) => this.dataAccess.GetTextContentForFile( filePath, int.MaxValue, false );
 

@@ -153,6 +153,7 @@ namespace VaultServer
 			public Vault Vault;
 			public ServerVaultDataAccess DataAccess;
 			public ServerAccess Access;
+			public List<ServerAccess> ApplicationAccesses = new List<ServerAccess>();
 			public ApplicationHost Applications;
 			public List<Tuple<VaultApplicationInfo, RemoteRef<IService>>> Services = new List<Tuple<VaultApplicationInfo, RemoteRef<IService>>>();
 			public RepositoryConnectorHost Connectors;
@@ -191,7 +192,10 @@ namespace VaultServer
 				var guid = new Guid( System.Security.Cryptography.MD5.Create().ComputeHash( System.Text.Encoding.UTF8.GetBytes( application ) ) );
 				var info = new VaultApplicationInfo( guid, application, "1.0", "Sample application " + application, "VaultServer",
 					Path.Combine( baseDir, application + ".dll" ), application + "." + application + "Application", baseDir, Path.GetTempPath(), null );
-				this.Services.AddRange( this.Applications.LoadApplication( info, this.Vault, this.Access, new OperationContext { TransactionVault = this.Vault } ) );
+				// Each application gets its own server access, which knows the application it serves.
+				var access = new ServerAccess( this.DataAccess ) { Application = info, Connectors = this.Connectors };
+				this.ApplicationAccesses.Add( access );
+				this.Services.AddRange( this.Applications.LoadApplication( info, this.Vault, access, new OperationContext { TransactionVault = this.Vault } ) );
 			}
 
 			/// <summary>
@@ -214,7 +218,8 @@ namespace VaultServer
 				server.Load( "FolderConnector" );
 				server.Connectors = new RepositoryConnectorHost( server.Applications );
 				server.Connectors.Start( server.Vault, new NativeConverter(), server.Applications, server.Services );
-				server.Access.Connectors = server.Connectors;
+				foreach( var access in server.ApplicationAccesses.Concat( new[] { server.Access } ) )
+					access.Connectors = server.Connectors;
 				return server;
 			}
 
