@@ -86,6 +86,28 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting
 		}
 
 		/// <summary>
+		/// Loads an application into the host's own domain (a remote host in local mode), for an application that must
+		/// share the server's domain, and initializes it.
+		/// </summary>
+		/// <returns>The application.</returns>
+		public ApplicationBase LoadLocalApplication(
+			VaultApplicationInfo applicationInfo, MFilesAPI.Vault permanentVault, IServerAccess serverAccess, OperationContext operationContext )
+		{
+			using( this.ApplicationLock.Write() )
+			{
+				applicationInfo.PermanentVault = permanentVault;
+				applicationInfo.ServerAccess = serverAccess;
+				var host = new RemoteHost();
+				host.InitializeLocal();
+				var application = host.CreateAndInitializeApplication( applicationInfo.AssemblyPath, applicationInfo.ApplicationClassName,
+					applicationInfo, operationContext );
+				this.applications[ applicationInfo.Guid ] = Tuple.Create(
+					RemoteDomain.ConstructRemoteDomain( AppDomain.CurrentDomain, new AssemblyResolver(), host ), application, applicationInfo );
+				return application;
+			}
+		}
+
+		/// <summary>
 		/// Gets the remote domain of a loaded application, or null.
 		/// </summary>
 		public RemoteDomain GetRemoteDomainByApplicationGuid( Guid applicationGuid )
@@ -114,7 +136,8 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting
 						this.ErrorReporter.ReportError( entry.Item3.Name, e );
 					}
 					entry.Item1.Dispose();
-					AppDomain.Unload( entry.Item1.AppDomain );
+					if( entry.Item1.AppDomain != AppDomain.CurrentDomain )
+						AppDomain.Unload( entry.Item1.AppDomain );
 				}
 				this.applications.Clear();
 			}
