@@ -38,13 +38,29 @@ namespace PRIVITOR.Tests
 			Assert.Equal( 404, host.Status );
 		}
 
+		/// <summary>
+		/// Creates a contract of ACME in the given state of the contract approval workflow and returns its path.
+		/// </summary>
+		static string CreateContract( RestHost host, int state )
+		{
+			host.Send( "POST", "/objects/0", "{\"PropertyValues\":[" +
+				"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
+				"{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Support contract\"}}," +
+				"{\"PropertyDef\":1001,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
+				"{\"PropertyDef\":38,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":101}}}," +
+				"{\"PropertyDef\":39,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":" + state + "}}}],\"Files\":[]}" );
+			Assert.True( 200 == host.Status, host.Body );
+			return "/objects/0/" + JObject.Parse( host.Body )[ "ObjVer" ][ "ID" ] + "/latest";
+		}
+
 		[Fact]
 		public void MovesContractToTheNextWorkflowState()
 		{
 			var host = SessionTests.LoggedIn();
-			host.Send( "PUT", "/objects/0/2/latest/workflowstate", "{\"WorkflowID\":101,\"StateID\":202}" );
+			string contract = CreateContract( host, 201 );
+			host.Send( "PUT", contract + "/workflowstate", "{\"WorkflowID\":101,\"StateID\":202}" );
 			Assert.True( 200 == host.Status, host.Body );
-			host.Send( "GET", "/objects/0/2/latest/workflowstate" );
+			host.Send( "GET", contract + "/workflowstate" );
 			Assert.Contains( "Waiting for approval", host.Body );
 		}
 
@@ -52,14 +68,7 @@ namespace PRIVITOR.Tests
 		public void ApprovalNeedsAnElectronicSignature()
 		{
 			var host = SessionTests.LoggedIn();
-			host.Send( "POST", "/objects/0", "{\"PropertyValues\":[" +
-				"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
-				"{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Support contract\"}}," +
-				"{\"PropertyDef\":1001,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
-				"{\"PropertyDef\":38,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":101}}}," +
-				"{\"PropertyDef\":39,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":202}}}],\"Files\":[]}" );
-			Assert.True( 200 == host.Status, host.Body );
-			string contract = "/objects/0/" + JObject.Parse( host.Body )[ "ObjVer" ][ "ID" ] + "/latest";
+			string contract = CreateContract( host, 202 );
 
 			host.Send( "PUT", contract + "/setworkflowstate", "{\"WorkflowID\":101,\"StateID\":203}" );
 			Assert.NotEqual( 200, host.Status );
@@ -77,13 +86,14 @@ namespace PRIVITOR.Tests
 		public void ChecksOutAndChecksIn()
 		{
 			var host = SessionTests.LoggedIn();
-			host.Send( "PUT", "/objects/0/2/latest/checkedout", "{\"Value\":2}" );
+			string contract = CreateContract( host, 201 );
+			host.Send( "PUT", contract + "/checkedout", "{\"Value\":2}" );
 			Assert.True( 200 == host.Status, host.Body );
-			host.Send( "GET", "/objects/0/2/latest/checkedout" );
+			host.Send( "GET", contract + "/checkedout" );
 			Assert.Equal( "{\"Value\":2}", host.Body );
-			host.Send( "PUT", "/objects/0/2/latest/checkedout", "{\"Value\":0}" );
+			host.Send( "PUT", contract + "/checkedout", "{\"Value\":0}" );
 			Assert.True( 200 == host.Status, host.Body );
-			host.Send( "GET", "/objects/0/2/latest/checkedout" );
+			host.Send( "GET", contract + "/checkedout" );
 			Assert.Equal( "{\"Value\":0}", host.Body );
 		}
 	}
