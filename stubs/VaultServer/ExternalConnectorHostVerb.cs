@@ -105,6 +105,27 @@ namespace VaultServer
 							throw error;
 						return 0;
 					}
+					case "login":
+					{
+						// The user signs in to the connection with the connector's (anonymous) authentication.
+						var data = new CyviRel.Common.Types.ExtensionAuthenticationResponse { ConfigurationName = "anonymous" };
+						data.Output.Add( new CyviRel.Common.Types.NamedValue( "user", CyviRel.Common.Types.TypedValue.Text( Environment.UserName ) ) );
+						server.Connectors.TestAuthentication( ctx, 1, ExtensionAuthenticationSpecialUserType.Normal, "docs", data );
+						Console.WriteLine( "authentication tested, logged in: " + server.Connectors.IsLoggedIn( ctx, "docs" ) );
+						server.Connectors.LoginWithExtensionAuthentication( ctx, "docs", data );
+						Console.WriteLine( "logged in: " + server.Connectors.IsLoggedIn( ctx, "docs" ) );
+						try
+						{
+							server.Connectors.Logout( ctx, "docs", 1, ExtensionAuthenticationSpecialUserType.Normal );
+							Console.WriteLine( "after logout: " + server.Connectors.IsLoggedIn( ctx, "docs" ) );
+						}
+						catch( InvalidOperationException e )
+						{
+							// An anonymous connection has no user-specific sign-in to end.
+							Console.WriteLine( "logout refused: " + e.Message );
+						}
+						return 0;
+					}
 					case "crawl":
 					{
 						// The server's indexing rounds: it asks each index's indexer for more until the crawl is complete.
