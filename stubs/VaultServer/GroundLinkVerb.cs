@@ -81,7 +81,7 @@ namespace VaultServer
 		/// The cloud vault's server: runs the cloud agent, which listens for ground agents on 127.0.0.1:port. When the agent
 		/// reports a changed vault structure, the server reinitializes it and serves the repository connectors it then offers.
 		/// The agent lives in the server's own domain: the sessions it hands on are GroundLink proxies, callable only where
-		/// its channel is registered.
+		/// its channel is registered, and it keeps its server access alive itself.
 		/// </summary>
 		static int RunCloud( int port, string key, TimeSpan duration )
 		{
@@ -105,10 +105,8 @@ namespace VaultServer
 				var serverAccess = new CloudServerAccess( dataAccess );
 				var info = new VaultApplicationInfo( CloudAgentApplication.AppGuid, "GroundLink cloud agent", "1.0", "GroundLink cloud agent", "VaultServer",
 					typeof( CloudAgentApplication ).Assembly.Location, typeof( CloudAgentApplication ).FullName, baseDir, TempPath( "cloud" ), null );
-				typeof( VaultApplicationInfo ).GetProperty( "PermanentVault" ).SetValue( info, vault );
-				typeof( VaultApplicationInfo ).GetProperty( "ServerAccess" ).SetValue( info, serverAccess );
-				var application = new CloudAgentApplication();
-				application.Initialize( new OperationContext { TransactionVault = vault }, info );
+				serverAccess.Application = info;
+				var application = (CloudAgentApplication) host.LoadLocalApplication( info, vault, serverAccess, new OperationContext { TransactionVault = vault } );
 				var connectors = StartConnectors( host, vault, serverAccess, info, application );
 				Console.WriteLine( "cloud agent " + ( application.IsServerListening() ? "listening on 127.0.0.1:" + port : "not listening: " + application.GetLastServerError() ) );
 
@@ -134,7 +132,6 @@ namespace VaultServer
 				}
 				application.PrepareToStop( new OperationContext { TransactionVault = vault }, info );
 				StopConnectors( connectors, vault );
-				application.Uninitialize( new OperationContext { TransactionVault = vault }, info );
 			}
 			return 0;
 		}
