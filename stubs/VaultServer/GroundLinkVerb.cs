@@ -99,12 +99,13 @@ namespace VaultServer
 			} );
 
 			var dataAccess = new ServerVaultDataAccess( vault );
+			string temp = TempPath( "cloud" );
 			using( var host = CreateHost( dataAccess ) )
 			{
 				string baseDir = Path.GetDirectoryName( typeof( CloudAgentApplication ).Assembly.Location );
 				var serverAccess = new CloudServerAccess( dataAccess );
 				var info = new VaultApplicationInfo( CloudAgentApplication.AppGuid, "GroundLink cloud agent", "1.0", "GroundLink cloud agent", "VaultServer",
-					typeof( CloudAgentApplication ).Assembly.Location, typeof( CloudAgentApplication ).FullName, baseDir, TempPath( "cloud" ), null );
+					typeof( CloudAgentApplication ).Assembly.Location, typeof( CloudAgentApplication ).FullName, baseDir, temp, null );
 				serverAccess.Application = info;
 				var application = (CloudAgentApplication) host.LoadLocalApplication( info, vault, serverAccess, new OperationContext { TransactionVault = vault } );
 				var connectors = StartConnectors( host, vault, serverAccess, info, application );
@@ -133,6 +134,7 @@ namespace VaultServer
 				application.PrepareToStop( new OperationContext { TransactionVault = vault }, info );
 				StopConnectors( connectors, vault );
 			}
+			Directory.Delete( temp, true );
 			return 0;
 		}
 
@@ -213,12 +215,14 @@ namespace VaultServer
 			} );
 
 			var dataAccess = new ServerVaultDataAccess( vault );
+			string temp = TempPath( "ground" );
 			using( var host = CreateHost( dataAccess ) )
 			{
 				string baseDir = Path.GetDirectoryName( typeof( GroundLinkVerb ).Assembly.Location );
 				var info = new VaultApplicationInfo( new Guid( "8C0B7F4E-2D1A-4E55-9E3B-6A0F1C2D3E4F" ), "Folder connector", "1.0", "Sample folder connector",
-					"VaultServer", Path.Combine( baseDir, "FolderConnector.dll" ), "FolderConnector.FolderConnectorApplication", baseDir, TempPath( "ground" ), null );
-				var services = host.LoadApplication( info, vault, new ServerAccess( dataAccess ), new OperationContext { TransactionVault = vault }, groundLink: true );
+					"VaultServer", Path.Combine( baseDir, "FolderConnector.dll" ), "FolderConnector.FolderConnectorApplication", baseDir, temp, null );
+				var services = host.LoadApplication( info, vault, new ServerAccess( dataAccess ) { Application = info },
+					new OperationContext { TransactionVault = vault }, groundLink: true );
 				var wrapper = (IApplicationExtensionService) services.Single().Item2.Target;
 
 				// The ground agent's dashboard shows this status of each application it wraps.
@@ -235,6 +239,7 @@ namespace VaultServer
 					Thread.Sleep( 200 );
 				}
 			}
+			Directory.Delete( temp, true );
 			return 0;
 		}
 
