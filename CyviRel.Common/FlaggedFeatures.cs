@@ -6,7 +6,8 @@ namespace CyviRel.Common
 	public static class FlaggedFeatures
 	{
 		/// <summary>
-		/// Feature switches of the server. All features are on by default; a host or a test may turn one off.
+		/// Feature switches of the server. All features are on by default, except F25539 (GroundLink in a Service Fabric /
+		/// multi-server deployment: the server here is a single on-premises process); a host or a test may change one.
 		/// Read by name through reflection (public static bool properties), so a missing name hides its feature.
 		/// </summary>
 		public static class Server
@@ -14,7 +15,7 @@ namespace CyviRel.Common
 			public static bool F1942_EOT { get; set; } = true;
 			public static bool F1942_GroundLink { get; set; } = true;
 			public static bool F19538_vNextConfigServiceFabric { get; set; } = true;
-			public static bool F25539_GroundLinkForServiceFabricAndMultiServer { get; set; } = true;
+			public static bool F25539_GroundLinkForServiceFabricAndMultiServer { get; set; } = false;  // off: single-server deployment
 			public static bool F4107_DuplicatesFunctionality { get; set; } = true;
 			public static bool F5426_SmartSearchFacets { get; set; } = true;
 			public static bool F5494_ClientSettings { get; set; } = true;

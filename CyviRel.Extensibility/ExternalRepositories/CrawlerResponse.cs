@@ -28,9 +28,11 @@ namespace CyviRel.Extensibility.ExternalRepositories
 			NotSet,
 			VersionIdentityOnly,
 			NotAvailable,
-			NoDataAvailable,
+			/// <summary>Older name of <see cref="NotSet"/>.</summary>
+			NoDataAvailable = NotSet,
 			Available,
-			InitialDataAvailable,
+			/// <summary>Older name of <see cref="Available"/>.</summary>
+			InitialDataAvailable = Available,
 			PauseUntilOperationIdle,
 		}
 
