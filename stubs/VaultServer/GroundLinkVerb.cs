@@ -23,7 +23,6 @@ namespace VaultServer
 {
 	public static class GroundLinkVerb
 	{
-		const string VaultGuid = "{C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D}";
 		const string Usage = "usage: VaultServer groundlink cloud <port> <sharedkey> <seconds> | ground <port> <sharedkey> <folder> <seconds>";
 
 		public static int Run( string[] args )
@@ -33,8 +32,6 @@ namespace VaultServer
 				Console.Error.WriteLine( Usage );
 				return 2;
 			}
-			// The server's event log: the hosts' error reports go to stderr.
-			System.Diagnostics.Trace.Listeners.Add( new System.Diagnostics.ConsoleTraceListener( true ) );
 			int port = int.Parse( args[ 2 ] );
 			string key = args[ 3 ];
 			switch( args[ 1 ] )
@@ -47,27 +44,12 @@ namespace VaultServer
 			}
 		}
 
-		static Vault LogIn()
-		{
-			return new MFilesServerApplicationClass().LogInAsUserToVaultEx( VaultGuid, null, MFAuthType.MFAuthTypeSpecificMFilesUser, "admin", "admin", "" );
-		}
-
 		// The administrator's configuration of a vault application, where its settings helper reads it.
 		static void Configure( Vault vault, string key, object settings )
 		{
 			var values = new NamedValues();
 			values[ key ] = JsonConvert.SerializeObject( settings );
 			vault.NamedValueStorageOperations.SetNamedValues( MFNamedValueType.MFConfigurationValue, "M-Files.Settings", values );
-		}
-
-		static ApplicationHost CreateHost( ServerVaultDataAccess dataAccess )
-		{
-			var systemUsers = new[]
-			{
-				new CallInformation { UserID = -101, SpecialUserType = ExtensionAuthenticationSpecialUserType.Background },
-				new CallInformation { UserID = -102, SpecialUserType = ExtensionAuthenticationSpecialUserType.Permissions },
-			};
-			return new ApplicationHost( dataAccess, new ProviderErrorReporting(), systemUsers );
 		}
 
 		static string TempPath( string name )
@@ -85,7 +67,8 @@ namespace VaultServer
 		/// </summary>
 		static int RunCloud( int port, string key, TimeSpan duration )
 		{
-			var vault = LogIn();
+			var server = ExternalConnectorHostVerb.Server.Open();
+			var vault = server.Vault;
 			Configure( vault, "CloudAgent", new CloudAgentSettings
 			{
 				Enabled = true,
@@ -98,17 +81,16 @@ namespace VaultServer
 				},
 			} );
 
-			var dataAccess = new ServerVaultDataAccess( vault );
 			string temp = TempPath( "cloud" );
-			using( var host = CreateHost( dataAccess ) )
+			using( server )
 			{
 				string baseDir = Path.GetDirectoryName( typeof( CloudAgentApplication ).Assembly.Location );
-				var serverAccess = new CloudServerAccess( dataAccess );
+				var serverAccess = new CloudServerAccess( server.DataAccess );
 				var info = new VaultApplicationInfo( CloudAgentApplication.AppGuid, "GroundLink cloud agent", "1.0", "GroundLink cloud agent", "VaultServer",
 					typeof( CloudAgentApplication ).Assembly.Location, typeof( CloudAgentApplication ).FullName, baseDir, temp, null );
 				serverAccess.Application = info;
-				var application = (CloudAgentApplication) host.LoadLocalApplication( info, vault, serverAccess, new OperationContext { TransactionVault = vault } );
-				var connectors = StartConnectors( host, vault, serverAccess, info, application );
+				var application = (CloudAgentApplication) server.Applications.LoadLocalApplication( info, vault, serverAccess, new OperationContext { TransactionVault = vault } );
+				StartConnectors( server, serverAccess, info, application );
 				Console.WriteLine( "cloud agent " + ( application.IsServerListening() ? "listening on 127.0.0.1:" + port : "not listening: " + application.GetLastServerError() ) );
 
 				int seen = 0;
@@ -117,41 +99,34 @@ namespace VaultServer
 				{
 					Thread.Sleep( 200 );
 					bool changed;
-					lock( dataAccess.Notifications )
+					lock( server.DataAccess.Notifications )
 					{
-						changed = dataAccess.Notifications.Skip( seen ).Contains( "structure changed" );
-						seen = dataAccess.Notifications.Count;
+						changed = server.DataAccess.Notifications.Skip( seen ).Contains( "structure changed" );
+						seen = server.DataAccess.Notifications.Count;
 					}
 					if( !changed )
 						continue;
 
 					// The server reinitializes the application on a vault structure change and takes its services anew.
-					StopConnectors( connectors, vault );
+					server.Connectors.PrepareToStop();
+					server.Connectors.Stop( vault );
+					server.Connectors.Dispose();
 					application.Reinitialize( new OperationContext { TransactionVault = vault }, info );
-					connectors = StartConnectors( host, vault, serverAccess, info, application );
-					Report( application, connectors, vault );
+					StartConnectors( server, serverAccess, info, application );
+					Report( application, server.Connectors, vault );
 				}
 				application.PrepareToStop( new OperationContext { TransactionVault = vault }, info );
-				StopConnectors( connectors, vault );
 			}
 			Directory.Delete( temp, true );
 			return 0;
 		}
 
-		static RepositoryConnectorHost StartConnectors( ApplicationHost host, Vault vault, ServerAccess serverAccess, VaultApplicationInfo info,
-			CloudAgentApplication application )
+		static void StartConnectors( ExternalConnectorHostVerb.Server server, ServerAccess serverAccess, VaultApplicationInfo info, CloudAgentApplication application )
 		{
-			var connectors = new RepositoryConnectorHost( host );
-			connectors.Start( vault, new NativeConverter(), host, application.Services.Select( s => Tuple.Create( info, new RemoteRef<IService>( s ) ) ).ToList() );
-			serverAccess.Connectors = connectors;
-			return connectors;
-		}
-
-		static void StopConnectors( RepositoryConnectorHost connectors, Vault vault )
-		{
-			connectors.PrepareToStop();
-			connectors.Stop( vault );
-			connectors.Dispose();
+			server.Connectors = new RepositoryConnectorHost( server.Applications );
+			server.Connectors.Start( server.Vault, new NativeConverter(), server.Applications,
+				application.Services.Select( s => Tuple.Create( info, new RemoteRef<IService>( s ) ) ).ToList() );
+			serverAccess.Connectors = server.Connectors;
 		}
 
 		// What the vault administrator sees of the ground agents (the cloud agent's status command), and the folders
@@ -195,7 +170,8 @@ namespace VaultServer
 		/// </summary>
 		static int RunGround( int port, string key, string root, TimeSpan duration )
 		{
-			var vault = LogIn();
+			var server = ExternalConnectorHostVerb.Server.Open();
+			var vault = server.Vault;
 			var connections = new NamedValues();
 			connections[ "docs" ] = root;
 			vault.NamedValueStorageOperations.SetNamedValues( MFNamedValueType.MFSystemAdminConfiguration, "FolderConnector.Connections", connections );
@@ -208,20 +184,19 @@ namespace VaultServer
 					NetworkAddress = "127.0.0.1",
 					Endpoint = port,
 					Secure = false,
-					VaultGuid = VaultGuid,
+					VaultGuid = vault.GetGUID(), // the cloud vault: both servers serve copies of the seeded vault
 					SharedSecret = key,
 					ReconnectIntervalSeconds = 5,
 				},
 			} );
 
-			var dataAccess = new ServerVaultDataAccess( vault );
 			string temp = TempPath( "ground" );
-			using( var host = CreateHost( dataAccess ) )
+			using( server )
 			{
 				string baseDir = Path.GetDirectoryName( typeof( GroundLinkVerb ).Assembly.Location );
 				var info = new VaultApplicationInfo( new Guid( "8C0B7F4E-2D1A-4E55-9E3B-6A0F1C2D3E4F" ), "Folder connector", "1.0", "Sample folder connector",
 					"VaultServer", Path.Combine( baseDir, "FolderConnector.dll" ), "FolderConnector.FolderConnectorApplication", baseDir, temp, null );
-				var services = host.LoadApplication( info, vault, new ServerAccess( dataAccess ) { Application = info },
+				var services = server.Applications.LoadApplication( info, vault, new ServerAccess( server.DataAccess ) { Application = info },
 					new OperationContext { TransactionVault = vault }, groundLink: true );
 				var wrapper = (IApplicationExtensionService) services.Single().Item2.Target;
 
