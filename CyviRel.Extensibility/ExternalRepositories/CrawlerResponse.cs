@@ -25,15 +25,16 @@ namespace CyviRel.Extensibility.ExternalRepositories
 		/// </summary>
 		public enum DataAvailability
 		{
-			NotSet,
-			VersionIdentityOnly,
-			NotAvailable,
+			NotSet = 0,
+			VersionIdentityOnly = 1,
+			NotAvailable = 2,
+			Available = 3,
+			PauseUntilOperationIdle = 4,
+
 			/// <summary>Older name of <see cref="NotSet"/>.</summary>
 			NoDataAvailable = NotSet,
-			Available,
 			/// <summary>Older name of <see cref="Available"/>.</summary>
 			InitialDataAvailable = Available,
-			PauseUntilOperationIdle,
 		}
 
 		public CrawlerIteration Iteration { get; set; }
