@@ -174,5 +174,19 @@ namespace CyviRel.Common.Tests
 			Assert.Equal(3, groups.Count);
 			Assert.Equal(2, groups[0].Count());
 		}
+
+		[Fact]
+		public void OlderEnumNamesAliasTheirValueAndOtherValuesStayDistinct()
+		{
+			// 020 answers with either generation of names and maps through one switch per enum.
+			Assert.Equal(CrawlerResponse.DataAvailability.Available, CrawlerResponse.DataAvailability.InitialDataAvailable);
+			Assert.Equal(CrawlerResponse.DataAvailability.NotSet, CrawlerResponse.DataAvailability.NoDataAvailable);
+			Assert.Equal(5, Enum.GetValues(typeof(CrawlerResponse.DataAvailability)).Cast<int>().Distinct().Count());
+
+			Assert.Equal(IndexedDataType.Metadata, IndexedDataType.Version);
+			Assert.Equal(IndexedDataType.FileData, IndexedDataType.FileDataOnly);
+			Assert.Equal(IndexedDataType.Combined, IndexedDataType.Both);
+			Assert.Equal(3, Enum.GetValues(typeof(IndexedDataType)).Cast<int>().Distinct().Count());
+		}
 	}
 }
