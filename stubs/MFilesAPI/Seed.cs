@@ -39,6 +39,9 @@ namespace MFilesAPI
 			var root = JObject.Parse( File.ReadAllText( path ) );
 			using( var sha = System.Security.Cryptography.SHA256.Create() )
 				server.SeedKey = sha.ComputeHash( File.ReadAllBytes( path ) );
+			// The server's version: MFILESAPI_SERVER_VERSION (major.minor.build.patch) lets one process stand for an upgraded server.
+			var version = System.Version.Parse( Environment.GetEnvironmentVariable( "MFILESAPI_SERVER_VERSION" ) ?? "23.1.0.0" );
+			server.Version = new MFilesVersion { Major = version.Major, Minor = version.Minor, Build = Math.Max( 0, version.Build ), Patch = Math.Max( 0, version.Revision ) };
 			server.MailFolder = Environment.GetEnvironmentVariable( "MFILESAPI_MAIL" );
 			if( string.IsNullOrEmpty( server.MailFolder ) )
 				server.MailFolder = Path.Combine( Path.GetTempPath(), "mfilesapi-mail" );

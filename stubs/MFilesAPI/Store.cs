@@ -197,6 +197,7 @@ namespace MFilesAPI
 		// Bearer tokens that an authentication plug-in accepts: (plug-in, token) -> login account.
 		public readonly Dictionary<string, string> PluginTokens = new Dictionary<string, string>( StringComparer.Ordinal );
 		public string MailFolder;
+		public MFilesVersion Version;
 		public byte[] SeedKey;
 
 		// The seed file: MFILESAPI_SEED names it; else seed.json beside this assembly.

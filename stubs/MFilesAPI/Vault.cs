@@ -154,7 +154,7 @@ namespace MFilesAPI
 			return Check().AliasToID( item, alias );
 		}
 
-		public MFilesVersion GetServerVersionOfVault() { Check(); return new MFilesVersion { Major = 23, Minor = 1, Build = 0, Patch = 0 }; }
+		public MFilesVersion GetServerVersionOfVault() { Check(); return ServerStore.Instance.Version; }
 
 		public LicenseStatus GetServerLicenseStatus() { Check(); return new LicenseStatus(); }
 
