@@ -193,18 +193,27 @@ namespace VaultServer
 			string temp = TempPath( "ground" );
 			using( server )
 			{
+				// The server keeps each version of an application in its own folder (the ground agent caches downloads beside it).
 				string baseDir = Path.GetDirectoryName( typeof( GroundLinkVerb ).Assembly.Location );
 				var info = new VaultApplicationInfo( new Guid( "8C0B7F4E-2D1A-4E55-9E3B-6A0F1C2D3E4F" ), "Folder connector", "1.0", "Sample folder connector",
-					"VaultServer", Path.Combine( baseDir, "FolderConnector.dll" ), "FolderConnector.FolderConnectorApplication", baseDir, temp, null );
+					"VaultServer", Path.Combine( baseDir, "FolderConnector.dll" ), "FolderConnector.FolderConnectorApplication", Path.Combine( temp, "1.0" ), temp, null );
 				var services = server.Applications.LoadApplication( info, vault, new ServerAccess( server.DataAccess ) { Application = info },
 					new OperationContext { TransactionVault = vault }, groundLink: true );
 				var wrapper = (IApplicationExtensionService) services.Single().Item2.Target;
 
-				// The ground agent's dashboard shows this status of each application it wraps.
+				// The ground agent's dashboard shows this status of each application it wraps; what the applications ask of the
+				// server is shown too.
 				string last = null;
+				int seen = 0;
 				var end = DateTime.UtcNow + duration;
 				while( DateTime.UtcNow < end )
 				{
+					lock( server.DataAccess.Notifications )
+					{
+						foreach( var notification in server.DataAccess.Notifications.Skip( seen ) )
+							Console.WriteLine( "ground server: " + notification );
+						seen = server.DataAccess.Notifications.Count;
+					}
 					var status = (GroundLinkStatusInfo) wrapper.GetExtension( typeof( GroundLinkStatusInfo ).FullName, null, null );
 					string line = "ground " + ( status.IsConnected ? "connected" : "not connected" ) + " " + status.Flags
 						+ ( status.LastConnectionError != null ? ": " + status.LastConnectionError.Replace( "\n", " " ) : "" );
