@@ -60,6 +60,9 @@ namespace ExternalConnectorHost.Tests
 					UseShellExecute = false,
 					RedirectStandardOutput = true,
 				};
+				// The cloud runs a newer server than the on-premises one.
+				if( side == "cloud" )
+					info.EnvironmentVariables[ "MFILESAPI_SERVER_VERSION" ] = "24.2.0.0";
 				return Process.Start( info );
 			}
 
@@ -121,6 +124,9 @@ namespace ExternalConnectorHost.Tests
 		{
 			Assert.Contains( "docs folder reports", this.link.Cloud );
 			Assert.Contains( "docs object readme", this.link.Cloud );
+
+			// The ground agent fetched the newer server's SDK assembly, checked it and asked its server to restart the applications.
+			Assert.Contains( "ground server: application restart", this.link.Ground );
 		}
 
 		// The server's own GroundLink endpoint hands its connections to the channel, which admits a client by its shared key.
