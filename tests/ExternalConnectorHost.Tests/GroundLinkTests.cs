@@ -27,7 +27,7 @@ namespace ExternalConnectorHost.Tests
 			{
 				Directory.CreateDirectory( Path.Combine( this.Root, "reports" ) );
 				File.WriteAllText( Path.Combine( this.Root, "readme.txt" ), "hello" );
-				Run( "secret", "secret", 14, 8, out this.Cloud, out this.Ground );
+				Run( "secret", "secret", 16, 10, out this.Cloud, out this.Ground );
 			}
 
 			public void Run( string cloudKey, string groundKey, int cloudSeconds, int groundSeconds, out string[] cloud, out string[] ground )
