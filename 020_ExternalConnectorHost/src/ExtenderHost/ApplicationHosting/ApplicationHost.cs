@@ -136,12 +136,19 @@ namespace CyviRel.ExternalConnectorHost.ApplicationHosting
 						this.ErrorReporter.ReportError( entry.Item3.Name, e );
 					}
 					entry.Item1.Dispose();
-					if( entry.Item1.AppDomain != AppDomain.CurrentDomain )
+					// Mono crashes (SIGSEGV) when the process goes on after unloading such a domain,
+					// so there the domains stay until the process ends.
+					if( entry.Item1.AppDomain != AppDomain.CurrentDomain && ! RunsOnMono )
 						AppDomain.Unload( entry.Item1.AppDomain );
 				}
 				this.applications.Clear();
 			}
 		}
+
+		/// <summary>
+		/// True when the process runs on Mono.
+		/// </summary>
+		private static readonly bool RunsOnMono = Type.GetType( "Mono.Runtime" ) != null;
 
 		/// <summary>
 		/// The host lives as long as the server keeps it.
