@@ -8,6 +8,7 @@ using CyviRel.Common.Types;
 using CyviRel.ExternalConnectorHost;
 using CyviRel.ExternalConnectorHost.ApplicationHosting;
 using CyviRel.ExternalConnectorHost.ApplicationHosting.CrossDomain;
+using CyviRel.ExternalConnectorHost.ApplicationServiceHosts;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting;
 using CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing;
 using CyviRel.Extensibility.Applications;
@@ -175,6 +176,9 @@ namespace VaultServer
 			public ServerVaultDataAccess DataAccess;
 			public ServerAccess Access;
 			public List<ServerAccess> ApplicationAccesses = new List<ServerAccess>();
+
+			// The service hosts started over the applications; the server stops them before the applications.
+			public List<IServiceHost> Hosts = new List<IServiceHost>();
 			public ApplicationHost Applications;
 			public List<Tuple<VaultApplicationInfo, RemoteRef<IService>>> Services = new List<Tuple<VaultApplicationInfo, RemoteRef<IService>>>();
 			public RepositoryConnectorHost Connectors;
@@ -246,9 +250,15 @@ namespace VaultServer
 
 			public void Dispose()
 			{
-				this.Connectors?.PrepareToStop();
-				this.Connectors?.Stop( this.Vault );
-				this.Connectors?.Dispose();
+				if( this.Connectors != null )
+					this.Hosts.Add( this.Connectors );
+				foreach( var host in this.Hosts )
+					host.PrepareToStop();
+				foreach( var host in this.Hosts )
+				{
+					host.Stop( this.Vault );
+					host.Dispose();
+				}
 				this.Applications?.Dispose();
 			}
 		}

@@ -28,6 +28,7 @@ namespace VaultServer
 			{
 				server.Load( "CsvObjectType" );
 				var host = new ExternalObjectTypeHost( server.Applications );
+				server.Hosts.Add( host );
 				host.Start( server.Vault, new NativeConverter(), server.Applications, server.Services );
 				var connection = host.OpenExternalConnection( Guid.Empty, CsvObjectTypeGuid + ";" + Path.GetFullPath( args[ 1 ] ) );
 				connection.PrepareForDataRetrieval( "SELECT *" );
@@ -72,6 +73,7 @@ namespace VaultServer
 			{
 				server.Load( "KeywordIntelligence" );
 				var host = new IntelligenceServiceHost( server.Applications );
+				server.Hosts.Add( host );
 				host.Start( server.Vault, server.Applications, server.Access, server.Services );
 				if( args[ 1 ] == "terms" )
 				{
@@ -96,6 +98,7 @@ namespace VaultServer
 			{
 				server.Load( "TitleIndexer" );
 				var host = new ObjectIndexerServiceHost( server.Applications );
+				server.Hosts.Add( host );
 				host.Start( server.DataAccess, server.Services );
 				var indexers = host.GetObjectIndexerConfigurations();
 				foreach( var settings in indexers )

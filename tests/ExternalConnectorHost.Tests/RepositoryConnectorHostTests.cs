@@ -66,6 +66,27 @@ namespace ExternalConnectorHost.Tests
 		}
 
 		[Fact]
+		public void FullCrawlIndexesEveryFileOfTheRepository()
+		{
+			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )
+			{
+				var request = new IndexingRequest
+				{
+					IndexName = new IndexName { RepositoryConnectionId = "docs" }.WithConfiguration( IndexedDataType.Combined ),
+					LastVersion = new LogicalTimestamp( new CyviRel.Extensibility.Hosting.ExternalRepositories.LogicalTimestampString() ),
+				};
+				var indexed = new System.Collections.Generic.List<string>();
+				for( int round = 0; round < 20 && server.Connectors.HasMoreObjectsForIx( request, null, 100 ).MoreObjects > 0; round++ )
+				{
+					var batch = server.Connectors.GetNextObjectsForIx( request, 100, null );
+					indexed.AddRange( batch.Results.Select( r => r.Object.PrimaryId.RepositoryItemId ) );
+					request = new IndexingRequest( request, batch.LastSeenVersion );
+				}
+				Assert.Equal( new[] { "file!./readme.txt", "file!./reports/annual.txt" }, indexed.Distinct().OrderBy( i => i ) );
+			}
+		}
+
+		[Fact]
 		public void FolderThatIsGoneIsReportedAsError()
 		{
 			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )

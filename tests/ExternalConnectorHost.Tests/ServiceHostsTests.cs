@@ -28,6 +28,7 @@ namespace ExternalConnectorHost.Tests
 				{
 					server.Load( "CsvObjectType" );
 					var host = new ExternalObjectTypeHost( server.Applications );
+					server.Hosts.Add( host );
 					host.Start( server.Vault, new NativeConverter(), server.Applications, server.Services );
 					var connection = host.OpenExternalConnection( Guid.Empty, "{3E5D0C7A-9B14-4F2E-8A61-2C7D9E0B4F13};" + csv );
 
@@ -65,6 +66,7 @@ namespace ExternalConnectorHost.Tests
 				{
 					server.Load( "KeywordIntelligence" );
 					var host = new IntelligenceServiceHost( server.Applications );
+					server.Hosts.Add( host );
 					host.Start( server.Vault, server.Applications, server.Access, server.Services );
 
 					var files = new StringCollection { file };
@@ -93,6 +95,7 @@ namespace ExternalConnectorHost.Tests
 			{
 				server.Load( "TitleIndexer" );
 				var host = new ObjectIndexerServiceHost( server.Applications );
+				server.Hosts.Add( host );
 				host.Start( server.DataAccess, server.Services );
 				string indexerId = host.GetObjectIndexerConfigurations().Single().IndexerId;
 

@@ -88,6 +88,7 @@ namespace FolderConnector
 			{
 				MetadataIndexingOptions = { Enabled = true }, FiledataIndexingOptions = { Enabled = true }, CombinedIndexingOptions = { Enabled = true },
 				SearchEngineOptions = { Engine = SearchEngine.CyviRelFullText },
+				ErrorLimitInOneBatch = 20,
 			},
 			ObjectTypes = new List<ObjectTypeDeclaration>
 			{
