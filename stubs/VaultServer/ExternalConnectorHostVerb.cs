@@ -1,4 +1,4 @@
-// The server's part for 020: builds the application host, loads a vault application into its own AppDomain,
+// Stand-in for the document server's part for 020: builds the application host, loads a vault application into its own AppDomain,
 // starts the repository connector host over it and calls it per request as the server does.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The server's part for GroundLink: the cloud agent and the ground agent are vault applications that the server loads.
+// Stand-in for the document server's part for GroundLink: the cloud agent and the ground agent are vault applications that the server loads.
 // One process is the cloud vault's server with the cloud agent, another the on-premises server whose connector the
 // ground agent offers to the cloud.
 using System;
