@@ -11,7 +11,7 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/10000) 2>/dev/null; then
 	/opt/azurite/node_modules/.bin/azurite-blob --blobHost 127.0.0.1 --blobPort 10000 --location "$azurite_data" \
 		--silent --skipApiVersionCheck --disableTelemetry > "$azurite_data.log" 2>&1 &
 	azurite_pid=$!
-	trap 'kill $azurite_pid 2>/dev/null || true; rm -rf "$azurite_data" "$azurite_data.log"' EXIT
+	trap 'kill $azurite_pid 2>/dev/null || true; wait $azurite_pid 2>/dev/null || true; rm -rf "$azurite_data" "$azurite_data.log" || true' EXIT
 	for i in $(seq 100); do (exec 3<>/dev/tcp/127.0.0.1/10000) 2>/dev/null && break; sleep 0.2; done
 fi
 
