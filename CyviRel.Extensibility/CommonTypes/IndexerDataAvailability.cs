@@ -9,8 +9,10 @@ namespace CyviRel.Common.Types
 		Unavailable,
 		Available,
 		IndexOnly,
-		ReadyForIndexing,
-		ReadyForBatchRetry,
+
+		/// <summary>The indexer's name for <see cref="Available"/>: data is there to index now.</summary>
+		ReadyForIndexing = Available,
+		ReadyForBatchRetry = IndexOnly + 1,
 		ReadyForBatchSmallerThanThreshold,
 		IndexingMayContinue,
 		PauseUntilOperationIdle,

@@ -147,8 +147,19 @@ namespace VaultServer
 		#region Notifications from the host
 
 		public void NotifyIndexers( IndexInfo indexInfo, IndexerEventType eventType ) => this.Notify( "indexers: " + eventType );
-		public void QuickIndexModifications( List<ExternalQuickIndexingObject> modifiedObjects, List<ExternalQuickIndexingObject> destroyedObjects ) =>
+		// The objects the server is to index quickly, as it keeps them until it asks the host for their indexing data.
+		public List<ExternalQuickIndexingObject> QuickIndexingModified { get; } = new List<ExternalQuickIndexingObject>();
+		public List<ExternalQuickIndexingObject> QuickIndexingDestroyed { get; } = new List<ExternalQuickIndexingObject>();
+
+		public void QuickIndexModifications( List<ExternalQuickIndexingObject> modifiedObjects, List<ExternalQuickIndexingObject> destroyedObjects )
+		{
+			lock( this.Notifications )
+			{
+				this.QuickIndexingModified.AddRange( modifiedObjects );
+				this.QuickIndexingDestroyed.AddRange( destroyedObjects );
+			}
 			this.Notify( "quick indexing: " + modifiedObjects.Count + " modified, " + destroyedObjects.Count + " destroyed" );
+		}
 		public void NotifyObjectChangedInRepository( List<ObjID> changedIdentities ) => this.Notify( "changed: " + changedIdentities.Count );
 		public void NotifyIndexingOptionsChange( CallInformation callInfo, string connectionId ) => this.Notify( "indexing options: " + connectionId );
 		public void NotifyVaultStructureChange() => this.Notify( "structure changed" );

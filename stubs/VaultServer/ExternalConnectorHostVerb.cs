@@ -20,12 +20,13 @@ namespace VaultServer
 	{
 		const string VaultGuid = "{C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D}";
 
-		// usage: VaultServer connector <folder> [list|object <path>|download <path> <target>|crawl]
+		// usage: VaultServer connector <folder> [list [<subfolder>]|show <path>|download <path> <target>|delete|undelete|lock|unlock <path>|login
+		//   |crawl [<state file>]|rename <path> <new name>]
 		public static int Run( string[] args )
 		{
 			if( args.Length < 2 )
 			{
-				Console.Error.WriteLine( "usage: VaultServer connector <folder> [list [<subfolder>]|crawl]" );
+				Console.Error.WriteLine( "usage: VaultServer connector <folder> [list [<subfolder>]|show|download|delete|undelete|lock|unlock <path>|login|crawl [<state file>]|rename <path> <new name>]" );
 				return 2;
 			}
 			string root = Path.GetFullPath( args[ 1 ] );
@@ -47,11 +48,7 @@ namespace VaultServer
 					case "show":
 					case "download":
 					{
-						// The object is found where the user sees it: in its folder's contents, by title.
-						string path = args[ 3 ];
-						string folderPath = path.Contains( "/" ) ? path.Substring( 0, path.LastIndexOf( '/' ) ) : "";
-						var item = server.Connectors.GetFolderContents( ctx, new ExternalRepositoryID( "docs", folderPath ), 0 ).Objects
-							.Single( o => o.Title == Path.GetFileNameWithoutExtension( path ) );
+						var item = Find( server, ctx, args[ 3 ] );
 						if( action == "show" )
 						{
 							var flags = new CyviRel.Extensibility.ExternalRepositories.ObjectDataRequestFlags { ObjectInfoRequested = true, PropertyValuesRequested = true };
@@ -129,9 +126,14 @@ namespace VaultServer
 					}
 					case "crawl":
 					{
-						// The server's indexing rounds: it asks each index's indexer for more until the crawl is complete.
+						// The server's indexing rounds: it asks each index's indexer for more until the crawl is complete. It keeps where
+						// each index stands (here in the state file) and goes on from there in the next rounds, with the changes since.
+						string state = args.Length > 3 ? args[ 3 ] : null;
+						var stored = state != null && File.Exists( state ) ? File.ReadAllLines( state ) : new string[ 3 ];
+						Func<int, LogicalTimestamp> from = i => stored[ i ] == null ? Baseline() :
+							new LogicalTimestamp( new CyviRel.Extensibility.Hosting.ExternalRepositories.LogicalTimestampString { Timestamp = stored[ i ] } );
 						var name = new IndexName { RepositoryConnectionId = "docs" };
-						var metadata = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Metadata ), LastVersion = Baseline() };
+						var metadata = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Metadata ), LastVersion = from( 0 ) };
 						while( server.Connectors.HasMoreObjectsForMetadataIx( metadata, null, 100 ) > 0 )
 						{
 							var batch = server.Connectors.GetNextObjectsForMix( metadata, 100, null );
@@ -139,7 +141,7 @@ namespace VaultServer
 								Console.WriteLine( "metadata " + result.Object.ObjID.RepositoryItemId );
 							metadata = new IndexingRequest( metadata, batch.LastSeenVersion );
 						}
-						var files = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.FileData ), LastVersion = Baseline() };
+						var files = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.FileData ), LastVersion = from( 1 ) };
 						while( server.Connectors.HasMoreObjectsForFiledataIx( files, 100 ) > 0 )
 						{
 							var batch = server.Connectors.GetNextFilesForFix( files, 100, false );
@@ -147,7 +149,7 @@ namespace VaultServer
 								Console.WriteLine( "file " + result.File.ObjFileVersion.ObjID.RepositoryItemId );
 							files = new IndexingRequest( files, batch.LastSeenVersion );
 						}
-						var combined = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Combined ), LastVersion = Baseline() };
+						var combined = new IndexingRequest { IndexName = name.WithConfiguration( IndexedDataType.Combined ), LastVersion = from( 2 ) };
 						while( server.Connectors.HasMoreObjectsForIx( combined, null, 100 ).MoreObjects > 0 )
 						{
 							var batch = server.Connectors.GetNextObjectsForIx( combined, 100, null );
@@ -155,6 +157,37 @@ namespace VaultServer
 								Console.WriteLine( "combined " + result.Object.PrimaryId.RepositoryItemId );
 							combined = new IndexingRequest( combined, batch.LastSeenVersion );
 						}
+						if( state != null )
+							File.WriteAllLines( state, new[] { metadata, files, combined }.Select( r => r.LastVersion.GetTimestampAsString() ) );
+						return 0;
+					}
+					case "rename":
+					{
+						// The user renames a file: the indexers see the change and hand it to the server for quick indexing, and the
+						// server asks each index for the data of the objects to index quickly, and for the removals.
+						Console.WriteLine( "renamed " + server.Connectors.RenameObject( ctx, Find( server, ctx, args[ 3 ] ).ObjVer, args[ 4 ] ).ObjID.RepositoryItemId );
+						for( int wait = 0; wait < 100 && !server.DataAccess.QuickIndexingModified.Any(); wait++ )
+							System.Threading.Thread.Sleep( 100 );
+						var modified = new CyviRel.Extensibility.ExternalRepositories.ExternalQuickIndexingObjectCollection();
+						var destroyed = new CyviRel.Extensibility.ExternalRepositories.ExternalQuickIndexingObjectCollection();
+						lock( server.DataAccess.Notifications )
+						{
+							modified.AddRange( server.DataAccess.QuickIndexingModified.GroupBy( o => o.ID.RepositoryItemId ).Select( g => g.First() ) );
+							destroyed.AddRange( server.DataAccess.QuickIndexingDestroyed.GroupBy( o => o.ID.RepositoryItemId ).Select( g => g.First() ) );
+						}
+						var name = new IndexName { RepositoryConnectionId = "docs" };
+						var modifications = new CyviRel.Common.Types.IndexingRequestFlags { AcceptModifications = true };
+						var destructions = new CyviRel.Common.Types.IndexingRequestFlags { AcceptDestructions = true };
+						Func<IndexedDataType, CyviRel.Common.Types.IndexingRequestFlags, IndexingRequest> request = ( type, flags ) =>
+							new IndexingRequest { IndexName = name.WithConfiguration( type ), LastVersion = Baseline(), ControlFlags = flags };
+						foreach( var result in server.Connectors.GetQuickIndexingObjectDataForMix( request( IndexedDataType.Metadata, modifications ), modified ).Results )
+							Console.WriteLine( "metadata " + result.Object.ObjID.RepositoryItemId );
+						foreach( var result in server.Connectors.GetQuickIndexingFileDataForFix( request( IndexedDataType.FileData, modifications ), modified, false ).Results )
+							Console.WriteLine( "file " + result.File.ObjFileVersion.ObjID.RepositoryItemId );
+						foreach( var result in server.Connectors.GetQuickIndexingDataForIx( request( IndexedDataType.Combined, modifications ), modified ).Results )
+							Console.WriteLine( "combined " + result.Object.PrimaryId.RepositoryItemId );
+						foreach( var result in server.Connectors.GetQuickIndexingDataForIx( request( IndexedDataType.Combined, destructions ), destroyed ).Results )
+							Console.WriteLine( "removed " + result.Object.PrimaryId.RepositoryItemId );
 						return 0;
 					}
 					default:
@@ -162,6 +195,14 @@ namespace VaultServer
 						return 2;
 				}
 			}
+		}
+
+		// The object is found where the user sees it: in its folder's contents, by title.
+		static SearchResultsItem Find( Server server, CallContext ctx, string path )
+		{
+			string folderPath = path.Contains( "/" ) ? path.Substring( 0, path.LastIndexOf( '/' ) ) : "";
+			return server.Connectors.GetFolderContents( ctx, new ExternalRepositoryID( "docs", folderPath ), 0 ).Objects
+				.Single( o => o.Title == Path.GetFileNameWithoutExtension( path ) );
 		}
 
 		// The timestamp of an index that has seen nothing yet: the server's first request of a full crawl.

@@ -65,24 +65,55 @@ namespace ExternalConnectorHost.Tests
 			}
 		}
 
+		// The server's indexing rounds on the combined index, from the position it stored, until the indexer has no more.
+		static string[] Crawl( ExternalConnectorHostVerb.Server server, ref IndexingRequest request )
+		{
+			var indexed = new System.Collections.Generic.List<string>();
+			for( int round = 0; round < 20 && server.Connectors.HasMoreObjectsForIx( request, null, 100 ).MoreObjects > 0; round++ )
+			{
+				var batch = server.Connectors.GetNextObjectsForIx( request, 100, null );
+				indexed.AddRange( batch.Results.Select( r => r.Object.PrimaryId.RepositoryItemId ) );
+				request = new IndexingRequest( request, batch.LastSeenVersion );
+			}
+			return indexed.Distinct().OrderBy( i => i ).ToArray();
+		}
+
+		static IndexingRequest Baseline( IndexedDataType type, IndexingRequestFlags flags = null ) => new IndexingRequest
+		{
+			IndexName = new IndexName { RepositoryConnectionId = "docs" }.WithConfiguration( type ),
+			LastVersion = new LogicalTimestamp( new CyviRel.Extensibility.Hosting.ExternalRepositories.LogicalTimestampString() ),
+			ControlFlags = flags ?? new IndexingRequestFlags { AcceptModifications = true, AcceptDestructions = true },
+		};
+
 		[Fact]
-		public void FullCrawlIndexesEveryFileOfTheRepository()
+		public void FullCrawlIndexesEveryFileAndTheNextRunOnlyTheChangesSinceItsStoredPosition()
+		{
+			var request = Baseline( IndexedDataType.Combined );
+			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )
+				Assert.Equal( new[] { "file!readme.txt", "file!reports/annual.txt" }, Crawl( server, ref request ) );
+
+			// The server starts again and goes on from where the index stood: the delta crawler finds the new file only.
+			File.WriteAllText( Path.Combine( this.root, "reports", "summary.txt" ), "Title: Summary" );
+			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )
+				Assert.Equal( new[] { "file!reports/summary.txt" }, Crawl( server, ref request ) );
+		}
+
+		[Fact]
+		public void RenamedFileIsHandedToTheServerForQuickIndexing()
 		{
 			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )
 			{
-				var request = new IndexingRequest
-				{
-					IndexName = new IndexName { RepositoryConnectionId = "docs" }.WithConfiguration( IndexedDataType.Combined ),
-					LastVersion = new LogicalTimestamp( new CyviRel.Extensibility.Hosting.ExternalRepositories.LogicalTimestampString() ),
-				};
-				var indexed = new System.Collections.Generic.List<string>();
-				for( int round = 0; round < 20 && server.Connectors.HasMoreObjectsForIx( request, null, 100 ).MoreObjects > 0; round++ )
-				{
-					var batch = server.Connectors.GetNextObjectsForIx( request, 100, null );
-					indexed.AddRange( batch.Results.Select( r => r.Object.PrimaryId.RepositoryItemId ) );
-					request = new IndexingRequest( request, batch.LastSeenVersion );
-				}
-				Assert.Equal( new[] { "file!./readme.txt", "file!./reports/annual.txt" }, indexed.Distinct().OrderBy( i => i ) );
+				var ctx = server.Connectors.CreateCallContext( ExternalConnectorHostVerb.Server.User( 1 ) );
+				var report = server.Connectors.GetFolderContents( ctx, new ExternalRepositoryID( "docs", "reports" ), 0 ).Objects.Single();
+				server.Connectors.RenameObject( ctx, report.ObjVer, "yearly" );
+				for( int wait = 0; wait < 100 && !server.DataAccess.QuickIndexingModified.Any(); wait++ )
+					System.Threading.Thread.Sleep( 100 );
+
+				var quick = new CyviRel.Extensibility.ExternalRepositories.ExternalQuickIndexingObjectCollection();
+				lock( server.DataAccess.Notifications )
+					quick.Add( server.DataAccess.QuickIndexingModified.First() );
+				var results = server.Connectors.GetQuickIndexingDataForIx( Baseline( IndexedDataType.Combined, new IndexingRequestFlags { AcceptModifications = true } ), quick );
+				Assert.Equal( "file!reports/yearly.txt", results.Results.Single().Object.PrimaryId.RepositoryItemId );
 			}
 		}
 

@@ -134,14 +134,14 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting
             RepositoryConnectorContext context,
             IConnectorOperationResultForEvents<ObjectVersionDataResponse> affectedObjects)
         {
-            // Objects whose data was returned may have changed; objects reported as removed are gone.
+            // Objects reported as removed are gone; an object returned in another version than the one asked for has changed.
             var potentiallyChanged = affectedObjects.PotentiallyChangedObjects.ToList();
             this.TriggerObjectChangedEventsIfNeeded(
                 context,
                 affectedObjects.Operation,
                 new List<ConnectorCallResult>(),
                 potentiallyChanged.Where(r => IsRemoved(r.Error)).Select(r => ConnectorCallResult.ConstructFrom(context, r)).ToList(),
-                affectedObjects.UpdatedObjects.Concat(potentiallyChanged.Where(r => r.Successful))
+                affectedObjects.UpdatedObjects.Concat(potentiallyChanged.Where(r => r.Successful && !r.RequestedIdentity.IsLatest && !r.RequestedIdentity.Equals(r.Result.Identity)))
                     .Select(r => ConnectorCallResult.ConstructFrom(context, r)).ToList());
         }
 

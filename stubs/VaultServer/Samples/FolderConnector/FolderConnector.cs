@@ -66,7 +66,7 @@ namespace FolderConnector
 		public override object InitializeLifetimeService() => null;
 	}
 
-	public class FolderConnection : MarshalByRefObject, IRepositoryConnection
+	public class FolderConnection : MarshalByRefObject, IRepositoryConnection, ICustomCrawling
 	{
 		// Files are documents (object type 0) with their name as the only mapped property (0 = name or title).
 		internal const string FileType = "file";
@@ -88,7 +88,7 @@ namespace FolderConnector
 			{
 				MetadataIndexingOptions = { Enabled = true }, FiledataIndexingOptions = { Enabled = true }, CombinedIndexingOptions = { Enabled = true },
 				SearchEngineOptions = { Engine = SearchEngine.CyviRelFullText },
-				ErrorLimitInOneBatch = 20,
+				ErrorLimitInOneBatch = 20, ReactToChangesInObjects = true,
 			},
 			ObjectTypes = new List<ObjectTypeDeclaration>
 			{
@@ -114,7 +114,59 @@ namespace FolderConnector
 
 		public IRepositorySession Open( RepositorySessionInformation sessionInformation ) => new FolderSession( this.root );
 
+		// The server's own folder crawler makes the full crawls; the changes after one come from the delta crawler.
+		public bool IsCrawlingAllowed( string connectionId ) => true;
+
+		public IFullCrawler CreateFullCrawler( RepositorySessionInformation sessionInformation ) => null;
+
+		public IDeltaCrawler CreateDeltaCrawler( RepositorySessionInformation sessionInformation ) => new FolderDeltaCrawler( new FolderSession( this.root ) );
+
 		public override object InitializeLifetimeService() => null;
+	}
+
+	/// <summary>
+	/// Finds the files written after its position, a last write time in ticks. Removals are left to the full crawls.
+	/// </summary>
+	public class FolderDeltaCrawler : MarshalByRefObject, IDeltaCrawler
+	{
+		readonly FolderSession session;
+		long position;
+
+		public FolderDeltaCrawler( FolderSession session )
+		{
+			this.session = session;
+		}
+
+		public override object InitializeLifetimeService() => null;
+
+		IEnumerable<ObjectVersionIdentity> Changed() => this.session.AllFiles().Where( f => f.SortKey > this.position );
+
+		public bool HasMoreObjects => this.Changed().Any();
+
+		public bool CanReturnRemovedObjects => false;
+
+		public CrawlerResponse GetNextBatch( int preferredBatchSize )
+		{
+			var batch = this.Changed().OrderBy( f => f.SortKey ).Take( preferredBatchSize ).ToList();
+			if( batch.Any() )
+				this.position = batch.Last().SortKey;
+			return new CrawlerResponse
+			{
+				Iteration = CrawlerResponse.CrawlerIteration.DeltaIteration,
+				NewAndModifiedObjects = batch,
+				MoreDataAvailable = this.HasMoreObjects ? CrawlerResponse.DataAvailability.Available : CrawlerResponse.DataAvailability.NotSet,
+			};
+		}
+
+		public bool MoveToPosition( string position ) => long.TryParse( position, out this.position );
+
+		public string GetCurrentPositionAsString() => this.position.ToString();
+
+		public void MoveToFirstPosition() => this.position = 0;
+
+		public void MoveToLatestPosition() => this.position = this.session.AllFiles().Select( f => f.SortKey ).DefaultIfEmpty( 0 ).Max();
+
+		public void Dispose() { }
 	}
 
 	/// <summary>
@@ -138,7 +190,7 @@ namespace FolderConnector
 
 		public override object InitializeLifetimeService() => null;
 
-		string FullPath( string relative ) => Path.Combine( this.root, relative.Replace( '/', Path.DirectorySeparatorChar ) );
+		string FullPath( string relative ) => relative == RootId ? this.root : Path.Combine( this.root, relative.Replace( '/', Path.DirectorySeparatorChar ) );
 
 		string Relative( string full ) => full.Substring( this.root.Length ).TrimStart( Path.DirectorySeparatorChar ).Replace( Path.DirectorySeparatorChar, '/' );
 
@@ -150,6 +202,11 @@ namespace FolderConnector
 			long ticks = File.GetLastWriteTimeUtc( path ).Ticks;
 			return new ObjectVersionIdentity( FolderConnection.FileType, relative, ticks.ToString(), ticks );
 		}
+
+		// Every file of the repository with its version, but the deleted ones and the lock markers.
+		internal IEnumerable<ObjectVersionIdentity> AllFiles() =>
+			Directory.GetFiles( this.root, "*", SearchOption.AllDirectories ).Select( this.Relative )
+				.Where( f => !f.EndsWith( LockSuffix ) && !f.StartsWith( DeletedFolder + "/" ) ).Select( this.VersionOf );
 
 		string DeletedPath( string relative ) => Path.Combine( this.root, DeletedFolder, relative.Replace( '/', Path.DirectorySeparatorChar ) );
 

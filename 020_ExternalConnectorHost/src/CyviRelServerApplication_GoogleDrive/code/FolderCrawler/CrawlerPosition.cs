@@ -175,7 +175,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing.Fold
                 foreach (var folder in folderContents.Folders)
                     folderStack.Push(folder);
             }
-            else if (last == Path.LastSegment.Type.Empty)
+            else if (last == Path.LastSegment.Type.Folder)
             {
                 // If position points to the middle of folders, the last folder is never completed, but specifially points to state before processing was started.
                 folderStack.Push(currentFolder);
