@@ -3,6 +3,7 @@ using CyviRel.Extensibility.ExternalObjectTypes;
 using CyviRel.Server.Extensions;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
@@ -76,7 +77,7 @@ namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
         {
             try
             {
-                return this.Connection.GetAvailableColumns();
+                return this.Connection.GetAvailableColumns()?.ToList();
             }
             catch (Exception e)
             {
@@ -294,7 +295,7 @@ namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
             try
             {
                 moreAvailable = false;
-                return this.Connection.GetDeletedItems(out moreAvailable);
+                return this.Connection.GetDeletedItems(out moreAvailable)?.ToList();
             }
             catch (Exception e)
             {
@@ -387,7 +388,7 @@ namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
                 var valid = false;
                 try
                 {
-                    valid = Connection.ValidateUpdateStatement(updateStatement, updatedColumns);
+                    valid = Connection.ValidateUpdateStatemet(updateStatement, updatedColumns);
                 }
                 catch (Exception e)
                 {
@@ -461,7 +462,7 @@ namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
                 var valid = false;
                 try
                 {
-                    valid = Connection.ValidateInsertStatement(insertStatement, insertedColumns);
+                    valid = Connection.ValidateInsertStatemet(insertStatement, insertedColumns);
                 }
                 catch (Exception e)
                 {
@@ -508,7 +509,7 @@ namespace CyviRel.ExternalConnectorHost.ExternalObjectTypeHosting
                 var valid = false;
                 try
                 {
-                    valid = Connection.ValidateDeleteStatement(deleteStatement, extid.Definition);
+                    valid = Connection.ValidateDeleteStatemet(deleteStatement, extid.Definition);
                 }
                 catch (Exception e)
                 {

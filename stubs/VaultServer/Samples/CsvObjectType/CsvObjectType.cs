@@ -74,11 +74,12 @@ namespace CsvObjectType
 		#region Reading
 
 		public void PrepareForDataRetrieval( string selectStatement ) => this.Load();
-		public List<ColumnDefinition> GetAvailableColumns() => this.columns;
+		public IEnumerable<ColumnDefinition> GetAvailableColumns() => this.columns;
 		public void SetColumnsToRetrieve( int[] columnOrdinals ) => this.columnsToRetrieve = columnOrdinals;
 		public void SetMaxItemsToRetrieve( int maxItemsToRetrieve ) => this.maxItems = maxItemsToRetrieve;
 		public void SetTimestampRangeToRetrieve( bool rangeMinSpecified, DateTime rangeMinUtc, bool rangeMaxSpecified, DateTime rangeMaxUtc ) { }
-		public List<DataItem> GetItems() => this.rows.Take( this.maxItems ).Select( ToItem ).ToList();
+		// A list, not a lazy sequence: the items cross to the host's application domain by value.
+		public IEnumerable<DataItem> GetItems() => this.rows.Take( this.maxItems ).Select( ToItem ).ToList();
 		public bool CanGetOneItem() => true;
 		public DataItem GetOneItem( int columnOrdinalExtId, string externalId )
 		{
@@ -86,7 +87,7 @@ namespace CsvObjectType
 			return row == null ? null : ToItem( row );
 		}
 		public bool IsPartialResultSet() => this.rows.Count > this.maxItems;
-		public List<string> GetDeletedItems( out bool moreAvailable )
+		public IEnumerable<string> GetDeletedItems( out bool moreAvailable )
 		{
 			moreAvailable = false;
 			return new List<string>();
@@ -104,11 +105,11 @@ namespace CsvObjectType
 		public bool CanReturnIdOnInsert() => true;
 		public bool CanDelete() => true;
 
-		public bool ValidateUpdateStatement( string updateStatement, List<ColumnDefinition> updatedColumns ) => true;
-		public bool ValidateInsertStatement( string insertStatement, List<ColumnDefinition> insertedColumns ) => true;
-		public bool ValidateDeleteStatement( string deleteStatement, ColumnDefinition extIdColumn ) => extIdColumn.Ordinal == 0;
+		public bool ValidateUpdateStatemet( string updateStatement, IList<ColumnDefinition> updatedColumns ) => true;
+		public bool ValidateInsertStatemet( string insertStatement, IList<ColumnDefinition> insertedColumns ) => true;
+		public bool ValidateDeleteStatemet( string deleteStatement, ColumnDefinition extIdColumn ) => extIdColumn.Ordinal == 0;
 
-		public void UpdateItem( string updateStatement, string extId, List<ColumnValue> values, List<ColumnValue> previousValues )
+		public void UpdateItem( string updateStatement, string extId, IList<ColumnValue> values, IList<ColumnValue> previousValues )
 		{
 			int index = this.IndexOf( extId );
 			if( index < 0 )
@@ -118,7 +119,7 @@ namespace CsvObjectType
 			this.Save();
 		}
 
-		public string InsertItem( string insertStatement, List<ColumnValue> values )
+		public string InsertItem( string insertStatement, IList<ColumnValue> values )
 		{
 			var row = new string[ this.columns.Count ];
 			foreach( var value in values )

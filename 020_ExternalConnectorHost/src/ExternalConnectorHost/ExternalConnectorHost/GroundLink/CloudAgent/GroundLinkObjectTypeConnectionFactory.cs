@@ -38,9 +38,9 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 
 		public void SetColumnsToRetrieve(int[] columnOrdinals) => this.RemoteConnection.SetColumnsToRetrieve(columnOrdinals);
 
-		public List<ColumnDefinition> GetAvailableColumns() => this.RemoteConnection.GetAvailableColumns();
+		public IEnumerable<ColumnDefinition> GetAvailableColumns() => this.RemoteConnection.GetAvailableColumns();
 
-		public List<DataItem> GetItems() => this.RemoteConnection.GetItems();
+		public IEnumerable<DataItem> GetItems() => this.RemoteConnection.GetItems();
 
 		public bool CanGetOneItem() => this.RemoteConnection.CanGetOneItem();
 
@@ -52,7 +52,7 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 
 		public bool IsPartialResultSet() => this.RemoteConnection.IsPartialResultSet();
 
-		public List<string> GetDeletedItems(out bool moreAvailable) => this.RemoteConnection.GetDeletedItems(out moreAvailable);
+		public IEnumerable<string> GetDeletedItems(out bool moreAvailable) => this.RemoteConnection.GetDeletedItems(out moreAvailable);
 
 		public void CompletedDataRetrieval() => this.RemoteConnection.CompletedDataRetrieval();
 
@@ -62,21 +62,21 @@ namespace CyviRel.ExternalConnectorHost.GroundLink.CloudAgent
 
         public bool CanUpdate() => this.RemoteConnection.CanUpdate();
 
-		public bool ValidateUpdateStatement(string updateStatement, List<ColumnDefinition> updatedColumns) => this.RemoteConnection.ValidateUpdateStatement(updateStatement, updatedColumns);
+		public bool ValidateUpdateStatemet(string updateStatement, IList<ColumnDefinition> updatedColumns) => this.RemoteConnection.ValidateUpdateStatemet(updateStatement, updatedColumns);
 
-		public void UpdateItem(string updateStatement, string extId, List<ColumnValue> values, List<ColumnValue> previousValues) => this.RemoteConnection.UpdateItem(updateStatement, extId, values, previousValues);
+		public void UpdateItem(string updateStatement, string extId, IList<ColumnValue> values, IList<ColumnValue> previousValues) => this.RemoteConnection.UpdateItem(updateStatement, extId, values, previousValues);
 
         public bool CanInsert() => this.RemoteConnection.CanInsert();
 
         public bool CanReturnIdOnInsert() => this.RemoteConnection.CanReturnIdOnInsert();
 
-        public bool ValidateInsertStatement(string insertStatement, List<ColumnDefinition> insertedColumns) => this.RemoteConnection.ValidateInsertStatement( insertStatement, insertedColumns);
+        public bool ValidateInsertStatemet(string insertStatement, IList<ColumnDefinition> insertedColumns) => this.RemoteConnection.ValidateInsertStatemet( insertStatement, insertedColumns);
 
-        public string InsertItem(string insertStatement, List<ColumnValue> values)  => this.RemoteConnection.InsertItem(insertStatement, values);
+        public string InsertItem(string insertStatement, IList<ColumnValue> values)  => this.RemoteConnection.InsertItem(insertStatement, values);
 
         public bool CanDelete() => this.RemoteConnection.CanDelete();
 
-        public bool ValidateDeleteStatement(string deleteStatement, ColumnDefinition extIdColumn) => this.RemoteConnection.ValidateDeleteStatement(deleteStatement, extIdColumn);
+        public bool ValidateDeleteStatemet(string deleteStatement, ColumnDefinition extIdColumn) => this.RemoteConnection.ValidateDeleteStatemet(deleteStatement, extIdColumn);
 
         public void DeleteItem(string deleteStatement, ColumnValue extId) => this.RemoteConnection.DeleteItem(deleteStatement, extId);
     }
