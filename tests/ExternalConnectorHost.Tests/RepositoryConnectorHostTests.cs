@@ -109,11 +109,18 @@ namespace ExternalConnectorHost.Tests
 				for( int wait = 0; wait < 100 && !server.DataAccess.QuickIndexingModified.Any(); wait++ )
 					System.Threading.Thread.Sleep( 100 );
 
+				// The new name is indexed, the old one removed.
 				var quick = new CyviRel.Extensibility.ExternalRepositories.ExternalQuickIndexingObjectCollection();
+				var gone = new CyviRel.Extensibility.ExternalRepositories.ExternalQuickIndexingObjectCollection();
 				lock( server.DataAccess.Notifications )
+				{
 					quick.Add( server.DataAccess.QuickIndexingModified.First() );
+					gone.Add( server.DataAccess.QuickIndexingDestroyed.First() );
+				}
 				var results = server.Connectors.GetQuickIndexingDataForIx( Baseline( IndexedDataType.Combined, new IndexingRequestFlags { AcceptModifications = true } ), quick );
 				Assert.Equal( "file!reports/yearly.txt", results.Results.Single().Object.PrimaryId.RepositoryItemId );
+				results = server.Connectors.GetQuickIndexingDataForIx( Baseline( IndexedDataType.Combined, new IndexingRequestFlags { AcceptDestructions = true } ), gone );
+				Assert.Equal( "file!reports/annual.txt", results.Results.Single().Object.PrimaryId.RepositoryItemId );
 			}
 		}
 

@@ -468,7 +468,7 @@ namespace CyviRel.ExternalConnectorHost.RepositoryConnectorHosting.Indexing
                         {
                             ExternalQuickIndexingObject newlyItemAdded = new ExternalQuickIndexingObject();
 
-                            if(removed.Value.Capture.CurrentObjVer != null)
+                            if(removed.Value.Capture.CurrentObjVer != null && !removed.Value.Capture.HasIdentityChanged)
                             {
                                 newlyItemAdded.ID = removed.Value.Capture.CurrentObjVer;
                             }
