@@ -21,12 +21,12 @@ namespace VaultServer
 		const string VaultGuid = "{C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D}";
 
 		// usage: VaultServer connector <folder> [list [<subfolder>]|show <path>|download <path> <target>|delete|undelete|lock|unlock <path>|login
-		//   |crawl [<state file>]|rename <path> <new name>]
+		//   |crawl [<state file>]|rename <path> <new name>|upload <path> <source file>|icons]
 		public static int Run( string[] args )
 		{
 			if( args.Length < 2 )
 			{
-				Console.Error.WriteLine( "usage: VaultServer connector <folder> [list [<subfolder>]|show|download|delete|undelete|lock|unlock <path>|login|crawl [<state file>]|rename <path> <new name>]" );
+				Console.Error.WriteLine( "usage: VaultServer connector <folder> [list [<subfolder>]|show|download|delete|undelete|lock|unlock <path>|login|crawl [<state file>]|rename <path> <new name>|upload <path> <source>|icons]" );
 				return 2;
 			}
 			string root = Path.GetFullPath( args[ 1 ] );
@@ -72,6 +72,25 @@ namespace VaultServer
 						}
 						return 0;
 					}
+					case "upload":
+					{
+						// The user saves new content into the file: the server writes it into the connector's upload session.
+						var item = Find( server, ctx, args[ 3 ] );
+						var content = File.ReadAllBytes( args[ 4 ] );
+						var file = item.Files.First();
+						file.Size = content.Length;
+						using( var session = server.Connectors.UploadFile( ctx, item.ObjVer, file ) )
+						{
+							session.Write( content );
+							session.Close();
+							Console.WriteLine( "uploaded " + content.Length + " bytes, now " + session.GetUpdatedObjVer().ObjID.RepositoryItemId );
+						}
+						return 0;
+					}
+					case "icons":
+						foreach( var icon in server.Connectors.GetIcons( ctx, new[] { new ExternalRepositoryID( "docs", "folder" ) }, true, 32 ) )
+							Console.WriteLine( "icon " + icon + " png " + icon.Icon.Length + " bytes" );
+						return 0;
 					case "delete":
 					case "undelete":
 					case "lock":

@@ -41,6 +41,30 @@ namespace ExternalConnectorHost.Tests
 		}
 
 		[Fact]
+		public void UploadedContentIsDownloadedAfterwardsAndTheConnectionIconComesAsPng()
+		{
+			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )
+			{
+				var ctx = server.Connectors.CreateCallContext( ExternalConnectorHostVerb.Server.User( 1 ) );
+				Func<SearchResultsItem> readme = () => server.Connectors.GetFolderContents( ctx, new ExternalRepositoryID( "docs", "" ), 0 ).Objects.Single();
+				var content = System.Text.Encoding.UTF8.GetBytes( "hello again" );
+				var file = readme().Files.Single();
+				file.Size = content.Length;
+				using( var session = server.Connectors.UploadFile( ctx, readme().ObjVer, file ) )
+				{
+					session.Write( content );
+					session.Close();
+					session.GetUpdatedObjVer();
+				}
+				using( var session = server.Connectors.DownloadFile( ctx, new ObjFileVer( readme().ObjID, readme().Files.Single().FileVersion ) ) )
+					Assert.Equal( "hello again", System.Text.Encoding.UTF8.GetString( session.Read( 4096, out int read ), 0, read ) );
+
+				var icon = server.Connectors.GetIcons( ctx, new[] { new ExternalRepositoryID( "docs", "folder" ) }, true, 32 ).Single();
+				Assert.Equal( new byte[] { 0x89, (byte) 'P', (byte) 'N', (byte) 'G' }, icon.Icon.Take( 4 ) );
+			}
+		}
+
+		[Fact]
 		public void DeletedObjectLeavesItsFolderUntilUndeletedAndLocksAreKept()
 		{
 			using( var server = ExternalConnectorHostVerb.Server.Start( "docs", this.root ) )

@@ -102,9 +102,12 @@ namespace FolderConnector
 
 		public bool CanOpenSessions => Directory.Exists( this.root );
 
-		public ConnectionInfo GetConnectionInfo() => new ConnectionInfo( FolderSession.RootId, null );
+		// The connection's icon is the system's application icon.
+		public const string IconId = "folder";
 
-		public RepositoryIcon GetConnectionIcon() => null;
+		public ConnectionInfo GetConnectionInfo() => new ConnectionInfo( FolderSession.RootId, IconId );
+
+		public RepositoryIcon GetConnectionIcon() => new RepositoryIcon { IconId = IconId, Icon = (System.Drawing.Icon) System.Drawing.SystemIcons.Application.Clone() };
 
 		// The folder needs no sign-in: one anonymous authentication for every purpose.
 		public AuthenticationInfoCollection GetSupportedAuthentications( AuthenticationReason reason ) =>
