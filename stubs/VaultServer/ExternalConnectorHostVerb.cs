@@ -58,6 +58,8 @@ namespace VaultServer
 								Console.WriteLine( "property " + property.PropertyDef + " = " + property.Value.GetDisplayValue() );
 							foreach( var file in data.Files )
 								Console.WriteLine( "file " + file.Name + " " + file.Size );
+							foreach( var info in server.Connectors.GetObjectInfo( ctx, new ObjVerCollection { item.ObjVer } ) )
+								Console.WriteLine( "info " + info.ObjVer.ObjID.RepositoryItemId + " files " + string.Join( ",", info.Files.Select( f => f.Name ) ) );
 							foreach( var acl in server.Connectors.GetObjectPermissions( ctx, new ObjVerCollection { item.ObjVer } ) )
 								Console.WriteLine( "acl entries " + acl.Entries.Count );
 							return 0;
