@@ -150,14 +150,16 @@ namespace FolderConnector
 
 		public CrawlerResponse GetNextBatch( int preferredBatchSize )
 		{
-			var batch = this.Changed().OrderBy( f => f.SortKey ).Take( preferredBatchSize ).ToList();
+			var changed = this.Changed().OrderBy( f => f.SortKey ).ToList();
+			var batch = changed.Take( preferredBatchSize ).ToList();
 			if( batch.Any() )
 				this.position = batch.Last().SortKey;
+			bool more = changed.Skip( batch.Count ).Any( f => f.SortKey > this.position );
 			return new CrawlerResponse
 			{
 				Iteration = CrawlerResponse.CrawlerIteration.DeltaIteration,
 				NewAndModifiedObjects = batch,
-				MoreDataAvailable = this.HasMoreObjects ? CrawlerResponse.DataAvailability.Available : CrawlerResponse.DataAvailability.NotSet,
+				MoreDataAvailable = more ? CrawlerResponse.DataAvailability.Available : CrawlerResponse.DataAvailability.NotSet,
 			};
 		}
 
