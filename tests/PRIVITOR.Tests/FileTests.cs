@@ -15,6 +15,8 @@ namespace PRIVITOR.Tests
 			int file = (int)JArray.Parse( host.Body )[ 0 ][ "ID" ];
 			host.Send( "GET", "/objects/0/1/latest/files/" + file + "/content" );
 			Assert.Equal( "Welcome to the sample vault.", host.Body );
+			host.Send( "GET", "/objects/0/1/latest/content/Welcome.txt" );
+			Assert.Equal( "Welcome to the sample vault.", host.Body );
 
 			host.Send( "POST", "/files", "uploaded text", "application/octet-stream" );
 			Assert.True( 200 == host.Status, host.Body );

@@ -81,6 +81,7 @@ namespace PRIVITOR.RestMethods
                 {
                     // A path may be empty, and takes its leading slash with it: "/views/(path)/items" is also "/views/items".
                     pattern.Length--;
+                    literals--;
                     pattern.Append("(?:/(" + Format(named.Groups[1].Value, named.Groups[2].Value) + "))?");
                 }
                 else if (named.Success && named.Length == group.Length)
