@@ -21,6 +21,8 @@ namespace PRIVITOR.Tests
 			anonymous.Send( "GET", "/sharedlinks/" + SessionTests.Vault + "/" + key + "/content" );
 			Assert.True( 200 == anonymous.Status, anonymous.Body );
 			Assert.Equal( "Welcome to the sample vault.", anonymous.Body );
+			anonymous.Send( "GET", "/sharedlinks/" + SessionTests.Vault + "/" + key + "/sharedfileinfo" );
+			Assert.Equal( "Welcome", (string)JObject.Parse( anonymous.Body )[ "Title" ] );
 		}
 	}
 }

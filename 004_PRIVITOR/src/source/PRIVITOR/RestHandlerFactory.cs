@@ -181,7 +181,7 @@ namespace PRIVITOR.HttpHandlers
             try
             {
                 object result = GetObject(context);
-                if (Method.Attribute.RawOutput || Method.Method.ReturnType == typeof(void))
+                if (Method.Method.ReturnType == typeof(void))
                     return;
                 if (result is Union union)
                     result = union.Value;
