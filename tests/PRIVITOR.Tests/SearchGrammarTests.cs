@@ -26,6 +26,11 @@ namespace PRIVITOR.Tests
 			Assert.Equal( MFDataType.MFDatatypeFloating, tokens[ "type" ] );
 			Assert.Equal( 1004, Convert.ToInt32( tokens[ "id" ] ) );
 			Assert.Equal( MFConditionType.MFConditionTypeGreaterThan, tokens[ "condition" ] );
+
+			// Without the letter, the type is left to the property definition.
+			tokens = Parse( "p1004>>" );
+			Assert.False( tokens.ContainsKey( "type" ) );
+			Assert.Equal( 1004, Convert.ToInt32( tokens[ "id" ] ) );
 		}
 
 		[Fact]
@@ -48,7 +53,6 @@ namespace PRIVITOR.Tests
 		}
 
 		[Theory]
-		[InlineData( "p1004" )]
 		[InlineData( "p" )]
 		[InlineData( "px1004" )]
 		public void PropertyKeyWithoutAValidTypeIsNoCondition( string key )

@@ -18,6 +18,9 @@ namespace PRIVITOR.Tests
 			Assert.Contains( "ACME service contract", host.Body );
 			host.Send( "GET", "/objects?pr1004>>=2000" );
 			Assert.DoesNotContain( "ACME service contract", host.Body );
+			host.Send( "GET", "/objects?p1004>>=1030" );
+			Assert.Contains( "ACME service contract", host.Body );
+			Assert.DoesNotContain( "Review the ACME contract", host.Body );
 		}
 	}
 }

@@ -57,7 +57,8 @@ namespace ParserTree
             : this( dictionary, name, insensitive, true, parsers ) { }
 
         /// <summary>
-        /// A required entry must be one of the dictionary when there is input; an entry that is not optional must be there.
+        /// A required entry must be one of the dictionary when there is input; an entry that is not optional must be there,
+        /// or else a number in its place, which the next node reads.
         /// </summary>
         public DictionaryNode( Dictionary<char, object> dictionary, string name, bool required, bool optional )
             : this( dictionary, name, false, required, new IParserNode[ 0 ] )
@@ -94,6 +95,10 @@ namespace ParserTree
                     c = char.ToLowerInvariant( c );
                 }
                 match = this.cDict.ContainsKey( c );
+                if( !match && !this.optional && char.IsDigit( c ) )
+                {
+                    return false;
+                }
             }
             else
             {
