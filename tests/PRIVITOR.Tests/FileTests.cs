@@ -44,6 +44,8 @@ namespace PRIVITOR.Tests
 			Assert.True( 200 == host.Status, host.Body );
 			Assert.Equal( "application/pdf", host.Context.Response.ContentType );
 			Assert.StartsWith( "Service contract", host.Body );
+			host.Send( "POST", "/objects/0/2/latest/files/" + file + "/annotations", "<xfdf/>", "application/xml" );
+			Assert.Contains( "Unable to save annotation", host.Body );
 		}
 	}
 }

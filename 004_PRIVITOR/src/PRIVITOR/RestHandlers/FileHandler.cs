@@ -1862,14 +1862,14 @@ namespace PRIVITOR.RestHandlers
                 }
                 else if (vault.ObjectTypeOperations.GetObjectType(Int32.Parse(typeID)).ID == 0)
                 {
-                    var annotObjectVersions = GetRelatedAnnotations(objVer, objectVersion, file);
+                    var annotObjectVersions = GetRelatedAnnotations(objVer, objectVersion, Parser.GetFileByIDOrGUID(objectVersion.Files, fileParam, objectVersion));
                     if (annotObjectVersions.Count != 1)
                     {
                         throw new System.Exception("Unable to save annotation. Try saving individual annotation.");
                     }
                     foreach (MFilesAPI.ObjectVersion annotObject in annotObjectVersions)
                     {
-                        fileParam = annotObject.Files[0].FileGUID;
+                        fileParam = annotObject.Files[1].FileGUID;
                         file = Parser.GetFileByIDOrGUID(annotObject.Files, fileParam, annotObject);
                     }
                 }
