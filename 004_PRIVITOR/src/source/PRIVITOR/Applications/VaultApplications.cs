@@ -34,10 +34,10 @@ namespace PRIVITOR.Applications
                 var appFolderPath = HttpContext.Current.Server.MapPath("~/App_Data/");
                 var siteid = Utils.Helper.GetSiteIdentification();
                 var estimatedCacheFolder = appFolderPath + (siteid.Contains(":") ? siteid.Replace(':', '_') : siteid);
-                string vaultFolder = estimatedCacheFolder + "\\" + context.Vault.GetGUID();
-                string appIdFolder = vaultFolder + "\\" + publishedApp.ID;
-                string cachedZipCustomApplicationPath = appIdFolder + "\\customapplication.zip";
-                string appHashPath = appIdFolder + "\\hash.txt";
+                string vaultFolder = Path.Combine(estimatedCacheFolder, context.Vault.GetGUID());
+                string appIdFolder = Path.Combine(vaultFolder, publishedApp.ID);
+                string cachedZipCustomApplicationPath = Path.Combine(appIdFolder, "customapplication.zip");
+                string appHashPath = Path.Combine(appIdFolder, "hash.txt");
 
                 string appEarlierTempFolderPath = context.Settings.SystemLevel.TempPath;
                 if (string.IsNullOrEmpty(appEarlierTempFolderPath))
@@ -45,9 +45,9 @@ namespace PRIVITOR.Applications
                     appEarlierTempFolderPath = Path.GetTempPath() + ".MFilesApplicationTemp";
                 }
 
-                var appTempFolder = appEarlierTempFolderPath + (appEarlierTempFolderPath.EndsWith("\\") ? "" : "\\") + Guid.NewGuid().ToString("B");
-                var tempCustomApplicationZipPath = appTempFolder + "\\customapplication.zip";
-                var tempAppHashPath = appTempFolder + "\\hash.txt";
+                var appTempFolder = Path.Combine(appEarlierTempFolderPath, Guid.NewGuid().ToString("B"));
+                var tempCustomApplicationZipPath = Path.Combine(appTempFolder, "customapplication.zip");
+                var tempAppHashPath = Path.Combine(appTempFolder, "hash.txt");
 
                 if (!Directory.Exists(estimatedCacheFolder))
                 {
