@@ -18,7 +18,8 @@ namespace MFilesAPI
 		public string ID;
 
 		// The ID names the vault and the user and is signed with a key from the seed file, so that another process
-		// serving the same seed can resume the session (GroundLink); Base64, as callers turn it into bytes.
+		// serving the same seed can resume the session (GroundLink); Base64, as callers turn it into bytes. The signature is
+		// cut to 16 bytes, so the ID (72 characters) fits where the site uses it as its session ID (at most 80).
 		internal static string NewID( VaultStore store, int userID )
 		{
 			var data = new List<byte>( Guid.Parse( store.Guid ).ToByteArray() );
@@ -31,7 +32,7 @@ namespace MFilesAPI
 		static byte[] Sign( byte[] data )
 		{
 			using( var hmac = new System.Security.Cryptography.HMACSHA256( ServerStore.Instance.SeedKey ) )
-				return hmac.ComputeHash( data );
+				return hmac.ComputeHash( data ).Take( 16 ).ToArray();
 		}
 
 		// The vault and user that a signed session ID names.
@@ -39,7 +40,7 @@ namespace MFilesAPI
 		{
 			vault = Guid.Empty;
 			userID = 0;
-			if( id == null || id.Length != 36 + 32 || !Sign( id.Take( 36 ).ToArray() ).SequenceEqual( id.Skip( 36 ) ) )
+			if( id == null || id.Length != 36 + 16 || !Sign( id.Take( 36 ).ToArray() ).SequenceEqual( id.Skip( 36 ) ) )
 				return false;
 			vault = new Guid( id.Take( 16 ).ToArray() );
 			userID = BitConverter.ToInt32( id, 16 );
@@ -95,15 +96,13 @@ namespace MFilesAPI
 			Application = vault.Application;
 		}
 
-		// Joins a session that is still open, by its LoginSessionID.
+		// Joins a session that is still open, by its LoginSessionID (also one that another process opened).
 		public void LoginWithExistingSession( string sessionID )
 		{
-			Vault original;
-			lock( Sessions )
-				Sessions.TryGetValue( sessionID ?? "", out original );
-			if( original == null || !original.Session.LoggedIn )
-				throw Errors.Error( Errors.InvalidSession, "The session is not valid." );
-			CloneFrom( original );
+			byte[] session = null;
+			try { session = Convert.FromBase64String( sessionID ?? "" ); }
+			catch( FormatException ) { }
+			CloneFrom( new MFilesServerApplication().ConnectWithExistingVaultSession( session, "", "", "", false ) );
 		}
 
 		public Vault CloneForParallelActivity()

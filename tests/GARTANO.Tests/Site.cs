@@ -17,6 +17,8 @@ namespace GARTANO.Tests
 	{
 		public const string VaultGuid = "{C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D}";
 		public const string PresharedKey = "site-test-key";
+		public const string OfficeEditor = "https://office.example/te/texteditorframe.aspx?";
+		public const string OfficeIcon = "https://office.example/text.ico";
 
 		public readonly Uri Root;
 		public readonly string MailFolder;
@@ -43,6 +45,13 @@ namespace GARTANO.Tests
 				"<values>\n<value name=\"PresharedKeyRequired\" type=\"int\">1</value>\n" +
 				"<value name=\"PresharedKey1\" type=\"string\">" + PresharedKey + "</value>\n" +
 				"<value name=\"DisplayForgotPasswordLink\" type=\"int\">1</value>\n</values>\n" );
+			// The vault's WOPI settings name a discovery file of an Office Online that edits text files.
+			string discovery = Path.Combine( run, "wopi-discovery.xml" );
+			File.WriteAllText( discovery, "<wopi-discovery><net-zone name=\"external-https\"><app name=\"Text\" favIconUrl=\"" + OfficeIcon + "\">" +
+				"<action name=\"edit\" ext=\"txt\" urlsrc=\"" + OfficeEditor + "\" /></app></net-zone></wopi-discovery>" );
+			Directory.CreateDirectory( Path.Combine( key, "vaults", VaultGuid.ToLower() ) );
+			File.WriteAllText( Path.Combine( key, "vaults", VaultGuid.ToLower(), "values.xml" ), "<values>\n<value name=\"WOPIEnabled\" type=\"int\">1</value>\n" +
+				"<value name=\"WOPIDiscoveryURI\" type=\"string\">" + new Uri( discovery ).AbsoluteUri + "</value>\n</values>\n" );
 			MailFolder = Path.Combine( run, "mail" );
 			registry = Path.Combine( run, "registry" );
 			Run( "start", "--no-build" );

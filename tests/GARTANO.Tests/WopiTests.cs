@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -81,6 +83,39 @@ namespace GARTANO.Tests
 				var info = JObject.Parse( office.GetAsync( (string) created[ "Url" ] ).Result.Content.ReadAsStringAsync().Result );
 				Assert.Equal( "Notes.docx", (string) info[ "BaseFileName" ] );
 				Assert.Contains( "\"Name\":\"All documents\"", office.GetAsync( container.Replace( "?", "/children?" ) ).Result.Content.ReadAsStringAsync().Result );
+			}
+		}
+
+		[Fact]
+		public void DesktopClientOpensTheHostPageWithItsVaultSession()
+		{
+			// The desktop client: another process over the same server (the document server's API on the same seed), signed in to the vault.
+			var server = new MFilesAPI.MFilesServerApplication();
+			server.Connect( MFilesAPI.MFAuthType.MFAuthTypeSpecificMFilesUser, "admin", "admin" );
+			string sessionID = server.GetVaults()[ 1 ].LogIn().LoginSessionID;
+			using( var client = site.Client() )
+			{
+				var request = new HttpRequestMessage( HttpMethod.Get, "REST/vault/wopidiscovery" ) { Headers = { { "X-Existing-Vault-SessionID", sessionID } } };
+				var actions = JObject.Parse( client.SendAsync( request ).Result.Content.ReadAsStringAsync().Result );
+				var data = new JObject { [ "sessionID" ] = sessionID, [ "vault" ] = Site.VaultGuid, [ "actionUrl" ] = actions[ "txt-EDIT" ],
+					[ "fileObj" ] = new JObject { [ "ID" ] = 1001, [ "Version" ] = -1, [ "Extension" ] = "txt" } };
+				request = new HttpRequestMessage( HttpMethod.Post, "REST/session/tempauthenticationtokens" )
+				{
+					Content = new StringContent( JsonConvert.SerializeObject( data.ToString() ), Encoding.UTF8, "application/json" ),
+					Headers = { { "X-Existing-Vault-SessionID", sessionID }, { "X-One-Time-Token", "true" } }
+				};
+				var token = client.SendAsync( request ).Result;
+				Assert.Equal( HttpStatusCode.OK, token.StatusCode );
+
+				var host = client.GetAsync( "WopiHost.aspx?access_token=" + JObject.Parse( token.Content.ReadAsStringAsync().Result )[ "Value" ] ).Result;
+				string page = host.Content.ReadAsStringAsync().Result;
+				Assert.Equal( HttpStatusCode.OK, host.StatusCode );
+				Assert.Contains( "action=\"" + Site.OfficeEditor + "\"", page );
+				Assert.Contains( "href=\"" + Site.OfficeIcon + "\"", page );
+
+				string accessToken = Regex.Match( page, "name=\"access_token\" value=\"([^\"]+)\"" ).Groups[ 1 ].Value;
+				var ended = client.GetAsync( "WopiEnded.aspx?select=" + accessToken ).Result;
+				Assert.Equal( HttpStatusCode.OK, ended.StatusCode );
 			}
 		}
 

@@ -12,6 +12,7 @@ namespace BriviNor.Context.Connection
 		public ExistingVaultSessionConnection(MivaLia.Options options, string sessionID)
 		{
 			this.sessionID = sessionID;
+			Application = new MFilesServerApplicationClass();
 			var vault = new VaultClass();
 			vault.LoginWithExistingSession(sessionID);
 			Vault = vault;
