@@ -87,6 +87,33 @@ namespace GARTANO.Tests
 		}
 
 		[Fact]
+		public void OfficeListsTheFilesOfAMultiFileDocument()
+		{
+			using( var user = site.LogIn( "admin" ) )
+			using( var office = site.Client( presharedKey: false ) )
+			{
+				string csrf = Site.CsrfToken( user );
+				var files = new JArray( new[] { "Part one", "Part two" }.Select( title =>
+				{
+					var upload = JObject.Parse( Site.Send( user, HttpMethod.Post, "REST/files", title, csrf ).Content.ReadAsStringAsync().Result );
+					upload[ "Title" ] = title;
+					upload[ "Extension" ] = "txt";
+					return upload;
+				} ) );
+				var created = JObject.Parse( Site.Send( user, HttpMethod.Post, "REST/objects/0", "{\"PropertyValues\":[" +
+					"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":0}}},{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Parts\"}}," +
+					"{\"PropertyDef\":22,\"TypedValue\":{\"DataType\":8,\"Value\":false}}],\"Files\":" + files + "}", csrf ).Content.ReadAsStringAsync().Result );
+				int id = (int) created[ "ObjVer" ][ "ID" ];
+				Assert.True( (bool) JObject.Parse( Site.Text( user, "REST/objects/0/" + id + "/latest/mfdcontents" ) )[ "IsMFDContents" ] );
+
+				string token = AccessToken( user, id, (int) created[ "Files" ][ 0 ][ "ID" ] );
+				var children = JObject.Parse( Wopi( office, HttpMethod.Get, "containers/" + WebUtility.UrlEncode( Site.VaultGuid + "/0;" + id ) + "/children", token ).Content.ReadAsStringAsync().Result );
+				Assert.Empty( children[ "ChildContainers" ] );
+				Assert.Equal( new[] { "Part one.txt", "Part two.txt" }, children[ "ChildFiles" ].Select( f => (string) f[ "Name" ] ) );
+			}
+		}
+
+		[Fact]
 		public void DesktopClientOpensTheHostPageWithItsVaultSession()
 		{
 			// The desktop client: another process over the same server (the document server's API on the same seed), signed in to the vault.

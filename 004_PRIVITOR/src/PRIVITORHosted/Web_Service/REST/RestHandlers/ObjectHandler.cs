@@ -223,7 +223,7 @@ namespace PRIVITOR.RestHandlers
 
             ViewModeInfo viewMode = ViewModeInfo.UnserializeViewMode(LogicContext, viewname);
 
-            return new FolderContentItems(new System.Collections.Generic.List<ObjectVersion>(1) { new ObjectVersion(obj) }, "_mfdcontents", true, viewname, viewMode, uiStates);
+            return new FolderContentItems(new System.Collections.Generic.List<ObjectVersion>(1) { new ObjectVersion(obj) }, "_mfdcontents", isMFDContents: true, viewname, viewMode, uiStates);
         }
 
         [RestMethod("/objects/(type)/(objectid)/(version)/properties")]
