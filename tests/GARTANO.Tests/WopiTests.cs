@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -81,6 +83,66 @@ namespace GARTANO.Tests
 				var info = JObject.Parse( office.GetAsync( (string) created[ "Url" ] ).Result.Content.ReadAsStringAsync().Result );
 				Assert.Equal( "Notes.docx", (string) info[ "BaseFileName" ] );
 				Assert.Contains( "\"Name\":\"All documents\"", office.GetAsync( container.Replace( "?", "/children?" ) ).Result.Content.ReadAsStringAsync().Result );
+			}
+		}
+
+		[Fact]
+		public void OfficeListsTheFilesOfAMultiFileDocument()
+		{
+			using( var user = site.LogIn( "admin" ) )
+			using( var office = site.Client( presharedKey: false ) )
+			{
+				string csrf = Site.CsrfToken( user );
+				var files = new JArray( new[] { "Part one", "Part two" }.Select( title =>
+				{
+					var upload = JObject.Parse( Site.Send( user, HttpMethod.Post, "REST/files", title, csrf ).Content.ReadAsStringAsync().Result );
+					upload[ "Title" ] = title;
+					upload[ "Extension" ] = "txt";
+					return upload;
+				} ) );
+				var created = JObject.Parse( Site.Send( user, HttpMethod.Post, "REST/objects/0", "{\"PropertyValues\":[" +
+					"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":0}}},{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Parts\"}}," +
+					"{\"PropertyDef\":22,\"TypedValue\":{\"DataType\":8,\"Value\":false}}],\"Files\":" + files + "}", csrf ).Content.ReadAsStringAsync().Result );
+				int id = (int) created[ "ObjVer" ][ "ID" ];
+				Assert.True( (bool) JObject.Parse( Site.Text( user, "REST/objects/0/" + id + "/latest/mfdcontents" ) )[ "IsMFDContents" ] );
+
+				string token = AccessToken( user, id, (int) created[ "Files" ][ 0 ][ "ID" ] );
+				var children = JObject.Parse( Wopi( office, HttpMethod.Get, "containers/" + WebUtility.UrlEncode( Site.VaultGuid + "/0;" + id ) + "/children", token ).Content.ReadAsStringAsync().Result );
+				Assert.Empty( children[ "ChildContainers" ] );
+				Assert.Equal( new[] { "Part one.txt", "Part two.txt" }, children[ "ChildFiles" ].Select( f => (string) f[ "Name" ] ) );
+			}
+		}
+
+		[Fact]
+		public void DesktopClientOpensTheHostPageWithItsVaultSession()
+		{
+			// The desktop client: another process over the same server (the document server's API on the same seed), signed in to the vault.
+			var server = new MFilesAPI.MFilesServerApplication();
+			server.Connect( MFilesAPI.MFAuthType.MFAuthTypeSpecificMFilesUser, "admin", "admin" );
+			string sessionID = server.GetVaults()[ 1 ].LogIn().LoginSessionID;
+			using( var client = site.Client() )
+			{
+				var request = new HttpRequestMessage( HttpMethod.Get, "REST/vault/wopidiscovery" ) { Headers = { { "X-Existing-Vault-SessionID", sessionID } } };
+				var actions = JObject.Parse( client.SendAsync( request ).Result.Content.ReadAsStringAsync().Result );
+				var data = new JObject { [ "sessionID" ] = sessionID, [ "vault" ] = Site.VaultGuid, [ "actionUrl" ] = actions[ "txt-EDIT" ],
+					[ "fileObj" ] = new JObject { [ "ID" ] = 1001, [ "Version" ] = -1, [ "Extension" ] = "txt" } };
+				request = new HttpRequestMessage( HttpMethod.Post, "REST/session/tempauthenticationtokens" )
+				{
+					Content = new StringContent( JsonConvert.SerializeObject( data.ToString() ), Encoding.UTF8, "application/json" ),
+					Headers = { { "X-Existing-Vault-SessionID", sessionID }, { "X-One-Time-Token", "true" } }
+				};
+				var token = client.SendAsync( request ).Result;
+				Assert.Equal( HttpStatusCode.OK, token.StatusCode );
+
+				var host = client.GetAsync( "WopiHost.aspx?access_token=" + JObject.Parse( token.Content.ReadAsStringAsync().Result )[ "Value" ] ).Result;
+				string page = host.Content.ReadAsStringAsync().Result;
+				Assert.Equal( HttpStatusCode.OK, host.StatusCode );
+				Assert.Contains( "action=\"" + Site.OfficeEditor + "\"", page );
+				Assert.Contains( "href=\"" + Site.OfficeIcon + "\"", page );
+
+				string accessToken = Regex.Match( page, "name=\"access_token\" value=\"([^\"]+)\"" ).Groups[ 1 ].Value;
+				var ended = client.GetAsync( "WopiEnded.aspx?select=" + accessToken ).Result;
+				Assert.Equal( HttpStatusCode.OK, ended.StatusCode );
 			}
 		}
 
