@@ -86,7 +86,7 @@ namespace MFilesAPI
 
 		public ObjectVersionAndProperties SetProperties( ObjVer objVer, PropertyValues values )
 		{
-			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) => Apply( v, values, true ), true );
+			var ov = ObjectStore.Modify( vault, objVer, ( r, v ) => Apply( v, values, false ), true );
 			return vault.ObjectOperations.GetObjectVersionAndProperties( ov.ObjVer );
 		}
 
@@ -170,6 +170,10 @@ namespace MFilesAPI
 		public ObjectVersionAndProperties SetWorkflowStateEx( ObjVer objVer, ObjectVersionWorkflowState state, Vault signer )
 		{
 			var s = Store;
+			// -102 stands for the workflow's first state.
+			if( !state.State.TypedValue.IsNULL() && state.State.TypedValue.GetLookupID() == -102 )
+				state = new ObjectVersionWorkflowState { Workflow = state.Workflow, VersionComment = state.VersionComment, State = new PropertyValue { PropertyDef = 39,
+					TypedValue = new TypedValue( MFDataType.MFDatatypeLookup, s.States.Values.FirstOrDefault( x => x.Workflow == state.Workflow.TypedValue.GetLookupID() )?.ID ?? 0 ) } };
 			if( !state.State.TypedValue.IsNULL() )
 			{
 				var current = GetWorkflowState( objVer, false ).State.TypedValue;

@@ -32,6 +32,8 @@ namespace PRIVITOR.Tests
 			host.Send( "GET", "/objects/101/" + id + "/latest/title" );
 			Assert.True( 200 == host.Status, host.Body );
 			Assert.Contains( "Globex Inc", host.Body );
+			host.Send( "GET", "/objects/101/" + id + "/latest" );
+			Assert.Contains( "\"Class\":101,", host.Body );
 			host.Send( "DELETE", "/objects/101/" + id + "/latest?allVersions=true" );
 			Assert.True( 204 == host.Status, host.Body );
 			host.Send( "GET", "/objects/101/" + id + "/latest" );
@@ -39,16 +41,17 @@ namespace PRIVITOR.Tests
 		}
 
 		/// <summary>
-		/// Creates a contract of ACME in the given state of the contract approval workflow and returns its path.
+		/// Creates a contract of ACME in the given state of the contract approval workflow and returns its path;
+		/// state 0 names the workflow alone, for the object to enter its first state.
 		/// </summary>
 		static string CreateContract( RestHost host, int state )
 		{
 			host.Send( "POST", "/objects/0", "{\"PropertyValues\":[" +
 				"{\"PropertyDef\":100,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
 				"{\"PropertyDef\":0,\"TypedValue\":{\"DataType\":1,\"Value\":\"Support contract\"}}," +
-				"{\"PropertyDef\":1001,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}," +
+				"{\"PropertyDef\":1001,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":1}}}" + ( state == 0 ? "],\"Workflow\":101," : "," +
 				"{\"PropertyDef\":38,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":101}}}," +
-				"{\"PropertyDef\":39,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":" + state + "}}}],\"Files\":[]}" );
+				"{\"PropertyDef\":39,\"TypedValue\":{\"DataType\":9,\"Lookup\":{\"Item\":" + state + "}}}]," ) + "\"Files\":[]}" );
 			Assert.True( 200 == host.Status, host.Body );
 			return "/objects/0/" + JObject.Parse( host.Body )[ "ObjVer" ][ "ID" ] + "/latest";
 		}
@@ -57,7 +60,9 @@ namespace PRIVITOR.Tests
 		public void MovesContractToTheNextWorkflowState()
 		{
 			var host = SessionTests.LoggedIn();
-			string contract = CreateContract( host, 201 );
+			string contract = CreateContract( host, 0 );
+			host.Send( "GET", contract + "/workflowstate" );
+			Assert.Contains( "\"StateID\":201", host.Body );
 			host.Send( "PUT", contract + "/workflowstate", "{\"WorkflowID\":101,\"StateID\":202}" );
 			Assert.True( 200 == host.Status, host.Body );
 			host.Send( "GET", contract + "/workflowstate" );
