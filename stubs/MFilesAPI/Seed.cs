@@ -31,6 +31,16 @@ namespace MFilesAPI
 			new object[] { 100, "Class", MFDataType.MFDatatypeLookup, (int)MFBuiltInValueList.MFBuiltInValueListClasses },
 		};
 
+		// The value lists every vault of the server has, whose items come from the structure.
+		static readonly object[][] builtInValueLists =
+		{
+			new object[] { (int)MFBuiltInValueList.MFBuiltInValueListClasses, "Class", "Classes" },
+			new object[] { (int)MFBuiltInValueList.MFBuiltInValueListUsers, "User", "Users" },
+			new object[] { (int)MFBuiltInValueList.MFBuiltInValueListWorkflows, "Workflow", "Workflows" },
+			new object[] { (int)MFBuiltInValueList.MFBuiltInValueListStates, "State", "States" },
+			new object[] { (int)MFBuiltInValueList.MFBuiltInValueListUserGroups, "User group", "User groups" },
+		};
+
 		internal static ServerStore Load( string path )
 		{
 			var server = new ServerStore();
@@ -68,6 +78,8 @@ namespace MFilesAPI
 			var vault = new VaultStore { Guid = "{" + Str( v, "guid" ).Trim( '{', '}' ).ToUpperInvariant() + "}", Name = Str( v, "name" ) };
 			foreach( var pd in builtInPropertyDefs )
 				vault.PropertyDefs[ (int)pd[ 0 ] ] = new PropertyDef { ID = (int)pd[ 0 ], Name = (string)pd[ 1 ], DataType = (MFDataType)pd[ 2 ], ValueList = (int)pd[ 3 ], Predefined = true };
+			foreach( var vl in builtInValueLists )
+				vault.ObjTypes[ (int)vl[ 0 ] ] = new ObjType { ID = (int)vl[ 0 ], NameSingular = (string)vl[ 1 ], NamePlural = (string)vl[ 2 ], AllowAdding = false, GUID = "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}" };
 			foreach( JObject u in Items( v, "users" ) )
 			{
 				var roles = Str( v: u, name: "role" ) == "FullControl" ? MFUserAccountVaultRole.MFUserAccountVaultRoleFullControl : MFUserAccountVaultRole.MFUserAccountVaultRoleDefaultRoles;
@@ -86,6 +98,7 @@ namespace MFilesAPI
 				{
 					ID = (int)t[ "id" ], NameSingular = Str( t, "name" ), NamePlural = Str( t, "namePlural" ), Alias = Str( t, "alias" ),
 					RealObjectType = (bool?)t[ "real" ] ?? true, CanHaveFiles = (bool?)t[ "canHaveFiles" ] ?? false,
+					HasOwnerType = t[ "owner" ] != null, OwnerType = (int?)t[ "owner" ] ?? 0, OwnerPropertyDef = (int?)t[ "ownerPropertyDef" ] ?? 0,
 					GUID = "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}"
 				};
 				if( ot.NamePlural.Length == 0 )

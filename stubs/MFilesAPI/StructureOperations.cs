@@ -19,13 +19,8 @@ namespace MFilesAPI
 			return ot.Clone();
 		}
 
-		public ObjType GetObjectType( int id )
-		{
-			var ot = Get( Store, id );
-			if( !ot.RealObjectType )
-				throw Errors.NotFoundError( "object type " + id );
-			return ot;
-		}
+		// Value lists answer too, as object types that are not real ones.
+		public ObjType GetObjectType( int id ) { return Get( Store, id ); }
 
 		public ObjTypes GetObjectTypes()
 		{

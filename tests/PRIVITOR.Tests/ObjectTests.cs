@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -15,6 +16,14 @@ namespace PRIVITOR.Tests
 			host.Send( "GET", "/objects/0/1/latest/properties" );
 			Assert.True( 200 == host.Status, host.Body );
 			Assert.Contains( "A first document in the sample vault.", host.Body );
+
+			// The contract refers to its customer (the class, the users and the workflow are value lists, left out).
+			host.Send( "GET", "/objects/0/2/latest/relationshipsfrom" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Equal( "ACME Corporation", (string)JArray.Parse( host.Body ).Single()[ "Title" ] );
+			host.Send( "GET", "/objects/101/1/latest/subobjects" );
+			Assert.True( 200 == host.Status, host.Body );
+			Assert.Contains( "\"Title\":\"Jane Roe\"", host.Body );
 		}
 
 		[Fact]
