@@ -184,7 +184,7 @@ namespace MFilesAPI
 				case MFExpressionType.MFExpressionTypePropertyValue:
 					return Compare( version.Properties.SearchForPropertyEx( e.DataPropertyValuePropertyDef, true )?.TypedValue, c );
 				case MFExpressionType.MFExpressionTypeStatusValue:
-					return Status( record, e.DataStatusValueType, c );
+					return Status( session, record, e.DataStatusValueType, c );
 				case MFExpressionType.MFExpressionTypeTypedValue:
 					var store = session.Store;
 					var values = version.Properties.Where( pv => store.PropertyDefs.TryGetValue( pv.PropertyDef, out var pd ) && pd.BasedOnValueList && pd.ValueList == e.DataTypedValueValueList ).ToList();
@@ -220,7 +220,7 @@ namespace MFilesAPI
 			return sb.ToString();
 		}
 
-		static bool Status( ObjectRecord record, MFStatusType type, SearchCondition c )
+		static bool Status( Vault session, ObjectRecord record, MFStatusType type, SearchCondition c )
 		{
 			var tv = c.TypedValue;
 			switch( type )
@@ -235,7 +235,9 @@ namespace MFilesAPI
 					bool deleted = tv.Raw is bool b && b;
 					return c.ConditionType == MFConditionType.MFConditionTypeNotEqual ? record.Deleted != deleted : record.Deleted == deleted;
 				case MFStatusType.MFStatusTypeCheckedOutTo:
-					return CompareValues( record.CheckedOutTo, tv.IsNULL() ? 0 : LookupOrInt( tv ), c.ConditionType );
+					// -100 stands for the current user.
+					int to = tv.IsNULL() ? 0 : LookupOrInt( tv );
+					return CompareValues( record.CheckedOutTo, to == -100 ? session.Info.UserID : to, c.ConditionType );
 				case MFStatusType.MFStatusTypeExtID:
 					return Compare( new TypedValue( MFDataType.MFDatatypeText, record.ID.ToString( CultureInfo.InvariantCulture ) ), c );
 				default:

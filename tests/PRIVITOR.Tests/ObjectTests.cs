@@ -105,10 +105,15 @@ namespace PRIVITOR.Tests
 			Assert.True( 200 == host.Status, host.Body );
 			host.Send( "GET", contract + "/checkedout" );
 			Assert.Equal( "{\"Value\":2}", host.Body );
+			string objVer = "\"ID\":" + contract.Split( '/' )[ 3 ] + ",\"Type\":0,";
+			host.Send( "GET", "/objects/getCheckedoutObjects" );
+			Assert.Contains( objVer, host.Body );
 			host.Send( "PUT", contract + "/checkedout", "{\"Value\":0}" );
 			Assert.True( 200 == host.Status, host.Body );
 			host.Send( "GET", contract + "/checkedout" );
 			Assert.Equal( "{\"Value\":0}", host.Body );
+			host.Send( "GET", "/objects/getCheckedoutObjects" );
+			Assert.DoesNotContain( objVer, host.Body );
 		}
 	}
 }
