@@ -147,7 +147,17 @@ namespace MFilesAPI
 			return state;
 		}
 
-		internal FolderUIState Copy() { return JsonConvert.DeserializeObject<FolderUIState>( JsonConvert.SerializeObject( this ) ); }
+		// A deep copy; JSON cannot rebuild the 1-based collections.
+		internal FolderUIState Copy()
+		{
+			var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			using( var buffer = new System.IO.MemoryStream() )
+			{
+				formatter.Serialize( buffer, this );
+				buffer.Position = 0;
+				return (FolderUIState)formatter.Deserialize( buffer );
+			}
+		}
 	}
 
 	public class VaultViewOperations : VaultOperationsBase
