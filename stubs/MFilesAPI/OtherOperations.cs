@@ -81,7 +81,7 @@ namespace MFilesAPI
 		public string AccessKey { get; internal set; } = "";
 		public int CreatedByUser { get; internal set; }
 		public Timestamp CreationTime { get; internal set; }
-		public Timestamp ExpirationTime { get; set; } = new Timestamp();
+		public Timestamp ExpirationTime { get; set; }
 		public string Description { get; set; } = "";
 		public MFSharedLinkType LinkType { get; set; }
 		public ObjVer ObjVer { get; private set; }

@@ -14,7 +14,14 @@ namespace PRIVITOR.Tests
 			host.Send( "POST", "/sharedlinks", "{\"ObjVer\":{\"Type\":0,\"ID\":1,\"Version\":-1},\"FileVer\":{\"ID\":" + file[ "ID" ] + ",\"Version\":-1},\"Description\":\"for a partner\"}" );
 			Assert.True( 200 == host.Status, host.Body );
 			string key = (string)JObject.Parse( host.Body )[ "AccessKey" ];
+
+			// A link made for co-authoring the checked-out object has no expiry; the list still answers.
+			host.Send( "PUT", "/objects/0/1/latest/checkedout", "{\"Value\":2}" );
+			host.Send( "PUT", "/objects/0/1/latest/createSharedLink", "\"" + file[ "ID" ] + "\"" );
+			Assert.True( 200 == host.Status, host.Body );
+			host.Send( "PUT", "/objects/0/1/latest/checkedout", "{\"Value\":0}" );
 			host.Send( "GET", "/sharedlinks" );
+			Assert.True( 200 == host.Status, host.Body );
 			Assert.Contains( key, host.Body );
 
 			var anonymous = new RestHost();
