@@ -59,7 +59,7 @@ namespace MFilesAPI
 			{
 				var account = new LoginAccount
 				{
-					AccountName = User( Str( l, "accountName" ) ), UserName = User( Str( l, "accountName" ) ), FullName = Str( l, "fullName" ),
+					UserName = User( Str( l, "accountName" ) ), FullName = Str( l, "fullName" ),
 					EmailAddress = Str( l, "email" ), DomainName = Str( l, "domain" ), Enabled = (bool?)l[ "enabled" ] ?? true,
 					AccountType = Str( l, "type" ) == "Windows" ? MFLoginAccountType.MFLoginAccountTypeWindows : MFLoginAccountType.MFLoginAccountTypeMFiles,
 					ServerRoles = MFLoginServerRole.MFLoginServerRoleLogIn | ( (bool?)l[ "systemAdministrator" ] == true ? MFLoginServerRole.MFLoginServerRoleSystemAdministrator : 0 )

@@ -323,21 +323,10 @@ namespace MFilesAPI
 				return Find( accountName ).Account.Clone();
 		}
 
-		// The server names the account: DOMAIN\user for a Windows account with a domain, else the user name.
-		static LoginAccount Named( LoginAccount account )
-		{
-			var named = account.Clone();
-			string user = string.IsNullOrEmpty( account.UserName ) ? account.AccountName : account.UserName;
-			named.AccountName = account.AccountType == MFLoginAccountType.MFLoginAccountTypeWindows && !string.IsNullOrEmpty( account.DomainName )
-				? account.DomainName + "\\" + user : user;
-			named.UserName = user;
-			return named;
-		}
-
 		public void AddLoginAccount( LoginAccount account, string password )
 		{
 			CheckAdmin();
-			var named = Named( account );
+			var named = account.Clone();
 			lock( ServerStore.Instance )
 			{
 				if( ServerStore.Instance.Logins.Any( l => string.Equals( l.Account.AccountName, named.AccountName, StringComparison.OrdinalIgnoreCase ) ) )
@@ -346,19 +335,24 @@ namespace MFilesAPI
 			}
 		}
 
-		public void ModifyLoginAccount( LoginAccount account ) { ModifyLoginAccountEx( Named( account ).AccountName, false, account ); }
+		public void ModifyLoginAccount( LoginAccount account ) { ModifyLoginAccountEx( account.AccountName, false, account ); }
 
-		// Renaming: accountName is the account's current name and the new name comes from the account's user and domain.
+		// Renaming: accountName is the account's current name (none: the account's own) and the new name comes from the account's user and domain.
 		public void ModifyLoginAccountEx( string accountName, bool rename, LoginAccount account )
 		{
 			CheckAdmin();
 			lock( ServerStore.Instance )
 			{
-				var login = Find( accountName );
+				var login = Find( accountName ?? account.AccountName );
 				string oldName = login.Account.AccountName;
-				login.Account = rename ? Named( account ) : account.Clone();
-				login.Account.AccountName = rename ? login.Account.AccountName : oldName;
-				if( rename )
+				var old = login.Account;
+				login.Account = account.Clone();
+				if( !rename )
+				{
+					login.Account.UserName = old.UserName;
+					login.Account.DomainName = old.DomainName;
+				}
+				else
 					foreach( var v in ServerStore.Instance.Vaults )
 						foreach( var u in v.Users.Values.Where( x => string.Equals( x.LoginName, oldName, StringComparison.OrdinalIgnoreCase ) ) )
 							u.LoginName = account.AccountName;

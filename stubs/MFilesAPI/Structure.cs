@@ -414,7 +414,8 @@ namespace MFilesAPI
 	[Serializable]
 	public class LoginAccount
 	{
-		public string AccountName { get; set; } = "";
+		// The server names the account after its domain and user: DOMAIN\user, or the user name alone.
+		public string AccountName { get { return string.IsNullOrEmpty( DomainName ) ? UserName : DomainName + "\\" + UserName; } }
 		public string UserName { get; set; } = "";
 		public string DomainName { get; set; } = "";
 		public string FullName { get; set; } = "";
