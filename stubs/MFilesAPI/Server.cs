@@ -361,14 +361,14 @@ namespace MFilesAPI
 
 		public ServerVaultCapabilities GetServerCapabilities() { return new ServerVaultCapabilities(); }
 
-		// Sends the reset link (written as a mail file into the server's mail folder) when the name and e-mail address match a login account.
+		// Sends the reset link (written as a mail file into the server's mail folder) when the name or e-mail address given, or both, match a login account.
 		public void CreatePasswordResetRequestEx( string userName, string emailAddress, string resetPageUrl, bool sendMail, string vaultGuid )
 		{
 			LoginRecord login;
 			lock( ServerStore.Instance )
-				login = ServerStore.Instance.Logins.FirstOrDefault( l => string.Equals( l.Account.AccountName, userName, StringComparison.OrdinalIgnoreCase )
-					&& string.Equals( l.Account.EmailAddress, emailAddress, StringComparison.OrdinalIgnoreCase ) );
-			if( login == null )
+				login = ServerStore.Instance.Logins.FirstOrDefault( l => ( string.IsNullOrEmpty( userName ) || string.Equals( l.Account.AccountName, userName, StringComparison.OrdinalIgnoreCase ) )
+					&& ( string.IsNullOrEmpty( emailAddress ) || string.Equals( l.Account.EmailAddress, emailAddress, StringComparison.OrdinalIgnoreCase ) ) );
+			if( login == null || string.IsNullOrEmpty( userName ) && string.IsNullOrEmpty( emailAddress ) )
 				return;
 			string expiration = DateTime.UtcNow.AddHours( 1 ).ToString( "yyyyMMddHHmmss", CultureInfo.InvariantCulture );
 			string link = resetPageUrl + ( resetPageUrl.Contains( "?" ) ? "&" : "?" ) + "username=" + Uri.EscapeDataString( login.Account.AccountName )

@@ -71,7 +71,8 @@ namespace GARTANO.Tests
 		{
 			using( var client = site.Client() )
 			{
-				var sent = PostBack( client, "resetpassword.aspx", "btnResetPassword", "txtUsername", "alice", "txtEmailAddress", "alice@example.com" );
+				// The page asks for the user name or the e-mail address: the address alone finds the account.
+				var sent = PostBack( client, "resetpassword.aspx", "btnResetPassword", "txtUsername", "", "txtEmailAddress", "alice@example.com" );
 				Assert.Contains( "The password reset request has been sent.", sent );
 
 				string link = Regex.Match( File.ReadAllText( Path.Combine( site.MailFolder, "alice.eml" ) ), "ResetPassword\\.aspx\\?\\S+", RegexOptions.IgnoreCase ).Value;
