@@ -128,7 +128,8 @@ namespace MFilesAPI
 			Login = null;
 		}
 
-		public MFilesVersion GetAPIVersion() { return new MFilesVersion { Major = 23, Minor = 1, Build = 0, Patch = 0 }; }
+		// The API is the server's own: one version for both.
+		public MFilesVersion GetAPIVersion() { return ServerStore.Instance.Version; }
 
 		// The stand-in server has no authentication plug-ins configured.
 		public PluginInfos GetAuthenticationPluginInformation( string vaultGuid, string userName, string domain, string configurationName, MFLoginAccountType accountType,

@@ -17,6 +17,8 @@ namespace GARTANO.Tests
 	{
 		public const string VaultGuid = "{C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D}";
 		public const string PresharedKey = "site-test-key";
+		// The document server's version, newer than the stand-in's default.
+		public const string ServerVersion = "24.2.0.0";
 
 		public readonly Uri Root;
 		public readonly string MailFolder;
@@ -112,6 +114,7 @@ namespace GARTANO.Tests
 				{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
 			start.EnvironmentVariables[ "MONO_REGISTRY_PATH" ] = registry;
 			start.EnvironmentVariables[ "MFILESAPI_MAIL" ] = MailFolder;
+			start.EnvironmentVariables[ "MFILESAPI_SERVER_VERSION" ] = ServerVersion;
 			using( var process = Process.Start( start ) )
 			{
 				process.StandardOutput.ReadToEnd();

@@ -217,6 +217,7 @@ namespace GARTANO.Tests
 			{
 				Assert.Contains( "\"Name\":\"Sample Vault\"", Site.Text( client, "REST/session/vault" ) );
 				Assert.Contains( "\"Name\":\"Sample Vault\"", Site.Text( client, "PRIVITORRestHandler.ashx?restPath=session/vault" ) );
+				Assert.Equal( "{\"Value\":\"" + Site.ServerVersion + "\"}", Site.Text( client, "REST/server/version" ) );
 			}
 		}
 
