@@ -128,7 +128,8 @@ namespace MFilesAPI
 			Login = null;
 		}
 
-		public MFilesVersion GetAPIVersion() { return new MFilesVersion { Major = 23, Minor = 1, Build = 0, Patch = 0 }; }
+		// The API is the server's own: one version for both.
+		public MFilesVersion GetAPIVersion() { return ServerStore.Instance.Version; }
 
 		// The stand-in server has no authentication plug-ins configured.
 		public PluginInfos GetAuthenticationPluginInformation( string vaultGuid, string userName, string domain, string configurationName, MFLoginAccountType accountType,
@@ -323,21 +324,10 @@ namespace MFilesAPI
 				return Find( accountName ).Account.Clone();
 		}
 
-		// The server names the account: DOMAIN\user for a Windows account with a domain, else the user name.
-		static LoginAccount Named( LoginAccount account )
-		{
-			var named = account.Clone();
-			string user = string.IsNullOrEmpty( account.UserName ) ? account.AccountName : account.UserName;
-			named.AccountName = account.AccountType == MFLoginAccountType.MFLoginAccountTypeWindows && !string.IsNullOrEmpty( account.DomainName )
-				? account.DomainName + "\\" + user : user;
-			named.UserName = user;
-			return named;
-		}
-
 		public void AddLoginAccount( LoginAccount account, string password )
 		{
 			CheckAdmin();
-			var named = Named( account );
+			var named = account.Clone();
 			lock( ServerStore.Instance )
 			{
 				if( ServerStore.Instance.Logins.Any( l => string.Equals( l.Account.AccountName, named.AccountName, StringComparison.OrdinalIgnoreCase ) ) )
@@ -346,19 +336,24 @@ namespace MFilesAPI
 			}
 		}
 
-		public void ModifyLoginAccount( LoginAccount account ) { ModifyLoginAccountEx( Named( account ).AccountName, false, account ); }
+		public void ModifyLoginAccount( LoginAccount account ) { ModifyLoginAccountEx( account.AccountName, false, account ); }
 
-		// Renaming: accountName is the account's current name and the new name comes from the account's user and domain.
+		// Renaming: accountName is the account's current name (none: the account's own) and the new name comes from the account's user and domain.
 		public void ModifyLoginAccountEx( string accountName, bool rename, LoginAccount account )
 		{
 			CheckAdmin();
 			lock( ServerStore.Instance )
 			{
-				var login = Find( accountName );
+				var login = Find( accountName ?? account.AccountName );
 				string oldName = login.Account.AccountName;
-				login.Account = rename ? Named( account ) : account.Clone();
-				login.Account.AccountName = rename ? login.Account.AccountName : oldName;
-				if( rename )
+				var old = login.Account;
+				login.Account = account.Clone();
+				if( !rename )
+				{
+					login.Account.UserName = old.UserName;
+					login.Account.DomainName = old.DomainName;
+				}
+				else
 					foreach( var v in ServerStore.Instance.Vaults )
 						foreach( var u in v.Users.Values.Where( x => string.Equals( x.LoginName, oldName, StringComparison.OrdinalIgnoreCase ) ) )
 							u.LoginName = account.AccountName;
@@ -367,14 +362,14 @@ namespace MFilesAPI
 
 		public ServerVaultCapabilities GetServerCapabilities() { return new ServerVaultCapabilities(); }
 
-		// Sends the reset link (written as a mail file into the server's mail folder) when the name and e-mail address match a login account.
+		// Sends the reset link (written as a mail file into the server's mail folder) when the name or e-mail address given, or both, match a login account.
 		public void CreatePasswordResetRequestEx( string userName, string emailAddress, string resetPageUrl, bool sendMail, string vaultGuid )
 		{
 			LoginRecord login;
 			lock( ServerStore.Instance )
-				login = ServerStore.Instance.Logins.FirstOrDefault( l => string.Equals( l.Account.AccountName, userName, StringComparison.OrdinalIgnoreCase )
-					&& string.Equals( l.Account.EmailAddress, emailAddress, StringComparison.OrdinalIgnoreCase ) );
-			if( login == null )
+				login = ServerStore.Instance.Logins.FirstOrDefault( l => ( string.IsNullOrEmpty( userName ) || string.Equals( l.Account.AccountName, userName, StringComparison.OrdinalIgnoreCase ) )
+					&& ( string.IsNullOrEmpty( emailAddress ) || string.Equals( l.Account.EmailAddress, emailAddress, StringComparison.OrdinalIgnoreCase ) ) );
+			if( login == null || string.IsNullOrEmpty( userName ) && string.IsNullOrEmpty( emailAddress ) )
 				return;
 			string expiration = DateTime.UtcNow.AddHours( 1 ).ToString( "yyyyMMddHHmmss", CultureInfo.InvariantCulture );
 			string link = resetPageUrl + ( resetPageUrl.Contains( "?" ) ? "&" : "?" ) + "username=" + Uri.EscapeDataString( login.Account.AccountName )

@@ -19,6 +19,8 @@ namespace GARTANO.Tests
 		public const string PresharedKey = "site-test-key";
 		public const string OfficeEditor = "https://office.example/te/texteditorframe.aspx?";
 		public const string OfficeIcon = "https://office.example/text.ico";
+		// The document server's version, newer than the stand-in's default.
+		public const string ServerVersion = "24.2.0.0";
 
 		public readonly Uri Root;
 		public readonly string MailFolder;
@@ -121,6 +123,7 @@ namespace GARTANO.Tests
 				{ UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
 			start.EnvironmentVariables[ "MONO_REGISTRY_PATH" ] = registry;
 			start.EnvironmentVariables[ "MFILESAPI_MAIL" ] = MailFolder;
+			start.EnvironmentVariables[ "MFILESAPI_SERVER_VERSION" ] = ServerVersion;
 			using( var process = Process.Start( start ) )
 			{
 				process.StandardOutput.ReadToEnd();
