@@ -17,6 +17,7 @@ namespace GARTANO.Tests
 	{
 		public const string VaultGuid = "{C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D}";
 		public const string PresharedKey = "site-test-key";
+		public const string ScimHost = "scim.example.com";
 
 		public readonly Uri Root;
 		public readonly string MailFolder;
@@ -42,7 +43,8 @@ namespace GARTANO.Tests
 			File.WriteAllText( Path.Combine( key, "values.xml" ),
 				"<values>\n<value name=\"PresharedKeyRequired\" type=\"int\">1</value>\n" +
 				"<value name=\"PresharedKey1\" type=\"string\">" + PresharedKey + "</value>\n" +
-				"<value name=\"DisplayForgotPasswordLink\" type=\"int\">1</value>\n</values>\n" );
+				"<value name=\"DisplayForgotPasswordLink\" type=\"int\">1</value>\n" +
+				"<value name=\"VaultDNSConfig\" type=\"string\">" + ScimHost + "=" + VaultGuid + "</value>\n</values>\n" );
 			MailFolder = Path.Combine( run, "mail" );
 			registry = Path.Combine( run, "registry" );
 			Run( "start", "--no-build" );

@@ -216,6 +216,25 @@ namespace GARTANO.Tests
 			{
 				Assert.Contains( "\"Name\":\"Sample Vault\"", Site.Text( client, "REST/session/vault" ) );
 				Assert.Contains( "\"Name\":\"Sample Vault\"", Site.Text( client, "PRIVITORRestHandler.ashx?restPath=session/vault" ) );
+
+				// A route with a dotted segment followed by more segments.
+				Assert.Equal( "1", Site.Text( client, "REST/vault/objectclass/CL.Contract/id" ) );
+			}
+		}
+
+		[Fact]
+		public void ProvisioningClientSignsInWithItsBearerToken()
+		{
+			foreach( string token in new[] { "sample-scim-token", "guessed-token" } )
+			{
+				using( var client = site.Client() )
+				{
+					// The vault of the host that the client calls, as the site settings map them.
+					client.DefaultRequestHeaders.Add( "M-Files-original-host", Site.ScimHost );
+					client.DefaultRequestHeaders.Add( "Authorization", "Bearer " + token );
+					var groups = client.GetAsync( "REST/scim/Groups" ).Result;
+					Assert.Equal( token == "sample-scim-token" ? HttpStatusCode.OK : HttpStatusCode.Forbidden, groups.StatusCode );
+				}
 			}
 		}
 
