@@ -156,6 +156,11 @@ namespace GARTANO.Tests
 				// A hyperlink without its object is sent to the error page with the hyperlink's error.
 				string page = Site.Text( client, "Link.ashx?action=download&vault=" + Site.VaultGuid );
 				Assert.Contains( "<div id=\"message\">The link could not be opened.</div>", page );
+
+				// A missing page or file answers with the site's own page.
+				var missing = client.GetAsync( "Missing.aspx" ).Result;
+				Assert.Equal( HttpStatusCode.NotFound, missing.StatusCode );
+				Assert.Contains( "The resource was not found.", missing.Content.ReadAsStringAsync().Result );
 			}
 		}
 
