@@ -161,6 +161,10 @@ namespace GARTANO.Tests
 				var missing = client.GetAsync( "Missing.aspx" ).Result;
 				Assert.Equal( HttpStatusCode.NotFound, missing.StatusCode );
 				Assert.Contains( "The resource was not found.", missing.Content.ReadAsStringAsync().Result );
+
+				// Windows sign-in to a vault that the user has no account in.
+				Assert.Contains( "<div id=\"InvalidVaultError\">You have no login account to this vault.</div>",
+					Site.Text( client, "WindowsLogin.aspx?vault={00000000-0000-0000-0000-000000000001}" ) );
 			}
 		}
 
