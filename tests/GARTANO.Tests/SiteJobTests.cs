@@ -16,19 +16,24 @@ namespace GARTANO.Tests
 
 		public SiteJobTests( Site site ) { this.site = site; }
 
-		[Fact]
-		public void FormLoginOpensTheShellAndLogoutEndsTheSession()
+		[Theory]
+		[InlineData( "login.aspx" )]
+		[InlineData( "WindowsLogin.aspx" )]
+		public void FormLoginOpensTheShellAndLogoutEndsTheSession( string page )
 		{
 			using( var client = site.LogIn( "alice" ) )
+			using( var other = site.LogIn( "admin" ) )
 			{
 				Assert.Contains( "<div id=\"user\">Alice Example</div>", Site.Text( client, "Default.aspx" ) );
 
-				// The login page's page method, with the CSRF token that the page hands out.
+				// The page's page method, with the CSRF token that the login page hands out; another user opened the page last.
 				string token = Regex.Match( Site.Text( client, "login.aspx" ), "\"gartano-csrftoken\": \"(\\w*)\"" ).Groups[ 1 ].Value;
-				Assert.Equal( HttpStatusCode.OK, Site.Send( client, HttpMethod.Post, "login.aspx/Logout", "{}", token ).StatusCode );
+				Site.Text( other, page );
+				Assert.Equal( HttpStatusCode.OK, Site.Send( client, HttpMethod.Post, page + "/Logout", "{}", token ).StatusCode );
 
 				Assert.Equal( HttpStatusCode.Forbidden, client.GetAsync( "REST/session/vault" ).Result.StatusCode );
 				Assert.Contains( "url=login.aspx?url=Default.aspx", Site.Text( client, "Default.aspx" ) );
+				Assert.Equal( HttpStatusCode.OK, other.GetAsync( "REST/session/vault" ).Result.StatusCode );
 			}
 		}
 

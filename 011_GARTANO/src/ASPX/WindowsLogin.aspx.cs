@@ -356,6 +356,7 @@ namespace GARTANO
         [WebMethod]
         public static void Logout()
         {
+            MivaLia.LogicContext LogicContext = MivaLia.LogicContext.Acquire(HttpContext.Current);
             try
             {
                 if(LogicContext.IsLoggedOnToApplication)

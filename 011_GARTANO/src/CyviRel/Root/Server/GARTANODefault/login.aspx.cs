@@ -332,6 +332,7 @@ namespace GARTANO
 		[System.Web.Services.WebMethod]
 		public static void Logout()
 		{
+			MivaLia.LogicContext LogicContext = MivaLia.LogicContext.Acquire(HttpContext.Current);
 			try
 			{
 				if (LogicContext.IsLoggedOnToApplication)
