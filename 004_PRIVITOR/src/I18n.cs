@@ -175,7 +175,14 @@ namespace BriviNor
                     // Accept languages like "fi" but not .net native "fi-fi" + fallback to "en-us" (electron specific)
                     if (c1.Locale.Contains("-"))
                     {
-                        ci = new CultureInfo(c1.Locale.Substring(0, c1.Locale.IndexOf("-", StringComparison.InvariantCulture)), false);
+                        try
+                        {
+                            ci = new CultureInfo(c1.Locale.Substring(0, c1.Locale.IndexOf("-", StringComparison.InvariantCulture)), false);
+                        }
+                        catch (CultureNotFoundException)
+                        {
+                            // Mono has no culture for some languages (like "ast"): as for a request without a language
+                        }
                     }
                 }
 

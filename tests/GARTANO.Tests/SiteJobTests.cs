@@ -174,6 +174,16 @@ namespace GARTANO.Tests
 		}
 
 		[Fact]
+		public void BrowserLanguageWithoutACultureGetsTheDefaultLanguage()
+		{
+			using( var client = site.Client() )
+			{
+				client.DefaultRequestHeaders.Add( "Accept-Language", "ast-ES" );
+				Assert.Contains( "The session could not be established.", Site.Text( client, "errorpage.aspx" ) );
+			}
+		}
+
+		[Fact]
 		public void SharedLinkIsOpenToAnyoneAndListedForItsOwner()
 		{
 			string accessKey;
