@@ -184,6 +184,20 @@ namespace GARTANO.Tests
 		}
 
 		[Fact]
+		public void FileTypeIconsAreServedWithoutTheKey()
+		{
+			using( var anyone = site.Client( presharedKey: false ) )
+			{
+				foreach( string extension in new[] { "docx", "unknown" } )
+				{
+					var icon = anyone.GetAsync( "REST/structure/filetypes/" + extension + "/icon?size=16" ).Result;
+					Assert.Equal( HttpStatusCode.OK, icon.StatusCode );
+					Assert.Equal( "image/png", icon.Content.Headers.ContentType.MediaType );
+				}
+			}
+		}
+
+		[Fact]
 		public void SharedLinkIsOpenToAnyoneAndListedForItsOwner()
 		{
 			string accessKey;
