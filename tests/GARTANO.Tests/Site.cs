@@ -21,6 +21,7 @@ namespace GARTANO.Tests
 		public const string OfficeIcon = "https://office.example/text.ico";
 		// The document server's version, newer than the stand-in's default.
 		public const string ServerVersion = "24.2.0.0";
+		public const string ScimHost = "scim.example.com";
 
 		public readonly Uri Root;
 		public readonly string MailFolder;
@@ -46,7 +47,8 @@ namespace GARTANO.Tests
 			File.WriteAllText( Path.Combine( key, "values.xml" ),
 				"<values>\n<value name=\"PresharedKeyRequired\" type=\"int\">1</value>\n" +
 				"<value name=\"PresharedKey1\" type=\"string\">" + PresharedKey + "</value>\n" +
-				"<value name=\"DisplayForgotPasswordLink\" type=\"int\">1</value>\n</values>\n" );
+				"<value name=\"DisplayForgotPasswordLink\" type=\"int\">1</value>\n" +
+				"<value name=\"VaultDNSConfig\" type=\"string\">" + ScimHost + "=" + VaultGuid + "</value>\n</values>\n" );
 			// The vault's WOPI settings name a discovery file of an Office Online that edits text files.
 			string discovery = Path.Combine( run, "wopi-discovery.xml" );
 			File.WriteAllText( discovery, "<wopi-discovery><net-zone name=\"external-https\"><app name=\"Text\" favIconUrl=\"" + OfficeIcon + "\">" +

@@ -16,19 +16,24 @@ namespace GARTANO.Tests
 
 		public SiteJobTests( Site site ) { this.site = site; }
 
-		[Fact]
-		public void FormLoginOpensTheShellAndLogoutEndsTheSession()
+		[Theory]
+		[InlineData( "login.aspx" )]
+		[InlineData( "WindowsLogin.aspx" )]
+		public void FormLoginOpensTheShellAndLogoutEndsTheSession( string page )
 		{
 			using( var client = site.LogIn( "alice" ) )
+			using( var other = site.LogIn( "admin" ) )
 			{
 				Assert.Contains( "<div id=\"user\">Alice Example</div>", Site.Text( client, "Default.aspx" ) );
 
-				// The login page's page method, with the CSRF token that the page hands out.
+				// The page's page method, with the CSRF token that the login page hands out; another user opened the page last.
 				string token = Regex.Match( Site.Text( client, "login.aspx" ), "\"gartano-csrftoken\": \"(\\w*)\"" ).Groups[ 1 ].Value;
-				Assert.Equal( HttpStatusCode.OK, Site.Send( client, HttpMethod.Post, "login.aspx/Logout", "{}", token ).StatusCode );
+				Site.Text( other, page );
+				Assert.Equal( HttpStatusCode.OK, Site.Send( client, HttpMethod.Post, page + "/Logout", "{}", token ).StatusCode );
 
 				Assert.Equal( HttpStatusCode.Forbidden, client.GetAsync( "REST/session/vault" ).Result.StatusCode );
 				Assert.Contains( "url=login.aspx?url=Default.aspx", Site.Text( client, "Default.aspx" ) );
+				Assert.Equal( HttpStatusCode.OK, other.GetAsync( "REST/session/vault" ).Result.StatusCode );
 			}
 		}
 
@@ -157,6 +162,39 @@ namespace GARTANO.Tests
 				// A hyperlink without its object is sent to the error page with the hyperlink's error.
 				string page = Site.Text( client, "Link.ashx?action=download&vault=" + Site.VaultGuid );
 				Assert.Contains( "<div id=\"message\">The link could not be opened.</div>", page );
+
+				// A missing page or file answers with the site's own page.
+				var missing = client.GetAsync( "Missing.aspx" ).Result;
+				Assert.Equal( HttpStatusCode.NotFound, missing.StatusCode );
+				Assert.Contains( "The resource was not found.", missing.Content.ReadAsStringAsync().Result );
+
+				// Windows sign-in to a vault that the user has no account in.
+				Assert.Contains( "<div id=\"InvalidVaultError\">You have no login account to this vault.</div>",
+					Site.Text( client, "WindowsLogin.aspx?vault={00000000-0000-0000-0000-000000000001}" ) );
+			}
+		}
+
+		[Fact]
+		public void BrowserLanguageWithoutACultureGetsTheDefaultLanguage()
+		{
+			using( var client = site.Client() )
+			{
+				client.DefaultRequestHeaders.Add( "Accept-Language", "ast-ES" );
+				Assert.Contains( "The session could not be established.", Site.Text( client, "errorpage.aspx" ) );
+			}
+		}
+
+		[Fact]
+		public void FileTypeIconsAreServedWithoutTheKey()
+		{
+			using( var anyone = site.Client( presharedKey: false ) )
+			{
+				foreach( string extension in new[] { "docx", "unknown" } )
+				{
+					var icon = anyone.GetAsync( "REST/structure/filetypes/" + extension + "/icon?size=16" ).Result;
+					Assert.Equal( HttpStatusCode.OK, icon.StatusCode );
+					Assert.Equal( "image/png", icon.Content.Headers.ContentType.MediaType );
+				}
 			}
 		}
 
@@ -218,6 +256,25 @@ namespace GARTANO.Tests
 				Assert.Contains( "\"Name\":\"Sample Vault\"", Site.Text( client, "REST/session/vault" ) );
 				Assert.Contains( "\"Name\":\"Sample Vault\"", Site.Text( client, "PRIVITORRestHandler.ashx?restPath=session/vault" ) );
 				Assert.Equal( "{\"Value\":\"" + Site.ServerVersion + "\"}", Site.Text( client, "REST/server/version" ) );
+
+				// A route with a dotted segment followed by more segments.
+				Assert.Equal( "1", Site.Text( client, "REST/vault/objectclass/CL.Contract/id" ) );
+			}
+		}
+
+		[Fact]
+		public void ProvisioningClientSignsInWithItsBearerToken()
+		{
+			foreach( string token in new[] { "sample-scim-token", "guessed-token" } )
+			{
+				using( var client = site.Client() )
+				{
+					// The vault of the host that the client calls, as the site settings map them.
+					client.DefaultRequestHeaders.Add( "M-Files-original-host", Site.ScimHost );
+					client.DefaultRequestHeaders.Add( "Authorization", "Bearer " + token );
+					var groups = client.GetAsync( "REST/scim/Groups" ).Result;
+					Assert.Equal( token == "sample-scim-token" ? HttpStatusCode.OK : HttpStatusCode.Forbidden, groups.StatusCode );
+				}
 			}
 		}
 
