@@ -235,7 +235,7 @@ namespace MFilesAPI
 		public MFAuthType AuthenticationType { get; internal set; }
 		public MFACLMode ACLMode { get { return MFACLMode.MFACLModeSimple; } }
 		public bool InternalUser { get; internal set; }
-		public bool LicenseAllowsModifications { get { return true; } }
+		public bool LicenseAllowsModifications { get { return !new LicenseStatus().Expired; } }
 		public bool CanCreateObjects { get; internal set; }
 		public bool CanForceUndoCheckout { get; internal set; }
 		public bool CanSeeAllObjects { get; internal set; }

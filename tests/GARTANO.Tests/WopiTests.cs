@@ -48,7 +48,8 @@ namespace GARTANO.Tests
 
 				var info = JObject.Parse( Wopi( office, HttpMethod.Get, "files/0;2;1002", token ).Content.ReadAsStringAsync().Result );
 				Assert.Equal( "ACME service contract.txt", (string) info[ "BaseFileName" ] );
-				Assert.True( (bool) info[ "UserCanWrite" ] );
+				// The server's licence does not allow modifications: Office is told that the user cannot write.
+				Assert.False( (bool) info[ "UserCanWrite" ] );
 
 				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002", token, null, "X-WOPI-Override", "LOCK", "X-WOPI-Lock", "L1" ).StatusCode );
 				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002/contents", token, "Signed contract.", "X-WOPI-Override", "PUT", "X-WOPI-Lock", "L1" ).StatusCode );
@@ -72,6 +73,7 @@ namespace GARTANO.Tests
 				var root = JObject.Parse( Wopi( office, HttpMethod.Get, "ecosystem/root_container_pointer", token ).Content.ReadAsStringAsync().Result )[ "ContainerPointer" ];
 				Assert.Equal( "Sample Vault", (string) root[ "Name" ] );
 				string container = (string) root[ "Url" ];
+				Assert.False( (bool) JObject.Parse( office.GetAsync( container ).Result.Content.ReadAsStringAsync().Result )[ "UserCanCreateChildFile" ] );
 
 				var created = JObject.Parse( office.SendAsync( new HttpRequestMessage( HttpMethod.Post, container )
 				{ Headers = { { "X-WOPI-Override", "CREATE_CHILD_FILE" }, { "X-WOPI-RelativeTarget", "Notes.docx" }, { "X-WOPI-OverwriteRelativeTarget", "true" } } } )
