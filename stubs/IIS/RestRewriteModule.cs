@@ -13,7 +13,7 @@ namespace IIS
 				HttpContext context = application.Context;
 				string path = context.Request.AppRelativeCurrentExecutionFilePath;
 				if (path.StartsWith("~/REST/", StringComparison.OrdinalIgnoreCase))
-					context.RewritePath("~/REST.aspx", path.Substring("~/REST".Length), context.Request.QueryString.ToString());
+					context.RewritePath("~/REST.aspx", path.Substring("~/REST".Length) + context.Request.PathInfo, context.Request.QueryString.ToString());
 			};
 		}
 

@@ -113,6 +113,8 @@ namespace MFilesAPI
 		public FileDownloadSession DownloadFileInBlocks_BeginEx3( ObjID objID, FileVer fileVer, MFFileFormat format )
 		{
 			var s = Store;
+			if( fileVer.ExternalRepositoryFileID != null )
+				return BeginDownload( s, Repositories.Read( s, UserID, objID.ExternalRepositoryName, fileVer.ExternalRepositoryFileID ) );
 			lock( s.Lock )
 			{
 				var file = Find( s, fileVer.ID, fileVer.Version );

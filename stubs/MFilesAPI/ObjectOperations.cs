@@ -47,6 +47,8 @@ namespace MFilesAPI
 
 		public ObjectVersion GetObjectInfo( ObjVer objVer, bool latestVersion = false, bool updateFromServer = false )
 		{
+			if( objVer.ExternalRepositoryName != null )
+				return Repositories.Object( Store, UserID, objVer.ObjID );
 			return Locked( s => { var r = Readable( s, objVer.ObjID ); return ObjectStore.Snapshot( vault, r, Visible( r, latestVersion ? -1 : objVer.Version ) ); } );
 		}
 

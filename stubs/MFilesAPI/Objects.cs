@@ -28,7 +28,7 @@ namespace MFilesAPI
 		public DateTime ChangeTimeUtc { get; internal set; }
 		public string ExternalRepositoryFileID { get; internal set; }
 		public string ExternalRepositoryFileVersionID { get; internal set; }
-		public FileVer FileVer { get { return new FileVer { ID = ID, Version = Version }; } }
+		public FileVer FileVer { get { return new FileVer { ID = ID, Version = Version, ExternalRepositoryFileID = ExternalRepositoryFileID }; } }
 
 		public string GetNameForFileSystem() { return Extension.Length == 0 ? Title : Title + "." + Extension; }
 

@@ -59,11 +59,12 @@ namespace MFilesAPI
 			foreach( JObject t in Items( root, "authenticationTokens" ) )
 				server.PluginTokens[ Str( t, "plugin" ) + "|" + Str( t, "token" ) ] = User( Str( t, "account" ) );
 			foreach( JObject v in Items( root, "vaults" ) )
-				server.Vaults.Add( LoadVault( v ) );
+				server.Vaults.Add( LoadVault( v, Path.GetDirectoryName( Path.GetFullPath( path ) ) ) );
 			return server;
 		}
 
-		static VaultStore LoadVault( JObject v )
+		// A repository's folder is named relative to the seed file's folder.
+		static VaultStore LoadVault( JObject v, string folder )
 		{
 			var vault = new VaultStore { Guid = "{" + Str( v, "guid" ).Trim( '{', '}' ).ToUpperInvariant() + "}", Name = Str( v, "name" ) };
 			foreach( var pd in builtInPropertyDefs )
@@ -203,7 +204,7 @@ namespace MFilesAPI
 				vault.ReportCredentials[ 0 ] = new KeyValuePair<string, string>( Str( report, "userName" ), Str( report, "password" ) );
 			foreach( JObject r in Items( v, "repositories" ) )
 			{
-				var repository = new RepositoryRecord { ID = Str( r, "id" ), Name = Str( r, "name" ) };
+				var repository = new RepositoryRecord { ID = Str( r, "id" ), Name = Str( r, "name" ), Folder = Path.Combine( folder, Str( r, "folder" ) ) };
 				foreach( JObject a in Items( r, "accounts" ) )
 					repository.Accounts[ Str( a, "userName" ) ] = Str( a, "password" );
 				vault.Repositories.Add( repository );

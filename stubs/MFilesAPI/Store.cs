@@ -77,7 +77,7 @@ namespace MFilesAPI
 	// An external repository that users sign in to, with the accounts it accepts.
 	internal class RepositoryRecord
 	{
-		public string ID = "", Name = "";
+		public string ID = "", Name = "", Folder = "";
 		public Dictionary<string, string> Accounts = new Dictionary<string, string>( StringComparer.OrdinalIgnoreCase );
 		public Dictionary<int, string> SignedIn = new Dictionary<int, string>();
 	}

@@ -246,7 +246,7 @@ namespace MFilesAPI
 		public FolderData GetFolder( FolderID folderID )
 		{
 			if( folderID.FolderType == MFFolderDefType.MFFolderDefTypeExternalView )
-				throw Errors.NotFoundError( "external view " + folderID.ExternalViewID?.ID );
+				return new FolderData { FolderType = folderID.FolderType, ExternalView = Repositories.View( Store, folderID.ExternalViewID.ExternalRepositoryName, folderID.ExternalViewID.ID ) };
 			var view = GetView( folderID.ViewID );
 			var data = new FolderData { FolderType = MFFolderDefType.MFFolderDefTypeViewFolder, View = view };
 			var def = new FolderDef();
@@ -317,10 +317,16 @@ namespace MFilesAPI
 			if( folderDefs == null || folderDefs.Count == 0 )
 			{
 				lock( s.Lock )
+				{
 					foreach( var v in s.Views.Values.Where( v => Sees( v ) && !v.HasParent ).OrderBy( v => v.Name ) )
 						result.Add( -1, new FolderContentItem { FolderContentItemType = MFFolderContentItemType.MFFolderContentItemTypeViewFolder, View = v.Clone() } );
+					foreach( var r in s.Repositories )
+						result.Add( -1, new FolderContentItem { FolderContentItemType = MFFolderContentItemType.MFFolderContentItemTypeExternalView, ExternalView = Repositories.View( s, r.ID, "" ) } );
+				}
 				return result;
 			}
+			if( folderDefs[ folderDefs.Count ].FolderDefType == MFFolderDefType.MFFolderDefTypeExternalView )
+				return Repositories.Contents( s, UserID, folderDefs[ folderDefs.Count ].ExternalFolder );
 			View view;
 			ExpressionEx nextLevel;
 			var conditions = PathConditions( folderDefs, out view, out nextLevel );

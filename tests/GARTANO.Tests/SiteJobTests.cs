@@ -146,6 +146,20 @@ namespace GARTANO.Tests
 		}
 
 		[Fact]
+		public void ExternalRepositoryViewListsItsFolderAndDownloadsItsFiles()
+		{
+			using( var client = site.LogIn( "alice" ) )
+			{
+				var login = Site.Send( client, HttpMethod.Post, "REST/repositories/folder/session", "{\"Username\":\"alice\",\"Password\":\"folder\"}", Site.CsrfToken( client ) );
+				Assert.Equal( HttpStatusCode.OK, login.StatusCode );
+				Assert.Contains( "\"DisplayName\":\"Shared folder\"", Site.Text( client, "REST/views/items?extensions=iml" ) );
+				Assert.Contains( "\"ID\":\"Projects\"", Site.Text( client, "REST/views/Ufolder:/items?extensions=iml" ) );
+				Assert.Contains( "\"ExternalRepositoryObjectID\":\"Projects|Plan.txt\"", Site.Text( client, "REST/views/Ufolder:/Ufolder:Projects/items?extensions=iml" ) );
+				Assert.StartsWith( "Project plan", Site.Text( client, "REST/objects/0/ufolder:Projects%7CPlan.txt/latest/files/uProjects%7CPlan.txt/content" ) );
+			}
+		}
+
+		[Fact]
 		public void ErrorPagesTellWhatWentWrong()
 		{
 			using( var client = site.Client() )
