@@ -90,8 +90,15 @@ namespace MFilesAPI
 		static byte[] Content( FileData file, MFFileFormat format )
 		{
 			if( format != MFFileFormat.MFFileFormatNative && !string.Equals( file.Extension, "pdf", StringComparison.OrdinalIgnoreCase ) )
-				throw Errors.Error( Errors.NotSupported, "The server has no PDF conversion." );
+				return Renderers.Pdf( ObjectFile.From( file ).GetNameForFileSystem(), string.Equals( file.Extension, "txt", StringComparison.OrdinalIgnoreCase ) ? System.Text.Encoding.UTF8.GetString( file.Content ) : null );
 			return file.Content;
+		}
+
+		internal byte[] Read( FileVer fileVer )
+		{
+			var s = Store;
+			lock( s.Lock )
+				return Find( s, fileVer.ID, fileVer.Version ).Content;
 		}
 
 		public FileDownloadSession DownloadFileInBlocks_Begin( int fileID, int fileVersion )

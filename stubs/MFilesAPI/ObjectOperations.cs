@@ -360,11 +360,11 @@ namespace MFilesAPI
 			return GetMFilesURLForObjectEx( objVer, latestVersion, urlType ) + ( fileVer == null ? "" : "/files/" + fileVer.ID );
 		}
 
-		// The stand-in renders no previews: it answers with no thumbnail.
+		// A blank PNG of the asked size from the plain stand-in of the server's renderer (Renderers.cs).
 		public byte[] GetThumbnailAsBytes( ObjVer objVer, FileVer fileVer, int width, int height, bool allowIcon )
 		{
 			Locked( s => Readable( s, objVer.ObjID ) );
-			return new byte[ 0 ];
+			return Renderers.Image( width, height, System.Drawing.Imaging.ImageFormat.Png );
 		}
 	}
 }

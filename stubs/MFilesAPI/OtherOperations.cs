@@ -184,21 +184,27 @@ namespace MFilesAPI
 		}
 	}
 
-	// Document comparison needs a rendering engine, which the stand-in server lacks.
+	// Document comparison by the plain stand-in of the server's renderer (Renderers.cs): a URL of the comparison's result.
 	public class VaultDocumentComparisonOperations : VaultOperationsBase
 	{
 		internal VaultDocumentComparisonOperations( Vault vault ) : base( vault ) { }
 
-		public bool AllowDocumentComparison() { Store.ToString(); return false; }
+		public bool AllowDocumentComparison() { Store.ToString(); return true; }
 
 		public string Compare( ObjID objID1, FileVer fileVer1, ObjID objID2, FileVer fileVer2, string outputFolder, bool useTemporaryFiles )
 		{
-			throw Errors.Error( Errors.NotSupported, "Document comparison is not available on this server." );
+			return Renderers.Compare( vault.ObjectFileOperations.Read( fileVer1 ), vault.ObjectFileOperations.Read( fileVer2 ) );
 		}
 
+		// The file against a temporary upload (UploadTemporaryFileCommit).
 		public string CompareWithTemporaryFile( ObjID objID, FileVer fileVer, int uploadID, string extension, string outputFolder, bool useTemporaryFiles )
 		{
-			throw Errors.Error( Errors.NotSupported, "Document comparison is not available on this server." );
+			var s = Store;
+			System.IO.MemoryStream upload;
+			lock( s.Lock )
+				if( !s.Uploads.TryGetValue( uploadID, out upload ) )
+					throw Errors.NotFoundError( "upload session " + uploadID );
+			return Renderers.Compare( vault.ObjectFileOperations.Read( fileVer ), upload.ToArray() );
 		}
 	}
 

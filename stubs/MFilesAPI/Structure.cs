@@ -25,7 +25,7 @@ namespace MFilesAPI
 		public int TitlePropertyID { get; set; }
 		public bool Translatable { get; set; }
 		public bool ShowCreationCommandInTaskPane { get; set; } = true;
-		public byte[] Icon { get; set; } = new byte[ 0 ];
+		public byte[] Icon { get { return Renderers.Icon(); } }
 		public AccessControlList AccessControlList { get; set; } = new AccessControlList();
 		public AccessControlList DefaultAccessControlList { get; set; } = new AccessControlList();
 		public IDs ReadOnlyPropertiesDuringInsert { get; set; } = new IDs();

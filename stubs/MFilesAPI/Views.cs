@@ -393,10 +393,11 @@ namespace MFilesAPI
 			return "m-files://view/" + Store.Guid.Trim( '{', '}' ) + "/" + view + ( propertyFolders == null ? "" : string.Concat( propertyFolders.Select( tv => "/" + Uri.EscapeDataString( tv.Serialized() ) ) ) );
 		}
 
-		// Icons come from external repositories, which the stand-in server has none of.
+		// A repository's icon: a blank PNG of the asked size from the plain stand-in of the server's renderer (Renderers.cs).
 		public byte[] GetIconAsBytes( string externalRepositoryName, string iconID, int size )
 		{
-			throw Errors.NotFoundError( "icon " + iconID + " of repository " + externalRepositoryName );
+			Repositories.Find( Store, externalRepositoryName );
+			return Renderers.Image( size, size, System.Drawing.Imaging.ImageFormat.Png );
 		}
 
 		string Key( FolderDefs folderDefs )

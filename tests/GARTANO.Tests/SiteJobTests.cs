@@ -111,6 +111,11 @@ namespace GARTANO.Tests
 				Assert.Equal( "Welcome to the sample vault.", Site.Text( client, "openfile.aspx?objtype=0&docid=1&showopendialog=1" ) );
 				Assert.Equal( "Welcome to the sample vault.", Site.Text( client, "Link.ashx?action=download&vault=" + Site.VaultGuid + "&objectType=0&objectID=1&fileID=1001&showOpenDialog=1" ) );
 
+				// A copied hyperlink (no open dialog) shows the file in the browser, converted to PDF.
+				string pdf = Site.Text( client, "openfile.aspx?objtype=0&docid=1&fileid=1001" );
+				Assert.StartsWith( "%PDF-", pdf );
+				Assert.Contains( "(Welcome.txt) Tj T* (Welcome to the sample vault.) Tj", pdf );
+
 				var metadata = client.GetAsync( "Link.ashx?action=showmetadata&vault=" + Site.VaultGuid + "&objectType=0&objectID=1" ).Result;
 				Assert.Equal( "/MetadataCard.aspx?#C9A1B4D2-5E6F-4A7B-8C9D-0E1F2A3B4C5D/object/0/1/latest", metadata.Headers.Location.OriginalString );
 			}
@@ -134,14 +139,32 @@ namespace GARTANO.Tests
 		}
 
 		[Fact]
-		public void DocumentComparisonIsRefusedByAServerWithoutIt()
+		public void DocumentComparisonFramesTheLineDiffOfTheTwoFiles()
 		{
 			using( var client = site.LogIn( "admin" ) )
 			{
-				var form = new FormUrlEncodedContent( new[] { new System.Collections.Generic.KeyValuePair<string, string>( "obj_ids", "1,2" ) } );
+				var form = new FormUrlEncodedContent( new[]
+				{
+					new System.Collections.Generic.KeyValuePair<string, string>( "obj_ids", "1,2" ),
+					new System.Collections.Generic.KeyValuePair<string, string>( "file_details", "1001,-1,1002,-1" )
+				} );
 				var request = new HttpRequestMessage( HttpMethod.Post, "DocumentComparison.aspx" ) { Content = form };
 				request.Headers.Add( "gartano-csrftoken", Site.CsrfToken( client ) );
-				Assert.Equal( "/login.aspx", client.SendAsync( request ).Result.Headers.Location.OriginalString );
+				string page = client.SendAsync( request ).Result.Content.ReadAsStringAsync().Result;
+				string diff = Regex.Match( page, "<iframe id=\"comparison\" src=\"data:text/plain;charset=utf-8;base64,([^\"]*)\"" ).Groups[ 1 ].Value;
+				Assert.StartsWith( "- Welcome to the sample vault.\n+ ", System.Text.Encoding.UTF8.GetString( System.Convert.FromBase64String( WebUtility.HtmlDecode( diff ) ) ) );
+			}
+		}
+
+		[Fact]
+		public void ThumbnailsAndIconsComeAsPngOfTheAskedSize()
+		{
+			using( var client = site.LogIn( "admin" ) )
+			{
+				Assert.Equal( "PNG 120x80", Png( client, "REST/objects/0/1/latest/files/1001/preview?width=120&height=80" ) );
+				Assert.Equal( "PNG 48x48", Png( client, "REST/structure/objecttypes/0/icon?size=48" ) );
+				Assert.Equal( "PNG 16x16", Png( client, "REST/structure/classes/1/icon" ) );
+				Assert.Equal( "PNG 64x64", Png( client, "REST/repositories/folder/icon/folder?size=64" ) );
 			}
 		}
 
@@ -241,6 +264,13 @@ namespace GARTANO.Tests
 				Assert.Contains( "src=\"http://localhost/ReportServer?/Sales&amp;rs:Command=Render\"", Site.Text( client, "reportviewer/report.aspx?server=http://localhost/ReportServer&path=/Sales" ) );
 				Assert.Contains( "<div id=\"error\">Invalid Server or ReportURL</div>", Site.Text( client, "reportviewer/report.aspx" ) );
 			}
+		}
+
+		// The format and size of an image: a PNG's signature and header chunk.
+		private static string Png( HttpClient client, string path )
+		{
+			byte[] png = client.GetByteArrayAsync( path ).Result;
+			return System.Text.Encoding.ASCII.GetString( png, 1, 3 ) + " " + ( png[ 18 ] * 256 + png[ 19 ] ) + "x" + ( png[ 22 ] * 256 + png[ 23 ] );
 		}
 
 		// Posts a WebForms page back with its view state and the given field values, pressing the given button.
