@@ -256,7 +256,7 @@ namespace MFilesAPI
 		public FolderData GetFolder( FolderID folderID )
 		{
 			if( folderID.FolderType == MFFolderDefType.MFFolderDefTypeExternalView )
-				throw Errors.NotFoundError( "external view " + folderID.ExternalViewID?.ID );
+				return new FolderData { FolderType = folderID.FolderType, ExternalView = Repositories.View( Store, folderID.ExternalViewID.ExternalRepositoryName, folderID.ExternalViewID.ID ) };
 			var view = GetView( folderID.ViewID );
 			var data = new FolderData { FolderType = MFFolderDefType.MFFolderDefTypeViewFolder, View = view };
 			var def = new FolderDef();
@@ -327,10 +327,16 @@ namespace MFilesAPI
 			if( folderDefs == null || folderDefs.Count == 0 )
 			{
 				lock( s.Lock )
+				{
 					foreach( var v in s.Views.Values.Where( v => Sees( v ) && !v.HasParent ).OrderBy( v => v.Name ) )
 						result.Add( -1, new FolderContentItem { FolderContentItemType = MFFolderContentItemType.MFFolderContentItemTypeViewFolder, View = v.Clone() } );
+					foreach( var r in s.Repositories )
+						result.Add( -1, new FolderContentItem { FolderContentItemType = MFFolderContentItemType.MFFolderContentItemTypeExternalView, ExternalView = Repositories.View( s, r.ID, "" ) } );
+				}
 				return result;
 			}
+			if( folderDefs[ folderDefs.Count ].FolderDefType == MFFolderDefType.MFFolderDefTypeExternalView )
+				return Repositories.Contents( s, UserID, folderDefs[ folderDefs.Count ].ExternalFolder );
 			View view;
 			ExpressionEx nextLevel;
 			var conditions = PathConditions( folderDefs, out view, out nextLevel );
@@ -397,10 +403,11 @@ namespace MFilesAPI
 			return "m-files://view/" + Store.Guid.Trim( '{', '}' ) + "/" + view + ( propertyFolders == null ? "" : string.Concat( propertyFolders.Select( tv => "/" + Uri.EscapeDataString( tv.Serialized() ) ) ) );
 		}
 
-		// Icons come from external repositories, which the stand-in server has none of.
+		// A repository's icon: a blank PNG of the asked size from the plain stand-in of the server's renderer (Renderers.cs).
 		public byte[] GetIconAsBytes( string externalRepositoryName, string iconID, int size )
 		{
-			throw Errors.NotFoundError( "icon " + iconID + " of repository " + externalRepositoryName );
+			Repositories.Find( Store, externalRepositoryName );
+			return Renderers.Image( size, size, System.Drawing.Imaging.ImageFormat.Png );
 		}
 
 		string Key( FolderDefs folderDefs )
