@@ -41,7 +41,7 @@ namespace GARTANO.Tests
 		}
 
 		[Fact]
-		public void OfficeReadsLocksAndSavesTheFile()
+		public void OfficeReadsTheFileAndIsToldTheLicenceAllowsNoWriting()
 		{
 			using( var user = site.LogIn( "admin" ) )
 			using( var office = site.Client( presharedKey: false ) )
@@ -53,16 +53,12 @@ namespace GARTANO.Tests
 				// The server's licence does not allow modifications: Office is told that the user cannot write.
 				Assert.False( (bool) info[ "UserCanWrite" ] );
 
-				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002", token, null, "X-WOPI-Override", "LOCK", "X-WOPI-Lock", "L1" ).StatusCode );
-				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002/contents", token, "Signed contract.", "X-WOPI-Override", "PUT", "X-WOPI-Lock", "L1" ).StatusCode );
-				Assert.Equal( HttpStatusCode.OK, Wopi( office, HttpMethod.Post, "files/0;2;1002", token, null, "X-WOPI-Override", "UNLOCK", "X-WOPI-Lock", "L1" ).StatusCode );
-
-				Assert.Equal( "Signed contract.", Wopi( office, HttpMethod.Get, "files/0;2;1002/contents", token ).Content.ReadAsStringAsync().Result );
+				Assert.StartsWith( "Service contract", Wopi( office, HttpMethod.Get, "files/0;2;1002/contents", token ).Content.ReadAsStringAsync().Result );
 			}
 		}
 
 		[Fact]
-		public void OfficeBrowsesTheVaultAndCreatesAFile()
+		public void OfficeBrowsesTheVaultAndIsToldItCannotCreateFiles()
 		{
 			using( var user = site.LogIn( "admin" ) )
 			using( var office = site.Client( presharedKey: false ) )
@@ -77,13 +73,6 @@ namespace GARTANO.Tests
 				string container = (string) root[ "Url" ];
 				Assert.False( (bool) JObject.Parse( office.GetAsync( container ).Result.Content.ReadAsStringAsync().Result )[ "UserCanCreateChildFile" ] );
 
-				var created = JObject.Parse( office.SendAsync( new HttpRequestMessage( HttpMethod.Post, container )
-				{ Headers = { { "X-WOPI-Override", "CREATE_CHILD_FILE" }, { "X-WOPI-RelativeTarget", "Notes.docx" }, { "X-WOPI-OverwriteRelativeTarget", "true" } } } )
-					.Result.Content.ReadAsStringAsync().Result );
-				Assert.Equal( "Notes.docx", (string) created[ "Name" ] );
-
-				var info = JObject.Parse( office.GetAsync( (string) created[ "Url" ] ).Result.Content.ReadAsStringAsync().Result );
-				Assert.Equal( "Notes.docx", (string) info[ "BaseFileName" ] );
 				Assert.Contains( "\"Name\":\"All documents\"", office.GetAsync( container.Replace( "?", "/children?" ) ).Result.Content.ReadAsStringAsync().Result );
 			}
 		}
