@@ -19,13 +19,20 @@ namespace MFilesAPI
 			}
 		}
 
+		// The content of an open upload session; the caller holds the store's lock.
+		internal static MemoryStream Upload( VaultStore store, int uploadID )
+		{
+			MemoryStream s;
+			if( !store.Uploads.TryGetValue( uploadID, out s ) )
+				throw Errors.NotFoundError( "upload session " + uploadID );
+			return s;
+		}
+
 		internal static void WriteBlock( VaultStore store, int uploadID, long offset, byte[] data, long blockSize )
 		{
 			lock( store.Lock )
 			{
-				MemoryStream s;
-				if( !store.Uploads.TryGetValue( uploadID, out s ) )
-					throw Errors.NotFoundError( "upload session " + uploadID );
+				var s = Upload( store, uploadID );
 				s.Position = offset;
 				s.Write( data, 0, (int)Math.Min( blockSize, data.Length ) );
 			}
@@ -33,9 +40,7 @@ namespace MFilesAPI
 
 		internal static byte[] TakeUpload( VaultStore store, int uploadID, long size )
 		{
-			MemoryStream s;
-			if( !store.Uploads.TryGetValue( uploadID, out s ) )
-				throw Errors.NotFoundError( "upload session " + uploadID );
+			var s = Upload( store, uploadID );
 			store.Uploads.Remove( uploadID );
 			if( s.Length != size )
 				throw Errors.Error( Errors.InvalidArgument, "The uploaded size " + s.Length + " does not match the given size " + size + "." );
@@ -182,9 +187,7 @@ namespace MFilesAPI
 			var s = Store;
 			lock( s.Lock )
 			{
-				MemoryStream m;
-				if( !s.Uploads.TryGetValue( uploadID, out m ) )
-					throw Errors.NotFoundError( "upload session " + uploadID );
+				var m = Upload( s, uploadID );
 				if( m.Length != size )
 					throw Errors.Error( Errors.InvalidArgument, "The uploaded size " + m.Length + " does not match the given size " + size + "." );
 			}

@@ -202,8 +202,7 @@ namespace MFilesAPI
 			var s = Store;
 			System.IO.MemoryStream upload;
 			lock( s.Lock )
-				if( !s.Uploads.TryGetValue( uploadID, out upload ) )
-					throw Errors.NotFoundError( "upload session " + uploadID );
+				upload = VaultObjectFileOperations.Upload( s, uploadID );
 			return Renderers.Compare( vault.ObjectFileOperations.Read( fileVer ), upload.ToArray() );
 		}
 	}
